@@ -1,0 +1,11 @@
+using System.Web;
+
+namespace TelveVex
+{
+	public class InsertUseCase
+	{
+		public InsertUseCase()
+		{
+		}
+	}
+}
