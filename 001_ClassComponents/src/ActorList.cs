@@ -1,4 +1,3 @@
-using ClassPersistInterface;
 
 namespace ClassComponents
 {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ClassComponents
 {
     /// <summary>
@@ -13,6 +15,7 @@ namespace ClassComponents
         private string domainName;
         private string systemName;
         private string other;
+        private List<UseCaseComp> usecases;
         public SystemComp()
         {
         }
@@ -65,6 +68,18 @@ namespace ClassComponents
             set
             {
                 other = value;
+            }
+        }
+
+        public List<UseCaseComp> Usecases
+        {
+            get
+            {
+                return usecases;
+            }
+            set
+            {
+                usecases = value;
             }
         }
     }

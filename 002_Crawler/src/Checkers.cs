@@ -5,11 +5,8 @@ using System.Xml.XPath;
 using System.Xml;
 using System.Xml.Xsl;
 using System.Globalization;
-using TORLAFEN;
 using System.IO;
 using CultureInfo = System.Globalization.CultureInfo;
-using org.pdfbox.pdmodel;
-using org.pdfbox.util;
 
 namespace Crawler
 {

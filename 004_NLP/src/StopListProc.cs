@@ -29,9 +29,10 @@ namespace NLP
 		    FileStream fileStopWord = new FileStream(path, 
                         FileMode.OpenOrCreate, FileAccess.Read);
 		    StreamReader streamReader = new StreamReader(fileStopWord);
-		    while (streamReader.ReadLine()!=null)
+		    string line;
+		    while ((line = streamReader.ReadLine())!=null)
 		    {
-				stopWords.Add(streamReader.ReadLine().ToLower());
+				stopWords.Add(line.ToLower());
 		    }
 
 		    streamReader.Close();
@@ -104,9 +105,10 @@ namespace NLP
 				FileMode.OpenOrCreate, FileAccess.Read);
 			StreamReader streamReader = new StreamReader(fileStopWord);
 			int count = 0;
-			while (streamReader.ReadLine()!=null && !isStopWord)
+			string line;
+			while ((line = streamReader.ReadLine())!=null && !isStopWord)
 			{
-				if (parsedTerm.ToLower().Trim()==streamReader.ReadLine().ToLower().Trim())
+				if (parsedTerm.ToLower().Trim()==line.ToLower().Trim())
 				{
 					isStopWord = true;
 				}
@@ -131,9 +133,10 @@ namespace NLP
 				FileMode.OpenOrCreate, FileAccess.Read);
 			StreamReader streamReader = new StreamReader(fileStopWord);
 			int count = 0;
-			while (streamReader.ReadLine()!=null && !isStopWord)
+			string line;
+			while ((line = streamReader.ReadLine())!=null && !isStopWord)
 			{
-				if (parsedText.ToLower().Trim()==streamReader.ReadLine().ToLower().Trim())
+				if (parsedText.ToLower().Trim()==line.ToLower().Trim())
 				{
 					isStopWord = true;
 				}
@@ -172,9 +175,10 @@ namespace NLP
 				FileMode.OpenOrCreate, FileAccess.Read);
 			StreamReader streamReader = new StreamReader(fileStopWord);
 			int count = 0;
-			while (streamReader.ReadLine()!=null)
+			string line;
+			while ((line = streamReader.ReadLine())!=null)
 			{
-				stopList.Add(count, streamReader.ReadLine().ToLower());
+				stopList.Add(count, line.ToLower());
 				count++;
 			}
 			streamReader.Close();

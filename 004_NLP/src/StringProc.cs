@@ -809,34 +809,34 @@ namespace NLP
 
                                         if (allInOneString.Equals("false"))
                                         {
-                                            string stringValue1 = wnProc.CheckAndGetStems(stringValue, "noun");
-                                            string stringValue2 = wnProc.CheckAndGetStems(stringValue, "verb");
-                                            string stringValue3 = wnProc.CheckAndGetStems(stringValue, "adj");
+                                            string twoWordValue1 = wnProc.CheckAndGetStems(stringValue, "noun");
+                                            string twoWordValue2 = wnProc.CheckAndGetStems(stringValue, "verb");
+                                            string twoWordValue3 = wnProc.CheckAndGetStems(stringValue, "adj");
 
-                                            if (!stringValue1.Equals("false") || !stringValue2.Equals("false") || !stringValue3.Equals("false"))
+                                            if (!twoWordValue1.Equals("false") || !twoWordValue2.Equals("false") || !twoWordValue3.Equals("false"))
                                             {
                                                 // If at least one POS validated, add it to term list
-                                                if (!stringValue1.Equals("false"))
+                                                if (!twoWordValue1.Equals("false"))
                                                 {
                                                     allInOneString = "noun";
-                                                    stringValue = stringValue1;
-                                                    termToAdd.TermValue = stringValue1;
+                                                    stringValue = twoWordValue1;
+                                                    termToAdd.TermValue = twoWordValue1;
                                                     termToAdd.Pos = "NN";
                                                     i++;
                                                 }
-                                                if (!stringValue2.Equals("false"))
+                                                if (!twoWordValue2.Equals("false"))
                                                 {
                                                     allInOneString = "verb";
-                                                    stringValue = stringValue2;
-                                                    termToAdd.TermValue = stringValue2;
+                                                    stringValue = twoWordValue2;
+                                                    termToAdd.TermValue = twoWordValue2;
                                                     termToAdd.Pos = "VB";
                                                     i++;
                                                 }
-                                                if (!stringValue3.Equals("false"))
+                                                if (!twoWordValue3.Equals("false"))
                                                 {
                                                     allInOneString = "adj";
-                                                    stringValue = stringValue3;
-                                                    termToAdd.TermValue = stringValue3;
+                                                    stringValue = twoWordValue3;
+                                                    termToAdd.TermValue = twoWordValue3;
                                                     termToAdd.Pos = "JJ";
                                                     i++;
                                                 }
@@ -1188,34 +1188,34 @@ namespace NLP
 
                                         if (allInOneString.Equals("false"))
                                         {
-                                            string stringValue1 = wnProc.CheckAndGetStems(stringValue, "noun");
-                                            string stringValue2 = wnProc.CheckAndGetStems(stringValue, "verb");
-                                            string stringValue3 = wnProc.CheckAndGetStems(stringValue, "adj");
+                                            string twoWordValue1 = wnProc.CheckAndGetStems(stringValue, "noun");
+                                            string twoWordValue2 = wnProc.CheckAndGetStems(stringValue, "verb");
+                                            string twoWordValue3 = wnProc.CheckAndGetStems(stringValue, "adj");
 
-                                            if (!stringValue1.Equals("false") || !stringValue2.Equals("false") || !stringValue3.Equals("false"))
+                                            if (!twoWordValue1.Equals("false") || !twoWordValue2.Equals("false") || !twoWordValue3.Equals("false"))
                                             {
                                                 // If at least one POS validated, add it to term list
-                                                if (!stringValue1.Equals("false"))
+                                                if (!twoWordValue1.Equals("false"))
                                                 {
                                                     allInOneString = "noun";
-                                                    stringValue = stringValue1;
-                                                    termToAdd.TermValue = stringValue1;
+                                                    stringValue = twoWordValue1;
+                                                    termToAdd.TermValue = twoWordValue1;
                                                     termToAdd.Pos = "NN";
                                                     i++;
                                                 }
-                                                if (!stringValue2.Equals("false"))
+                                                if (!twoWordValue2.Equals("false"))
                                                 {
                                                     allInOneString = "verb";
-                                                    stringValue = stringValue2;
-                                                    termToAdd.TermValue = stringValue2;
+                                                    stringValue = twoWordValue2;
+                                                    termToAdd.TermValue = twoWordValue2;
                                                     termToAdd.Pos = "VB";
                                                     i++;
                                                 }
-                                                if (!stringValue3.Equals("false"))
+                                                if (!twoWordValue3.Equals("false"))
                                                 {
                                                     allInOneString = "adj";
-                                                    stringValue = stringValue3;
-                                                    termToAdd.TermValue = stringValue3;
+                                                    stringValue = twoWordValue3;
+                                                    termToAdd.TermValue = twoWordValue3;
                                                     termToAdd.Pos = "JJ";
                                                     i++;
                                                 }
@@ -1625,24 +1625,24 @@ namespace NLP
 
                                 if (allInOneString.Equals("false"))
                                 {
-                                    string stringValue1 = wnProc.CheckAndGetStems(stringValue, "noun");
-                                    string stringValue2 = wnProc.CheckAndGetStems(stringValue, "verb");
+                                    string twoWordValue1 = wnProc.CheckAndGetStems(stringValue, "noun");
+                                    string twoWordValue2 = wnProc.CheckAndGetStems(stringValue, "verb");
 
-                                    if (!stringValue1.Equals("false") || !stringValue2.Equals("false"))
+                                    if (!twoWordValue1.Equals("false") || !twoWordValue2.Equals("false"))
                                     {
                                         // If at least one POS validated, add it to term list
-                                        if (!stringValue1.Equals("false"))
+                                        if (!twoWordValue1.Equals("false"))
                                         {
                                             allInOneString = "noun";
-                                            stringValue = stringValue1;
+                                            stringValue = twoWordValue1;
                                             termToAdd.TermValue = stringValue;
                                             termToAdd.Pos = "NN";
                                             i++;
                                         }
-                                        if (!stringValue2.Equals("false"))
+                                        if (!twoWordValue2.Equals("false"))
                                         {
                                             allInOneString = "verb";
-                                            stringValue = stringValue2;
+                                            stringValue = twoWordValue2;
                                             termToAdd.TermValue = stringValue;
                                             termToAdd.Pos = "VB";
                                             i++;
@@ -1784,15 +1784,15 @@ namespace NLP
 
                                 if (allInOneString.Equals("false"))
                                 {
-                                    string stringValue1 = wnProc.CheckAndGetStems(stringValue, pos);
+                                    string twoWordValue1 = wnProc.CheckAndGetStems(stringValue, pos);
 
-                                    if (!stringValue1.Equals("false"))
+                                    if (!twoWordValue1.Equals("false"))
                                     {
                                         // If at least one POS validated, add it to term list
-                                        if (!stringValue1.Equals("false"))
+                                        if (!twoWordValue1.Equals("false"))
                                         {
                                             allInOneString = pos;
-                                            stringValue = stringValue1;
+                                            stringValue = twoWordValue1;
                                             termToAdd.TermValue = stringValue;
                                             termToAdd.Pos = pos;
                                             i++;

@@ -4,7 +4,7 @@ using System.IO;
 using System.Data; 
 using System.ComponentModel;
 
-namespace WSD
+namespace DataService_
 {
 	/// <summary>
 	/// Summary description for CDataService.
@@ -14,7 +14,7 @@ namespace WSD
 		/********************************************************************
 		Constants and attributes
 		********************************************************************/
-		private const string m_ConnectionString = "DSN=TelveVex";
+		private string m_ConnectionString = "DSN=TelveVex";
 		/// <summary>
 		/// One connection per instance, reused across calls until CloseDataSource sets it back to
 		/// null.
@@ -45,6 +45,14 @@ namespace WSD
 			/// This call is required by the Designer.
 			///
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// The connection name selects the ODBC DSN ("TelveVex", "useradmin").
+		/// </summary>
+		public CDataService(string connectionName) : this()
+		{
+			m_ConnectionString = "DSN=" + connectionName;
 		}
 
 		/// <summary> 

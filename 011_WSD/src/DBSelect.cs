@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using NLP;
+using CDataService = DataService_.CDataService;
 using System.Data;
 using System.Data.SqlClient;
 

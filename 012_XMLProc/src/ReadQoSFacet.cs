@@ -5,7 +5,6 @@ using System.Web;
 using System.IO;
 using System.Xml;
 using ClassComponents;
-using DAL;
 using XMLProc.WebServices.QoSMetric;
 using System.Xml.Serialization;
 using System.Xml.Schema;

@@ -11,7 +11,6 @@ namespace XMLProc
     using System.Web.UI.WebControls.WebParts;
     using System.Xml;
     using ClassComponents;
-    using DAL;
 
     public class WriteMatchedPatterns
     {

@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
-using StringSplitter;
 using System.Data;
 using DataService_;
 using ClassComponents;
+using CDataService = DataService_.CDataService;
 
 namespace DBDelete_
 {

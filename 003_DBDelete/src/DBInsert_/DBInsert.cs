@@ -4,6 +4,7 @@ using System.ComponentModel;
 using ClassComponents;
 using DataService_;
 using NLP;
+using CDataService = DataService_.CDataService;
 using System.Collections.Generic;
 using System.Collections;
 
@@ -694,7 +695,7 @@ namespace DBInsert_ {
 
             DataSet result = new DataSet();
             string sql;
-            sql = "insert into query (Owner, MatchRating, RefinementOfQuery, QParamID, UCID) values (" + SQLStringVar(query.Owner) + ", "
+            sql = "insert into query (Owner, MatchRating, RefinementOfQuery, QParamID, UCID) values (" + SQLStringVar(query.Author) + ", "
                 + query.MatchRating + ", 1, 1, 1)";
 
 

@@ -6,6 +6,7 @@ using System.Data;
 
 using DataService_;
 using ClassComponents;
+using CDataService = DataService_.CDataService;
 
 namespace DBSelect_
 {

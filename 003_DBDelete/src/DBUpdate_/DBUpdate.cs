@@ -10,6 +10,7 @@ namespace DBUpdate_
 	using DataService_;
 	using ClassComponents;
 	using NLP;
+	using CDataService = DataService_.CDataService;
 	using Action = ClassComponents.Action;
 	
    

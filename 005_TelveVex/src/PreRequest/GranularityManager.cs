@@ -5,16 +5,9 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using DataStor;
-using WindowsDataStor;
 using System.Collections.Generic;
 using XMLProc;
-using DAL;
 using ClassComponents;
-using BuildXmlDoc;
-using RscDocRep;
-using CrawlerCoeff;
-using WkPatrn1;
 using DBInsert_;
 using DBSelect_;
 

@@ -12,7 +12,6 @@ using XMLProc;
 using ClassComponents;
 using DBSelect_;
 using skmDataGrid;
-using Interfaces;
 using DBDelete_;
 using System.Data.Odbc;
 

@@ -15,7 +15,6 @@ namespace Request {
 	using IAntique;
 
 	using NLP;
-	using DAL;
 	using XMLProc;
 	using QueryPreparation;
 	using WSD;

@@ -12,7 +12,6 @@ using WordsMatching;
 using WSD;
 using WordNet;
 using IAntique;
-using DAL;
 using System.Web.UI.WebControls;
 using XMLProc;
 using System.Xml;

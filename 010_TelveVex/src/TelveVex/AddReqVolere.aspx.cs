@@ -8,7 +8,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using xmlProcessing;
 
 using System.Data.SqlClient;
 using System.Data.Odbc;

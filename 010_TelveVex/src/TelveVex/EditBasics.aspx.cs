@@ -17,6 +17,7 @@ namespace TelveVex
 	using DBUpdate_;
 	using System.Web.UI.WebControls.WebParts;
 	using NLP;
+	using DBSelect = DBSelect_.DBSelect;
 
 	/// <summary>
 	/// Summary description for EditBasics.

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using DAL;
 using DBSelect_;
 using DBUpdate_;
 using ClassComponents;

@@ -19,7 +19,7 @@ namespace TelveVex
 		protected System.Web.UI.HtmlControls.HtmlForm Form1;
 		protected System.Web.UI.WebControls.ImageButton SystemView;
 		protected System.Web.UI.WebControls.ImageButton Logout;
-		protected skmDataGrid.UseCaseDataGrid UseCaseDataGrid1;
+		protected TelveVex.UseCaseDataGrid UseCaseDataGrid1;
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 

@@ -41,11 +41,10 @@ namespace TelveVex
 
 			int i = 0;
 
-			// ReadLine is called twice per pass: the condition consumes one line and the
-			// comparison reads the next.
-			while ((sw.ReadLine() != null)&&(isStopWord == false))
+			string line;
+			while (((line = sw.ReadLine()) != null)&&(isStopWord == false))
 			{
-				if (parsedText.ToString().ToLower().Trim() == sw.ReadLine().ToLower().Trim())
+				if (parsedText.ToString().ToLower().Trim() == line.ToLower().Trim())
 					isStopWord = true;
 
 				i++;	// take the next string
@@ -72,10 +71,11 @@ namespace TelveVex
 			WordNetFiltering WordNetObj = new WordNetFiltering();
 			int i=0;
 
-			while ((sw.ReadLine() != null)&&(isStopWord == false))
+			string line;
+			while (((line = sw.ReadLine()) != null)&&(isStopWord == false))
 			{
 
-				if (parsedText.ToString().ToLower().Trim() == sw.ReadLine().ToLower().Trim())
+				if (parsedText.ToString().ToLower().Trim() == line.ToLower().Trim())
 					isStopWord = true;
 				else if(WordNetObj.IsDefinedAsPoS(parsedText.ToString().ToLower().Trim(), pos) == false)
 					isStopWord = true;
@@ -110,11 +110,12 @@ namespace TelveVex
 
 			// Create a sorted list with the stop words.
 			int r = 0;
-			while (sw.ReadLine() != null)
+			string line;
+			while ((line = sw.ReadLine()) != null)
 			{
 				// Keys are 0..r-1 in read order. The lookup loops below depend on that: they stop
 				// at the first missing key.
-				exactWords.Add(r, sw.ReadLine().ToLower());
+				exactWords.Add(r, line.ToLower());
 				r++;
 			}
 
@@ -179,9 +180,10 @@ namespace TelveVex
 
 						
 			int j = 0;
-			while (sw.ReadLine() != null)
+			string line;
+			while ((line = sw.ReadLine()) != null)
 			{
-				exactWords.Add(j, sw.ReadLine().ToLower());
+				exactWords.Add(j, line.ToLower());
 				j++;
 			}
 
@@ -213,9 +215,10 @@ namespace TelveVex
 
 			// Create a sorted list with the stop words.
 			int r = 0;
-			while (sw.ReadLine() != null)
+			string line;
+			while ((line = sw.ReadLine()) != null)
 			{
-				exactWords.Add(r, sw.ReadLine().ToLower());
+				exactWords.Add(r, line.ToLower());
 				r++;
 			}
 

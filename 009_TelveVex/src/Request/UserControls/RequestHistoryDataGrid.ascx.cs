@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using TelveVex;
-using RequestHistory_;
 using DBSelect_;
 
 using skmDataGrid;

@@ -1,0 +1,44 @@
+#!/usr/bin/env bash
+# Builds if needed, starts MariaDB (loading the schema when the database is new), writes the DSNs
+# and settings, starts the Mono FastCGI host behind nginx, and prints the URL of the login page.
+set -euo pipefail
+source "$(dirname "$0")/env.sh"
+mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases"
+[ -f "$WEB/TelveVex/bin/TelveVex.dll" ] || dotnet build "$ROOT/TelveVex.slnx" -nologo -v q
+
+# database
+DB="$RUN/db"
+if [ ! -d "$DB/mysql" ]; then
+  mkdir -p "$DB"
+  mariadb-install-db --no-defaults --datadir="$DB" --auth-root-authentication-method=normal --user=root >"$RUN/db-install.log" 2>&1
+  NEWDB=1
+fi
+mariadbd --no-defaults --datadir="$DB" --socket="$DB/sock" --port="$TV_DB_PORT" --bind-address=127.0.0.1 \
+  --lower-case-table-names=1 --sql-mode=NO_ENGINE_SUBSTITUTION --user=root --pid-file="$RUN/db.pid" >"$RUN/db.log" 2>&1 &
+for i in $(seq 1 60); do mariadb --no-defaults -uroot -S "$DB/sock" -e 'select 1' >/dev/null 2>&1 && break; sleep 0.5; done
+[ -n "${NEWDB:-}" ] && mariadb --no-defaults -uroot -S "$DB/sock" < "$ROOT/db/schema.sql"
+
+# DSNs and settings
+: > "$ODBCINI"
+for dsn in TelveVex useradmin; do
+  printf '[%s]\nDriver=MariaDB Unicode\nServer=127.0.0.1\nPort=%s\nDatabase=telvevex\nUser=root\n\n' "$dsn" "$TV_DB_PORT" >> "$ODBCINI"
+done
+cat > "$WEB/TelveVex/settings.config" <<CONF
+<appSettings>
+  <add key="XmlFilePath" value="$RUN/data/xml/" />
+  <add key="ClassLibrariesPath" value="$RUN/data/classlibs/" />
+  <add key="AppPath" value="$WEB/TelveVex/" />
+  <add key="WordNetPath" value="/usr/share/wordnet/" />
+</appSettings>
+CONF
+[ -x "$ROOT/scripts/nlpdata.sh" ] && [ ! -f "$RUN/data/classlibs/NLP/lex.dat" ] && "$ROOT/scripts/nlpdata.sh" "$RUN/data/classlibs/" "$RUN/data/xml/"
+
+# host and web server
+fastcgi-mono-server4 /applications=/TelveVex:"$WEB/TelveVex/" /socket=tcp:127.0.0.1:"$TV_FCGI_PORT" \
+  >"$RUN/host.log" 2>&1 &
+echo $! > "$RUN/host.pid"
+sed -e "s#@WEB@#$WEB#g; s#@RUN@#$RUN/nginx#g; s#@PORT@#$TV_PORT#g; s#@FCGI@#$TV_FCGI_PORT#g" \
+  "$ROOT/scripts/nginx.conf" > "$RUN/nginx/nginx.conf"
+nginx -c "$RUN/nginx/nginx.conf" >"$RUN/nginx.log" 2>&1 &
+for i in $(seq 1 120); do curl -s -o /dev/null "$TV_URL/TelveVex/login.aspx" && break; sleep 1; done
+echo "TelveVex: $TV_URL/TelveVex/login.aspx"

@@ -1,0 +1,1 @@
+<%@ Application Inherits="TelveVex.Global1" Language="C#" %>
