@@ -77,9 +77,9 @@ CREATE TABLE users (PKID CHAR(36) PRIMARY KEY, Username VARCHAR(255) NOT NULL, A
 CREATE TABLE roles (Rolename VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL DEFAULT '/', PRIMARY KEY (Rolename, ApplicationName));
 CREATE TABLE usersinroles (Username VARCHAR(255) NOT NULL, Rolename VARCHAR(255) NOT NULL, ApplicationName VARCHAR(255) NOT NULL DEFAULT '/',
   PRIMARY KEY (Username, Rolename, ApplicationName));
-CREATE TABLE userindomain (UserID VARCHAR(36), DomID INT, DomName VARCHAR(255));
-CREATE TABLE userinsystem (UserID VARCHAR(36), SysID INT, SysName VARCHAR(255), DomID INT);
-CREATE TABLE userinusecase (UserID VARCHAR(36), UCID INT, UseCaseName VARCHAR(255), SysID INT);
+CREATE TABLE userindomain (UserID VARCHAR(36), DomID INT, DomName VARCHAR(255), PRIMARY KEY (UserID, DomID));
+CREATE TABLE userinsystem (UserID VARCHAR(36), SysID INT, SysName VARCHAR(255), DomID INT, PRIMARY KEY (UserID, SysID));
+CREATE TABLE userinusecase (UserID VARCHAR(36), UCID INT, UseCaseName VARCHAR(255), SysID INT, PRIMARY KEY (UserID, UCID));
 CREATE TABLE userlinkedtoprojectmanager (ProjectManagerID VARCHAR(36), UserID VARCHAR(36));
 
 -- Older user tables, reached only by 003 methods that nothing calls

@@ -3,7 +3,7 @@
 # and settings, starts the Mono FastCGI host behind nginx, and prints the URL of the login page.
 set -euo pipefail
 source "$(dirname "$0")/env.sh"
-mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases"
+mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases" "$WEB/Crawler" "$WEB/Stubs"
 [ -f "$WEB/TelveVex/bin/TelveVex.dll" ] || dotnet build "$ROOT/TelveVex.slnx" -nologo -v q
 
 # database
@@ -29,12 +29,17 @@ cat > "$WEB/TelveVex/settings.config" <<CONF
   <add key="ClassLibrariesPath" value="$RUN/data/classlibs/" />
   <add key="AppPath" value="$WEB/TelveVex/" />
   <add key="WordNetPath" value="/usr/share/wordnet/" />
+  <add key="QueryServiceUrl" value="$TV_URL/Stubs/QueryService.asmx" />
+  <add key="ESDUSQLBridgeUrl" value="$TV_URL/Stubs/ESDUSQLBridgeService.asmx" />
+  <add key="UnitConverterUrl" value="$TV_URL/Stubs/UnitConverterService.asmx" />
+  <add key="MetricConverterUrl" value="$TV_URL/Stubs/MetricConverterService.asmx" />
 </appSettings>
 CONF
+cp "$WEB/TelveVex/settings.config" "$WEB/Crawler/settings.config"
 [ -x "$ROOT/scripts/nlpdata.sh" ] && [ ! -f "$RUN/data/classlibs/NLP/lex.dat" ] && "$ROOT/scripts/nlpdata.sh" "$RUN/data/classlibs/" "$RUN/data/xml/"
 
 # host and web server
-fastcgi-mono-server4 /applications=/TelveVex:"$WEB/TelveVex/" /socket=tcp:127.0.0.1:"$TV_FCGI_PORT" \
+fastcgi-mono-server4 /applications=/TelveVex:"$WEB/TelveVex/",/Crawler:"$WEB/Crawler/",/Stubs:"$WEB/Stubs/" /socket=tcp:127.0.0.1:"$TV_FCGI_PORT" \
   >"$RUN/host.log" 2>&1 &
 echo $! > "$RUN/host.pid"
 sed -e "s#@WEB@#$WEB#g; s#@RUN@#$RUN/nginx#g; s#@PORT@#$TV_PORT#g; s#@FCGI@#$TV_FCGI_PORT#g" \

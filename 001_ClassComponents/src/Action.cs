@@ -13,7 +13,11 @@ namespace ClassComponents
 		/// </summary>
 		Synonym, 
 		Hypernym,
-		Gloss
+		Gloss,
+		// Other spellings that the pages and libraries use for the same three members.
+		SYNONYM = Synonym, synonym = Synonym, SynonymExpansion = Synonym,
+		HYPERNYM = Hypernym, hypernym = Hypernym, HypernymExpansion = Hypernym,
+		GLOSS = Gloss, gloss = Gloss, definition = Gloss, GlossExpansion = Gloss
 	};
 
 	/// <summary>
@@ -24,7 +28,12 @@ namespace ClassComponents
 		Noun, 
 		Verb, 
 		Adjective, 
-		Adverb		
+		Adverb,
+		// Other spellings that the pages and libraries use for the same four members.
+		NOUN = Noun, noun = Noun,
+		VERB = Verb, verb = Verb,
+		ADJECTIVE = Adjective, adjective = Adjective, Adj = Adjective, adj = Adjective,
+		ADVERB = Adverb, adverb = Adverb, Adv = Adverb, adv = Adverb
 	};
 
 	/// <summary>
@@ -37,7 +46,13 @@ namespace ClassComponents
 		UDDI,
 		ebXML,
 		Pattern,
-		Faceted_Local 
+		Faceted_Local,
+		// The registries as the query pages, the query service proxy and QueryPreparation name
+		// them; spellings of the same registry share its value.
+		SECSE, SECSE_LOCAL, ESD, All_Registries, TaxonomyServer, INITIAL, LocalMockQueryRegistry,
+		SeCSEInternal = SECSE, SeCSEServiceRegistry = SECSE,
+		SeCSELocalFederation = SECSE_LOCAL, SeCSE_Federation_Local = SECSE_LOCAL, SeCSEServiceRegistrySe = SECSE_LOCAL, LocalQueryRegistry = SECSE_LOCAL,
+		Pattern_Catalogue = Pattern, PatternRegistry = Pattern
 	};
 
 	/// <summary>

@@ -13,6 +13,8 @@ using System.Web.UI.HtmlControls;
 		private string domainName;
 		private System.Collections.ArrayList systemName=new System.Collections.ArrayList();
 		private System.Collections.ArrayList other=new System.Collections.ArrayList();
+		private string systemNameText;
+		private string otherText;
 		public SystemTermListComp()
 		{
 		}
@@ -31,6 +33,14 @@ using System.Web.UI.HtmlControls;
 		public System.Collections.ArrayList Other{
 			get { return other;}
 			set { other=value;}
+		}
+		public string SystemNameText{
+			get { return systemNameText;}
+			set { systemNameText=value;}
+		}
+		public string OtherText{
+			get { return otherText;}
+			set { otherText=value;}
 		}
 	}
 }

@@ -21,6 +21,16 @@ using System.Web.UI.HtmlControls;
 		private System.Collections.ArrayList failedEnd= new System.Collections.ArrayList();
 		private System.Collections.ArrayList trigger=new System.Collections.ArrayList();
 		private System.Collections.ArrayList other = new System.Collections.ArrayList();
+		private string useCaseNameText;
+		private string precisText;
+		private string problemStmtText;
+		private string assumptionsText;
+		private string preconditionsText;
+		private string successEndText;
+		private string failedEndText;
+		private string triggerText;
+		private string otherText;
+		private System.Collections.ArrayList actorsText = new System.Collections.ArrayList();
 		
 		public UseCaseTermListComp() {	}
 		public int UseCaseID{
@@ -70,6 +80,46 @@ using System.Web.UI.HtmlControls;
 		public System.Collections.ArrayList Other{
 			get { return other;}
 			set { other=value;}
+		}
+		public string UseCaseNameText{
+			get { return useCaseNameText;}
+			set { useCaseNameText=value;}
+		}
+		public string PrecisText{
+			get { return precisText;}
+			set { precisText=value;}
+		}
+		public string ProblemStmtText{
+			get { return problemStmtText;}
+			set { problemStmtText=value;}
+		}
+		public string AssumptionsText{
+			get { return assumptionsText;}
+			set { assumptionsText=value;}
+		}
+		public string PreconditionsText{
+			get { return preconditionsText;}
+			set { preconditionsText=value;}
+		}
+		public string SuccessEndText{
+			get { return successEndText;}
+			set { successEndText=value;}
+		}
+		public string FailedEndText{
+			get { return failedEndText;}
+			set { failedEndText=value;}
+		}
+		public string TriggerText{
+			get { return triggerText;}
+			set { triggerText=value;}
+		}
+		public string OtherText{
+			get { return otherText;}
+			set { otherText=value;}
+		}
+		public System.Collections.ArrayList ActorsText{
+			get { return actorsText;}
+			set { actorsText=value;}
 		}
 	}
 }

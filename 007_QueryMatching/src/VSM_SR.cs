@@ -1332,8 +1332,8 @@ namespace QueryMatching
 
             // Further cleanup passes over the detailed file, keyed by ServiceId and then
             // ServiceName, run after the scores are written and before sorting.
-            int numbServicesTemp = ndm.ProcessFile("\\Detailed\\" + xmlPath, "ServiceId");
-            int numbServerTemp2 = ndm.ProcessFile("\\Detailed\\" + xmlPath, "ServiceName");
+            int numbServicesTemp = ndm.ProcessFile("\\Detailed\\" + xmlPath, "ServiceId", null, null, null);
+            int numbServerTemp2 = ndm.ProcessFile("\\Detailed\\" + xmlPath, "ServiceName", null, null, null);
             xw.TransformXmlToSortedXml("Basic");
             xw.FilterResults(maxResults, "Basic");
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Xml;
+using ClassComponents;
 
 namespace QueryMatching
 {

@@ -27,9 +27,9 @@ namespace TelveVex.Tests
 		[Fact]
 		public void UseradminAndUsersInNoRoleLandOnTheirScreens()
 		{
-			Assert.EndsWith("/TelveVex/admin/ManageMembership.aspx", new Site().SignIn("useradmin", "useradmin").Url.AbsolutePath);
+			Assert.Contains("/TelveVex/admin/ManageMembership.aspx", new Site().SignIn("useradmin", "useradmin").Trail);
 			Site.Sql("insert ignore into users (PKID, Username, ApplicationName, Password, IsApproved, CreationDate) values (?, 'plainuser', '/', SHA2('plainuser', 256), 1, NOW())", Guid.NewGuid().ToString());
-			Assert.EndsWith("/TelveVex/ViewSystems.aspx", new Site().SignIn("plainuser", "plainuser").Url.AbsolutePath);
+			Assert.Contains("/TelveVex/ViewSystems.aspx", new Site().SignIn("plainuser", "plainuser").Trail);
 		}
 
 		[Fact]

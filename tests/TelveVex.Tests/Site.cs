@@ -15,6 +15,7 @@ namespace TelveVex.Tests
 		public static readonly string Root = (Environment.GetEnvironmentVariable("TV_URL") ?? "http://127.0.0.1:8480") + "/TelveVex/";
 		readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false });
 		public Uri Url;
+		public readonly List<string> Trail = new List<string>();   // the paths that the last request went through
 		public string Html;
 
 		public Site Get(string path) { return Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url ?? new Uri(Root), path))); }
@@ -38,9 +39,12 @@ namespace TelveVex.Tests
 		{
 			HttpResponseMessage r = http.SendAsync(request).Result;
 			Url = request.RequestUri;
+			Trail.Clear();
+			Trail.Add(Url.AbsolutePath);
 			for (int i = 0; i < 10 && (int)r.StatusCode / 100 == 3; i++)
 			{
 				Url = new Uri(Url, r.Headers.Location);
+				Trail.Add(Url.AbsolutePath);
 				r = http.GetAsync(Url).Result;
 			}
 			Html = r.Content.ReadAsStringAsync().Result;

@@ -8,6 +8,7 @@ namespace LocalQueryService_
     using System;
     using System.Runtime.CompilerServices;
     using System.Xml.Serialization;
+    using Crawler;
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
     [DebuggerStepThroughAttribute()]

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.Odbc;
 
 using ClassComponents;
+using Action = ClassComponents.Action;
 
 namespace DBSelectQueryPreparation_{
     /// <summary>

@@ -372,7 +372,6 @@ namespace QueryPreparation
 
                 functReqsComp.Add(functReq);
 
-                i++;
             }
 
 
@@ -397,7 +396,6 @@ namespace QueryPreparation
 
                 nonFunctReqsComp.Add(nonFunctReq);
 
-                i = i +2;
             }
 
 

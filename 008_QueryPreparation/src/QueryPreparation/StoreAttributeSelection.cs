@@ -16,6 +16,7 @@ using WSD;
 using QueryExpansion;
 using DBSelectQueryPreparation_;
 using ClassComponents;
+using DBSelect = DBSelectQueryPreparation_.DBSelect;
 
 
 namespace QueryPreparation

@@ -12,7 +12,6 @@ namespace Request {
 	using skmDataGrid;
 
 	using ClassComponents;
-	using IAntique;
 
 	using NLP;
 	using XMLProc;

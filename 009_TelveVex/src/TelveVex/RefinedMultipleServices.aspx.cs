@@ -10,7 +10,6 @@ namespace TelveVex
 	using System.Xml;
 	using System.Web.Security;
 	using ClassComponents;
-	using IAntique;
 	using XMLProc;
 	using DBInsert_;
 	using DBDelete_;

@@ -13,7 +13,6 @@ using System.Xml;
 using ClassComponents;
 using QueryMatching;
 using System.Data.SqlClient;
-using IAntique;
 using NLP;
 using WordNet;
 using QueryExpansion;

@@ -11,7 +11,6 @@ using QueryExpansion;
 using WordsMatching;
 using WSD;
 using WordNet;
-using IAntique;
 using System.Web.UI.WebControls;
 using XMLProc;
 using System.Xml;
