@@ -58,12 +58,12 @@ CREATE TABLE registry (RegistryID INT PRIMARY KEY, RegistryType VARCHAR(255), Re
 CREATE TABLE registryproperty (PropertyID INT PRIMARY KEY, RegistryID INT, PropertyName VARCHAR(255), PropertyValue VARCHAR(255));
 
 -- Crawler
-CREATE TABLE crawler_rules (RuleID INT PRIMARY KEY, Name VARCHAR(255), Facet VARCHAR(255), Path VARCHAR(255), TypeOfRule INT,
+CREATE TABLE crawler_rules (RuleID INT AUTO_INCREMENT PRIMARY KEY, Name VARCHAR(255), Facet VARCHAR(255), Path VARCHAR(255), TypeOfRule INT,
   Operator VARCHAR(255), Value1 VARCHAR(255), Value2 VARCHAR(255), Multiple TINYINT(1) DEFAULT 0, MultiIdentifier INT DEFAULT 0,
   Active TINYINT(1) DEFAULT 1, Weight DOUBLE DEFAULT 0);
 CREATE TABLE crawler_mapping (RuleID INT, ClassID INT, HowItAffects TINYINT);
 CREATE TABLE crawler_services (ServiceID INT PRIMARY KEY, Name VARCHAR(255), ID VARCHAR(255), Filename VARCHAR(255), Dateupdated VARCHAR(255));
-CREATE TABLE crawler_taxonomy (ClassID INT PRIMARY KEY, Class VARCHAR(255), Notes TEXT, MinScore DOUBLE DEFAULT 0, MaxScore DOUBLE DEFAULT 0);
+CREATE TABLE crawler_taxonomy (ClassID INT AUTO_INCREMENT PRIMARY KEY, Class VARCHAR(255), Notes TEXT, MinScore DOUBLE DEFAULT 0, MaxScore DOUBLE DEFAULT 0);
 CREATE TABLE crawler_weighting (ClassID INT, ServiceID INT, WeightNormalized DOUBLE, Formula TEXT);
 
 -- Users (connection "useradmin"): membership, roles, and the links of users to domains, systems, use cases and project managers

@@ -4,6 +4,11 @@
 set -euo pipefail
 source "$(dirname "$0")/env.sh"
 mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases" "$WEB/Crawler" "$WEB/Stubs"
+# the folders under XmlFilePath that the code writes and reads
+for d in MatchedPatterns/Basic MatchedPatterns/Detailed MatchedPatterns/Refined MatchedServices/Basic MatchedServices/Detailed/Antique \
+         MatchedServices/ESDResults MatchedServices/Refined Query/Antique RevisedServiceRequest ServiceRequest/IStar UseCase; do
+  mkdir -p "$RUN/data/xml/$d"
+done
 [ -f "$WEB/TelveVex/bin/TelveVex.dll" ] || dotnet build "$ROOT/TelveVex.slnx" -nologo -v q
 
 # database
@@ -36,6 +41,7 @@ cat > "$WEB/TelveVex/settings.config" <<CONF
 </appSettings>
 CONF
 cp "$WEB/TelveVex/settings.config" "$WEB/Crawler/settings.config"
+cp "$ROOT/data/SampleServices.xml" "$ROOT/data/MatchedServices.xml" "$RUN/data/xml/"
 [ -x "$ROOT/scripts/nlpdata.sh" ] && [ ! -f "$RUN/data/classlibs/NLP/lex.dat" ] && "$ROOT/scripts/nlpdata.sh" "$RUN/data/classlibs/" "$RUN/data/xml/"
 
 # host and web server

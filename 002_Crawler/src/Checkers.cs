@@ -6,6 +6,7 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Globalization;
 using System.IO;
+using ClassComponents;
 using CultureInfo = System.Globalization.CultureInfo;
 
 namespace Crawler
@@ -112,14 +113,14 @@ namespace Crawler
         /// <returns></returns>
         static internal bool CheckExistence(XPathNodeIterator node, Rule rule)
         {
-            // With no matching node the result is false even for operator "No", so absence alone
+            // With no matching node the result is false even for Value1 "No", so absence alone
             // never satisfies this check.
             if (node.MoveNext())
             {
                 // A node named "Root" stands for absence: "Yes" passes on any other name, "No"
                 // only on Root.
-                if ((node.Current.Name != "Root" && rule.Operator == "Yes") ||
-                    (node.Current.Name == "Root" && rule.Operator == "No"))
+                if ((node.Current.Name != "Root" && rule.Value1 == "Yes") ||
+                    (node.Current.Name == "Root" && rule.Value1 == "No"))
                     return true;
                 else
                     return false;
@@ -140,7 +141,7 @@ namespace Crawler
             {
                 // Keywords are one per line; splitting on CR and LF with empty entries removed
                 // copes with CRLF and LF line ends.
-                string[] keywords = rule.Value1.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                string[] keywords = rule.Value1.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // Any operator other than "match all words" is treated as match any word.
                 if (rule.Operator == "match all words")

@@ -9,6 +9,8 @@ using System.Web.UI.HtmlControls;
 using System.Xml.XPath;
 using System.Threading;
 using Crawler;
+using ClassComponents;
+using LocalQueryService_;
 
 namespace Crawler
 {

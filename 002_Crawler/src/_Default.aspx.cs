@@ -18,7 +18,7 @@ namespace Crawler
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            Crawler.CrawlerAPI myC = new Crawler.CrawlerAPI();
+            ClassComponents.CrawlerAPI myC = new ClassComponents.CrawlerAPI();
 
             // Appending an empty string turns the returned value into text for the label, whatever
             // its numeric type.

@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using IAntique.RequestXmlSerialized;
 using IAntique.ResponseDetailedXmlSerialized;
 using QueryMatching;
+using XMLProc;
 
 public class DisplayAntiqueResponse : System.Web.UI.Page
 {

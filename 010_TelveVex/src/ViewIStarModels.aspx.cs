@@ -138,7 +138,7 @@ public class ViewIStarModels : System.Web.UI.Page
         // The cell text is placed unencoded in the query string. Passing false stops Redirect from
         // ending the response early.
         Response.Redirect("PreRequest/StartIStarForm.aspx?triggerForPreEddie=" + Session["TriggerForPreEddie"].ToString() +
-             "&iStarFileName=" + Cache["IStarFileName"].ToString() + "&username=" + Cache["Username"].ToString() +
+             "&iStarFileName=" + Cache["IStarFileName"].ToString() + "&username=" + User.Identity.Name +
              "&domName=" + Session["DomainName"].ToString() + "&sysName=" + Session["SystemName"].ToString(), false);
     }
 }

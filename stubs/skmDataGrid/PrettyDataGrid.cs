@@ -26,7 +26,8 @@ namespace skmDataGrid
             if (RowSelectionEnabled)
                 foreach (DataGridItem item in Items)
                 {
-                    item.Attributes["onclick"] = Page.ClientScript.GetPostBackClientHyperlink(this, item.ItemIndex.ToString(), true);
+                    item.Attributes["onclick"] = "var t = (event.target || event.srcElement).tagName; if (t != 'A' && t != 'INPUT' && t != 'SELECT') "
+                        + Page.ClientScript.GetPostBackClientHyperlink(this, item.ItemIndex.ToString(), true);
                     item.Style["cursor"] = "pointer";
                 }
             base.Render(writer);

@@ -3,6 +3,10 @@ namespace Crawler.DBSelect_
     using System;
     using System.ComponentModel;
     using System.Data;
+    // Inside namespace Crawler the name Crawler means the class Crawler.Crawler, and System.Data has a Rule too.
+    using Crawler = global::Crawler;
+    using Rule = global::Crawler.Rule;
+    using ClassComponents;
 
     /// <summary>
     /// Builds rules, services, classes and mappings from SQL queries through CDataService.

@@ -218,7 +218,7 @@ namespace DBDelete_
             DataSet dset = new DataSet();
             string str;
 
-            str = "delete userindomain.* from userindomain where DomainName =" + SQLStringVar(domName);
+            str = "delete userindomain.* from userindomain where DomName =" + SQLStringVar(domName);
 
             try
             {
@@ -262,7 +262,7 @@ namespace DBDelete_
             DataSet dset = new DataSet();
             string str;
 
-            str = "delete userinsystem.* from userinsystem where SystemName =" + SQLStringVar(sysName);
+            str = "delete userinsystem.* from userinsystem where SysName =" + SQLStringVar(sysName);
 
             try
             {
@@ -307,7 +307,7 @@ namespace DBDelete_
             DataSet dset = new DataSet();
             string str;
 
-            str = "delete userinusecase.* from userinusecase where UCName =" + SQLStringVar(ucName);
+            str = "delete userinusecase.* from userinusecase where UseCaseName =" + SQLStringVar(ucName);
 
             try
             {

@@ -337,7 +337,7 @@ namespace DBInsert_ {
 
             DataSet result = new DataSet();
             string sql;
-            sql = "insert into usecase(UseCaseID, DomainName, Trigger, Preconditions, SuccessEnd, FailedEnd, SysID, DateCreated) values(" +
+            sql = "insert into usecase(UseCaseID, DomainName, `Trigger`, Preconditions, SuccessEnd, FailedEnd, SysID, DateCreated) values(" +
                 useCase.UseCaseID + ", " + SQLStringVar(useCase.DomainName) + ", " + SQLStringVar(useCase.Trigger) + ", " +
                 SQLStringVar(useCase.Preconditions) + ", " + SQLStringVar(useCase.SuccessEnd) + ", " + SQLStringVar(useCase.FailedEnd) +
                 ", " + useCase.SysID + ",  NOW() )";
@@ -757,7 +757,7 @@ namespace DBInsert_ {
 
             DataSet result = new DataSet();
             string sql;
-            sql = "insert into mfitcriteria(Characteristic, CharSpecification, Dimension, Description, MaxValue, MinValue, PeriodOfTime, Unit, PUnit, Criteria, Test, Context, RequirementID)" +
+            sql = "insert into mfitcriteria(Characteristic, CharSpecification, Dimension, Description, `MaxValue`, MinValue, PeriodOfTime, Unit, PUnit, Criteria, Test, Context, RequirementID)" +
                 " values(" + SQLStringVar(mf.Characteristic) + ", " + SQLStringVarLite(mf.CharSpecification) + ", " + SQLStringVarLite(mf.Dimension)
                 + ", " + SQLStringVarLite(mf.Description) + ", " + SQLStringVarLite(mf.MaxValue) + ", " + SQLStringVarLite(mf.MinValue) + ", " +
                 SQLStringVarLite(mf.PeriodOfTime) + ",  " + SQLStringVarLite(mf.Unit) + ", " + SQLStringVarLite(mf.PUnit) + ", " +

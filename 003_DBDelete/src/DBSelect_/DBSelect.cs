@@ -2088,7 +2088,7 @@ namespace DBSelect_
         public String GetMaxValue(mFitCriteria mfc)
         {
             DataSet dsResult = new DataSet();
-            string sql = "SELECT MaxValue  FROM mfclookup WHERE Characteristic =" + SQLStringVar(mfc.Characteristic) + " and Dimension=" + SQLStringVar(mfc.Dimension) + " and ReqType=" + SQLStringVar(mfc.ReqType);
+            string sql = "SELECT `MaxValue`  FROM mfclookup WHERE Characteristic =" + SQLStringVar(mfc.Characteristic) + " and Dimension=" + SQLStringVar(mfc.Dimension) + " and ReqType=" + SQLStringVar(mfc.ReqType);
             try
             {
                 dsResult = objData.SelectSqlData(sql,"mfclookup");

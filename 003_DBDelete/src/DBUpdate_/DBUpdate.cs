@@ -119,7 +119,7 @@ namespace DBUpdate_
 		{
 			string result ="";
 			DataSet dsCount = new DataSet();
-			string strSQL ="update userinusecase set UCName = "
+			string strSQL ="update userinusecase set UseCaseName = "
 				+ SQLStringVar(ucName) + " where UserID = " + SQLStringVar(userID) 
 				+ " and UCID = " + ucID;
 			try
@@ -417,7 +417,7 @@ namespace DBUpdate_
 				+ "CharSpecification = "+ SQLStringVar(mfc.CharSpecification)+ ", "
 				+ "Dimension=" + SQLStringVar(mfc.Dimension)+ ", "
 				+ "Description = " + SQLStringVar(mfc.Description)+ ", "
-				+ "MaxValue = " + SQLStringVar(mfc.MaxValue)+ ", "
+				+ "`MaxValue` = " + SQLStringVar(mfc.MaxValue)+ ", "
 				+ "Unit = " + SQLStringVar(mfc.Unit)+ ", "
 				+ "MinValue = " + SQLStringVar(mfc.MinValue)+ ", "
 				+ "PeriodOfTime = " + SQLStringVar(mfc.PeriodOfTime)+ ", "

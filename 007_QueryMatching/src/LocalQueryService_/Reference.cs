@@ -41,10 +41,8 @@ namespace LocalQueryService_
         /// <remarks/>
         public QueryService(ClassComponents.RegistryType serviceRegistryType) 
         {
-            if ((((System.Object)(serviceRegistryType)).Equals((System.Object)(ClassComponents.RegistryType.LocalMockQueryRegistry))) || (((System.Object)(serviceRegistryType)).Equals((System.Object)(ClassComponents.RegistryType.LocalQueryRegistry))))
-                this.Url = "http://localhost:8080/exist/services/Query";
-            else
-                this.Url = "http://registry.example/ServiceRegistry/services/ServiceRegistry";
+            // every registry type is served by the registry whose URL the settings give
+            this.Url = ClassComponents.SettingsTool.GetSetting("QueryServiceUrl");
         }
 
         /// <remarks/>

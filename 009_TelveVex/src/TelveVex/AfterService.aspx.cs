@@ -27,7 +27,7 @@ namespace TelveVex
 		}
 
 		/// <summary>
-		/// The compared value is a constant, so the cache entry is always written before the popup
+		/// The compared value is a constant, so the session entry is always written before the popup
 		/// closes.
 		/// </summary>
 		protected void OkButton_Click(object sender, System.EventArgs e)
@@ -35,10 +35,10 @@ namespace TelveVex
 			string successPattern = "Success";
 
 			if(successPattern == "Success")
-				Cache["PatternSuccess"] = successPattern;
+				Session["PatternSuccess"] = successPattern;
 
 			Response.Write("<script language = javascript>");
-			// Reloads the opener on the query construction page so it can pick up the cached
+			// Reloads the opener on the query construction page so it can pick up the stored
 			// pattern, then closes this popup.
 			Response.Write("window.opener.location.href='ConstructQueryUC.aspx?section_ID=16&module_ID=64';");
 			Response.Write("window.close()</script>");

@@ -3,6 +3,7 @@ namespace TelveVex
 	using System;
 	using System.Data;
 	using System.Web;
+	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 

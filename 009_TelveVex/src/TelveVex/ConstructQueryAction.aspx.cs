@@ -25,6 +25,7 @@ namespace TelveVex
     using DBInsert_;
     using DBDelete_;
     using Request.ESDUSQLBridge;
+    using DBSelect = DBSelect_.DBSelect;
 
 
     public partial class ConstructQueryAction : System.Web.UI.Page
@@ -258,7 +259,7 @@ namespace TelveVex
             }
             else
             {
-                decomposeOrNot = bool.Parse(Session["DecomposeOrNot"].ToString());
+                decomposeOrNot = Convert.ToBoolean(Session["DecomposeOrNot"]);
                 DecomposeCheckBox.Checked = decomposeOrNot;
             }
 		}
@@ -525,7 +526,7 @@ namespace TelveVex
                     //From the XML write a document
                     string detailedResultsFilePath = ClassComponents.SettingsTool.GetSetting("XmlFilePath") + @"MatchedServices\Detailed\" + "MatchedServices_" + fileRef;
 
-                    FileStream fileStream = new FileStream(detailedResultsFilePath, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite);
+                    FileStream fileStream = new FileStream(detailedResultsFilePath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                     StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.ASCII);
                     streamWriter.Write(serviceResult);
                     streamWriter.Flush();

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using DBSelect_;
 using DBUpdate_;
 using DBInsert_;
+using DBSelect = DBSelect_.DBSelect;
 
 namespace TelveVex
 {

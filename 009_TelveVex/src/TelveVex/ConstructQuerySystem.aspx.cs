@@ -25,6 +25,9 @@ using WSD;
 using QueryExpansion;
 using Request.ESDUSQLBridge;
 using XMLProc.ESDQuerySerialized;
+using DBSelect = DBSelect_.DBSelect;
+using DBInsert = DBInsert_.DBInsert;
+using Query = XMLProc.ESDQuerySerialized.Query;
 
 namespace TelveVex
 {
@@ -380,7 +383,7 @@ namespace TelveVex
             }
             else
             {
-                decomposeOrNot = Boolean.Parse(Session["DecomposeOrNot"].ToString());
+                decomposeOrNot = Convert.ToBoolean(Session["DecomposeOrNot"]);
                 DecomposeCheckBox.Checked = decomposeOrNot;
             }
         }

@@ -24,6 +24,8 @@ using WSD;
 using WordNet;
 using WordsMatching;
 using skmDataGrid;
+using DBSelect = DBSelect_.DBSelect;
+using DBInsert = DBInsert_.DBInsert;
 
 namespace TelveVex
 {
@@ -278,7 +280,7 @@ namespace TelveVex
             }
             else
             {
-                decomposeOrNot = bool.Parse(Session["DecomposeOrNot"].ToString());
+                decomposeOrNot = Convert.ToBoolean(Session["DecomposeOrNot"]);
 
                 DecomposeCheckBox.Checked = decomposeOrNot;
             }
@@ -695,7 +697,7 @@ namespace TelveVex
                     string xml = service.executeQuery(fileContent);
 
                     string path = SettingsTool.GetSetting("XmlFilePath") + @"MatchedServices\Detailed\" + "MatchedServices_" + fileRef;
-                    FileStream fr = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite);
+                    FileStream fr = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                     StreamWriter sw = new StreamWriter(fr, Encoding.ASCII);
 
                     sw.Write(xml);
@@ -2107,12 +2109,6 @@ namespace TelveVex
                     }
                 }
             }
-        }
-
-        private void Button1_Click(object sender, EventArgs e)
-        {
-            AccessRegistry ar = new AccessRegistry("/db/test2");
-            ar.StoreResultsInCollection("MatchedServices_234.xml");
         }
 
         private void GetRevisedServiceRequestFromXml(string fileRef)

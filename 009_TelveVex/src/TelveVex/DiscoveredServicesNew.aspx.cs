@@ -68,7 +68,7 @@ namespace TelveVex
             ServiceDataGrid.DataBind();
         }
 
-        private void ServiceDataGrid_ServiceMatchingCommand(object source, DataGridCommandEventArgs e)
+        protected void ServiceDataGrid_ServiceMatchingCommand(object source, DataGridCommandEventArgs e)
         {
             try
             {

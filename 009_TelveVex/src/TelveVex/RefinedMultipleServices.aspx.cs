@@ -291,7 +291,7 @@ namespace TelveVex
 		}
 		#endregion
 
-		private void ServiceDataGrid_ServiceMatchingCommand(object source, DataGridCommandEventArgs e)
+		protected void ServiceDataGrid_ServiceMatchingCommand(object source, DataGridCommandEventArgs e)
 		{
 			try
 			{

@@ -179,7 +179,7 @@ namespace TelveVex
 			Response.Write("<script language = Javascript>var win=window.close();</script>");
 		}
 
-		private void PatternDataGrid_PatternMatchingCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
+		protected void PatternDataGrid_PatternMatchingCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			try
 			{

@@ -143,7 +143,7 @@ namespace TelveVex
         /// <summary>
         /// On "Select", stores the service and query in the session and moves to the detail page.
         /// </summary>
-        private void ServiceDataGrid_ServiceMatchingCommand(object source, DataGridCommandEventArgs e)
+        protected void ServiceDataGrid_ServiceMatchingCommand(object source, DataGridCommandEventArgs e)
         {
             try
             {

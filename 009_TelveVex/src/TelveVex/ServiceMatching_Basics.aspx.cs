@@ -147,7 +147,7 @@ namespace TelveVex
 		{
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('TermsMatching.aspx','big','width=670,height=425,resizable=yes','true');</script>");
 			thissuccEnd = true;
-			Session["succEndClick"] = thissuccEnd;
+			Session["succEndClicked"] = thissuccEnd;
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["ucNameClicked"] != null) Session.Remove("ucNameClicked");
 			if(Session["actorClicked"] != null) Session.Remove("actorClicked");
@@ -162,7 +162,7 @@ namespace TelveVex
 		{
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('TermsMatching.aspx','big','width=670,height=425,resizable=yes','true');</script>");
 			preC = true;
-			Session["preCClick"] = preC; 
+			Session["preCClicked"] = preC; 
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["ucNameClicked"] != null) Session.Remove("ucNameClicked"); 
 			if(Session["actorClicked"] != null) Session.Remove("actorClicked");
@@ -177,7 +177,7 @@ namespace TelveVex
 		{
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('TermsMatching.aspx','big','width=670,height=425,resizable=yes','true');</script>");
 			assumpUC = true;
-			Session["assumpUCClick"] = assumpUC;
+			Session["assumpUCClicked"] = assumpUC;
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["ucNameClicked"] != null) Session.Remove("ucNameClicked"); 
 			if(Session["actorClicked"] != null) Session.Remove("actorClicked");
@@ -192,7 +192,7 @@ namespace TelveVex
 		{
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('TermsMatching.aspx','big','width=670,height=425,resizable=yes','true');</script>");
 			thisprobS = true;
-			Session["proSClick"] = thisprobS; 
+			Session["probSClicked"] = thisprobS; 
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["ucNameClicked"] != null) Session.Remove("ucNameClicked"); 
 			if(Session["actorClicked"] != null) Session.Remove("actorClicked");
@@ -207,10 +207,10 @@ namespace TelveVex
 		{
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('TermsMatching.aspx','big','width=670,height=425,resizable=yes','true');</script>");
 			thisactor = true;
-			Session["actorClick"] = thisactor; 
+			Session["actorClicked"] = thisactor; 
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["ucNameClicked"] != null) Session.Remove("ucNameClicked"); 
-			if(Session["proSClicked"] != null) Session.Remove("proSClicked");
+			if(Session["probSClicked"] != null) Session.Remove("probSClicked");
 			if(Session["precisClicked"] != null) Session.Remove("precisClicked");
 			if(Session["assumpUCClicked"] != null) Session.Remove("assumpUCClicked");
 			if(Session["preCClicked"] != null) Session.Remove("preCClicked");
@@ -225,7 +225,7 @@ namespace TelveVex
 			Session["precisClicked"] = thisprecis; 
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["ucNameClicked"] != null) Session.Remove("ucNameClicked"); 
-			if(Session["proSClicked"] != null) Session.Remove("proSClicked");
+			if(Session["probSClicked"] != null) Session.Remove("probSClicked");
 			if(Session["actorClicked"] != null) Session.Remove("actorClicked");
 			if(Session["assumpUCClicked"] != null) Session.Remove("assumpUCClicked");
 			if(Session["preCClicked"] != null) Session.Remove("preCClicked");
@@ -241,7 +241,7 @@ namespace TelveVex
 			// Remove session variables of the data fields that were previously clicked.
 			if(Session["precisClicked"] != null) Session.Remove("precisClicked");
 			if(Session["actorClicked"] != null) Session.Remove("actorClicked");
-			if(Session["proSClicked"] != null) Session.Remove("proSClicked");
+			if(Session["probSClicked"] != null) Session.Remove("probSClicked");
 			if(Session["precisClicked"] != null) Session.Remove("precisClicked");
 			if(Session["assumpUCClicked"] != null) Session.Remove("assumpUCClicked");
 			if(Session["preCClicked"] != null) Session.Remove("preCClicked");

@@ -43,7 +43,7 @@ namespace TelveVex
 				ts.SubTabTextCol = colArts;
 				// Subscribed on every request, before events are raised, so tab clicks on
 				// postbacks reach the handler.
-				ts.SelectionChanged += new TabStrip.SelectionChangedEventHandler(ts_SelectionChangedAdd);
+				ts.SelectionChanged += new global::Request.TabStrip.SelectionChangedEventHandler(ts_SelectionChangedAdd);
 			}
 			catch (Exception ex)
 			{
@@ -75,7 +75,7 @@ namespace TelveVex
 
 		}
 
-		private void ts_SelectionChangedAdd(object sender, TabStrip.SelectionChangedEventArgs e)
+		private void ts_SelectionChangedAdd(object sender, global::Request.TabStrip.SelectionChangedEventArgs e)
 		{	
 			int tabNo = e.TabPosition;
 			int subtabNo = e.SubTabPosition;
@@ -113,7 +113,7 @@ namespace TelveVex
 			
 			System.Web.Security.FormsAuthentication.SignOut();
 			// Returns to this page after login again.
-			Response.Redirect("../TelveVex/login.aspx?ReturnUrl=" + Server.UrlEncode(Request.Path));
+			Response.Redirect("../login.aspx?ReturnUrl=" + Server.UrlEncode(Request.Path));
 		}
 
 		private void PreEDDiE_Click(object sender, System.Web.UI.ImageClickEventArgs e)

@@ -60,6 +60,8 @@ namespace TelveVex
 			
 			this.PrettyDataGrid2.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid2_DeleteCommand);
 			this.AReq.Click += new System.Web.UI.ImageClickEventHandler(this.AReq_Click);
+			this.PrettyDataGrid2.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid2_EditCommand);
+			this.BrowseButton.Click += new System.Web.UI.ImageClickEventHandler(this.BrowseButton_Click);
 		}
 		#endregion
 

@@ -482,7 +482,7 @@ namespace TelveVex
 		/// <summary>
 		/// saves first time and updates subsequent details
 		/// </summary>
-		private void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		protected void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			// Page.IsValid reflects the required field validators. Nothing is saved while one of
 			// them fails.
@@ -511,7 +511,7 @@ namespace TelveVex
 							//if successful
 							if(SuccessUpdateActors)
 							{
-								Session["CurrentUCID"] = newUCID;
+								Session["CurrentUCID"] = Session["SelectedUCID"] = newUCID;
 								// Response.Write emits this script ahead of the page markup, so
 								// the result window opens as soon as the response loads.
 								Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('SuccessUC.aspx','big','width=670,height=385,resizable=yes','true');</script>");
@@ -666,7 +666,7 @@ namespace TelveVex
 					DBInsert dbIns = new DBInsert("useradmin");
 
 					newUCID = db.GetUseCase(ucID+1,db.GetSystemID(Session["SystemName"].ToString()));
-					Session["CurrentUCID"] = newUCID;
+					Session["CurrentUCID"] = Session["SelectedUCID"] = newUCID;
 					Session["ExistingUC"]="true";
 					int systemID = db.GetSystemID(Session["SystemName"].ToString());
 
@@ -717,7 +717,7 @@ namespace TelveVex
 					DBInsert idb1 = new DBInsert("useradmin");
 
 					newUCID = db.GetUseCase(ucID+1,db.GetSystemID(Session["SystemName"].ToString()));
-					Session["CurrentUCID"] = newUCID;
+					Session["CurrentUCID"] = Session["SelectedUCID"] = newUCID;
 					Session["ExistingUC"]="true";
 					idb1.InsertUsecaseLinkedToUser(membershipUserIDStr,newUCID,ucName,systemID);
 
@@ -779,7 +779,7 @@ namespace TelveVex
 					{
 					
 						DBInsert idb = new DBInsert();
-						Session["CurrentUCID"] = newUCID;
+						Session["CurrentUCID"] = Session["SelectedUCID"] = newUCID;
 						Session["ExistingUC"]="true";
 						// CurrentUCID and ExistingUC are set here only when the actors are saved
 						// as well.

@@ -295,7 +295,7 @@ namespace TelveVex
                             // Looks up the database ID of the row just inserted by its number
                             // (max+1) and system.
                             ucID = dbselect.GetUseCase((maxUseCaseID + 1), dbselect.GetSystemID(Session["SystemName"].ToString()));
-                            Session["CurrentUCID"] = ucID; //get the use case ID to use to update it with the alternate course of events
+                            Session["CurrentUCID"] = Session["SelectedUCID"] = ucID; //get the use case ID to use to update it with the alternate course of events
 
                             //opens a window giving the user the option of closing the window or modifying the alternate
                             //course of events.
@@ -431,7 +431,7 @@ namespace TelveVex
                     DBInsert dbInsert = new DBInsert();
                     DBInsert dbInsert2 = new DBInsert("useradmin");
                     ucID = dbselect.GetUseCase((maxUseCaseID + 1), dbselect.GetSystemID(Session["SystemName"].ToString()));
-                    Session["CurrentUCID"] = ucID; //get the use case ID to use to update it with the alternate course of events
+                    Session["CurrentUCID"] = Session["SelectedUCID"] = ucID; //get the use case ID to use to update it with the alternate course of events
                     Session["ExistingUC"] = "true";
 
                     int sysID = dbselect.GetSystemID(Session["SystemName"].ToString());

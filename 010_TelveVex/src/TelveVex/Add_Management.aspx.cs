@@ -319,7 +319,7 @@ namespace TelveVex
             return result2;
         }
 
-        private void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+        protected void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
             if (Page.IsValid) //when button is pressed execute validator method
             {
@@ -345,7 +345,7 @@ namespace TelveVex
 
                             // CurrentUCID holds the key returned for the new (ID, system) pair,
                             // which later updates read back.
-                            Session["CurrentUCID"] = dbSelect.GetUseCase(useCaseID + 1, sysID);
+                            Session["CurrentUCID"] = Session["SelectedUCID"] = dbSelect.GetUseCase(useCaseID + 1, sysID);
                         }
                         else
                             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('FailedUC.aspx','big','width=670,height=385,resizable=yes','true');</script>");
@@ -448,7 +448,7 @@ namespace TelveVex
                     int sysID = dbSelect.GetSystemID(systemName);
 
                     useCaseID = dbSelect.GetUseCase(useCaseID + 1, sysID);
-                    Session["CurrentUCID"] = useCaseID;
+                    Session["CurrentUCID"] = Session["SelectedUCID"] = useCaseID;
 
                     //Insert Use case to User
                     dbInsert2.InsertUsecaseLinkedToUser(Membership.GetUser(System.Web.HttpContext.Current.User.Identity.Name).ProviderUserKey.ToString(),

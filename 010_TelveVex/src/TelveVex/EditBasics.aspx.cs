@@ -393,7 +393,7 @@ namespace TelveVex
 				return false;
 		}
 
-		private void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		protected void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			if(Page.IsValid == true)
 			{
@@ -424,12 +424,12 @@ namespace TelveVex
 			}
 		}
 
-		private void Refresh_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		protected void Refresh_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Response.Redirect("EditBasics.aspx");
 		}
 
-		private void Refresh2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		protected void Refresh2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Response.Redirect("EditBasics.aspx");
 		}

@@ -325,7 +325,7 @@ namespace TelveVex
         }
         else
         {
-            updatedUC.UseCaseID = useCaseID;
+            updatedUC.UseCaseID = indUC.UseCaseID;
         }
         
         updatedUC.DomainName =  indUC.DomainName;
@@ -383,7 +383,7 @@ namespace TelveVex
     //===========================================================
     // FUNCTION:	Save2_Click()
     //===========================================================
-    private void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+    protected void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
     {
         if(Page.IsValid)
         {

@@ -45,6 +45,7 @@ namespace TelveVex
         {    
             this.PrettyDataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_DeleteCommand_1);
             this.PrettyDataGrid1.SelectedIndexChanged += new System.EventHandler(this.PrettyDataGrid1_SelectedIndexChanged);
+            this.PrettyDataGrid1.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_EditCommand);
 
             this.Load += new System.EventHandler(this.Page_Load);
         }

@@ -106,8 +106,8 @@ public class ListUsersControl : System.Web.UI.UserControl
 	/// <returns></returns>
 	protected MembershipUserCollection GetUsersForProjectManager(object projectManagerID)
 	{
-	    // Each returned key is resolved through Membership.GetUser, so a linked key with no
-	    // account adds whatever that call returns for it.
+	    // Each returned key is resolved through Membership.GetUser; a linked key whose account
+	    // was deleted is skipped.
 	    DBSelect dbs = new DBSelect("useradmin");
         
         List<object> myList = dbs.GetUsersLinkedToProjectManager(projectManagerID);
@@ -118,7 +118,8 @@ public class ListUsersControl : System.Web.UI.UserControl
         {
 						
 			     MembershipUser user = Membership.GetUser(item);
-			     theCollection.Add(user);
+			     if (user != null)
+			         theCollection.Add(user);
 						
         }
         

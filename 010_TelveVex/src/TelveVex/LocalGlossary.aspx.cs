@@ -46,6 +46,22 @@ namespace TelveVex
         protected Label SavedFailed;
         protected WordNet.ExtractGloss extractGloss = new WordNet.ExtractGloss();
 
+        override protected void OnInit(EventArgs e)
+        {
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        private void InitializeComponent()
+        {
+            this.BtnAddTerm.Click += new ImageClickEventHandler(this.BtnAddTerm_Click);
+            this.BtnAddTermPos.Click += new ImageClickEventHandler(this.BtnAddTermPos_Click);
+            this.BtnAddTermGloss.Click += new ImageClickEventHandler(this.BtnAddTermGloss_Click);
+            this.BtnEditTermGloss.Click += new ImageClickEventHandler(this.BtnEditTermGloss_Click);
+            this.GlossaryDataGrid.EditCommand += new DataGridCommandEventHandler(this.GlossaryDataGrid_EditCommand_1);
+            this.GlossaryDataGrid.DeleteCommand += new DataGridCommandEventHandler(this.GlossaryDataGrid_DeleteCommand_1);
+        }
+
 
         protected void Page_Load(object sender, EventArgs e)
         {

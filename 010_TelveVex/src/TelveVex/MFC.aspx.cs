@@ -21,6 +21,23 @@ namespace TelveVex
 		int intRow = 1;	
 		
 		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+
+		private void InitializeComponent()
+		{
+			this.PrettyDataGrid1.DeleteCommand += new DataGridCommandEventHandler(this.PrettyDataGrid1_DeleteCommand);
+			this.PrettyDataGrid1.EditCommand += new DataGridCommandEventHandler(this.PrettyDataGrid1_EditMFC);
+			this.PrettyDataGrid1.ItemDataBound += new DataGridItemEventHandler(this.PrettyDataGrid1_ItemDataBound);
+			this.PrettyDataGrid1.ItemDataBound += new DataGridItemEventHandler(this.PrettyDataGrid1_ItemDataBound1);
+			this.AddNew.Click += new System.Web.UI.ImageClickEventHandler(this.AddNew_Click);
+			this.EditCriteria.Click += new System.Web.UI.ImageClickEventHandler(this.EditCriteria_Click);
+			this.Cancel.Click += new EventHandler(this.Cancel_Click);
+			this.Submit.Click += new EventHandler(this.Submit_Click);
+		}
 
 		
 		#region Control Declarations
@@ -90,7 +107,7 @@ namespace TelveVex
 			OdbcDataReader mTemp = d.GetAllMeasureNamesDR(rtype);
 			while(mTemp.Read())
 			{
-				mDropDown.Items.Add((string)mTemp["Measure"]); 		
+				mDropDown.Items.Add((string)mTemp["Characteristic"]); 		
 			}
 			mTemp.Close();	
 			
@@ -325,7 +342,7 @@ namespace TelveVex
 		/// <summary>
 		/// Cancels the update of the object
 		/// </summary>
-		private void Cancel_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		private void Cancel_Click(object sender, System.EventArgs e)
 		{
 			// Response.Redirect ends the request, so the flag must be set before it.
 			Session["ReqInserted"]= "true";
@@ -373,7 +390,7 @@ namespace TelveVex
 		/// <summary>
 		/// Return to the requirement page.
 		/// </summary>
-		private void Submit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		private void Submit_Click(object sender, System.EventArgs e)
 		{
 			try
 			{

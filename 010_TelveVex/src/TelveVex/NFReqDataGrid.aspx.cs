@@ -49,6 +49,8 @@ namespace TelveVex {
 			this.PrettyDataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_DeleteCommand);
 			this.PrettyDataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.PrettyDataGrid1_ItemDataBound);
 			this.AddReq.Click += new System.Web.UI.ImageClickEventHandler(this.AddReq_Click);
+			this.PrettyDataGrid1.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_EditCommand);
+			this.BrowseButton.Click += new System.Web.UI.ImageClickEventHandler(this.BrowseButton_Click);
 
 		}
 
@@ -267,7 +269,7 @@ namespace TelveVex {
 		}
 
 		protected void BrowseButton_Click(object sender, System.Web.UI.ImageClickEventArgs e) {
-			Session["ReqExplorerTarget"] = "Action";
+			Session["ReqExplorerTarget"] = "UseCase";
 
 			// The separate window name 'explorer' keeps the browser from replacing an open 'big'
 			// pop-up.

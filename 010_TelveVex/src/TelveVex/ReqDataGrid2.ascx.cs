@@ -239,6 +239,9 @@ namespace TelveVex
             this.dataSet1.Locale = new System.Globalization.CultureInfo("en-GB");
             this.PrettyDataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_DeleteCommand);
             this.AddReq.Click += new System.Web.UI.ImageClickEventHandler(this.AddReq_Click);
+            this.PrettyDataGrid1.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_EditCommand);
+            this.DelReq.Click += new System.Web.UI.ImageClickEventHandler(this.DelReq_Click);
+            this.BrowseButton.Click += new System.Web.UI.ImageClickEventHandler(this.BrowseButton_Click);
             ((System.ComponentModel.ISupportInitialize)(this.dataSet1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataView1)).EndInit();
 

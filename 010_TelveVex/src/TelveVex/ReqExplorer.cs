@@ -79,6 +79,11 @@ namespace TelveVex
 			this.PrettyDataGrid1.ItemDataBound +=new System.Web.UI.WebControls.DataGridItemEventHandler(PrettyDataGrid1_ItemDataBound);
 			this.PrettyDataGrid2.ItemDataBound +=new System.Web.UI.WebControls.DataGridItemEventHandler(PrettyDataGrid1_ItemDataBound);
 			this.PrettyDataGrid3.ItemDataBound +=new System.Web.UI.WebControls.DataGridItemEventHandler(PrettyDataGrid1_ItemDataBound);
+			this.PrettyDataGrid1.EditCommand +=new System.Web.UI.WebControls.DataGridCommandEventHandler(PrettyDataGrid1_EditCommand);
+			this.PrettyDataGrid2.EditCommand +=new System.Web.UI.WebControls.DataGridCommandEventHandler(PrettyDataGrid1_EditCommand);
+			this.PrettyDataGrid3.EditCommand +=new System.Web.UI.WebControls.DataGridCommandEventHandler(PrettyDataGrid1_EditCommand);
+			this.UseCaseList.SelectedIndexChanged +=new System.EventHandler(UseCaseList_SelectedIndexChanged);
+			this.ActionsList.SelectedIndexChanged +=new System.EventHandler(ActionsList_SelectedIndexChanged);
 			
 		}
 		#endregion
@@ -368,17 +373,18 @@ namespace TelveVex
 
 		protected void ImageButtonTemplate_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			Session["reqID"] = ((ImageButton)sender).CommandArgument;
 			if(Session["ReqExplorerTarget"] != null)
 			{
-				if(Session["ReqExplorerTarget"] == "System")
+				if(Session["ReqExplorerTarget"].ToString() == "System")
 				{
 					Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx?ReqExplorerSource=System','templ','width=670,height=425,resizable=yesscrollbars=yes','true');</script>");
 
-				}else if(Session["ReqExplorerTarget"] == "UseCase")
+				}else if(Session["ReqExplorerTarget"].ToString() == "UseCase")
 				{
 					Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx?ReqExplorerSource=UseCase','templ','width=670,height=425,resizable=yesscrollbars=yes','true');</script>");
 
-				}else if(Session["ReqExplorerTarget"] == "Action")
+				}else if(Session["ReqExplorerTarget"].ToString() == "Action")
 				{
 					Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx?ReqExplorerSource=Action','templ','width=670,height=425,resizable=yesscrollbars=yes','true');</script>");
 				}
@@ -404,7 +410,7 @@ namespace TelveVex
 			if(Session["ReqExplorerTarget"] != null)
 			{
 				
-				if(Session["ReqExplorerTarget"] == "System")
+				if(Session["ReqExplorerTarget"].ToString() == "System")
 				{
 					
 
@@ -437,7 +443,7 @@ namespace TelveVex
 				else
 				{
 
-					if(Session["ReqExplorerTarget"] == "UseCase")
+					if(Session["ReqExplorerTarget"].ToString() == "UseCase")
 					{
 						int ucID = 0;
 						ucID = GetUseCaseID();
@@ -451,7 +457,7 @@ namespace TelveVex
 						else if(((ImageButton)sender).ID.Equals("ImageButtonTemplate"))
 							Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx?ReqExplorerSource=UseCase','','width=670,height=425,resizable=yesscrollbars=yes','true');</script>");
 					}
-					else if(Session["ReqExplorerTarget"] == "Action")
+					else if(Session["ReqExplorerTarget"].ToString() == "Action")
 					{
 													
 

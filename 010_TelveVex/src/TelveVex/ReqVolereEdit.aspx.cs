@@ -469,7 +469,7 @@ namespace TelveVex
 			
 			if (Session["ReqExplorerTarget"] != null)
 			{
-				if (Session["ReqExplorerTarget"] == "System")
+				if (Session["ReqExplorerTarget"].ToString() == "System")
 				{
 					if (((ImageButton)sender).ID.Equals("ImageButtonDublicate"))
 					{
@@ -496,7 +496,7 @@ namespace TelveVex
 						RetVal = reqExplTool.TemplateReqToSystem(templateReq, ucSysID); 
 					}
 				}
-				else if(Session["ReqExplorerTarget"] == "UseCase")
+				else if(Session["ReqExplorerTarget"].ToString() == "UseCase")
 				{
 					int ucID = 0;
 					ucID = GetUseCaseID();
@@ -514,7 +514,7 @@ namespace TelveVex
 						RetVal = reqExplTool.TemplateReqToUC(templateReq, ucID, ucSysID); 
 					}
 				}
-				else if(Session["ReqExplorerTarget"] == "Action")
+				else if(Session["ReqExplorerTarget"].ToString() == "Action")
 				{
 					int ucID = 0;
 					ucID = GetUseCaseID();

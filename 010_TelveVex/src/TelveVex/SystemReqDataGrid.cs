@@ -61,6 +61,7 @@ namespace TelveVex
 			PrettyDataGrid1.DeleteCommand +=new System.Web.UI.WebControls.DataGridCommandEventHandler(this.PrettyDataGrid1_DeleteCommand);
 
 			this.AddReq.Click += new System.Web.UI.ImageClickEventHandler(this.AddReq_Click);
+			this.BrowseButton.Click += new System.Web.UI.ImageClickEventHandler(this.BrowseButton_Click);
 		}
 		#endregion
 
@@ -215,7 +216,7 @@ namespace TelveVex
 			BindGrid("RequirementID");			
 		}
 
-		protected void BrowseButton_Click(object sender, System.EventArgs e){
+		protected void BrowseButton_Click(object sender, System.Web.UI.ImageClickEventArgs e){
 		
 				Session["ReqExplorerTarget"] = "System";
 				

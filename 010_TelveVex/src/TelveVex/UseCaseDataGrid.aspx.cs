@@ -175,7 +175,7 @@ namespace TelveVex {
 				int ucId = Convert.ToInt16(e.Item.Cells[2].Text); //This is the id shown to the user
 				int uc_PrimKey = dbSelect.GetUCPrimaryKeyID((int)Convert.ToInt16(Session["SystemID"]), ucId);
 				if(Session["SelectedUCID"] != null) Session.Remove("SelectedUCID");
-				Session["UCID"] = uc_PrimKey; //This is the id actually used in the database
+				Session["UCID"] = Session["SelectedUCID"] = uc_PrimKey; //This is the id actually used in the database
 				if(HttpContext.Current.User.IsInRole("Read & Write (Service Discovery only)") || HttpContext.Current.User.IsInRole("Full Control (Service Discovery only)")) {
 					Session["TriggerForPreEddie"] = "UseCase";
 					if (Session["CurrentUCID"] != null || Session["UCID"] != null) Response.Redirect("PreRequest/StartForm.aspx", false);

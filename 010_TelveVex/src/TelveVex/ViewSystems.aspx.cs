@@ -206,10 +206,10 @@ namespace TelveVex
             string path = GetVirtualPath(HttpContext.Current.Request.PhysicalApplicationPath);
 
             //take off the virtual root name
-            string[] split = {"\\"};
+            string[] split = {"\\", "/"};
             string[] spath = path.Split(split, StringSplitOptions.RemoveEmptyEntries);
 
-            string filePath = string.Empty;
+            string filePath = path.StartsWith("/") ? "/" : string.Empty;
             for (int i = 0; i < spath.Length - 1; i++)
             {
                 filePath = filePath + spath[i].ToString() + "\\";

@@ -482,6 +482,8 @@ namespace TelveVex.Admin
                     // The delete runs before the curUserID check below, so an empty ID would still
                     // run the delete.
                     dbDel.DeleteUserInDomain(curUserID);//note this deletes all info and inserts any new info
+                    dbDel.DeleteUserInSystem(curUserID);
+                    dbDel.DeleteUserInUsecase(curUserID);
 
                     if (curUserID != string.Empty)//This is because this case would be when no user id is selected. The database would not allow for an empty string to be the column value of the userID_senior table because of the foreign key relationship (to entryID)
                     {

@@ -23,7 +23,7 @@ namespace XMLProc.WebServices.QoSUnit {
         
         /// <remarks/>
         public UnitConverterService() {
-            this.Url = "http://qos-converter.example:8080/axis/services/converter";
+            this.Url = ClassComponents.SettingsTool.GetSetting("UnitConverterUrl");
         }
         
         /// <remarks/>

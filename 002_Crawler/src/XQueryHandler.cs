@@ -1,0 +1,52 @@
+using System;
+using System.Text;
+using ClassComponents;
+using LocalQueryService_;
+
+namespace Crawler
+{
+    /// <summary>
+    /// A session with the XML service registry (007's LocalQueryService_.QueryService at the
+    /// QueryServiceUrl setting): connect, run an XQuery, read its results, disconnect.
+    /// </summary>
+    public class XQueryHandler
+    {
+        private QueryService service;
+        private string sessionId;
+
+        /// <param name="registry">A ClassComponents.RegistryType name (the Registry setting)</param>
+        public XQueryHandler(string registry)
+        {
+            service = new QueryService((RegistryType)Enum.Parse(typeof(RegistryType), registry));
+            service.Url = SettingsTool.GetSetting("QueryServiceUrl");
+        }
+
+        public void DBConnect(string user, string password)
+        {
+            sessionId = service.connect(user, password);
+        }
+
+        public static byte[] ConvertStringToByteArray(string s)
+        {
+            return Encoding.UTF8.GetBytes(s);
+        }
+
+        public QueryResponse xquery(byte[] xQuery)
+        {
+            return service.xquery(sessionId, xQuery);
+        }
+
+        /// <summary>
+        /// All hits of the last query, from the first (the registry counts from 1).
+        /// </summary>
+        public string[] RetrieveResults(int hits)
+        {
+            return service.retrieve(sessionId, 1, hits, true, false, "");
+        }
+
+        public void DBDisconnect()
+        {
+            service.disconnect(sessionId);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="TelveVex.DelRequirements" %>
+<html>
+<head><title>Delete requirements</title></head>
+<body></body>
+</html>

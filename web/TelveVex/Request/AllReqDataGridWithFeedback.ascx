@@ -1,0 +1,17 @@
+<%@ Control Language="C#" Inherits="TelveVex.AllReqDataGridFromServices" %>
+<%@ Register TagPrefix="skm" Namespace="skmDataGrid" Assembly="skmDataGrid" %>
+<asp:ImageButton ID="Imagebutton3" runat="server" ImageUrl="../images/blank.png" Visible="false" />
+<asp:Label ID="lblNewReq" runat="server" />
+<asp:ImageButton ID="AddReq" runat="server" ImageUrl="../images/blank.png" AlternateText="Add requirement" CausesValidation="false" />
+<asp:ImageButton ID="DelReq" runat="server" ImageUrl="../images/blank.png" AlternateText="Delete requirements" Visible="false" CausesValidation="false" />
+<skm:PrettyDataGrid ID="PrettyDataGrid1" runat="server" AutoGenerateColumns="false" DataKeyField="RequirementID" OnEditCommand="PrettyDataGrid1_EditCommand">
+  <Columns>
+    <asp:BoundColumn DataField="RequirementID" HeaderText="ID" />
+    <asp:BoundColumn DataField="Description" HeaderText="Description" />
+    <asp:BoundColumn DataField="RType" HeaderText="Type" />
+    <asp:BoundColumn DataField="TypeID" HeaderText="No." />
+    <asp:BoundColumn DataField="Source" HeaderText="Source" />
+    <asp:ButtonColumn CommandName="Edit" Text="edit" />
+    <asp:ButtonColumn CommandName="Delete" Text="delete" />
+  </Columns>
+</skm:PrettyDataGrid>
