@@ -509,6 +509,8 @@ namespace DBDelete_
             try
             {
                 objData.DeleteSQLData(str, true);
+                // the use case's link to the deleted actor goes too, or a new actor taking its ID inherits it
+                objData.InsertSqlData("delete from usecaseconsistsofactors where ActorID = ?", new object[] { actorID }, true);
                 rs = true;
             }
             catch (Exception error)
