@@ -3,7 +3,7 @@
 # and settings, starts the Mono FastCGI host behind nginx, and prints the URL of the login page.
 set -euo pipefail
 source "$(dirname "$0")/env.sh"
-mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases" "$WEB/Crawler" "$WEB/Stubs"
+mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases" "$WEB/Crawler/Services" "$WEB/Stubs"
 # the folders under XmlFilePath that the code writes and reads
 for d in MatchedPatterns/Basic MatchedPatterns/Detailed MatchedPatterns/Refined MatchedServices/Basic MatchedServices/Detailed/Antique \
          MatchedServices/ESDResults MatchedServices/Refined Query/Antique RevisedServiceRequest ServiceRequest/IStar UseCase; do
@@ -40,7 +40,8 @@ cat > "$WEB/TelveVex/settings.config" <<CONF
   <add key="MetricConverterUrl" value="$TV_URL/Stubs/MetricConverterService.asmx" />
 </appSettings>
 CONF
-cp "$WEB/TelveVex/settings.config" "$WEB/Crawler/settings.config"
+# the Crawler site also gets Path, the folder of its registry query and crawled services
+sed "s#</appSettings>#  <add key=\"Path\" value=\"$WEB/Crawler/\" />\n</appSettings>#" "$WEB/TelveVex/settings.config" > "$WEB/Crawler/settings.config"
 cp "$ROOT/data/SampleServices.xml" "$ROOT/data/MatchedServices.xml" "$RUN/data/xml/"
 [ -x "$ROOT/scripts/nlpdata.sh" ] && [ ! -f "$RUN/data/classlibs/NLP/lex.dat" ] && "$ROOT/scripts/nlpdata.sh" "$RUN/data/classlibs/" "$RUN/data/xml/"
 

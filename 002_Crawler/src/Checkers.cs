@@ -140,8 +140,9 @@ namespace Crawler
             if (node.MoveNext())
             {
                 // Keywords are one per line; splitting on CR and LF with empty entries removed
-                // copes with CRLF and LF line ends.
-                string[] keywords = rule.Value1.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                // copes with CRLF and LF line ends (and on the tab that Mono's textarea puts before
+                // the text).
+                string[] keywords = rule.Value1.Split(new char[] { '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // Any operator other than "match all words" is treated as match any word.
                 if (rule.Operator == "match all words")

@@ -351,6 +351,9 @@ namespace Crawler
             DBInsert_.DBInsert dbInsert = new DBInsert_.DBInsert();
             while (Run)
             {
+                // An error of a pass (the registry out of reach, the site unloading during a call)
+                // is logged: thrown on, it would end the host process; the next pass tries again.
+                try {
                 if (InitializeElements())
                 {
                     DBDelete_.DBDelete dbDelete = new DBDelete_.DBDelete();
@@ -405,6 +408,7 @@ namespace Crawler
                         }
                     }
                 }
+                } catch (Exception e) { Console.WriteLine(e.ToString()); }
                 // The loop checks for reloads once a minute, and Run is read only after this
                 // sleep.
                 Thread.Sleep(60000); //60 seconds

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Xml;
 using ClassComponents;
 using LocalQueryService_;
 
@@ -37,11 +38,21 @@ namespace Crawler
         }
 
         /// <summary>
-        /// All hits of the last query, from the first (the registry counts from 1).
+        /// All hits of the last query (the registry counts from 1), each as a pair: the service's
+        /// name "ServiceName_ServiceId" and its description.
         /// </summary>
         public string[] RetrieveResults(int hits)
         {
-            return service.retrieve(sessionId, 1, hits, true, false, "");
+            string[] docs = service.retrieve(sessionId, 1, hits, true, false, "");
+            string[] results = new string[docs.Length * 2];
+            for (int i = 0; i < docs.Length; i++)
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(docs[i]);
+                results[2 * i] = (string)doc.CreateNavigator().Evaluate("concat(/CompleteService/ServiceName, '_', /CompleteService/ServiceId)");
+                results[2 * i + 1] = docs[i];
+            }
+            return results;
         }
 
         public void DBDisconnect()

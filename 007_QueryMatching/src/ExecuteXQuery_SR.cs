@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Reflection;
 using System.Text;
 using System.Xml;
 using ClassComponents;
@@ -9,14 +8,13 @@ using LocalQueryService_;
 namespace QueryMatching
 {
     /// <summary>
-    /// Asks the XML service registry (through LocalQueryService_.QueryService) for the services whose
-    /// description holds any term of the request, and writes them as the candidates of
-    /// MatchedServices\Detailed\fileRef, which VSM_SR then scores and ranks.
+    /// Asks the XML service registry (through LocalQueryService_.QueryService) for its service
+    /// descriptions and writes them as the candidates of MatchedServices\Detailed\fileRef, which
+    /// VSM_SR then scores and ranks.
     /// </summary>
     public class ExecuteXQuery_SR
     {
         protected string fileRef;
-        protected object component;
         protected QueryService service;
         protected string sessionId;
         protected string root = "CompleteService", kind = "Service";
@@ -24,7 +22,6 @@ namespace QueryMatching
         public ExecuteXQuery_SR(string fileRef, object component, string componentType, RegistryType registryType)
         {
             this.fileRef = fileRef;
-            this.component = component;
             service = new QueryService(registryType);
         }
 
@@ -48,17 +45,10 @@ namespace QueryMatching
 
         public void XQueryExecution_Local(ArrayList functReqs, ArrayList nonFunctReqs)
         {
-            ArrayList terms = new ArrayList();
-            CollectTerms(component, terms);
-            CollectTerms(functReqs, terms);
-            CollectTerms(nonFunctReqs, terms);
+            // every description of the registry is a candidate: VSM weighs the terms against all of them
+            string xquery = "/" + root;
 
-            StringBuilder xquery = new StringBuilder("/" + root + "[false()");
-            foreach (string term in terms)
-                xquery.Append(" or contains(translate(., 'ABCDEFGHIJKLMNOPQRSTUVWXYZ', 'abcdefghijklmnopqrstuvwxyz'), '" + term + "')");
-            xquery.Append("]");
-
-            QueryResponse response = service.xquery(sessionId, Encoding.UTF8.GetBytes(xquery.ToString()));
+            QueryResponse response = service.xquery(sessionId, Encoding.UTF8.GetBytes(xquery));
             string[] hits = response.hits > 0 ? service.retrieve(sessionId, 1, response.hits, false, false, "") : new string[0];
 
             XmlDocument doc = new XmlDocument();
@@ -75,24 +65,6 @@ namespace QueryMatching
                 doc.DocumentElement.AppendChild(matched);
             }
             doc.Save(SettingsTool.GetSetting("XmlFilePath") + "Matched" + kind + "s\\Detailed\\" + fileRef);
-        }
-
-        /// <summary>The term values of every SingleTerm held, at any depth, in the request's term lists.</summary>
-        private static void CollectTerms(object item, ArrayList terms)
-        {
-            if (item == null || item is string) return;
-            SingleTerm single = item as SingleTerm;
-            if (single != null)
-            {
-                string term = single.TermValue == null ? "" : single.TermValue.ToLower().Replace("'", "");
-                if (term.Length > 0 && !terms.Contains(term)) terms.Add(term);
-            }
-            else if (item is ArrayList)
-                foreach (object o in (ArrayList)item) CollectTerms(o, terms);
-            else
-                foreach (PropertyInfo p in item.GetType().GetProperties())
-                    if (p.PropertyType == typeof(ArrayList) && p.GetIndexParameters().Length == 0)
-                        CollectTerms(p.GetValue(item, null), terms);
         }
     }
 

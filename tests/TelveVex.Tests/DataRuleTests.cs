@@ -19,5 +19,15 @@ namespace TelveVex.Tests
 			insert.InsertActorsWithinUC(uc + 1, id);
 			Assert.Empty(new DBSelect_.DBSelect().GetAllActorsWithinUC(uc).Tables[0].Rows);
 		}
+
+		[Fact]
+		public void DeletingARequirementDropsItsUseCaseLink()
+		{
+			int req = Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) + 1 from requirements"));
+			Site.Sql("insert into requirements (RequirementID, Description) values (?, 'temporary')", req);
+			new DBInsert_.DBInsert().InsertReqWithinUseCase(req, 1);
+			new DBDelete_.DBDelete().DeleteRequirement(req);
+			Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from reqwithinuc where RequirementID = ?", req)));
+		}
 	}
 }

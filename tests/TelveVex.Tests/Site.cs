@@ -63,14 +63,16 @@ namespace TelveVex.Tests
 		}
 
 		// Runs SQL on the program's database through its DSN (ODBCINI from the start script).
-		public static void Sql(string sql, params object[] values)
+		public static void Sql(string sql, params object[] values) { Scalar(sql, values); }
+
+		public static object Scalar(string sql, params object[] values)
 		{
 			using (var c = new OdbcConnection("DSN=TelveVex"))
 			{
 				c.Open();
 				var cmd = new OdbcCommand(sql, c);
 				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				cmd.ExecuteNonQuery();
+				return cmd.ExecuteScalar();
 			}
 		}
 	}

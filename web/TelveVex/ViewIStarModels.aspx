@@ -11,7 +11,7 @@
       OnEditCommand="IStarModelsGrid__EditCommand" OnSelectedIndexChanged="IStarModelsGrid_SelectedIndexChanged">
       <Columns>
         <asp:BoundColumn DataField="FileName" HeaderText="File" />
-        <asp:BoundColumn DataField="SystemName" HeaderText="System" />
+        <asp:BoundColumn DataField="Name" HeaderText="System" />
       </Columns>
     </skm:PrettyDataGrid>
   </form>

@@ -420,6 +420,8 @@ namespace DBDelete_
             try
             {
                 objData.DeleteSQLData(str, true);
+                // its use-case link goes too, or a new requirement taking its ID inherits it
+                objData.InsertSqlData("delete from reqwithinuc where RequirementID = ?", new object[] { reqID }, true);
                 rs = true;
             }
             catch (Exception error)

@@ -485,8 +485,8 @@ namespace TelveVex
 					}
 				}
 
-				/*ConnectionString is hardcoded*/
-				string connAccessString = @"provider=Microsoft.Jet.OLEDB.4.0;data source=D:\\Inetpub\\wwwroot\\BelraTix\\ESD\\TelveVex\\files\\OfflineServiceBrowser\\OfflineSB.xls;Extended Properties=""Excel 8.0;HDR=YES;""";
+				/*the workbook written is the copy made above, under the AppPath setting*/
+				string connAccessString = @"provider=Microsoft.Jet.OLEDB.4.0;data source=" + outputFilename + @";Extended Properties=""Excel 8.0;HDR=YES;""";
 			
 				/*initialise OleDb connection*/
 				System.Data.Common.DbProviderFactory factory

@@ -51,8 +51,7 @@ namespace TelveVex
                         //get current querid
                         int currentqueryid = 0;
                         currentqueryid = Convert.ToInt16(Session["CurrentQueryID"]);
-                        currentqueryid = 434;
-                        QueryID.Text = "1053";
+                        QueryID.Text = currentqueryid.ToString();
                         // Without both pattern values in the session, the grids stay unbound and a
                         // later save finds no ticked services.
                         if (Session["CurrentPatternID"] !=null && Session["CurrentPatternName"]!=null)
@@ -423,7 +422,7 @@ namespace TelveVex
 
         private RevisedUseCaseComp StoreRevisedUseCaseAttributes()
         {
-            int currentQueryID = 434;
+            int currentQueryID = GetQueryID();
             RevisedUseCaseComp revisedUseCaseComp = new RevisedUseCaseComp();
             int currentSRID = 0;
             if (Session["CurrentServiceRequestID"] != null)
@@ -524,7 +523,7 @@ namespace TelveVex
 
         private RevisedUseCaseComp StoreRevisedUseCaseAttributes_replacing()
         {
-            int currentQueryID = 434;
+            int currentQueryID = GetQueryID();
             RevisedUseCaseComp revisedUseCaseComp = new RevisedUseCaseComp();
             int currentSRID = 0;
             if (Session["CurrentServiceRequestID"] != null)
@@ -773,7 +772,7 @@ namespace TelveVex
 
         private ArrayList GetRevisedActionCompList(string fileRef)
         {
-            int currentQueryID = 434;
+            int currentQueryID = GetQueryID();
             RevisedActionComp revisedActionComp = new RevisedActionComp();
             ArrayList revisedActionCompList = new ArrayList();
             string componentType = DetermineComponentType();

@@ -643,6 +643,7 @@ namespace TelveVex
 					}
 				}
 				Session.Remove("sysID");
+				Session.Remove("ucID");
 				Session["curUserInfo"] = sortedList;
 			}
 		}

@@ -5,7 +5,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:ImageButton ID="ServiceView" runat="server" ImageUrl="../images/blank.png" AlternateText="Discovered services" />
-    <asp:ImageButton ID="Menu" runat="server" ImageUrl="../images/blank.png" AlternateText="Menu" PostBackUrl="../MainMenu.aspx" />
+    <asp:ImageButton ID="Menu" runat="server" ImageUrl="../images/blank.png" AlternateText="Menu" />
     <asp:ImageButton ID="Logout" runat="server" ImageUrl="../images/blank.png" AlternateText="Logout" />
     <uc:TabStrip ID="TabStrip1" runat="server" TabBackColor="#C0C0C0" TabForeColor="#000000" SelectedTabBackColor="#336699"
       SelectedTabForeColor="#EEEEEE" TabStripBackColor="#E0E0E0" SubTabBackColor="#E0E0E0" SubTabForeColor="#000000"

@@ -1,0 +1,137 @@
+using System;
+using System.Configuration;
+using System.Data.Odbc;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using ClassComponents;
+using Xunit;
+
+namespace TelveVex.Tests
+{
+	// The Crawler site (/Crawler): rules, rule wizard, taxonomy, and the crawl of the registry stand-in.
+	public class CrawlerTests
+	{
+		static readonly string Root = (Environment.GetEnvironmentVariable("TV_URL") ?? "http://127.0.0.1:8480") + "/Crawler/";
+
+		static Site Go(Site s, string path) { return s.Get(Root + path); }
+
+		static string Scalar(string sql, params object[] values)
+		{
+			using (var c = new OdbcConnection("DSN=TelveVex"))
+			{
+				c.Open();
+				var cmd = new OdbcCommand(sql, c);
+				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
+				return Convert.ToString(cmd.ExecuteScalar());
+			}
+		}
+
+		// Wizard step 1 (name, facet, path) and Next.
+		static Site WizardStep1(string name, string path)
+		{
+			return Go(new Site(), "CrawlerRuleWizard.aspx").Post("Wizard1$txtName", name, "Wizard1$dropFacet", "ServiceSpecification",
+				"Wizard1$txtPath", path, "Wizard1$StartNavigationTemplateContainerID$StartNextButton", "Next");
+		}
+
+		static string RowLink(Site s, string name, string button)
+		{
+			return Regex.Match(s.Html, ">" + name + "</td>.*?__doPostBack\\(&#39;([^&]*" + button + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+		}
+
+		[Fact]
+		public void WizardAddsARuleThatIsEditedAndDeleted()
+		{
+			string name = "rule" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			Site s = WizardStep1(name, "/ServiceName");
+			s.Post("__EVENTTARGET", "Wizard1$RadioButtonListTypeOfCheck$4", "Wizard1$RadioButtonListTypeOfCheck", "keyword");
+			s.Post("Wizard1$RadioButtonListTypeOfCheck", "keyword", "Wizard1$dropKeyword", "match any word", "Wizard1$txtKeywords", "Hotel\r\nInn",
+				"Wizard1$StepNavigationTemplateContainerID$StepNextButton", "Next");
+			s.Post("Wizard1$txtWeight", "2", "Wizard1$CheckBoxActive", "on", "Wizard1$StepNavigationTemplateContainerID$StepNextButton", "Next");
+			s.Post("Wizard1$ListBoxRuleTrue", "2", "Wizard1$FinishNavigationTemplateContainerID$FinishButton", "Save");
+			Assert.EndsWith("/CrawlerAddRuleSuccess.aspx", s.Url.AbsolutePath);
+			string id = Scalar("select RuleID from crawler_rules where Name = ? and TypeOfRule = 4 and Weight = 2", name);
+			Assert.Equal("1", Scalar("select HowItAffects from crawler_mapping where RuleID = ? and ClassID = 2", id));
+
+			Go(s, "CrawlerRules.aspx").Post("__EVENTTARGET", RowLink(s, name, "editButton"));
+			Assert.Contains("RuleID=" + id, s.Url.Query);
+			s.Post("dropFacet", "ServiceSpecification", "RadioButtonListTypeOfCheck", "keyword", "dropKeyword", "match all words", "txtKeywords", "Hotel",
+				"txtWeight", "3", "CheckBoxActive", "on", "ListBoxRuleFalse", "4", "Submit.x", "1", "Submit.y", "1");
+			Assert.EndsWith("/CrawlerRules.aspx", s.Url.AbsolutePath);
+			Assert.Equal("match all words 3", Scalar("select concat(Operator, ' ', Weight) from crawler_rules where RuleID = ?", id));
+			Assert.Equal("4:0", Scalar("select group_concat(concat(ClassID, ':', HowItAffects)) from crawler_mapping where RuleID = ?", id));
+
+			s.Post("__EVENTTARGET", RowLink(s, name, "deleteButton"));
+			Assert.DoesNotContain(name, s.Html);
+			Assert.Equal("0", Scalar("select count(*) from crawler_rules where RuleID = ?", id));
+			Assert.Equal("0", Scalar("select count(*) from crawler_mapping where RuleID = ?", id));
+		}
+
+		[Fact]
+		public void TaxonomyAddsEditsAndDeletesAClass()
+		{
+			string name = "class" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			Site s = Go(new Site(), "Taxonomy.aspx").Post("AddClass.x", "1", "AddClass.y", "1");
+			s.Post("FormView1$ClassBox", name, "FormView1$NotesBox", "test", "__EVENTTARGET", "FormView1$InsertButton");
+			Assert.Contains(">" + name + "</td>", s.Html);
+			s.Post("__EVENTTARGET", RowLink(s, name, "EditButton"));
+			string box = Regex.Match(s.Html, "name=\"([^\"]*ClassBox)\"").Groups[1].Value;
+			s.Post(box, name + "x", box.Replace("ClassBox", "NotesBox"), "notes", "__EVENTTARGET", box.Replace("ClassBox", "LinkButton1"));
+			Assert.Equal("notes", Scalar("select Notes from crawler_taxonomy where Class = ?", name + "x"));
+			s.Post("__EVENTTARGET", RowLink(s, name + "x", "LinkButton2"));
+			Assert.DoesNotContain(name, s.Html);
+			Assert.Equal("0", Scalar("select count(*) from crawler_taxonomy where Class like ?", name + "%"));
+		}
+
+		[Fact]
+		public void WizardRefusesAnInvalidXPath()
+		{
+			Site s = WizardStep1("bad" + Guid.NewGuid().ToString("N").Substring(0, 8), "/ServiceName[");
+			Assert.Contains("Step 1 of 4", s.Html);
+			Assert.Contains("The XPath you typed is not valid!", s.Html);
+		}
+
+		// Two services stored in the registry stand-in; two positive rules of a new class (a keyword
+		// rule whose keywords come from a textarea, and an existence rule on a facet) hold for the first.
+		[Fact]
+		public void CrawlClassifiesTheRegistryServicesByTheRules()
+		{
+			string id = Guid.NewGuid().ToString("N").Substring(0, 8), cls = "crawl" + id;
+			string dir = ConfigurationManager.AppSettings["XmlFilePath"] + "Registry/";
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(dir + "Hotel" + id + ".xml", "<CompleteService><ServiceId>" + id + "</ServiceId><ServiceName>Hotel" + id + "</ServiceName>" +
+				"<Facet><LanguageSpecificSpecification><FacetType>Commercial</FacetType><Price>9</Price></LanguageSpecificSpecification></Facet></CompleteService>");
+			File.WriteAllText(dir + "Weather" + id + ".xml", "<CompleteService><ServiceId>" + id + "</ServiceId><ServiceName>Weather" + id + "</ServiceName></CompleteService>");
+			Site.Sql("delete from crawler_mapping");
+			Site.Sql("delete from crawler_rules");
+			Site.Sql("insert into crawler_taxonomy (Class, Notes) values (?, '')", cls);
+			string classId = Scalar("select ClassID from crawler_taxonomy where Class = ?", cls);
+			string rules = "insert into crawler_rules (Name, Facet, Path, TypeOfRule, Operator, Value1, Value2, Multiple, MultiIdentifier, Active, Weight) values (?, ?, ?, ?, ?, ?, '', 0, 0, 1, 1)";
+			Site.Sql(rules, "kw" + id, "ServiceSpecification", "/ServiceName", 4, "match any word", "Hotel" + id + "\r\nInn" + id);
+			Site.Sql(rules, "ex" + id, "Commercial", "/Price", 0, "", "Yes");
+			Site.Sql("insert into crawler_mapping (RuleID, ClassID, HowItAffects) select RuleID, ?, 1 from crawler_rules where Name like ?", classId, "%" + id);
+			try
+			{
+				// a restart of the Crawler site starts a crawl at once
+				File.SetLastWriteTimeUtc(ConfigurationManager.AppSettings["AppPath"] + "../Crawler/Web.config", DateTime.UtcNow);
+				Go(new Site(), "Default.aspx");
+				string weight = "select WeightNormalized from crawler_weighting w, crawler_services s where w.ServiceID = s.ServiceID and ClassID = ? and s.Name = ?";
+				for (int i = 0; i < 60 && Scalar(weight, classId, "Weather" + id) == ""; i++) Thread.Sleep(1000);
+				Assert.Equal("1", Scalar(weight, classId, "Hotel" + id));
+				Assert.Equal("0.25", Scalar(weight, classId, "Weather" + id));
+				GranularityManager gm = new GranularityManager("UseCase");
+				gm.DecomposeRequired();
+				Assert.Equal(cls, gm.getRegistryGranularity());
+			}
+			finally
+			{
+				File.Delete(dir + "Hotel" + id + ".xml");
+				File.Delete(dir + "Weather" + id + ".xml");
+				Site.Sql("delete from crawler_mapping where ClassID = ?", classId);
+				Site.Sql("delete from crawler_rules where Name like ?", "%" + id);
+				Site.Sql("delete from crawler_weighting where ClassID = ?", classId);
+				Site.Sql("delete from crawler_taxonomy where ClassID = ?", classId);
+			}
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Configuration;
+using System.IO;
+using Xunit;
+
+namespace TelveVex.Tests
+{
+	// Pages of 009 that no menu links (/Request/...): registry picker, analogy response, semantic search, QoS metric conversion.
+	public class ExtraPagesTests
+	{
+		static void Write(string path, string xml)
+		{
+			path = ConfigurationManager.AppSettings["XmlFilePath"] + path;
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllText(path, xml);
+		}
+
+		[Fact]
+		public void ChosenRegistryAndPropertyAreShownOnSave()
+		{
+			string reg = "PrettyDataGrid1$ctl01$CheckBox1", prop = "PrettyDataGrid2$ctl01$cbSelectDelete";
+			Site s = new Site().SignIn("admin", "admin").Get("Request/Registry.aspx");
+			s.Post("__EVENTTARGET", reg, reg, "on").Post("__EVENTTARGET", "PrettyDataGrid1", "__EVENTARGUMENT", "0", reg, "on")
+				.Post("__EVENTTARGET", prop, reg, "on", prop, "on").Post(reg, "on", prop, "on", "Save2.x", "1", "Save2.y", "1");
+			Assert.Contains("RegistryID: 1, RegistryType: SeCSE federations (local)<br>PropertyID: 1, PropertyName: Location, PropertyValue: local<br>", s.Html);
+		}
+
+		[Fact]
+		public void AnalogyResponseShowsTargetAndSourceWithMatchedTermsHighlighted()
+		{
+			string id = Guid.NewGuid().ToString("N");
+			Write("Query/Antique/AntiqueQuery_1.xml", "<AntiqueRequest><Target><TargetDescription>Driver " + id + " reserves a space</TargetDescription>" +
+				"<TargetNormalCourse><Action ActionId=\"1\">The driver asks for a space</Action></TargetNormalCourse></Target></AntiqueRequest>");
+			string item = "<TargetItem><MatchProperty>{0}</MatchProperty><Term>{1}</Term><Description/><SourceItem MatchValue=\"0.7\">{2}</SourceItem></TargetItem>";
+			Write("MatchedServices/Detailed/Antique/AntiqueMatchedServices_1.xml", "<AntiqueResponse><MatchedSources><MatchedSource><SourceName>Hotel " + id +
+				"</SourceName><SourceDescription><Text>A guest books a room at the desk.</Text><MatchedPredicates><MatchedPredicate>" +
+				"<SourceTextCovered>guest books a room</SourceTextCovered><MatchType>SemanticSimilarity</MatchType><MatchValue>0.8</MatchValue>" +
+				string.Format(item, "Object1", "driver", "guest") + string.Format(item, "Predicate_Value", "reserves", "books") +
+				string.Format(item, "Object2", "space", "room") + "</MatchedPredicate></MatchedPredicates></SourceDescription></MatchedSource></MatchedSources></AntiqueResponse>");
+			Site s = new Site().SignIn("admin", "admin").Get("Request/DisplayAntiqueResponse.aspx");
+			Assert.Contains("Driver " + id + " reserves a space", s.Html);
+			Assert.Contains("<div class=\"panelHeaderSource\">Hotel " + id + "</div>", s.Html);
+			Assert.Contains("<span class=highlightPhrase><span class=highlightObjectSource>guest</span> <span class=highlightPredicateValueSource>books</span> a " +
+				"<span class=highlightObjectSource>room</span></span></a> at the desk.", s.Html);
+			Assert.Contains("to specify the <span class=highlightPredicateValueTarget>reserves</span> behaviour", s.Html);
+		}
+
+		[Fact]
+		public void SemanticSearchKeepsTheServiceThatSharesFourWordsWithTheQuery()
+		{
+			Site s = new Site().SignIn("admin", "admin").Get("Request/SemanticSE.aspx").Post("TextBox1", "driver books a parking space in a car park", "Button1", "Search");
+			Assert.Contains("<br>2: 2.82842712474619<br>", s.Html);   // car park booking (data/SampleServices.xml): car, park, driver, space
+		}
+
+		[Fact]
+		public void QoSSpecOfMatchedServiceIsConvertedToAvailability()
+		{
+			string metric = "<QoSCharacteristic><Name>{0}</Name><Metrics><Metric><Name>{1}</Name><MaxValue>{2}</MaxValue><Unit>{3}</Unit></Metric></Metrics></QoSCharacteristic>";
+			Write("MatchedServices/Detailed/MatchedServices_2366.xml", "<MatchedServices><MatchedService ServiceId=\"11625742260313957\">" +
+				"<Facet><FacetSpecificationData><Description>signature</Description></FacetSpecificationData></Facet><Facet><FacetSpecificationData>" +
+				"<QoSSpec xmlns=\"urn:uk.ac.fenvotec.comp.qosont\">" + string.Format(metric, "reliability", "MeanTimeBetweenFailures", 42, "days") +
+				string.Format(metric, "maintainability", "MeanTimeToRepair", 1, "hours") + "</QoSSpec></FacetSpecificationData></Facet></MatchedService></MatchedServices>");
+			Site s = new Site().SignIn("admin", "admin").Get("Request/WebForm1.aspx");
+			Assert.StartsWith("99.9", s.Html);   // 42 days up, 1 hour down: 1008 / 1009
+		}
+	}
+}

@@ -1,0 +1,197 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Data.Odbc;
+using System.IO;
+using System.Xml;
+using ClassComponents;
+using QueryMatching;
+using Xunit;
+
+namespace TelveVex.Tests
+{
+	// Query construction and service matching (/Request/): from a saved pre-request to the ranked services.
+	public class QueryTests
+	{
+		static readonly string Xml = ConfigurationManager.AppSettings["XmlFilePath"];
+		readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+		int ucid;
+
+		static object Scalar(string sql, params object[] values)
+		{
+			using (var c = new OdbcConnection("DSN=TelveVex"))
+			{
+				c.Open();
+				var cmd = new OdbcCommand(sql, c);
+				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
+				return cmd.ExecuteScalar();
+			}
+		}
+
+		// A description written where the registry stand-in reads (root CompleteService or Pattern); returns its file.
+		static string Registry(string root, int id, string name, string body)
+		{
+			Directory.CreateDirectory(Xml + "Registry");
+			string kind = root == "Pattern" ? "Pattern" : "Service", file = Xml + "Registry/" + kind + "_" + id + ".xml";
+			File.WriteAllText(file, "<" + root + "><" + kind + "Id>" + id + "</" + kind + "Id><" + kind + "Name>" + name + "</" + kind + "Name><Facet><FacetType>ServiceSpec</FacetType>" +
+				"<FacetSpecificationData><Description>" + body + "</Description></FacetSpecificationData></Facet></" + root + ">");
+			return file;
+		}
+
+		static string Service(int id, string name, string text)
+		{
+			return Registry("CompleteService", id, name, "<ServiceGoal>" + text + "</ServiceGoal><ShortServiceDescription>" + text + "</ShortServiceDescription><LongServiceDescription>" + text + "</LongServiceDescription>");
+		}
+
+		// A use case with functional requirements, selected in the pre-request screens; returns the site on ConstructQueryUC.aspx.
+		Site UseCaseQueryPage(string precis, params string[] reqs)
+		{
+			string name = "UC " + tag;
+			Site.Sql("insert into system (SysName) values (?)", name);
+			int sysID = Convert.ToInt32(Scalar("select SysID from system where SysName = ?", name));
+			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) values (1, 'QueryDom', ?, ?, ?)", name, precis, sysID);
+			ucid = Convert.ToInt32(Scalar("select UCID from usecase where UseCaseName = ?", name));
+			var fields = new ArrayList { "cbUCName", "on", "cbPrecis", "on", "Save2", "Save" };
+			int reqID = Convert.ToInt32(Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50);
+			for (int i = 0; i < reqs.Length; i++)
+			{
+				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'FR', ?, ?)", reqID + i, i + 1, reqs[i]);
+				Site.Sql("insert into reqwithinuc values (?, ?)", reqID + i, ucid);
+				fields.AddRange(new[] { "FRDataGrid$ctl0" + (i + 1) + "$selectFReq", "on" });
+			}
+			Site site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&domName=QueryDom&sysName=" + Uri.EscapeDataString(name) + "&ucid=" + ucid);
+			site.Get("ContentPreRequest.aspx").Post((string[])fields.ToArray(typeof(string)));
+			site.Get("StartForm.aspx").Post("CreateRequest", "x");
+			Assert.EndsWith("/Request/RequestStartForm.aspx", site.Url.AbsolutePath);
+			site.Get("Content.aspx");
+			Assert.EndsWith("/Request/ConstructQueryUC.aspx", site.Url.AbsolutePath);
+			return site;
+		}
+
+		// Posts the query page with nouns only, 20 results, the precis and the given fields.
+		static Site Post(Site site, string precis, params string[] fields)
+		{
+			var all = new ArrayList { "PosSelection", "Noun", "MaxResults", "20", "Precis", precis };
+			all.AddRange(fields);
+			return site.Post((string[])all.ToArray(typeof(string)));
+		}
+
+		int[] QueryIDs()
+		{
+			var ids = new ArrayList();
+			using (var c = new OdbcConnection("DSN=TelveVex"))
+			{
+				c.Open();
+				var cmd = new OdbcCommand("select QueryID from query q, servicerequest s where q.ServiceRequestID = s.ServiceRequestID and s.UCID = ? order by QueryID", c);
+				cmd.Parameters.AddWithValue("?", ucid);
+				using (var r = cmd.ExecuteReader()) while (r.Read()) ids.Add(r.GetInt32(0));
+			}
+			return (int[])ids.ToArray(typeof(int));
+		}
+
+		XmlDocument Ranked(int queryID)
+		{
+			var doc = new XmlDocument();
+			doc.Load(Xml + "MatchedServices/Basic/Basic_MatchedServices_" + queryID + ".xml");
+			return doc;
+		}
+
+		const string Precis = "The gardener prunes the orchard trees";
+
+		[Fact]
+		public void UseCaseQueryThroughTheLocalRegistryRanksTheServiceOfItsWordsFirst()
+		{
+			int id = 500000 + new Random().Next(400000);
+			string file = Service(id, "Pruning" + tag, "Prunes the orchard trees of a gardener");
+			try
+			{
+				Site site = UseCaseQueryPage(Precis, "The orchard is pruned in winter");
+				string local = "PrettyDataGrid1$ctl01$CheckBox1";
+				site = Post(Post(site, Precis, local, "on", "__EVENTTARGET", local), Precis, local, "on", "Save2", "Save");
+				Assert.Contains("SuccessQuery.aspx", site.Html);
+				int queryID = QueryIDs()[0];
+				XmlDocument ranked = Ranked(queryID);
+				Assert.Equal("Pruning" + tag, ranked.SelectSingleNode("/MatchedServices/MatchedService/ServiceName").InnerText.Trim());
+				Assert.Null(ranked.SelectSingleNode("//MatchedService[ServiceId = 103]"));   // shares no term: no score, not listed
+
+				// the query file loads back into the serialized query classes
+				var query = XMLProc.ObjectXMLSerializer<XMLProc.ESDQuerySerialized.Query>.Load(Xml + "Query/Query_" + queryID + ".xml");
+				var useCase = (XMLProc.ESDQuerySerialized.UseCaseComponent)query.SubQuery[0].Items[0];
+				Assert.Equal(Precis, useCase.Precis.Content);
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
+		public void UseCaseQueryThroughTheBridgeRanksTheServiceOfItsWordsFirst()
+		{
+			int id = 500000 + new Random().Next(400000);
+			string file = Service(id, "Pruning" + tag, "Prunes the orchard trees of a gardener");
+			try
+			{
+				Site site = Post(UseCaseQueryPage(Precis, "The orchard is pruned in winter"), Precis, "Save2", "Save");
+				Assert.Contains("SuccessQuery.aspx", site.Html);
+				XmlNode first = Ranked(QueryIDs()[0]).SelectSingleNode("/MatchedServices/MatchedService");
+				Assert.Equal("Pruning" + tag, first["ServiceName"].InnerText.Trim());
+				Assert.Equal("80", first["OverallMatchValue"].InnerText);
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
+		public void DecomposedUseCaseGivesSubRequestsWithTheirOwnQueries()
+		{
+			Site site = UseCaseQueryPage("The clerk books a hotel room", "The hotel room is booked", "The flight ticket is issued");
+			site = Post(site, "The clerk books a hotel room", "DecomposeCheckBox", "on", "Save2", "Save");
+			Assert.Contains("SuccessQuery.aspx", site.Html);
+			int srid = Convert.ToInt32(Scalar("select max(ServiceRequestID) from servicerequest where UCID = ? and RefinementOfServiceRequest is null", ucid));
+			Assert.True(Convert.ToInt32(Scalar("select count(*) from servicerequest where RefinementOfServiceRequest = ?", srid)) >= 2);
+			Assert.True(QueryIDs().Length >= 2);
+		}
+
+		[Fact]
+		public void EmptyRequestIsNotQueried()
+		{
+			Site site = UseCaseQueryPage("x");
+			site = Post(site, "", "UCName", "", "Save2", "Save");
+			Assert.Contains("Please select/enter information for creating a query!", site.Html);
+			Assert.Empty(QueryIDs());
+		}
+
+		[Fact]
+		public void PatternCatalogueQueryRanksThePatternOfItsWordsFirst()
+		{
+			int id = 500000 + new Random().Next(400000);
+			string file = Registry("Pattern", id, "Pruning" + tag, "<UseCase><UseCaseName>Prune trees</UseCaseName><Precis>The gardener prunes the orchard trees</Precis></UseCase>");
+			try
+			{
+				var terms = new ArrayList();
+				foreach (string word in new[] { "gardener", "orchard", "tree" })
+					terms.Add(new SingleTerm { TermValue = word, Occurrence = 1, Pos = "NN", Wnsn = 1 });
+				var useCase = new UseCaseTermListComp { Precis = new ArrayList { terms, new ArrayList(), new ArrayList() }, Actors = null };
+				string fileRef = "MatchedPatterns_" + tag + ".xml";
+				var xquery = new ExecuteXQuery_PC(fileRef, useCase, "UseCaseComp");
+				xquery.DBConnect();
+				xquery.XQueryExecution(null, null);
+				xquery.DBDisconnect();
+				new VSM_PC(fileRef, tag + ".xml", useCase, "UseCaseComp").MatchUseCaseCompToPatterns(null, null);
+				var ranked = new XmlDocument();
+				ranked.Load(Xml + "MatchedPatterns/Basic/Basic_" + fileRef);
+				Assert.Equal("Pruning" + tag, ranked.SelectSingleNode("/MatchedPatterns/MatchedPattern/PatternName").InnerText.Trim());
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
+		public void LookupCollectionGivesNullForAMissingKeyAndLetsKeysBeRemovedWhileListed()
+		{
+			var scores = new LookupCollection();
+			scores.Add("1", 0.5);
+			scores.Add("2", 0.9);
+			foreach (object key in scores.Keys) if (Convert.ToDouble(scores[key]) < 0.8) scores.Remove(key);
+			Assert.False(scores.Contains("1"));
+			Assert.Null(scores["1"]);
+			Assert.Equal(0.9, scores["2"]);
+		}
+	}
+}
