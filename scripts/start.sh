@@ -6,7 +6,7 @@ source "$(dirname "$0")/env.sh"
 mkdir -p "$RUN/nginx" "$RUN/data/xml" "$RUN/data/classlibs" "$WEB/TelveVex/TempUseCases" "$WEB/Crawler/Services" "$WEB/Stubs"
 # the folders under XmlFilePath that the code writes and reads
 for d in MatchedPatterns/Basic MatchedPatterns/Detailed MatchedPatterns/Refined MatchedServices/Basic MatchedServices/Detailed/Antique \
-         MatchedServices/ESDResults MatchedServices/Refined Query/Antique RevisedServiceRequest ServiceRequest/IStar UseCase; do
+         MatchedServices/ESDResults MatchedServices/Refined Query/Antique RevisedServiceRequest ServiceRequest/IStar ServiceRequest/Subs UseCase; do
   mkdir -p "$RUN/data/xml/$d"
 done
 [ -f "$WEB/TelveVex/bin/TelveVex.dll" ] || dotnet build "$ROOT/TelveVex.slnx" -nologo -v q

@@ -13,6 +13,22 @@ using System.Text.RegularExpressions;
 
 namespace OleDbSheets
 {
+    // Mono's DbProviderFactories reads neither <system.data> from Web.config nor its own registrations: this module,
+    // registered in Web.config, points the System.Data.OleDb row of its provider table at this factory.
+    public class Registration : System.Web.IHttpModule
+    {
+        public void Init(System.Web.HttpApplication application)
+        {
+            DbProviderFactories.GetFactoryClasses();
+            var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            table.Columns["AssemblyQualifiedName"].ReadOnly = false;
+            foreach (DataRow row in table.Rows)
+                if ((string)row["InvariantName"] == "System.Data.OleDb") row["AssemblyQualifiedName"] = typeof(SheetsFactory).AssemblyQualifiedName;
+        }
+
+        public void Dispose() { }
+    }
+
     public sealed class SheetsFactory : DbProviderFactory
     {
         public static readonly SheetsFactory Instance = new SheetsFactory();

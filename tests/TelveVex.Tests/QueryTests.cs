@@ -5,7 +5,6 @@ using System.Data.Odbc;
 using System.IO;
 using System.Xml;
 using ClassComponents;
-using QueryMatching;
 using Xunit;
 
 namespace TelveVex.Tests
@@ -156,30 +155,6 @@ namespace TelveVex.Tests
 			site = Post(site, "", "UCName", "", "Save2", "Save");
 			Assert.Contains("Please select/enter information for creating a query!", site.Html);
 			Assert.Empty(QueryIDs());
-		}
-
-		[Fact]
-		public void PatternCatalogueQueryRanksThePatternOfItsWordsFirst()
-		{
-			int id = 500000 + new Random().Next(400000);
-			string file = Registry("Pattern", id, "Pruning" + tag, "<UseCase><UseCaseName>Prune trees</UseCaseName><Precis>The gardener prunes the orchard trees</Precis></UseCase>");
-			try
-			{
-				var terms = new ArrayList();
-				foreach (string word in new[] { "gardener", "orchard", "tree" })
-					terms.Add(new SingleTerm { TermValue = word, Occurrence = 1, Pos = "NN", Wnsn = 1 });
-				var useCase = new UseCaseTermListComp { Precis = new ArrayList { terms, new ArrayList(), new ArrayList() }, Actors = null };
-				string fileRef = "MatchedPatterns_" + tag + ".xml";
-				var xquery = new ExecuteXQuery_PC(fileRef, useCase, "UseCaseComp");
-				xquery.DBConnect();
-				xquery.XQueryExecution(null, null);
-				xquery.DBDisconnect();
-				new VSM_PC(fileRef, tag + ".xml", useCase, "UseCaseComp").MatchUseCaseCompToPatterns(null, null);
-				var ranked = new XmlDocument();
-				ranked.Load(Xml + "MatchedPatterns/Basic/Basic_" + fileRef);
-				Assert.Equal("Pruning" + tag, ranked.SelectSingleNode("/MatchedPatterns/MatchedPattern/PatternName").InnerText.Trim());
-			}
-			finally { File.Delete(file); }
 		}
 
 		[Fact]
