@@ -58,8 +58,9 @@ namespace Crawler
         {
 
             // A rule that is active must be mapped to at least one class. An inactive rule may be
-            // saved with no mapping.
-            if (ListBoxRuleTrue.SelectedIndex == -1 && ListBoxRuleFalse.SelectedIndex == -1 && CheckBoxActive.Checked)
+            // saved with no mapping, and so may a rule followed by another of its set (its
+            // mapping lists are hidden; the set is mapped on its last rule).
+            if (ListBoxRuleTrue.SelectedIndex == -1 && ListBoxRuleFalse.SelectedIndex == -1 && CheckBoxActive.Checked && !CheckBoxMultiRule.Checked)
             {
                 ValidateSummaryStep4.Text = "Please associate this rule with at least one class.";
                 return;
@@ -234,7 +235,8 @@ namespace Crawler
                 // Going back to step 0 starts the next rule while keeping the rules already
                 // gathered in the session.
                 Wizard1.ActiveStepIndex = 0;
-
+                // Not cancelled, Mono's Wizard puts the finishing step back after this handler.
+                e.Cancel = true;
 
 
             }

@@ -112,11 +112,10 @@ namespace TelveVex.Tests
 			Site.Sql("insert into crawler_mapping (RuleID, ClassID, HowItAffects) select RuleID, ?, 1 from crawler_rules where Name like ?", classId, "%" + id);
 			try
 			{
-				// a restart of the Crawler site starts a crawl at once
+				// a restart of the Crawler site starts a crawl at its first request
 				File.SetLastWriteTimeUtc(ConfigurationManager.AppSettings["AppPath"] + "../Crawler/Web.config", DateTime.UtcNow);
-				Go(new Site(), "Default.aspx");
 				string weight = "select WeightNormalized from crawler_weighting w, crawler_services s where w.ServiceID = s.ServiceID and ClassID = ? and s.Name = ?";
-				for (int i = 0; i < 60 && Scalar(weight, classId, "Weather" + id) == ""; i++) Thread.Sleep(1000);
+				for (int i = 0; i < 60 && Scalar(weight, classId, "Weather" + id) == ""; i++) { Go(new Site(), "Default.aspx"); Thread.Sleep(1000); }
 				Assert.Equal("1", Scalar(weight, classId, "Hotel" + id));
 				Assert.Equal("0.25", Scalar(weight, classId, "Weather" + id));
 				GranularityManager gm = new GranularityManager("UseCase");
@@ -125,8 +124,11 @@ namespace TelveVex.Tests
 			}
 			finally
 			{
-				File.Delete(dir + "Hotel" + id + ".xml");
-				File.Delete(dir + "Weather" + id + ".xml");
+				foreach (string name in new[] { "Hotel", "Weather" })
+				{
+					File.Delete(dir + name + id + ".xml");
+					File.Delete(ConfigurationManager.AppSettings["AppPath"] + "../Crawler/Services/" + name + id + "_" + id + ".xml");
+				}
 				Site.Sql("delete from crawler_mapping where ClassID = ?", classId);
 				Site.Sql("delete from crawler_rules where Name like ?", "%" + id);
 				Site.Sql("delete from crawler_weighting where ClassID = ?", classId);
