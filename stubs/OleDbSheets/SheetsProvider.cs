@@ -17,8 +17,15 @@ namespace OleDbSheets
     // registered in Web.config, points the System.Data.OleDb row of its provider table at this factory.
     public class Registration : System.Web.IHttpModule
     {
+        static bool registered;
+
         public void Init(System.Web.HttpApplication application)
         {
+            lock (typeof(Registration))
+            {
+                if (registered) return;
+                registered = true;
+            }
             DbProviderFactories.GetFactoryClasses();
             var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
             table.Columns["AssemblyQualifiedName"].ReadOnly = false;

@@ -6,6 +6,9 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 
+// The tests share one running site and database: one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TelveVex.Tests
 {
 	// A browser-like client of the running site (scripts/start.sh): GET a page, post its form back
