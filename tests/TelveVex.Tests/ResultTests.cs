@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data.Odbc;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -13,17 +14,8 @@ namespace TelveVex.Tests
 	public class ResultTests
 	{
 		static readonly string Xml = ConfigurationManager.AppSettings["XmlFilePath"];
-
-		static object Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return cmd.ExecuteScalar();
-			}
-		}
+		static readonly Random Rnd = new Random();
+		int uc;   // the use case of the query's request
 
 		static void Write(string path, string text)
 		{
@@ -33,8 +25,10 @@ namespace TelveVex.Tests
 
 		static string Service(long id, string name, string qos)
 		{
-			return "<MatchedService ServiceId=\"" + id + "\" ServiceName=\"" + name + "\" OverallMatchValue=\"0.8\"><Facet><FacetSpecificationData><Description>"
-				+ "<ShortServiceDescription>Customer orders books<SingleTerm><QueryTerm QueryTerm=\"book\"><MatchTerm>books</MatchTerm></QueryTerm></SingleTerm></ShortServiceDescription>"
+			return "<MatchedService ServiceId=\"" + id + "\" ServiceName=\"" + name + "\" OverallMatchValue=\"0.8\"><Facet><FacetSpecificationData><Description><ServiceGoal>Sell books</ServiceGoal>"
+				+ "<ServiceConsumers><Consumer>Reader</Consumer></ServiceConsumers><ShortServiceDescription>Customer orders a book<SingleTerm><QueryTerm QueryTerm=\"book\"><MatchTerm MatchValue=\"0.5\">book</MatchTerm></QueryTerm></SingleTerm></ShortServiceDescription>"
+				+ "<LongServiceDescription>A shop of books</LongServiceDescription><ServiceOperations><Operation>order</Operation></ServiceOperations><ServiceRationale>Reading</ServiceRationale>"
+				+ "<Assumptions><Business>Paid</Business><Technical>Online</Technical></Assumptions><PreConditions>In stock</PreConditions><PostConditions>Shipped</PostConditions><Miscellanous>none</Miscellanous>"
 				+ "</Description></FacetSpecificationData></Facet><Facet><FacetSpecificationData><QoSSpec><QoSCharacteristic>" + qos + "</QoSCharacteristic></QoSSpec></FacetSpecificationData></Facet></MatchedService>";
 		}
 
@@ -45,24 +39,32 @@ namespace TelveVex.Tests
 
 		// A query of a use-case request with two matched services (1500 ms and 3000 ms to complete) and a requirement
 		// "complete in 2 seconds"; the query is reloaded from the request history, as a user would. Returns the query ID.
-		static int Query(Site site, out int req)
+		int Query(Site site, out int req)
 		{
-			int q = 20000 + new Random().Next(12000);
-			req = Convert.ToInt32(Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50);
+			int q = 10000 + Rnd.Next(20000);
+			req = 10000 + Rnd.Next(20000);
 			long s = q * 10L;
 			Write("MatchedServices/Detailed/MatchedServices_" + q + ".xml", "<MatchedServices>" + Service(s + 1, "BookShop", Time("1500")) + Service(s + 2, "SlowShop", Time("3000")) + "</MatchedServices>");
 			string basic = "";
 			foreach (string n in new[] { "1BookShop", "2SlowShop" })
-				basic += "<MatchedService><ServiceId>" + (s + n[0] - '0') + "</ServiceId><ServiceName>" + n.Substring(1) + "</ServiceName><ShortServiceDescription>Customer orders books</ShortServiceDescription><OverallMatchValue>0.8</OverallMatchValue></MatchedService>";
+				basic += "<MatchedService><ServiceId>" + (s + n[0] - '0') + "</ServiceId><ServiceName>" + n.Substring(1) + "</ServiceName><ShortServiceDescription>Customer orders a book</ShortServiceDescription><OverallMatchValue>0.8</OverallMatchValue></MatchedService>";
 			Write("MatchedServices/Basic/Basic_MatchedServices_" + q + ".xml", "<MatchedServices>" + basic + "</MatchedServices>");
+			Write("ServiceRequest/ServiceRequest_" + q + ".xml", "<ServiceRequest serviceRequestID=\"" + q + "\"><UseCase useCaseID=\"0\"><UseCaseName>Order</UseCaseName><Precis>A customer orders a book</Precis><Other>none</Other>"
+				+ "<NonFunctReqs><NonFunctReq NFcID=\"" + req + "\" ReqType=\"PR\"><NonFunctDescription>Orders complete fast</NonFunctDescription></NonFunctReq></NonFunctReqs></UseCase></ServiceRequest>");
+			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Author, Source, ProblemStmt, Precis, AddedValue, Justification, Preconditions, Assumptions, SuccessEnd, FailedEnd, `Trigger`, DateCreated, SysID)"
+				+ " values (1, 'Shop', ?, 'admin', '', '', 'A customer orders a book', '', '', '', '', '', '', '', now(), 1)", "Order " + q);
+			uc = Convert.ToInt32(Site.Scalar("select max(UCID) from usecase where UseCaseName = ?", "Order " + q));
 			Site.Sql("delete from query where QueryID = ?", q);
 			Site.Sql("delete from servicerequest where ServiceRequestID = ?", q);
-			Site.Sql("insert into servicerequest (ServiceRequestID, Owner, UCID) values (?, 'admin', 0)", q);
+			Site.Sql("delete from requirements where RequirementID = ?", req);
+			Site.Sql("delete from mfitcriteria where RequirementID = ?", req);
+			Site.Sql("delete from servicerequestwithreq where ServiceRequestID = ?", q);
+			Site.Sql("insert into servicerequest (ServiceRequestID, Owner, UCID) values (?, 'admin', ?)", q, uc);
 			Site.Sql("insert into query (QueryID, Owner, Type, Date, ServiceRequestID) values (?, 'admin', 'UseCase', now(), ?)", q, q);
 			Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'PR', 7, 'Orders complete fast')", req);
 			Site.Sql("insert into servicerequestwithreq values (?, ?)", q, req);
 			Site.Sql("insert into mfitcriteria (RequirementID, Characteristic, Dimension, `MaxValue`, MinValue, Unit) values (?, 'performance', 'MeanTimeToComplete', '2', '', 'seconds')", req);
-			site.Get("Request/ConstructQueryUC.aspx");
+			site.Get("/TelveVex/Request/ConstructQueryUC.aspx");
 			string row = Regex.Match(WebUtility.HtmlDecode(site.Html), "'(\\d+)'\\)[^>]*>\\s*<td[^>]*>" + q + "</td>").Groups[1].Value;
 			site.Post("__EVENTTARGET", "RequestHistoryDataGrid1$PrettyDataGrid1", "__EVENTARGUMENT", row);
 			return q;
@@ -92,16 +94,100 @@ namespace TelveVex.Tests
 			Assert.Contains("There are no services selected", site.Html);
 		}
 
+		// From the use case's pre-request to the query's services (Services button) and the matching view of one of them.
 		[Fact]
-		public void AServicesMatchingViewOpens()
+		public void AServicesMatchingViewShowsTheMatchedTerms()
 		{
 			var site = new Site().SignIn("admin", "admin");
 			int req, q = Query(site, out req);
-			site.Get("DiscoveredServices.aspx").Post("__EVENTTARGET", "ServiceDataGrid$ctl01$ctl00");
+			site.Get("../PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + uc).Get("../Request/RequestStartForm.aspx").Post("Services.x", "1", "Services.y", "1");
+			site.Post("__EVENTTARGET", "ServiceDataGrid$ctl01$ctl00");
 			Assert.EndsWith("/Request/ViewServiceMatching.aspx", site.Url.AbsolutePath);
 			site.Get("Content.aspx");
 			Assert.EndsWith("/Request/ServiceMatching_Basics.aspx", site.Url.AbsolutePath);
 			Assert.Contains("BookShop", site.Html);
+			string mark = "<font color = green ><b>book</b></font>";
+			Assert.Contains("A customer orders a " + mark, site.Html);   // the use case's precis
+			Assert.Contains("Customer orders a " + mark, site.Html);     // the service's description
+			site.Post("bprecis.x", "1", "bprecis.y", "1").Get("TermsMatching.aspx");
+			Assert.Matches("oriTerm\">book<br>.*specTerm\">book<br>", site.Html.Replace("\n", ""));
+		}
+
+		// The export: the offline service browser workbook (a text file of CSV sheets with the stand-in provider) is downloaded.
+		[Fact]
+		public void TheServicesAreExportedToTheOfflineServiceBrowser()
+		{
+			var site = new Site().SignIn("admin", "admin");
+			int req, q = Query(site, out req);
+			Write("Query/Query_" + q + ".xml", "<Query><SubQuery><UseCase useCaseID=\"" + uc + "\" /></SubQuery></Query>");
+			site.Get("DiscoveredServices.aspx").Post("Export.x", "1", "Export.y", "1");
+			string[] lines = site.Html.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.Equal("[ServiceRequest]", lines[0]);
+			Assert.Contains("\"" + (q * 10L + 1) + "\",\"BookShop\",\"0.8\",\"Paid\",\"Online\",\"In stock\",\"Shipped\",\"none\",\"Sell books\",\"Customer orders a book\",\"A shop of books\",\"Reading\"", lines);
+			Assert.Contains("\"PR7\",\"Performance\",\"Orders complete fast\"", lines);
+			Assert.Contains("\"1\",\"Shop\",\"Order " + q + "\"", site.Html);
+			Assert.DoesNotContain("<html", site.Html);
+		}
+
+		// A pattern that the matching found for the query (files as VSM_PC writes them) is kept, viewed with its services,
+		// and one service's goal and description are added to the use case of the revised service request.
+		[Fact]
+		public void AChosenPatternRevisesTheServiceRequest()
+		{
+			var site = new Site().SignIn("admin", "admin");
+			int req, q = Query(site, out req), p = 200 + Rnd.Next(30000);
+			string pattern = "<PatternId>" + p + "</PatternId><PatternName>Ordering</PatternName>";
+			Write("MatchedPatterns/Basic/Basic_MatchedPatterns_" + q + ".xml", "<MatchedPatterns><MatchedPattern>" + pattern + "<Description>Order goods</Description><OverallMatchValue>0.7</OverallMatchValue></MatchedPattern></MatchedPatterns>");
+			Write("MatchedPatterns/Detailed/MatchedPatterns_" + q + ".xml", "<MatchedPatterns><MatchedPattern PatternId=\"" + p + "\">" + pattern + "<Facet><FacetType>ServiceClass</FacetType><FacetSpecificationData><Description>"
+				+ "<Service ServiceId=\"7\"><ServiceGoal>Sell books</ServiceGoal><ServiceName>BookShop</ServiceName><ShortServiceDescription>Ships the book.</ShortServiceDescription></Service></Description></FacetSpecificationData></Facet></MatchedPattern></MatchedPatterns>");
+			Write("MatchedPatterns/Basic/Basic_MatchedPatternServices_" + q + ".xml", "<ServiceClasses><ServiceClass PatternId=\"" + p + "\"><MatchedService><ShortServiceDescription ServiceId=\"7\" ServiceName=\"BookShop\">Ships the book.</ShortServiceDescription></MatchedService></ServiceClass></ServiceClasses>");
+			Write("MatchedPatterns/Basic/Basic_MatchedPatternActions_" + q + ".xml", "<SolutionActions><SolutionAction PatternId=\"" + p + "\"><Action><Description>Pay</Description></Action></SolutionAction></SolutionActions>");
+			site.Get("PatternMatching.aspx").Post("PatternDataGrid$ctl01$selectPattern", "on", "Save2.x", "1", "Save2.y", "1");
+			Assert.EndsWith("/Request/RefinedPatterns.aspx", site.Url.AbsolutePath);
+			Assert.Contains("There are 1 pattern(s)", site.Html);
+			site.Post("__EVENTTARGET", Regex.Match(site.Html, "PatternDataGrid\\$ctl01\\$ctl\\d+").Value);
+			Assert.Contains("Ships the book.", site.Html);
+			site.Post("ServiceDataGrid$ctl01$selectService", "on", "RadioButtonList1", "Adding to the Service Request", "Save2.x", "1", "Save2.y", "1");
+			Assert.EndsWith("/Request/SuccessPattern.aspx", site.Url.AbsolutePath);
+			string revised = File.ReadAllText(Xml + "RevisedServiceRequest/ServiceRequest_" + q + ".xml");
+			Assert.Contains("<UseCaseName>Order. Sell books</UseCaseName>", revised);
+			Assert.Contains("<Precis>A customer orders a bookShips the book. </Precis>", revised);
+			Assert.Contains("NFcID=\"" + req + "\"", revised);
+		}
+
+		// Services of a decomposed use-case request: one query per sub-request, listed together and saved per query.
+		[Fact]
+		public void ServicesOfADecomposedRequestAreListedAndSavedPerQuery()
+		{
+			string name = "UC " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) values (1, 'DomA1', ?, 'The clerk books a hotel room', 1)", name);
+			uc = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
+			var fields = new System.Collections.Generic.List<string> { "cbUCName", "on", "cbPrecis", "on", "Save2", "Save" };
+			int r = 10000 + Rnd.Next(20000);
+			Site.Sql("delete from requirements where RequirementID in (?, ?)", r, r + 1);
+			string[] reqs = { "The hotel room is booked", "The flight ticket is issued" };
+			for (int i = 0; i < reqs.Length; i++, r++)
+			{
+				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'FR', ?, ?)", r, i + 1, reqs[i]);
+				Site.Sql("insert into reqwithinuc values (?, ?)", r, uc);
+				fields.AddRange(new[] { "FRDataGrid$ctl0" + (i + 1) + "$selectFReq", "on" });
+			}
+			var site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&domName=DomA1&sysName=SysA1&ucid=" + uc);
+			site.Get("ContentPreRequest.aspx").Post(fields.ToArray());
+			site.Get("StartForm.aspx").Post("CreateRequest", "x").Get("Content.aspx");
+			site.Post("PosSelection", "Noun", "MaxResults", "20", "Precis", "The clerk books a hotel room", "DecomposeCheckBox", "on", "Save2", "Save");
+			site.Get("RequestStartForm.aspx").Post("Services.x", "1", "Services.y", "1");
+			Assert.EndsWith("/Request/DiscoveredMultipleServices.aspx", site.Url.AbsolutePath);
+			string[] range = Regex.Match(site.Html, "Query <span id=\"QueryID\">(\\d+)to(\\d+)<").Groups.Cast<Group>().Skip(1).Select(g => g.Value).ToArray();
+			Assert.Contains("HotelRoomBooking", site.Html);
+			Assert.Contains("FlightTicketPurchase", site.Html);
+			int listed = int.Parse(Regex.Match(site.Html, "There are (\\d+) services").Groups[1].Value);
+			var ticks = Regex.Matches(site.Html, "name=\"(ServiceDataGrid\\$ctl\\d+\\$selectService)\"").Cast<Match>().SelectMany(m => new[] { m.Groups[1].Value, "on" });
+			site.Post(ticks.Concat(new[] { "Save2", "Save" }).ToArray());
+			Assert.EndsWith("/Request/RefinedMultipleServices.aspx", site.Url.AbsolutePath);
+			Assert.Contains("There are " + listed + " services", site.Html);
+			for (int id = int.Parse(range[0]); id <= int.Parse(range[1]); id++)
+				Assert.True(File.Exists(Xml + "MatchedServices/Refined/RefinedServices_" + id + ".xml"));
 		}
 
 		[Fact]
@@ -111,8 +197,8 @@ namespace TelveVex.Tests
 			int req, q = Query(site, out req);
 			site.Get("NFR.aspx").Post("__EVENTTARGET", "AllNFReqDataGrid1$PrettyDataGrid1$ctl01$ctl00");
 			Assert.EndsWith("/Request/filterReq.aspx", site.Url.AbsolutePath);
-			Assert.Equal("Satisfied", Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '1.5 seconds'", q * 10L + 1, req));
-			Assert.Equal("Unsatisfied", Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '3 seconds'", q * 10L + 2, req));
+			Assert.Equal("Satisfied", Site.Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '1.5 seconds'", q * 10L + 1, req));
+			Assert.Equal("Unsatisfied", Site.Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '3 seconds'", q * 10L + 2, req));
 		}
 	}
 }

@@ -433,7 +433,7 @@ namespace TelveVex
 				XmlNodeList technicalNodes = doc.GetElementsByTagName("Technical");
 				XmlNodeList preconditionNodes = doc.GetElementsByTagName("PreConditions");
 				XmlNodeList postconditionNodes = doc.GetElementsByTagName("PostConditions");
-				XmlNodeList miscNodes = doc.GetElementsByTagName("Miscellaneous");
+				XmlNodeList miscNodes = doc.GetElementsByTagName("Miscellanous");
 
 				/*as serviceConsumerName is used to hold more than one element, a string array needs to be produced for each service*/
 				string[] serviceConsumerName = new string[countServiceNodes];
@@ -745,6 +745,7 @@ namespace TelveVex
 				Response.AppendHeader("Content-Disposition", Header);
 				System.String FilePath = outputFilename.ToString();
 				Response.WriteFile(FilePath);
+				Response.End();
 
 			}
 			else

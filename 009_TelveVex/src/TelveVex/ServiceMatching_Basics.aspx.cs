@@ -440,8 +440,6 @@ namespace TelveVex
 			    
 				for (int i = 0; i < strTerms.Count; i++)
 				{
-							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
-
 					if(strTerms[i].ToString() != "")
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
 

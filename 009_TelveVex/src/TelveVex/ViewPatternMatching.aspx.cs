@@ -621,7 +621,7 @@ namespace TelveVex
             UseCaseComp revisedUseCaseComp = new UseCaseComp();
             string componentType = DetermineComponentType();
 
-            ReadServiceRequest readServiceRequest = new ReadServiceRequest(fileRef, "");
+            ReadServiceRequest readServiceRequest = new ReadServiceRequest(fileRef, "ServiceRequest");
             // For any other component type, every field keeps the default of a new UseCaseComp.
             if (componentType == "UseCaseComp")
             {
@@ -776,7 +776,7 @@ namespace TelveVex
             RevisedActionComp revisedActionComp = new RevisedActionComp();
             ArrayList revisedActionCompList = new ArrayList();
             string componentType = DetermineComponentType();
-            ReadServiceRequest readServiceRequest = new ReadServiceRequest(fileRef, "");
+            ReadServiceRequest readServiceRequest = new ReadServiceRequest(fileRef, "ServiceRequest");
             // Operations come from the ticked services only, each one ending in ".", so unticking
             // a service drops its operations from the revised actions.
             revisedActionCompList = readServiceRequest.GetRevisedActionCompFromXML(ServiceOperations(currentQueryID));
