@@ -132,9 +132,9 @@ namespace QueryMatching
         {
             double result;
 
-            // With zero deviation the raw difference from the average is used instead of dividing
-            // by zero.
-            if (!stdDev.Equals(0))
+            // With zero deviation, or none (a single score gives NaN), the raw difference from the
+            // average is used instead of dividing by it.
+            if (!stdDev.Equals(0) && !double.IsNaN(stdDev))
                 result = (num - average) / stdDev;
             else result = num - average;
 

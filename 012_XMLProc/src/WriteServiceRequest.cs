@@ -149,7 +149,8 @@ namespace XMLProc
             else
                 writer.WriteElementString("Other", "none");
 
-            if (selectedFReqsDescr != null)
+            // an empty list writes no element: GetSystemCompFromXML reads each child as name, text, end tag
+            if (selectedFReqsDescr != null && selectedFReqsDescr.Count > 0)
             {
                 writer.WriteStartElement("FunctReqs");
 
@@ -169,7 +170,7 @@ namespace XMLProc
                 writer.WriteEndElement();
             }
 
-            if (selectedNFReqsDescr != null)
+            if (selectedNFReqsDescr != null && selectedNFReqsDescr.Count > 0)
             {
                 writer.WriteStartElement("NonFunctReqs");
 

@@ -157,6 +157,99 @@ namespace TelveVex.Tests
 			Assert.Empty(QueryIDs());
 		}
 
+		// A pre-request of the given kind saved on its Select page; returns the site on the query page that Content.aspx opens.
+		static Site QueryPage(string startForm, string page, params string[] selectFields)
+		{
+			Site site = new Site().SignIn("admin", "admin").Get("PreRequest/" + startForm).Get("ContentPreRequest.aspx").Post(selectFields);
+			Assert.Contains("Your selection has been added successfully.", site.Html);
+			site.Get(startForm.StartsWith("StartIStar") ? "StartIStarForm.aspx" : "StartForm.aspx").Post("CreateRequest", "x").Get("Content.aspx");
+			Assert.EndsWith("/Request/" + page, site.Url.AbsolutePath);
+			return site;
+		}
+
+		const string LocalRegistryOnly = "PrettyDataGrid1$ctl01$CheckBox1", PatternCatalogueOnly = "PrettyDataGrid1$ctl04$CheckBox1";
+
+		static int NewReqID() { return Convert.ToInt32(Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
+
+		int SavedQuery(string by, object id)
+		{
+			return Convert.ToInt32(Scalar("select max(QueryID) from query q, servicerequest s where q.ServiceRequestID = s.ServiceRequestID and s." + by + " = ?", id));
+		}
+
+		[Fact]
+		public void SystemQueryThroughTheLocalRegistryGivesItsOnlyCandidateAScore()
+		{
+			string file = Service(500000 + new Random().Next(400000), "Irrigation" + tag, "Irrigates the orchard trees of a gardener"), sys = "Orchard " + tag;
+			try
+			{
+				Site.Sql("insert into system (SysName) values (?)", sys);
+				int sysID = Convert.ToInt32(Scalar("select SysID from system where SysName = ?", sys)), req = NewReqID();
+				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description, SystemReq) values (?, 'FR', 1, 'The trees are irrigated', ?)", req, sysID);
+				Site site = QueryPage("StartForm.aspx?triggerForPreEddie=System&domName=QueryDom&sysName=" + Uri.EscapeDataString(sys) + "&applicationPath=/", "ConstructQuerySystem.aspx",
+					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");
+				site.Post("PosSelection", "Noun", LocalRegistryOnly, "on", "__EVENTTARGET", LocalRegistryOnly).Post("PosSelection", "Noun", LocalRegistryOnly, "on", "Save2", "Save");
+				Assert.Contains("SuccessQuery.aspx", site.Html);
+				XmlNode first = Ranked(SavedQuery("SysID", sysID)).SelectSingleNode("/MatchedServices/MatchedService");
+				Assert.Equal("Irrigation" + tag, first["ServiceName"].InnerText.Trim());
+				Assert.Equal("50", first["OverallMatchValue"].InnerText);   // the only candidate: a number, not NaN
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
+		public void ActionQueryThroughTheLocalRegistryRanksTheServiceOfItsWordsFirst()
+		{
+			string file = Service(500000 + new Random().Next(400000), "Irrigation" + tag, "Irrigates the orchard trees of a gardener"), name = "UC " + tag, text = "The gardener irrigates the orchard trees";
+			try
+			{
+				Site.Sql("insert into system (SysName) values (?)", name);
+				Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, SysID) select 1, 'QueryDom', ?, SysID from system where SysName = ?", name, name);
+				ucid = Convert.ToInt32(Scalar("select UCID from usecase where UseCaseName = ?", name));
+				Site.Sql("insert into action (ActionID, NatLang, UCID) values (1, ?, ?)", text, ucid);
+				string box = "PrettyDataGrid1$ctl01$CheckBox1";
+				Site site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase_Action&domName=QueryDom&sysName=" + Uri.EscapeDataString(name) + "&ucid=" + ucid);
+				site.Get("ContentPreRequest.aspx").Post(box, "on", "__EVENTTARGET", box).Post(box, "on", "Save2", "Save");
+				site.Get("StartForm.aspx").Post("CreateRequest", "x").Get("Content.aspx");
+				Assert.Contains(text, site.Html);   // the action of the request, in SearchForReq.ascx
+				site.Post("PosSelection", "Noun", LocalRegistryOnly, "on", "__EVENTTARGET", LocalRegistryOnly).Post("PosSelection", "Noun", LocalRegistryOnly, "on", "Save", "Save");
+				Assert.Contains("SuccessQuery.aspx", site.Html);
+				Assert.Equal("Irrigation" + tag, Ranked(SavedQuery("UCID", ucid)).SelectSingleNode("/MatchedServices/MatchedService/ServiceName").InnerText.Trim());
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
+		public void IStarQueryIsSavedWithItsGoals()
+		{
+			string file = "istar_" + tag + ".xml", folder = Xml + "ServiceRequest/IStar/";
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(folder + file, "<IStar><Context><Name>Orchard</Name><Actors/><FunctReqs><FunctReq FcID=\"1\" ReqType=\"Goal\"><Description>Trees are irrigated</Description></FunctReq></FunctReqs><NonFunctReqs/></Context></IStar>");
+			try
+			{
+				Site site = QueryPage("StartIStarForm.aspx?triggerForPreEddie=System&iStarFileName=" + file + "&username=admin&domName=&sysName=Orchard", "ConstructQueryIStar.aspx",
+					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");
+				Assert.Contains("Trees are irrigated", site.Html);
+				site.Post("PosSelection", "Noun", "Save2", "Save");
+				Assert.Contains("SuccessQuery.aspx", site.Html);
+				object queryID = Scalar("select max(QueryID) from query where Type = 'IStar'");
+				Assert.Contains(">tree<", File.ReadAllText(Xml + "Query/Query_" + queryID + ".xml"));
+			}
+			finally { File.Delete(folder + file); }
+		}
+
+		[Fact]
+		public void PatternCatalogueQueryRanksThePatternOfItsWordsFirst()
+		{
+			const string precis = "The customer reserves a table for a date and pays the amount by card";
+			Site site = UseCaseQueryPage(precis);
+			site = Post(Post(site, precis, PatternCatalogueOnly, "on", "__EVENTTARGET", PatternCatalogueOnly), precis, PatternCatalogueOnly, "on", "Save2", "Save");
+			Assert.Contains("PatternMatching.aspx", site.Html);
+			var ranked = new XmlDocument();
+			ranked.Load(Xml + "MatchedPatterns/Basic/Basic_MatchedPatterns_" + QueryIDs()[0] + ".xml");
+			Assert.Equal("Reservation", ranked.SelectSingleNode("/MatchedPatterns/MatchedPattern/PatternName").InnerText.Trim());
+			Assert.NotNull(ranked.SelectSingleNode("/MatchedPatterns/MatchedPattern[PatternName = 'Payment']"));
+		}
+
 		[Fact]
 		public void LookupCollectionGivesNullForAMissingKeyAndLetsKeysBeRemovedWhileListed()
 		{

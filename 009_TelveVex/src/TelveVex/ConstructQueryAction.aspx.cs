@@ -1198,6 +1198,7 @@ namespace TelveVex
             }
             else
                 decomposeOrNot = false;
+            Session["DecomposeOrNot"] = decomposeOrNot;
 
             
 		}

@@ -2073,6 +2073,7 @@ namespace TelveVex
             {
                 decomposeOrNot = false;                
             } 
+            Session["DecomposeOrNot"] = decomposeOrNot;
         }
 
        protected void PrettyDataGrid1_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)

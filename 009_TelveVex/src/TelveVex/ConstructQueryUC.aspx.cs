@@ -636,6 +636,7 @@ namespace TelveVex
 
                 bool contains_SeCSELocal = false;
                 bool contains_SeCSE = false;
+                bool contains_Patterns = false;
 
                 List<RegistryComp> localRegTypes = TransformSessionRegistryToRegistiesCompList();
 
@@ -647,10 +648,19 @@ namespace TelveVex
                             contains_SeCSELocal = true;
                         else if (rc.RegistryType.Equals("SeCSE federations"))
                             contains_SeCSE = true;
+                        else if (rc.RegistryType.Equals("Pattern Catalogue"))
+                            contains_Patterns = true;
                     }
                 }
 
-                if (contains_SeCSELocal || contains_SeCSE)
+                if (contains_Patterns)
+                {
+                    // the pattern catalogue alone: its patterns are matched and offered in PatternMatching.aspx
+                    ExecuteXQuery("MatchedPatterns_" + fileRef, useCaseTermListComp, componentType, functReqCompList, nonFunctReqCompList, RegistryType.ESD);
+                    ExecuteVSM("MatchedPatterns_" + fileRef, fileRef, useCaseTermListComp, componentType, functReqCompList, nonFunctReqCompList, RegistryType.ESD);
+                    Session["SelectedPatterns"] = localRegTypes;
+                }
+                else if (contains_SeCSELocal || contains_SeCSE)
                 {
                     RegistryType registryTypeLocal = RegistryType.SECSE;
                     // check for 'SeCSE federations (local)'
@@ -1892,6 +1902,7 @@ namespace TelveVex
             {
                 decomposeOrNot = false;
             }
+            Session["DecomposeOrNot"] = decomposeOrNot;
         }
 
         private void ProcessQuery()

@@ -8,8 +8,8 @@
   <Columns>
     <asp:BoundColumn DataField="RequirementID" HeaderText="ID" />
     <asp:BoundColumn DataField="Description" HeaderText="Description" />
-    <asp:BoundColumn DataField="RType" HeaderText="Type" />
-    <asp:BoundColumn DataField="TypeID" HeaderText="No." />
+    <asp:BoundColumn DataField="ReqType" HeaderText="Type" />
+    <asp:TemplateColumn />
     <asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="checkAllReq" runat="server" /></ItemTemplate></asp:TemplateColumn>
   </Columns>
 </skm:PrettyDataGrid>

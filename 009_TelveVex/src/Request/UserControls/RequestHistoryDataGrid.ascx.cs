@@ -154,6 +154,7 @@ namespace Request.UserControls
             if (ucID != 0)
             {
                 Session["UCID"] = ucID;
+                Session["SelectedUCID"] = ucID;
                 Session["Edit"] = "true";
                 systemID = dbselect.GetSystemID(Convert.ToInt16(Session["UCID"]));
             }
@@ -162,6 +163,7 @@ namespace Request.UserControls
                 // The use-case keys are removed so the editor page does not pick up values left
                 // from an earlier use-case query.
                 Session.Remove("UCID");
+                Session.Remove("SelectedUCID");
                 Session.Remove("Edit");
 
                 systemID = dbselect.GetSystemIDFromServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]));                
