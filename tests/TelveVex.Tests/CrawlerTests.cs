@@ -124,6 +124,9 @@ namespace TelveVex.Tests
 			}
 			finally
 			{
+				// a second restart ends the crawl, which would otherwise weigh the services again for the class deleted below
+				File.SetLastWriteTimeUtc(ConfigurationManager.AppSettings["AppPath"] + "../Crawler/Web.config", DateTime.UtcNow);
+				Thread.Sleep(3000);
 				foreach (string name in new[] { "Hotel", "Weather" })
 				{
 					File.Delete(dir + name + id + ".xml");

@@ -160,7 +160,8 @@ namespace TelveVex.Tests
 		public void ServicesOfADecomposedRequestAreListedAndSavedPerQuery()
 		{
 			string name = "UC " + Guid.NewGuid().ToString("N").Substring(0, 8);
-			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) values (1, 'DomA1', ?, 'The clerk books a hotel room', 1)", name);
+			Site.Sql("insert into system (SysName) values (?)", name);
+			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) select 1, 'ResultDom', ?, 'The clerk books a hotel room', SysID from system where SysName = ?", name, name);
 			uc = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
 			var fields = new System.Collections.Generic.List<string> { "cbUCName", "on", "cbPrecis", "on", "Save2", "Save" };
 			int r = 10000 + Rnd.Next(20000);
@@ -172,7 +173,7 @@ namespace TelveVex.Tests
 				Site.Sql("insert into reqwithinuc values (?, ?)", r, uc);
 				fields.AddRange(new[] { "FRDataGrid$ctl0" + (i + 1) + "$selectFReq", "on" });
 			}
-			var site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&domName=DomA1&sysName=SysA1&ucid=" + uc);
+			var site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&domName=ResultDom&sysName=" + Uri.EscapeDataString(name) + "&ucid=" + uc);
 			site.Get("ContentPreRequest.aspx").Post(fields.ToArray());
 			site.Get("StartForm.aspx").Post("CreateRequest", "x").Get("Content.aspx");
 			site.Post("PosSelection", "Noun", "MaxResults", "20", "Precis", "The clerk books a hotel room", "DecomposeCheckBox", "on", "Save2", "Save");
