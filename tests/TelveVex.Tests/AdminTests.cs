@@ -10,16 +10,7 @@ namespace TelveVex.Tests
 	{
 		static Site Go(Site s, string path) { return s.Get(Site.Root + path); }
 
-		static string Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return Convert.ToString(cmd.ExecuteScalar());
-			}
-		}
+		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
 
 		// Creates a user with one role through Admin/CreateUser.aspx; the password is "secret1".
 		static string NewUser(Site admin, string role, string name = null)

@@ -16,16 +16,7 @@ namespace TelveVex.Tests
 
 		static Site Go(Site s, string path) { return s.Get(Root + path); }
 
-		static string Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return Convert.ToString(cmd.ExecuteScalar());
-			}
-		}
+		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
 
 		// Wizard step 1 (name, facet, path) and Next.
 		static Site WizardStep1(string name, string path)

@@ -9,24 +9,14 @@ namespace TelveVex.Tests
 	// Pre-request screens (/PreRequest/): from a use case, a system, its actions or an i* model to a saved service request.
 	public class PreRequestTests
 	{
-		static object Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return cmd.ExecuteScalar();
-			}
-		}
 
-		static int NewReqID() { return Convert.ToInt32(Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
+		static int NewReqID() { return Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
 
 		// A use case with a functional and a non-functional requirement; returns its UCID.
 		static int UseCase(string name, int req)
 		{
 			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis) values (1, 'PreDom', ?, 'Customer orders books')", name);
-			int ucid = Convert.ToInt32(Scalar("select UCID from usecase where UseCaseName = ?", name));
+			int ucid = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
 			Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'FR', 1, 'Books are listed'), (?, 'PR', 1, 'Lists come fast')", req, req + 1);
 			Site.Sql("insert into reqwithinuc values (?, ?), (?, ?)", req, ucid, req + 1, ucid);
 			return ucid;
@@ -45,8 +35,8 @@ namespace TelveVex.Tests
 			Assert.EndsWith("/PreRequest/SelectBasics.aspx", site.Url.AbsolutePath);
 			site.Post("cbUCName", "on", "cbPrecis", "on", "FRDataGrid$ctl01$selectFReq", "on", "NFRDataGrid$ctl01$selectNFReq", "on", "Save2", "Save");
 			Assert.Contains("Your selection has been added successfully.", site.Html);
-			int srid = Convert.ToInt32(Scalar("select max(ServiceRequestID) from servicerequest where UCID = ?", ucid));
-			Assert.Equal(2L, Convert.ToInt64(Scalar("select count(*) from servicerequestwithreq where ServiceRequestID = ? and RequirementID in (?, ?)", srid, req, req + 1)));
+			int srid = Convert.ToInt32(Site.Scalar("select max(ServiceRequestID) from servicerequest where UCID = ?", ucid));
+			Assert.Equal(2L, Convert.ToInt64(Site.Scalar("select count(*) from servicerequestwithreq where ServiceRequestID = ? and RequirementID in (?, ?)", srid, req, req + 1)));
 
 			site.Get("StartForm.aspx").Get("ContentPreRequest.aspx");
 			foreach (string box in new[] { "cbUCName", "cbPrecis", "FRDataGrid$ctl01$selectFReq", "NFRDataGrid$ctl01$selectNFReq" })
@@ -60,14 +50,14 @@ namespace TelveVex.Tests
 		{
 			string sys = "Sys " + Guid.NewGuid().ToString("N");
 			Site.Sql("insert into system (SysName) values (?)", sys);
-			int sysID = Convert.ToInt32(Scalar("select SysID from system where SysName = ?", sys)), req = NewReqID();
+			int sysID = Convert.ToInt32(Site.Scalar("select SysID from system where SysName = ?", sys)), req = NewReqID();
 			Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description, SystemReq) values (?, 'FR', 1, 'Stock is kept', ?)", req, sysID);
 			Site site = Open("StartForm.aspx?triggerForPreEddie=System&domName=PreDom&sysName=" + Uri.EscapeDataString(sys) + "&applicationPath=/");
 			Assert.EndsWith("/PreRequest/SelectSystem.aspx", site.Url.AbsolutePath);
 			site.Post("cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");
 			Assert.Contains("Your selection has been added successfully.", site.Html);
-			int srid = Convert.ToInt32(Scalar("select max(ServiceRequestID) from servicerequest where SysID = ?", sysID));
-			Assert.Equal(req, Convert.ToInt32(Scalar("select RequirementID from servicerequestwithreq where ServiceRequestID = ?", srid)));
+			int srid = Convert.ToInt32(Site.Scalar("select max(ServiceRequestID) from servicerequest where SysID = ?", sysID));
+			Assert.Equal(req, Convert.ToInt32(Site.Scalar("select RequirementID from servicerequestwithreq where ServiceRequestID = ?", srid)));
 			Assert.Contains(sys, File.ReadAllText(ConfigurationManager.AppSettings["XmlFilePath"] + "ServiceRequest/ServiceRequest_" + srid + ".xml"));
 		}
 
@@ -77,7 +67,7 @@ namespace TelveVex.Tests
 			string text = "Clerk enters " + Guid.NewGuid().ToString("N");
 			int req = NewReqID(), ucid = UseCase("UC " + Guid.NewGuid().ToString("N"), req);
 			Site.Sql("insert into action (ActionID, NatLang, UCID) values (1, ?, ?), (2, 'System answers', ?)", text, ucid, ucid);
-			int aid = Convert.ToInt32(Scalar("select AID from action where NatLang = ?", text));
+			int aid = Convert.ToInt32(Site.Scalar("select AID from action where NatLang = ?", text));
 			Site.Sql("insert into reqwithinaction values (?, ?, 1, ?, ?)", req, ucid, text, aid);
 			Site site = Open("StartForm.aspx?triggerForPreEddie=UseCase_Action&ucid=" + ucid);
 			Assert.EndsWith("/PreRequest/SelectAction.aspx", site.Url.AbsolutePath);
@@ -86,8 +76,8 @@ namespace TelveVex.Tests
 			Assert.Contains("Books are listed", site.Html);
 			site.Post(action, "on", reqBox, "on", "__EVENTTARGET", reqBox).Post(action, "on", reqBox, "on", "Save2", "Save");
 			Assert.Contains("Your selection has been added successfully.", site.Html);
-			int srid = Convert.ToInt32(Scalar("select ServiceRequestID from servicerequestwithaction where AID = ?", aid));
-			Assert.Equal(req, Convert.ToInt32(Scalar("select RequirementID from servicerequestwithreq where ServiceRequestID = ?", srid)));
+			int srid = Convert.ToInt32(Site.Scalar("select ServiceRequestID from servicerequestwithaction where AID = ?", aid));
+			Assert.Equal(req, Convert.ToInt32(Site.Scalar("select RequirementID from servicerequestwithreq where ServiceRequestID = ?", srid)));
 		}
 
 		[Fact]
@@ -111,7 +101,7 @@ namespace TelveVex.Tests
 			int ucid = UseCase("UC " + Guid.NewGuid().ToString("N"), NewReqID());
 			Site site = Open("StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + ucid).Post("FRDataGrid$ctl01$selectFReq", "on", "Save2", "Save");
 			Assert.Contains("Please select at least one use case element!", site.Html);
-			Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from servicerequest where UCID = ?", ucid)));
+			Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from servicerequest where UCID = ?", ucid)));
 			site.Get("StartForm.aspx").Post("CreateRequest", "x");
 			Assert.Contains("Please save your selection first!", site.Html);
 		}

@@ -16,16 +16,6 @@ namespace TelveVex.Tests
 		readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 		int ucid;
 
-		static object Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return cmd.ExecuteScalar();
-			}
-		}
 
 		// A description written where the registry stand-in reads (root CompleteService or Pattern); returns its file.
 		static string Registry(string root, int id, string name, string body)
@@ -47,11 +37,11 @@ namespace TelveVex.Tests
 		{
 			string name = "UC " + tag;
 			Site.Sql("insert into system (SysName) values (?)", name);
-			int sysID = Convert.ToInt32(Scalar("select SysID from system where SysName = ?", name));
+			int sysID = Convert.ToInt32(Site.Scalar("select SysID from system where SysName = ?", name));
 			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) values (1, 'QueryDom', ?, ?, ?)", name, precis, sysID);
-			ucid = Convert.ToInt32(Scalar("select UCID from usecase where UseCaseName = ?", name));
+			ucid = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
 			var fields = new ArrayList { "cbUCName", "on", "cbPrecis", "on", "Save2", "Save" };
-			int reqID = Convert.ToInt32(Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50);
+			int reqID = Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50);
 			for (int i = 0; i < reqs.Length; i++)
 			{
 				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'FR', ?, ?)", reqID + i, i + 1, reqs[i]);
@@ -143,8 +133,8 @@ namespace TelveVex.Tests
 			Site site = UseCaseQueryPage("The clerk books a hotel room", "The hotel room is booked", "The flight ticket is issued");
 			site = Post(site, "The clerk books a hotel room", "DecomposeCheckBox", "on", "Save2", "Save");
 			Assert.Contains("SuccessQuery.aspx", site.Html);
-			int srid = Convert.ToInt32(Scalar("select max(ServiceRequestID) from servicerequest where UCID = ? and RefinementOfServiceRequest is null", ucid));
-			Assert.True(Convert.ToInt32(Scalar("select count(*) from servicerequest where RefinementOfServiceRequest = ?", srid)) >= 2);
+			int srid = Convert.ToInt32(Site.Scalar("select max(ServiceRequestID) from servicerequest where UCID = ? and RefinementOfServiceRequest is null", ucid));
+			Assert.True(Convert.ToInt32(Site.Scalar("select count(*) from servicerequest where RefinementOfServiceRequest = ?", srid)) >= 2);
 			Assert.True(QueryIDs().Length >= 2);
 		}
 
@@ -169,11 +159,11 @@ namespace TelveVex.Tests
 
 		const string LocalRegistryOnly = "PrettyDataGrid1$ctl01$CheckBox1", PatternCatalogueOnly = "PrettyDataGrid1$ctl04$CheckBox1";
 
-		static int NewReqID() { return Convert.ToInt32(Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
+		static int NewReqID() { return Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
 
 		int SavedQuery(string by, object id)
 		{
-			return Convert.ToInt32(Scalar("select max(QueryID) from query q, servicerequest s where q.ServiceRequestID = s.ServiceRequestID and s." + by + " = ?", id));
+			return Convert.ToInt32(Site.Scalar("select max(QueryID) from query q, servicerequest s where q.ServiceRequestID = s.ServiceRequestID and s." + by + " = ?", id));
 		}
 
 		[Fact]
@@ -183,7 +173,7 @@ namespace TelveVex.Tests
 			try
 			{
 				Site.Sql("insert into system (SysName) values (?)", sys);
-				int sysID = Convert.ToInt32(Scalar("select SysID from system where SysName = ?", sys)), req = NewReqID();
+				int sysID = Convert.ToInt32(Site.Scalar("select SysID from system where SysName = ?", sys)), req = NewReqID();
 				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description, SystemReq) values (?, 'FR', 1, 'The trees are irrigated', ?)", req, sysID);
 				Site site = QueryPage("StartForm.aspx?triggerForPreEddie=System&domName=QueryDom&sysName=" + Uri.EscapeDataString(sys) + "&applicationPath=/", "ConstructQuerySystem.aspx",
 					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");
@@ -204,7 +194,7 @@ namespace TelveVex.Tests
 			{
 				Site.Sql("insert into system (SysName) values (?)", name);
 				Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, SysID) select 1, 'QueryDom', ?, SysID from system where SysName = ?", name, name);
-				ucid = Convert.ToInt32(Scalar("select UCID from usecase where UseCaseName = ?", name));
+				ucid = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
 				Site.Sql("insert into action (ActionID, NatLang, UCID) values (1, ?, ?)", text, ucid);
 				string box = "PrettyDataGrid1$ctl01$CheckBox1";
 				Site site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase_Action&domName=QueryDom&sysName=" + Uri.EscapeDataString(name) + "&ucid=" + ucid);
@@ -231,7 +221,7 @@ namespace TelveVex.Tests
 				Assert.Contains("Trees are irrigated", site.Html);
 				site.Post("PosSelection", "Noun", "Save2", "Save");
 				Assert.Contains("SuccessQuery.aspx", site.Html);
-				object queryID = Scalar("select max(QueryID) from query where Type = 'IStar'");
+				object queryID = Site.Scalar("select max(QueryID) from query where Type = 'IStar'");
 				Assert.Contains(">tree<", File.ReadAllText(Xml + "Query/Query_" + queryID + ".xml"));
 			}
 			finally { File.Delete(folder + file); }

@@ -11,16 +11,7 @@ namespace TelveVex.Tests
 	// Requirements (Volere), fit criteria, the requirement explorer, the glossary, i* models and help pages.
 	public class RequirementTests
 	{
-		static string Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return Convert.ToString(cmd.ExecuteScalar());
-			}
-		}
+		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
 
 		static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 

@@ -13,16 +13,7 @@ namespace TelveVex.Tests
 	// Domains, systems and use cases (ViewSystems, ViewUseCases, TelvevexStartForm and its tabs).
 	public class UseCaseTests
 	{
-		static string Scalar(string sql, params object[] values)
-		{
-			using (var c = new OdbcConnection("DSN=TelveVex"))
-			{
-				c.Open();
-				var cmd = new OdbcCommand(sql, c);
-				foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
-				return Convert.ToString(cmd.ExecuteScalar());
-			}
-		}
+		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
 
 		static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
