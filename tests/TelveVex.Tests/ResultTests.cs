@@ -51,8 +51,10 @@ namespace TelveVex.Tests
 			Write("MatchedServices/Basic/Basic_MatchedServices_" + q + ".xml", "<MatchedServices>" + basic + "</MatchedServices>");
 			Write("ServiceRequest/ServiceRequest_" + q + ".xml", "<ServiceRequest serviceRequestID=\"" + q + "\"><UseCase useCaseID=\"0\"><UseCaseName>Order</UseCaseName><Precis>A customer orders a book</Precis><Other>none</Other>"
 				+ "<NonFunctReqs><NonFunctReq NFcID=\"" + req + "\" ReqType=\"PR\"><NonFunctDescription>Orders complete fast</NonFunctDescription></NonFunctReq></NonFunctReqs></UseCase></ServiceRequest>");
+			Site.Sql("insert into domain (DomName) values (?)", "Shop " + q);
+			Site.Sql("insert into system (SysName, DomID) select ?, DomID from domain where DomName = ?", "Shop " + q, "Shop " + q);
 			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Author, Source, ProblemStmt, Precis, AddedValue, Justification, Preconditions, Assumptions, SuccessEnd, FailedEnd, `Trigger`, DateCreated, SysID)"
-				+ " values (1, 'Shop', ?, 'admin', '', '', 'A customer orders a book', '', '', '', '', '', '', '', now(), 1)", "Order " + q);
+				+ " select 1, 'Shop', ?, 'admin', '', '', 'A customer orders a book', '', '', '', '', '', '', '', now(), SysID from system where SysName = ?", "Order " + q, "Shop " + q);
 			uc = Convert.ToInt32(Site.Scalar("select max(UCID) from usecase where UseCaseName = ?", "Order " + q));
 			Site.Sql("delete from query where QueryID = ?", q);
 			Site.Sql("delete from servicerequest where ServiceRequestID = ?", q);
