@@ -1,5 +1,4 @@
 using System;
-using Crawler.DataService_;
 
 namespace Crawler.DBDelete_
 {
@@ -11,16 +10,7 @@ namespace Crawler.DBDelete_
 		// Runs one statement with its values as ? parameters; false when it failed.
 		private static bool Run(string sql, params object[] values)
 		{
-			try
-			{
-				new CDataService().InsertSqlData(sql, values, true);
-				return true;
-			}
-			catch(Exception e)
-			{
-				Console.WriteLine(e.ToString());
-				return false;
-			}
+			return DBInsert_.DBInsert.Run(sql, values) == "";
 		}
 
 		public bool DeleteAllServices()

@@ -9,7 +9,7 @@ namespace Crawler.DBInsert_
 	public class DBInsert
 	{
 		// Runs one statement with its values as ? parameters; returns "" or the error text.
-		private static string Run(string sql, params object[] values)
+		internal static string Run(string sql, params object[] values)
 		{
 			try
 			{
