@@ -48,8 +48,10 @@ namespace TelveVex.Tests
 		[Fact]
 		public void SemanticSearchKeepsTheServiceThatSharesFourWordsWithTheQuery()
 		{
-			Site s = new Site().SignIn("admin", "admin").Get("Request/SemanticSE.aspx").Post("TextBox1", "driver books a parking space in a car park", "Button1", "Search");
+			Site s = new Site().SignIn("admin", "admin").Get("Request/SemanticSE.aspx").Post("TextBox1", "driver books a parking space in a car park for an event", "Button1", "Search");
 			Assert.Contains("<br>2: 2.82842712474619<br>", s.Html);   // car park booking (data/SampleServices.xml): car, park, driver, space
+			// each other service is scored beside service 30 (events planned in a city), which shares "event" with the query
+			Assert.Contains("query_1<br>... score: 1.41421356237309 belongs to 1<br>... score: 0.707106781186547 belongs to 30<br>", s.Html);
 		}
 
 		[Fact]

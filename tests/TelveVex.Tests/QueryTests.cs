@@ -15,6 +15,7 @@ namespace TelveVex.Tests
 		static readonly string Xml = ConfigurationManager.AppSettings["XmlFilePath"];
 		readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 		int ucid;
+		string preconditions;   // when set, the use case's preconditions, ticked in the pre-request
 
 
 		// A description written where the registry stand-in reads (root CompleteService or Pattern); returns its file.
@@ -38,9 +39,10 @@ namespace TelveVex.Tests
 			string name = "UC " + tag;
 			Site.Sql("insert into system (SysName) values (?)", name);
 			int sysID = Convert.ToInt32(Site.Scalar("select SysID from system where SysName = ?", name));
-			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) values (1, 'QueryDom', ?, ?, ?)", name, precis, sysID);
+			Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, Preconditions, SysID) values (1, 'QueryDom', ?, ?, ?, ?)", name, precis, preconditions ?? (object)DBNull.Value, sysID);
 			ucid = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
 			var fields = new ArrayList { "cbUCName", "on", "cbPrecis", "on", "Save2", "Save" };
+			if (preconditions != null) fields.AddRange(new[] { "cbPreconditions", "on" });
 			int reqID = Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50);
 			for (int i = 0; i < reqs.Length; i++)
 			{
@@ -91,7 +93,9 @@ namespace TelveVex.Tests
 		public void UseCaseQueryThroughTheLocalRegistryRanksTheServiceOfItsWordsFirst()
 		{
 			int id = 500000 + new Random().Next(400000);
-			string file = Service(id, "Pruning" + tag, "Prunes the orchard trees of a gardener");
+			string text = "Prunes the orchard trees of a gardener", file = Registry("CompleteService", id, "Pruning" + tag, "<ServiceGoal>" + text + "</ServiceGoal><ShortServiceDescription>" + text +
+				"</ShortServiceDescription><LongServiceDescription>" + text + "</LongServiceDescription><PreConditions>The ladder stands in the orchard</PreConditions>");
+			preconditions = "The gardener has a ladder";
 			try
 			{
 				Site site = UseCaseQueryPage(Precis, "The orchard is pruned in winter");
@@ -107,6 +111,10 @@ namespace TelveVex.Tests
 				var query = XMLProc.ObjectXMLSerializer<XMLProc.ESDQuerySerialized.Query>.Load(Xml + "Query/Query_" + queryID + ".xml");
 				var useCase = (XMLProc.ESDQuerySerialized.UseCaseComponent)query.SubQuery[0].Items[0];
 				Assert.Equal(Precis, useCase.Precis.Content);
+
+				// the matching view of the first service marks the use case's words that the matching wrote for its preconditions
+				site.Get("../Request/RequestStartForm.aspx").Post("Services.x", "1", "Services.y", "1").Post("__EVENTTARGET", "ServiceDataGrid$ctl01$ctl00").Get("Content.aspx");
+				Assert.Contains("The gardener has a <font color = green ><b>ladder</b></font>", site.Html);
 			}
 			finally { File.Delete(file); }
 		}

@@ -57,6 +57,8 @@ namespace TelveVex.Tests
 			Assert.Contains("SuccessReq.aspx", AddReq(s, "SystemReqDataGrid1$AddReq", "Performance", "Whole System", text).Html);
 			string id = Scalar("select RequirementID from requirements where Description = ? and SystemReq = (select SysID from system where SysName = ?)", text, sys);
 			Assert.Equal("PR1|low|2|5", Scalar("select concat(RType, TypeID, '|', Stability, '|', Satisfaction, '|', Dissatisfaction) from requirements where RequirementID = ?", id));
+			// the decomposition scores requirements by the time they were created
+			Assert.Equal(Convert.ToDateTime(Site.Scalar("select DateCreated from requirements where RequirementID = ?", id)), new DBSelect_.DBSelect().GetRequirement(Convert.ToInt32(id)).DateCreated);
 			s.Get("ViewSystems.aspx").Post("__EVENTTARGET", "SystemReqDataGrid1$PrettyDataGrid1", "__EVENTARGUMENT", "0");
 			Assert.Contains("EditReqVolere.aspx", s.Html);
 			s.Get("EditReqVolere.aspx").Post("ReqType", "Usability", "AddReqFor", "Whole System", "Stability", "high", "CustSatisfaction", "3",

@@ -125,6 +125,7 @@ namespace TelveVex.Tests
 			string row = Regex.Match(s.Html, "PrettyDataGrid1&#39;,&#39;(\\d+)&#39;\\)\"[^>]*>\\s*(<td>[^<]*</td>){2}<td>" + name).Groups[1].Value;
 			s.Post("__EVENTTARGET", "UseCaseDataGrid1$PrettyDataGrid1", "__EVENTARGUMENT", row).Get("Content.aspx");
 			Assert.EndsWith("/EditManagement.aspx", s.Url.AbsolutePath);
+			Assert.Contains("Date: <span id=\"Date\">" + Scalar("select date_format(DateCreated, '%m/%d/%Y') from usecase where UCID = ?", ucid) + "</span>", s.Html);
 			Click(s.Post("Author", "Bob"), "Save2");
 			Assert.Equal("Bob|" + id, Scalar("select concat(Author, '|', UseCaseID) from usecase where UCID = ?", ucid));
 			Click(s.Get("TelvevexStartForm.aspx"), "Export");

@@ -353,6 +353,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("Satisfaction")) r.Satisfaction = dataRows[0]["Satisfaction"].ToString();
             if (!dataRows[0].IsNull("Dissatisfaction")) r.Dissatisfaction = dataRows[0]["Dissatisfaction"].ToString();
             if (!dataRows[0].IsNull("SupportMaterial")) r.SupportMaterial = dataRows[0]["SupportMaterial"].ToString();
+            if (!dataRows[0].IsNull("DateCreated")) r.DateCreated = System.Convert.ToDateTime(dataRows[0]["DateCreated"]);
             return r;
         }
 
@@ -1163,6 +1164,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("FailedEnd")) u.FailedEnd = dataRows[0]["FailedEnd"].ToString();
             if (!dataRows[0].IsNull("Trigger")) u.Trigger = dataRows[0]["Trigger"].ToString();
             if (!dataRows[0].IsNull("SysID")) u.SysID = System.Convert.ToInt16(dataRows[0]["SysID"]);
+            if (!dataRows[0].IsNull("DateCreated")) u.DateCreated = System.Convert.ToDateTime(dataRows[0]["DateCreated"]);
             return u;
         }
 

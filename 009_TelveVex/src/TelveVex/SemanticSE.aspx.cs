@@ -460,8 +460,8 @@ namespace TelveVex
 
         /// <summary>
         /// Drops any service whose score against the query is below 1, then rescores the services
-        /// that were not kept. Each of these is indexed together with the service stored at
-        /// position 30 and the query.
+        /// that were not kept. Each of these is indexed together with the service whose id is 30
+        /// and the query.
         /// </summary>
         private void CalculateScoreNeighbors(LookupCollection scoreValuesInitial, SortedList serviceDescriptionList)
         {
@@ -509,9 +509,7 @@ namespace TelveVex
                     if (!serviceDescriptionList.GetByIndex(i).ToString().Equals(String.Empty))
                         AddDocument(serviceDescriptionList.GetKey(i).ToString(), serviceDescriptionList.GetByIndex(i).ToString());
                     suffix = 30;
-                    // Position 30 is an index into the sorted list, not an id. The list must hold
-                    // at least 31 services, or this line throws.
-                    AddDocument(suffix.ToString(), serviceDescriptionList.GetByIndex(suffix).ToString());
+                    AddDocument(suffix.ToString(), serviceDescriptionList[suffix.ToString()].ToString());
                     if (!TextBox1.Text.Equals(String.Empty))
                         AddDocument("query", TextBox1.Text);
                     Response.Write(HttpUtility.HtmlEncode(serviceDescriptionList.GetByIndex(i).ToString()) + "<br>");

@@ -1434,7 +1434,7 @@ namespace TelveVex
 
 			ArrayList strTerms = new ArrayList();
 
-			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/ServiceRationale/CompoundTerm/QueryTerm[@queryterm]");
+			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/ServiceRationale/CompoundTerm/QueryTerm[@QueryTerm]");
 
 			foreach (XmlNode node in nodelist)
 			{
@@ -1547,13 +1547,13 @@ namespace TelveVex
 
 			ArrayList strTerms = new ArrayList();
 
-			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/Assumptions/Business/CompoundTerm/QueryTerm[@queryterm]");
+			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/Assumptions/Business/CompoundTerm/QueryTerm[@QueryTerm]");
 
 			foreach (XmlNode node in nodelist)
 			{
 				if(node != null)
 				{
-					strTerms.Add (node.Attributes["Queryterm"].Value.ToString());
+					strTerms.Add (node.Attributes["QueryTerm"].Value.ToString());
 				}
 			}
 			return strTerms;
@@ -1587,13 +1587,13 @@ namespace TelveVex
 
 			ArrayList strTerms = new ArrayList();
 
-			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/PreConditions/SingleTerm/QueryTerm[@queryterm]");
+			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/PreConditions/SingleTerm/QueryTerm[@QueryTerm]");
 
 			foreach (XmlNode node in nodelist)
 			{
 				if(node != null)
 				{
-					strTerms.Add (node.Attributes["queryterm"].Value.ToString());
+					strTerms.Add (node.Attributes["QueryTerm"].Value.ToString());
 				}
 			}
 			return strTerms;
@@ -1627,7 +1627,7 @@ namespace TelveVex
 
 			ArrayList strTerms = new ArrayList();
 
-			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/PreConditions/CompoundTerm/QueryTerm[@queryterm]");
+			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/PreConditions/CompoundTerm/QueryTerm[@QueryTerm]");
 
 			foreach (XmlNode node in nodelist)
 			{
@@ -1707,7 +1707,7 @@ namespace TelveVex
 
 			ArrayList strTerms = new ArrayList();
 
-			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/PostConditions/CompoundTerm/QueryTerm[@queryterm]");
+			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/PostConditions/CompoundTerm/QueryTerm[@QueryTerm]");
 
 			foreach (XmlNode node in nodelist)
 			{
@@ -1747,13 +1747,13 @@ namespace TelveVex
 
 			ArrayList strTerms = new ArrayList();
 
-			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/Miscellanous/SingleTerm/QueryTerm/MatchTerm");
+			XmlNodeList nodelist = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceId + "]/Facet/FacetSpecificationData/Description/Miscellanous/SingleTerm/QueryTerm[@QueryTerm]");
 
 			foreach (XmlNode node in nodelist)
 			{
 				if(node != null)
 				{
-					strTerms.Add (node.Attributes["queryterm"].Value.ToString());
+					strTerms.Add (node.Attributes["QueryTerm"].Value.ToString());
 				}
 			}
 			return strTerms;
