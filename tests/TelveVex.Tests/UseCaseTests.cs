@@ -52,6 +52,13 @@ namespace TelveVex.Tests
 			return s;
 		}
 
+		// Presses Export of the use case editor and reads the file it writes.
+		static string Export(Site s, string ucid)
+		{
+			Click(s.Get("TelvevexStartForm.aspx"), "Export");
+			return File.ReadAllText(Path.Combine(ConfigurationManager.AppSettings["XmlFilePath"], "UseCase", "UseCase_" + ucid + ".xml"));
+		}
+
 		static string Actions(string ucid) { return Scalar("select group_concat(NatLang order by ActionID separator '|') from action where UCID = ?", ucid); }
 
 		[Fact]
@@ -96,6 +103,7 @@ namespace TelveVex.Tests
 			Assert.Equal("Insert card|Enter PIN", Actions(ucid));
 			Assert.Equal("Customer", Scalar("select ActorName from actor join usecaseconsistsofactors u using (ActorID) where u.UCID = ?", ucid));
 			Assert.NotEqual("0", Scalar("select count(*) from userinusecase where UCID = ?", ucid));
+			Assert.Matches("(?s)<UseCaseName>" + name + "</UseCaseName>.*Enter PIN", Export(s, ucid));
 			Assert.Contains(name, s.Get("ViewUseCases.aspx").Html);
 		}
 
@@ -127,9 +135,7 @@ namespace TelveVex.Tests
 			Assert.EndsWith("/EditManagement.aspx", s.Url.AbsolutePath);
 			Click(s.Post("Author", "Bob"), "Save2");
 			Assert.Equal("Bob|" + id, Scalar("select concat(Author, '|', UseCaseID) from usecase where UCID = ?", ucid));
-			Click(s.Get("TelvevexStartForm.aspx"), "Export");
-			string file = Path.Combine(ConfigurationManager.AppSettings["XmlFilePath"], "UseCase", "UseCase_" + ucid + ".xml");
-			string xml = File.ReadAllText(file);
+			string xml = Export(s, ucid);
 			Assert.Contains("<UseCaseName>" + name + "</UseCaseName>", xml);
 			Assert.Contains("Choose account", xml);
 			Click(s.Get("TelvevexStartForm.aspx"), "UseCaseView");

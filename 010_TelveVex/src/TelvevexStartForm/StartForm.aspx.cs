@@ -253,8 +253,8 @@ namespace TelvevexStartForm
         {
             int nUCID = 0;
 
-            if (Session["UCID"] != null)
-                nUCID = Convert.ToInt16(Session["UCID"]);
+            if (Session["SelectedUCID"] != null)
+                nUCID = Convert.ToInt16(Session["SelectedUCID"]);
 
             DBSelect_.DBSelect ds = new DBSelect_.DBSelect();
 
