@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Data.Odbc;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -145,18 +144,17 @@ namespace TelveVex.Tests
 		}
 
 		[Fact]
-		public void ImportsAUseCaseFromAWordXmlFile()
+		public void ImportsAUseCaseFromTheFilledWordXmlTemplate()
 		{
-			string name = Unique("Imported "), doc = "";
-			string[] labels = { "Use Case ID", "Author", "Date", "Source", "Actors", "Problem statement", "Precis", "Added Value", "Justification",
-				"Triggering event", "Preconditions", "Assumptions", "Successful end states", "Unsuccessful end states" };
-			foreach (string t in new[] { "Use Case", "Name", name }.Concat(labels.SelectMany(l => new[] { l, l == "Actors" ? "Clerk, Customer" : "x " + l }))
-				.Concat(new[] { "Normal Course", "[1] Customer inserts card", "[FR] The system shall read cards", "[2] System asks for the PIN",
-					"Functional Requirements", "[FR] The system shall log", "Non-Functional Requirements", "[PR] Answer within a second" }))
-				doc += "<w:p><w:r><w:t>" + t + "</w:t></w:r></w:p>";
-			doc = "<?xml version=\"1.0\"?><w:wordDocument xmlns:w=\"http://schemas.microsoft.com/office/word/2003/wordml\"><w:body>" + doc + "</w:body></w:wordDocument>";
-			Site s = Click(Click(NewSystem(Unique("dom"), Unique("sys")), "UCSpec"), "UseCaseDataGrid1$ImportUC");
-			Assert.Contains("UploadFile.aspx", s.Html);
+			string name = Unique("Imported ");
+			// the template's values in order (Name, Use Case ID, Author, ..., Normal Course, the two requirement lists), most left empty
+			string[] values = { name, "", "Ann", "", "", "Clerk, Customer", "", "", "", "", "Card inserted", "", "", "", "",
+				"[1] Customer inserts card[FR] The system shall read cards[2] System asks for the PIN", "[FR] The system shall log", "[PR] Answer within a second" };
+			Site s = Click(NewSystem(Unique("dom"), Unique("sys")), "UCSpec");
+			string template = Regex.Match(s.Html, "<a href=\"([^\"]*)\"><span id=\"UseCaseDataGrid1_downloaductemp\">download UC template").Groups[1].Value;
+			Assert.Contains("UploadFile.aspx", Click(s, "UseCaseDataGrid1$ImportUC").Html);
+			int k = 0;
+			string doc = Regex.Replace(s.Get(template).Html, "<w:t></w:t>", m => "<w:t>" + values[k++] + "</w:t>");
 			s.Get("UploadFile.aspx");
 			var form = new MultipartFormDataContent();
 			foreach (Match m in Regex.Matches(s.Html, "type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
@@ -167,7 +165,7 @@ namespace TelveVex.Tests
 			Assert.Contains("opener.location", http.PostAsync(s.Url, form).Result.Content.ReadAsStringAsync().Result);
 			Assert.Contains(name, s.Get("ViewUseCases.aspx").Html);
 			string ucid = Scalar("select UCID from usecase where UseCaseName = ?", name);
-			Assert.Equal("x Author|x Triggering event", Scalar("select concat(Author, '|', `Trigger`) from usecase where UCID = ?", ucid));
+			Assert.Equal("Ann|Card inserted|", Scalar("select concat(Author, '|', `Trigger`, '|', Precis) from usecase where UCID = ?", ucid));
 			Assert.Equal("Customer inserts card|System asks for the PIN", Actions(ucid));
 			Assert.Equal("2", Scalar("select count(*) from usecaseconsistsofactors where UCID = ?", ucid));
 			Assert.Equal("Answer within a second|The system shall log", Scalar("select group_concat(Description order by Description separator '|') from requirements r join reqwithinuc u using (RequirementID) where u.UCID = ?", ucid));

@@ -6,7 +6,7 @@
 <asp:Label ID="lblImportUC" runat="server" />
 <asp:ImageButton ID="ImportUC" runat="server" ImageUrl="images/blank.png" AlternateText="Import use case" OnClick="ImportUC_Click" />
 <asp:Label ID="text" runat="server" />
-<asp:Label ID="downloaductemp" runat="server" />
+<a href="UseCaseTemplate.xml"><asp:Label ID="downloaductemp" runat="server" /></a>
 <asp:ImageButton ID="Imagebutton3" runat="server" ImageUrl="images/blank.png" Visible="false" />
 <asp:ImageButton ID="Del" runat="server" ImageUrl="images/blank.png" Visible="false" />
 <asp:ImageButton ID="DelUC" runat="server" ImageUrl="images/blank.png" Visible="false" />
