@@ -80,7 +80,7 @@ CREATE TABLE usersinroles (Username VARCHAR(255) NOT NULL, Rolename VARCHAR(255)
 CREATE TABLE userindomain (UserID VARCHAR(36), DomID INT, DomName VARCHAR(255), PRIMARY KEY (UserID, DomID));
 CREATE TABLE userinsystem (UserID VARCHAR(36), SysID INT, SysName VARCHAR(255), DomID INT, PRIMARY KEY (UserID, SysID));
 CREATE TABLE userinusecase (UserID VARCHAR(36), UCID INT, UseCaseName VARCHAR(255), SysID INT, PRIMARY KEY (UserID, UCID));
-CREATE TABLE userlinkedtoprojectmanager (ProjectManagerID VARCHAR(36), UserID VARCHAR(36));
+CREATE TABLE userlinkedtoprojectmanager (ProjectManagerID VARCHAR(36), UserID VARCHAR(36), PRIMARY KEY (ProjectManagerID, UserID));
 
 -- Older user tables, reached only by 003 methods that nothing calls
 CREATE TABLE user (UserID INT PRIMARY KEY, FirstName VARCHAR(255), LastName VARCHAR(255), UserName VARCHAR(255), Password VARCHAR(255),

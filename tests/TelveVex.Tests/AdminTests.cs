@@ -70,15 +70,19 @@ namespace TelveVex.Tests
 		public void ProjectManagerLinksAndUnlinksAUser()
 		{
 			Site admin = Admin();
-			string pm = NewUser(admin, "Project Manager"), user = NewUser(admin, "Read (Guest)");
+			string pm = NewUser(admin, "Project Manager"), user = NewUser(admin, "Read (Guest)"), other = NewUser(admin, "Read (Guest)");
 			Site s = Go(new Site().SignIn(pm, "secret1"), "admin/ManageMembership.aspx");
 			Assert.DoesNotContain("<td>" + user + "</td>", s.Html);
-			Go(s, "Admin/SelectUsersToProject.aspx");
-			string box = Regex.Match(s.Html, "<td>" + user + "</td>.*?name=\"([^\"]*cbUser)\"", RegexOptions.Singleline).Groups[1].Value;
-			s.Post(box, "on", "LinkUsersToProjectControl1$btnSelectUsers", "Link selected users");
+			Func<string, string> box = u => Regex.Match(s.Html, "<td>" + u + "</td>.*?name=\"([^\"]*cbUser)\"", RegexOptions.Singleline).Groups[1].Value;
+			Go(s, "Admin/SelectUsersToProject.aspx").Post(box(user), "on", "LinkUsersToProjectControl1$btnSelectUsers", "Link selected users");
+			Assert.Contains("linked successfully", s.Html);
+			// linking him again, together with a new one, keeps one link and adds the new one
+			Go(s, "Admin/SelectUsersToProject.aspx").Post(box(user), "on", box(other), "on", "LinkUsersToProjectControl1$btnSelectUsers", "Link selected users");
 			Assert.Contains("linked successfully", s.Html);
 			Go(s, "admin/ManageUsers.aspx");
 			Assert.Contains("<td>" + user + "</td>", s.Html);
+			Assert.Contains("<td>" + other + "</td>", s.Html);
+			Assert.Equal("1", Scalar("select count(*) from userlinkedtoprojectmanager where UserID = (select PKID from users where Username = ?)", user));
 			s.Post("__EVENTTARGET", RowLink(s, user, "Delete"));
 			Assert.DoesNotContain("<td>" + user + "</td>", s.Html);
 			Assert.Equal("0", Scalar("select count(*) from userlinkedtoprojectmanager where UserID = (select PKID from users where Username = ?)", user));

@@ -1076,7 +1076,7 @@ namespace DBInsert_ {
 
             DataSet result = new DataSet();
             string sql;
-            sql = "insert into userlinkedtoprojectmanager (ProjectManagerID, UserID) values ";
+            sql = "insert ignore into userlinkedtoprojectmanager (ProjectManagerID, UserID) values ";
 
             for (int i = 0; i < userIDs.Count; i++) {
                 sql += "(" + SQLString(projectManagerID) + ", " + SQLString(userIDs[i].ToString()) + "), ";
