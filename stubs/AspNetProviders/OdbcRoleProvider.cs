@@ -59,6 +59,7 @@ namespace TelveVex.Providers
 
         public override void CreateRole(string roleName)
         {
+            if (string.IsNullOrWhiteSpace(roleName)) throw new ArgumentException("The role name must not be empty.", "roleName");
             if (RoleExists(roleName)) throw new ProviderException("The role '" + roleName + "' already exists.");
             OdbcStore.Exec(_dsn, "INSERT INTO roles (Rolename, ApplicationName) VALUES (?, ?)", roleName, _appName);
         }

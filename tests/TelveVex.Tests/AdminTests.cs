@@ -157,6 +157,9 @@ namespace TelveVex.Tests
 			s.Post("ManageRolesControl1$txtRoleName", role, "ManageRolesControl1$btnAddRole", "Add role");
 			Assert.Contains(">" + role + "</option>", s.Html);
 			Assert.Equal("1", Scalar("select count(*) from roles where Rolename = ?", role));
+			s.Post("ManageRolesControl1$txtRoleName", " ", "ManageRolesControl1$btnAddRole", "Add role");
+			Assert.Contains("You must enter a Role name.", s.Html);
+			Assert.Equal("0", Scalar("select count(*) from roles where trim(Rolename) = ''"));
 			s.Post("ManageRolesControl1$lstRoles", role, "ManageRolesControl1$btnDeleteRole", "Delete role");
 			Assert.Contains("Role deleted successfully", s.Html);
 			Assert.Equal("0", Scalar("select count(*) from roles where Rolename = ?", role));
