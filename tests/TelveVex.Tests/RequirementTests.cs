@@ -141,7 +141,13 @@ namespace TelveVex.Tests
 			Assert.Contains(text, Regex.Match(s.Html, "PrettyDataGrid2.*", RegexOptions.Singleline).Value);
 			Click(s.Post("UseCaseList", ucid, "ActionsList", "[Select an Action]"), "PrettyDataGrid2$ctl01$ImageButtonDublicate");
 			Assert.EndsWith("/SuccessReq.aspx", s.Url.AbsolutePath);
-			Assert.Equal("SR1,SR2", Scalar("select group_concat(concat(RType, TypeID) order by TypeID) from requirements where Description = ? and SystemReq = ?", text, sysid));
+			// the requirement opened by its row duplicates too
+			Click(s.Get("ViewSystems.aspx"), "SystemReqDataGrid1$BrowseButton");
+			s.Get("ReqExplorer.aspx").Post("__EVENTTARGET", "UseCaseList", "UseCaseList", ucid, "ActionsList", "[No Use Case selected...]");
+			s.Post("UseCaseList", ucid, "ActionsList", "[Select an Action]", "__EVENTTARGET", "PrettyDataGrid2", "__EVENTARGUMENT", "0");
+			Click(s.Get(Regex.Match(s.Html, "window.open\\('(EditReqVolere.aspx[^']*)'").Groups[1].Value), "ImageButtonDublicate");
+			Assert.EndsWith("/SuccessReq.aspx", s.Url.AbsolutePath);
+			Assert.Equal("SR1,SR2,SR3", Scalar("select group_concat(concat(RType, TypeID) order by TypeID) from requirements where Description = ? and SystemReq = ?", text, sysid));
 		}
 
 		[Fact]

@@ -282,7 +282,7 @@ namespace TelveVex
 				Session["ReqFor"] = "NC";
 			}
 
-			Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx','','width=670,height=425,resizable=yesscrollbars=yes','true');</script>");
+			Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx?ReqExplorerSource=" + (source == PrettyDataGrid1 ? "System" : source == PrettyDataGrid2 ? "UseCase" : "Action") + "','','width=670,height=425,resizable=yesscrollbars=yes','true');</script>");
 
 		}
 
