@@ -111,15 +111,23 @@ namespace TelveVex.Tests
 				"CustSatisfaction", "2", "CustDissatisfaction", "4", "Description", text, "AddFC.x", "1", "AddFC.y", "1");
 			Assert.EndsWith("/EditMFC.aspx", s.Url.AbsolutePath);
 			string id = Scalar("select RequirementID from requirements where Description = ?", text);
-			s.Post("__EVENTTARGET", "CharLBox", "CharLBox", "performance");
-			s.Post("__EVENTTARGET", "DDropDown", "CharLBox", "performance", "DDropDown", "MeanTimeToComplete");
-			Assert.Contains("Response time", s.Html);
-			Click(s.Post("CharLBox", "performance", "DDropDown", "MeanTimeToComplete", "UDropDown", "seconds", "MaxVTxt", "3", "DesTxt", "within [maxvalue][unit]"), "AddNew");
+			Action add = () =>
+			{
+				s.Post("__EVENTTARGET", "CharLBox", "CharLBox", "performance").Post("__EVENTTARGET", "DDropDown", "CharLBox", "performance", "DDropDown", "MeanTimeToComplete");
+				Assert.Contains("Response time", s.Html);
+				Click(s.Post("CharLBox", "performance", "DDropDown", "MeanTimeToComplete", "UDropDown", "seconds", "MaxVTxt", "3", "DesTxt", "within [maxvalue][unit]"), "AddNew");
+			};
+			add();
 			Assert.Equal("3|seconds|within 3 seconds", Scalar("select concat(`MaxValue`, '|', Unit, '|', Criteria) from mfitcriteria where RequirementID = ?", id));
 			s.Post("__EVENTTARGET", "PrettyDataGrid1", "__EVENTARGUMENT", "0", "CharLBox", "performance");
 			Click(s.Post("CharLBox", "performance", "DDropDown", "MeanTimeToComplete", "UDropDown", "minutes", "PDropDown", "", "MaxVTxt", "7", "DesTxt", "within [maxvalue][unit]"), "EditCriteria");
 			Assert.Equal("7|within 7 minutes", Scalar("select concat(`MaxValue`, '|', Criteria) from mfitcriteria where RequirementID = ?", id));
 			s.Post("__EVENTTARGET", "PrettyDataGrid1$ctl01$btnDelete");
+			Assert.Equal("0", Scalar("select count(*) from mfitcriteria where RequirementID = ?", id));
+			// a requirement deleted with its fit criterion leaves none behind for the next one taking its ID
+			add();
+			Assert.Equal("1", Scalar("select count(*) from mfitcriteria where RequirementID = ?", id));
+			s.Get("ViewSystems.aspx").Post("__EVENTTARGET", Target(s, "SystemReqDataGrid1$PrettyDataGrid1$"));
 			Assert.Equal("0", Scalar("select count(*) from mfitcriteria where RequirementID = ?", id));
 		}
 

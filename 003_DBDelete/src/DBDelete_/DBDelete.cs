@@ -420,8 +420,10 @@ namespace DBDelete_
             try
             {
                 objData.DeleteSQLData(str, true);
-                // its use-case link goes too, or a new requirement taking its ID inherits it
+                // its use-case and action links and fit criteria go too, or a new requirement taking its ID inherits them
                 objData.InsertSqlData("delete from reqwithinuc where RequirementID = ?", new object[] { reqID }, true);
+                objData.InsertSqlData("delete from reqwithinaction where RequirementID = ?", new object[] { reqID }, true);
+                objData.InsertSqlData("delete from mfitcriteria where RequirementID = ?", new object[] { reqID }, true);
                 rs = true;
             }
             catch (Exception error)
