@@ -52,5 +52,5 @@ echo $! > "$RUN/host.pid"
 sed -e "s#@WEB@#$WEB#g; s#@RUN@#$RUN/nginx#g; s#@PORT@#$TV_PORT#g; s#@FCGI@#$TV_FCGI_PORT#g" \
   "$ROOT/scripts/nginx.conf" > "$RUN/nginx/nginx.conf"
 nginx -c "$RUN/nginx/nginx.conf" >"$RUN/nginx.log" 2>&1 &
-for i in $(seq 1 120); do curl -s -o /dev/null "$TV_URL/TelveVex/login.aspx" && break; sleep 1; done
+for i in $(seq 1 120); do curl -sf -o /dev/null "$TV_URL/TelveVex/login.aspx" && break; sleep 1; done
 echo "TelveVex: $TV_URL/TelveVex/login.aspx"
