@@ -81,10 +81,12 @@ namespace Crawler
             #region 2nd Part: Fill in the Rules
             // The rules are rebuilt whenever classes were reloaded too, because the rule arrays
             // are sized by Classes.Count and indexed in step with it.
-            if (!NoNewRules || PositiveRulesPerClass == null || NegativeRulesPerClass == null)
+            if (!NoNewRules || ret || PositiveRulesPerClass == null || NegativeRulesPerClass == null)
             {
                 CalculateGranularity.CalculateTaxonomyRanges();
                 DBSelect_.DBSelect dbSelect = new DBSelect_.DBSelect();
+                // The classes are read again, so the pass normalises with the ranges just calculated.
+                Classes = dbSelect.GetAllClassesIDAndRanges();
                 PositiveRulesPerClass = new RulesCollection[Classes.Count];
                 NegativeRulesPerClass = new RulesCollection[Classes.Count];
 
