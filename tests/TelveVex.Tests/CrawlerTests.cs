@@ -19,9 +19,9 @@ namespace TelveVex.Tests
 		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
 
 		// Wizard step 1 (name, facet, path) and Next.
-		static Site WizardStep1(string name, string path)
+		static Site WizardStep1(string name, string path, string facet = "ServiceSpecification")
 		{
-			return Go(new Site(), "CrawlerRuleWizard.aspx").Post("Wizard1$txtName", name, "Wizard1$dropFacet", "ServiceSpecification",
+			return Go(new Site(), "CrawlerRuleWizard.aspx").Post("Wizard1$txtName", name, "Wizard1$dropFacet", facet,
 				"Wizard1$txtPath", path, "Wizard1$StartNavigationTemplateContainerID$StartNextButton", "Next");
 		}
 
@@ -82,8 +82,9 @@ namespace TelveVex.Tests
 			Assert.Contains("The XPath you typed is not valid!", s.Html);
 		}
 
-		// Two services stored in the registry stand-in; two positive rules of a new class (a keyword
-		// rule whose keywords come from a textarea, and an existence rule on a facet) hold for the first.
+		// Two services stored in the registry stand-in beside the shipped ones; two positive rules of a new class (a keyword
+		// rule whose keywords come from a textarea, and an existence rule on a facet) hold for the first. While the crawl
+		// runs, a class added on Taxonomy.aspx and then a rule added in the wizard are taken up by the next passes.
 		[Fact]
 		public void CrawlClassifiesTheRegistryServicesByTheRules()
 		{
@@ -103,15 +104,37 @@ namespace TelveVex.Tests
 			Site.Sql("insert into crawler_mapping (RuleID, ClassID, HowItAffects) select RuleID, ?, 1 from crawler_rules where Name like ?", classId, "%" + id);
 			try
 			{
-				// a restart of the Crawler site starts a crawl at its first request
+				// a restart of the Crawler site starts a crawl at its first request, which opens the home page
 				File.SetLastWriteTimeUtc(ConfigurationManager.AppSettings["AppPath"] + "../Crawler/Web.config", DateTime.UtcNow);
 				string weight = "select WeightNormalized from crawler_weighting w, crawler_services s where w.ServiceID = s.ServiceID and ClassID = ? and s.Name = ?";
-				for (int i = 0; i < 60 && Scalar(weight, classId, "Weather" + id) == ""; i++) { Go(new Site(), "Default.aspx"); Thread.Sleep(1000); }
+				Site home = new Site();
+				for (int i = 0; i < 60 && Scalar(weight, classId, "Weather" + id) == ""; i++) { Go(home, ""); Thread.Sleep(1000); }
+				Assert.Contains("Crawled services", home.Html);
 				Assert.Equal("1", Scalar(weight, classId, "Hotel" + id));
 				Assert.Equal("0.25", Scalar(weight, classId, "Weather" + id));
+				Assert.Equal("0.5", Scalar(weight, classId, "HotelRoomBooking"));   // the shipped service's Commercial facet has a Price
 				GranularityManager gm = new GranularityManager("UseCase");
 				gm.DecomposeRequired();
 				Assert.Equal(cls, gm.getRegistryGranularity());
+
+				// a class added on Taxonomy.aspx (no rule changed) is weighed for every service at the next pass
+				Go(new Site(), "Taxonomy.aspx").Post("AddClass.x", "1", "AddClass.y", "1").Post("FormView1$ClassBox", cls + "b", "FormView1$NotesBox", "", "__EVENTTARGET", "FormView1$InsertButton");
+				string added = Scalar("select ClassID from crawler_taxonomy where Class = ?", cls + "b"), services = Scalar("select count(*) from crawler_services");
+				for (int i = 0; i < 90 && Scalar("select count(*) from crawler_weighting where ClassID = ?", added) != services; i++) Thread.Sleep(1000);
+				Assert.Equal(services, Scalar("select count(*) from crawler_weighting where ClassID = ?", added));
+				Assert.Equal("0.25", Scalar(weight, classId, "Weather" + id));
+
+				// a rule added in the wizard, more than one operation in the Signature facet (weight 2), widens the class's range to -4..4
+				Site s = WizardStep1("sig" + id, "/Operation", "Signature");
+				s.Post("__EVENTTARGET", "Wizard1$RadioButtonListTypeOfCheck$2", "Wizard1$RadioButtonListTypeOfCheck", "cardinality");
+				s.Post("Wizard1$RadioButtonListTypeOfCheck", "cardinality", "Wizard1$dropCardinality", "more than", "Wizard1$txtCardinality", "1",
+					"Wizard1$StepNavigationTemplateContainerID$StepNextButton", "Next");
+				s.Post("Wizard1$txtWeight", "2", "Wizard1$CheckBoxActive", "on", "Wizard1$StepNavigationTemplateContainerID$StepNextButton", "Next");
+				s.Post("Wizard1$ListBoxRuleTrue", classId, "Wizard1$FinishNavigationTemplateContainerID$FinishButton", "Save");
+				string formula = weight.Replace("WeightNormalized", "Formula");
+				for (int i = 0; i < 90 && !Scalar(formula, classId, "HotelRoomBooking").Contains("sig" + id); i++) Thread.Sleep(1000);
+				Assert.Equal("0.75", Scalar(weight, classId, "HotelRoomBooking"));   // three operations: -1 + 1 + 2 = 2
+				Assert.Equal("0.25", Scalar(weight, classId, "WeatherForecast"));    // one operation: -1 + 1 - 2 = -2
 			}
 			finally
 			{
@@ -125,8 +148,8 @@ namespace TelveVex.Tests
 				}
 				Site.Sql("delete from crawler_mapping where ClassID = ?", classId);
 				Site.Sql("delete from crawler_rules where Name like ?", "%" + id);
-				Site.Sql("delete from crawler_weighting where ClassID = ?", classId);
-				Site.Sql("delete from crawler_taxonomy where ClassID = ?", classId);
+				Site.Sql("delete from crawler_weighting where ClassID in (select ClassID from crawler_taxonomy where Class like ?)", cls + "%");
+				Site.Sql("delete from crawler_taxonomy where Class like ?", cls + "%");
 			}
 		}
 	}
