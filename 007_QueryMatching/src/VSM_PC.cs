@@ -774,14 +774,12 @@ namespace QueryMatching
 
           ArrayList actorNamesList = actor.ActorName;
 
-          // This passes the whole Actors list each time, not the current actor, so every pass
-          // collects the same terms and query.Add throws a duplicate key from the second actor on.
           Hashtable currentQueries = 
-            this.CollectAllQueryTermsForAttribute(this.useCaseTLComp.Actors);
+            this.CollectAllQueryTermsForAttribute(actorNamesList);
       
           foreach (string currentQueryItem in currentQueries.Keys)
           {
-            query.Add(currentQueryItem, (Double)currentQueries[currentQueryItem]);
+            query[currentQueryItem] = currentQueries[currentQueryItem];
           }         
         }
       

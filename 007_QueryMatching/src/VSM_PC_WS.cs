@@ -624,12 +624,10 @@ namespace QueryMatching
                 {
                     ActorTermList list = (ActorTermList)useCaseTLComp.Actors[i];
                     ArrayList actors = list.ActorName;
-                    // The whole Actors list is passed on each iteration, so Hashtable.Add throws
-                    // on the second actor when keys repeat.
-                    Hashtable hashtable2 = CollectAllQueryTermsForAttribute(useCaseTLComp.Actors);
+                    Hashtable hashtable2 = CollectAllQueryTermsForAttribute(actors);
                     foreach (string str in hashtable2.Keys)
                     {
-                        queryTerms.Add(str, (double)hashtable2[str]);
+                        queryTerms[str] = hashtable2[str];
                     }
                 }
                 patternDescriptions = SelectPatternAttributeFromXml("PatternComsumers");

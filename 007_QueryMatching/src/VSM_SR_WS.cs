@@ -1192,8 +1192,7 @@ namespace QueryMatching
 						currentReqID = fR.FunctReqID;
 						Hashtable queryTerms = CollectAllQueryTermsForAttribute(((ClassComponents.GenericReqComp)fR).Description);
 			
-						// This reuses serviceDescriptions from the last attribute chosen for this
-						// action, or from an earlier one, since no attribute is selected here.
+						serviceDescriptions = SelectServiceAttributeFromXml("ShortServiceDescription");
 						CalculateScore(serviceDescriptions, queryTerms, "ActionComp", "FunctReq");
 					}
 				}
