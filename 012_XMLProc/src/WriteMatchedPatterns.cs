@@ -380,8 +380,7 @@ namespace XMLProc
                         ServiceShortDescrElem.InnerText = ServiceShortDescr.InnerText;
 
                         XmlAttribute ServiceShortDescrServiceIdAttr = xmlDoc2.CreateAttribute("ServiceId");
-                        // ServiceId is always written empty.
-                        ServiceShortDescrServiceIdAttr.Value = "";
+                        ServiceShortDescrServiceIdAttr.Value = ((XmlElement)matchedService).GetAttribute("ServiceId");
 
                         XmlAttribute ServiceShortDescrServiceNameAttr = xmlDoc2.CreateAttribute("ServiceName");
                         XmlNode detailedServiceName = matchedService.SelectSingleNode("child::ServiceName");
