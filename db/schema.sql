@@ -8,8 +8,9 @@ CREATE TABLE domain (DomID INT AUTO_INCREMENT PRIMARY KEY, DomName VARCHAR(255))
 CREATE TABLE system (SysID INT AUTO_INCREMENT PRIMARY KEY, SysName VARCHAR(255), DomID INT);
 -- Column order is fixed by the positional "insert into usecase values(NULL, ...)".
 CREATE TABLE usecase (UCID INT AUTO_INCREMENT PRIMARY KEY, UseCaseID INT, DomainName VARCHAR(255), UseCaseName VARCHAR(255),
-  Author VARCHAR(255), Source TEXT, ProblemStmt TEXT, Precis TEXT, AddedValue TEXT, Justification TEXT, Preconditions TEXT,
-  Assumptions TEXT, SuccessEnd TEXT, FailedEnd TEXT, `Trigger` TEXT, DateCreated DATETIME, SysID INT);
+  Author VARCHAR(255), Source TEXT DEFAULT '', ProblemStmt TEXT DEFAULT '', Precis TEXT DEFAULT '', AddedValue TEXT DEFAULT '',
+  Justification TEXT DEFAULT '', Preconditions TEXT DEFAULT '', Assumptions TEXT DEFAULT '', SuccessEnd TEXT DEFAULT '',
+  FailedEnd TEXT DEFAULT '', `Trigger` TEXT DEFAULT '', DateCreated DATETIME, SysID INT);
 CREATE TABLE actor (ActorID INT PRIMARY KEY, ActorName VARCHAR(255), ActorType VARCHAR(255), DomainName VARCHAR(255), UseCaseName VARCHAR(255));
 CREATE TABLE usecaseconsistsofactors (UCID INT, ActorID INT);
 CREATE TABLE action (AID INT AUTO_INCREMENT PRIMARY KEY, ActionID INT, DomainName VARCHAR(255), UseCaseName VARCHAR(255), NatLang TEXT,
