@@ -50,7 +50,7 @@ namespace XmlRegistry
                     service.SetAttribute(field[0], field[1]);
                     service.AppendChild(result.CreateElement(field[0])).InnerText = field[1];
                 }
-                service.AppendChild(result.ImportNode(facet, true));
+                foreach (XmlNode each in doc.SelectNodes("/CompleteService/Facet")) service.AppendChild(result.ImportNode(each, true));
                 result.DocumentElement.AppendChild(service);
             }
             return result.OuterXml;
