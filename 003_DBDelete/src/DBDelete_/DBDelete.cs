@@ -678,8 +678,7 @@ namespace DBDelete_
         }
 
         /// <summary>
-        /// Matches on QueryID alone, so it deletes the query under any service request. DeleteQuery
-        /// also requires the service request to match.
+        /// Deletes the query's matches with service specifications (its querymatchwithss rows).
         /// </summary>
         public bool DeleteQueryMatchWithSS(Int32 queryID)
         {
@@ -687,9 +686,9 @@ namespace DBDelete_
             DataSet dset = new DataSet();
             string str;
 
-            str = "delete from query where QueryID =" + queryID;
+            str = "delete from querymatchwithss where QueryID =" + queryID;
 
-            //Delete query from database
+            //Delete the query's matches from database
 
             try
             {
