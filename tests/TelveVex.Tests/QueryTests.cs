@@ -227,17 +227,41 @@ namespace TelveVex.Tests
 			finally { File.Delete(folder + file); }
 		}
 
-		[Fact]
-		public void PatternCatalogueQueryRanksThePatternOfItsWordsFirst()
+		// A use case made through the use case screens (actor Customer), its name, actors and precis saved as its
+		// pre-request; returns the site on ConstructQueryUC.aspx.
+		internal Site ScreenUseCaseQueryPage()
 		{
-			const string precis = "The customer reserves a table for a date and pays the amount by card";
-			Site site = UseCaseQueryPage(precis);
-			site = Post(Post(site, precis, PatternCatalogueOnly, "on", "__EVENTTARGET", PatternCatalogueOnly), precis, PatternCatalogueOnly, "on", "Save2", "Save");
+			Site site = UseCaseTests.NewUseCase("UC " + tag);
+			ucid = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", "UC " + tag));
+			site.Get("/TelveVex/PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + ucid).Get("ContentPreRequest.aspx").Post("cbUCName", "on", "cbActors", "on", "cbPrecis", "on", "Save2", "Save");
+			site.Get("StartForm.aspx").Post("CreateRequest", "x").Get("Content.aspx");
+			Assert.EndsWith("/Request/ConstructQueryUC.aspx", site.Url.AbsolutePath);
+			return site;
+		}
+
+		// The use case's name, precis and actors (one more added on the query page) queried against the pattern catalogue.
+		internal Site PatternQuery()
+		{
+			const string precis = "The customer reserves a table for a date and pays the amount by card", actors = "Customer.\nRegular customer.";
+			Site site = ScreenUseCaseQueryPage();
+			site = Post(Post(site, precis, "TBoxActors", actors, PatternCatalogueOnly, "on", "__EVENTTARGET", PatternCatalogueOnly), precis, "TBoxActors", actors, PatternCatalogueOnly, "on", "Save2", "Save");
 			Assert.Contains("PatternMatching.aspx", site.Html);
 			var ranked = new XmlDocument();
 			ranked.Load(Xml + "MatchedPatterns/Basic/Basic_MatchedPatterns_" + QueryIDs()[0] + ".xml");
 			Assert.Equal("Reservation", ranked.SelectSingleNode("/MatchedPatterns/MatchedPattern/PatternName").InnerText.Trim());
 			Assert.NotNull(ranked.SelectSingleNode("/MatchedPatterns/MatchedPattern[PatternName = 'Payment']"));
+			return site;
+		}
+
+		[Fact]
+		public void PatternCatalogueQueryRanksThePatternOfItsWordsFirst() { PatternQuery(); }
+
+		// DiscoveredServicesNew's Save rebuilds the service matches of the last query and keeps the query itself.
+		[Fact]
+		public void RebuildingTheServiceMatchesKeepsTheQuery()
+		{
+			Post(UseCaseQueryPage(Precis), Precis, "Save2", "Save").Get("DiscoveredServicesNew.aspx").Post("Save2", "Save");
+			Assert.Single(QueryIDs());
 		}
 
 		[Fact]

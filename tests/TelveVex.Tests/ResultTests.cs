@@ -10,7 +10,8 @@ using Xunit;
 namespace TelveVex.Tests
 {
 	// Result screens (/Request/): discovered and chosen services, matching views and QoS filtering, on query results
-	// that the test writes as the matching would have (MatchedServices files, query, request and requirement rows).
+	// that the test writes as the matching would have (MatchedServices files, query, request and requirement rows), or,
+	// for the export, the patterns and QoS, on the results of a query run through the screens.
 	public class ResultTests
 	{
 		static readonly string Xml = ConfigurationManager.AppSettings["XmlFilePath"];
@@ -115,46 +116,38 @@ namespace TelveVex.Tests
 			Assert.Matches("oriTerm\">book<br>.*specTerm\">book<br>", site.Html.Replace("\n", ""));
 		}
 
-		// The export: the offline service browser workbook (a text file of CSV sheets with the stand-in provider) is downloaded.
+		// The export: the offline service browser workbook (a text file of CSV sheets with the stand-in provider) is downloaded,
+		// for a use case made through the screens (normal course left empty) and queried through the bridge over the shipped services.
 		[Fact]
 		public void TheServicesAreExportedToTheOfflineServiceBrowser()
 		{
-			var site = new Site().SignIn("admin", "admin");
-			int req, q = Query(site, out req);
-			Write("Query/Query_" + q + ".xml", "<Query><SubQuery><UseCase useCaseID=\"" + uc + "\" /></SubQuery></Query>");
+			Site site = new QueryTests().ScreenUseCaseQueryPage().Post("PosSelection", "Noun", "MaxResults", "20", "Precis", "The traveller books a hotel room", "TBoxActors", "Customer.", "Save2", "Save");
 			site.Get("DiscoveredServices.aspx").Post("Export.x", "1", "Export.y", "1");
 			string[] lines = site.Html.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 			Assert.Equal("[ServiceRequest]", lines[0]);
-			Assert.Contains("\"" + (q * 10L + 1) + "\",\"BookShop\",\"0.8\",\"Paid\",\"Online\",\"In stock\",\"Shipped\",\"none\",\"Sell books\",\"Customer orders a book\",\"A shop of books\",\"Reading\"", lines);
-			Assert.Contains("\"PR7\",\"Performance\",\"Orders complete fast\"", lines);
-			Assert.Contains("\"1\",\"Shop\",\"Order " + q + "\"", site.Html);
+			Assert.Contains(lines, l => l.StartsWith("\"101\",\"HotelRoomBooking\",") && l.Contains("\"The hotel publishes its free rooms\",\"The booking system of the hotel is online\","));
+			Assert.Contains("\"101\",\"Book a room\"", lines);
+			Assert.Contains(lines, l => l.StartsWith("\"103\",\"WeatherForecast\","));
+			Assert.Matches("\"1\",\"dom\\w+\",\"UC \\w+\",\"Ann\",\"Interviews\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",", site.Html);
 			Assert.DoesNotContain("<html", site.Html);
 		}
 
-		// A pattern that the matching found for the query (files as VSM_PC writes them) is kept, viewed with its services,
-		// and one service's goal and description are added to the use case of the revised service request.
+		// A pattern that the matching found for a use case's query is kept and viewed with its services, and one service's
+		// goal and description are added to the use case of the revised service request.
 		[Fact]
 		public void AChosenPatternRevisesTheServiceRequest()
 		{
-			var site = new Site().SignIn("admin", "admin");
-			int req, q = Query(site, out req), p = 200 + Rnd.Next(30000);
-			string pattern = "<PatternId>" + p + "</PatternId><PatternName>Ordering</PatternName>";
-			Write("MatchedPatterns/Basic/Basic_MatchedPatterns_" + q + ".xml", "<MatchedPatterns><MatchedPattern>" + pattern + "<Description>Order goods</Description><OverallMatchValue>0.7</OverallMatchValue></MatchedPattern></MatchedPatterns>");
-			Write("MatchedPatterns/Detailed/MatchedPatterns_" + q + ".xml", "<MatchedPatterns><MatchedPattern PatternId=\"" + p + "\">" + pattern + "<Facet><FacetType>ServiceClass</FacetType><FacetSpecificationData><Description>"
-				+ "<Service ServiceId=\"7\"><ServiceGoal>Sell books</ServiceGoal><ServiceName>BookShop</ServiceName><ShortServiceDescription>Ships the book.</ShortServiceDescription></Service></Description></FacetSpecificationData></Facet></MatchedPattern></MatchedPatterns>");
-			Write("MatchedPatterns/Basic/Basic_MatchedPatternServices_" + q + ".xml", "<ServiceClasses><ServiceClass PatternId=\"" + p + "\"><MatchedService><ShortServiceDescription ServiceId=\"7\" ServiceName=\"BookShop\">Ships the book.</ShortServiceDescription></MatchedService></ServiceClass></ServiceClasses>");
-			Write("MatchedPatterns/Basic/Basic_MatchedPatternActions_" + q + ".xml", "<SolutionActions><SolutionAction PatternId=\"" + p + "\"><Action><Description>Pay</Description></Action></SolutionAction></SolutionActions>");
-			site.Get("PatternMatching.aspx").Post("PatternDataGrid$ctl01$selectPattern", "on", "Save2.x", "1", "Save2.y", "1");
+			Site site = new QueryTests().PatternQuery().Get("PatternMatching.aspx").Post("PatternDataGrid$ctl01$selectPattern", "on", "Save2.x", "1", "Save2.y", "1");
 			Assert.EndsWith("/Request/RefinedPatterns.aspx", site.Url.AbsolutePath);
 			Assert.Contains("There are 1 pattern(s)", site.Html);
 			site.Post("__EVENTTARGET", Regex.Match(site.Html, "PatternDataGrid\\$ctl01\\$ctl\\d+").Value);
-			Assert.Contains("Ships the book.", site.Html);
+			Assert.Contains("Reserves a hotel room", site.Html);
+			object sr = Site.Scalar("select ServiceRequestID from query where QueryID = ?", Regex.Match(site.Html, "id=\"QueryID\">(\\d+)<").Groups[1].Value);
 			site.Post("ServiceDataGrid$ctl01$selectService", "on", "RadioButtonList1", "Adding to the Service Request", "Save2.x", "1", "Save2.y", "1");
 			Assert.EndsWith("/Request/SuccessPattern.aspx", site.Url.AbsolutePath);
-			string revised = File.ReadAllText(Xml + "RevisedServiceRequest/ServiceRequest_" + q + ".xml");
-			Assert.Contains("<UseCaseName>Order. Sell books</UseCaseName>", revised);
-			Assert.Contains("<Precis>A customer orders a bookShips the book. </Precis>", revised);
-			Assert.Contains("NFcID=\"" + req + "\"", revised);
+			string revised = File.ReadAllText(Xml + "RevisedServiceRequest/ServiceRequest_" + sr + ".xml");
+			Assert.Matches("<UseCaseName>UC \\w+\\. Book a hotel room</UseCaseName>", revised);
+			Assert.Contains("by cardReserves a hotel room </Precis>", revised);
 		}
 
 		// Services of a decomposed use-case request: one query per sub-request, listed together and saved per query.
@@ -193,15 +186,41 @@ namespace TelveVex.Tests
 				Assert.True(File.Exists(Xml + "MatchedServices/Refined/RefinedServices_" + id + ".xml"));
 		}
 
+		// A stored service description (where the registry and bridge stand-ins read) with its time to complete in a QoS facet.
+		static string Stored(long id, string name, string ms)
+		{
+			Write("Registry/Service_" + id + ".xml", "<CompleteService><ServiceId>" + id + "</ServiceId><ServiceName>" + name + "</ServiceName><Facet><FacetType>ServiceSpec</FacetType><FacetSpecificationData><Description>"
+				+ "<ShortServiceDescription>Customer orders a book</ShortServiceDescription></Description></FacetSpecificationData></Facet><Facet><FacetType>QoS</FacetType><FacetSpecificationData><QoSSpec><QoSCharacteristic>" + Time(ms) + "</QoSCharacteristic></QoSSpec></FacetSpecificationData></Facet></CompleteService>");
+			return Xml + "Registry/Service_" + id + ".xml";
+		}
+
+		// A use-case request with a requirement "complete in 2 seconds", queried through the search bridge over two stored
+		// services (1500 ms and 3000 ms to complete); the requirement's services are filtered by their QoS.
 		[Fact]
 		public void ARequirementsServicesAreFilteredByQoSInItsUnit()
 		{
-			var site = new Site().SignIn("admin", "admin");
-			int req, q = Query(site, out req);
-			site.Get("NFR.aspx").Post("__EVENTTARGET", "AllNFReqDataGrid1$PrettyDataGrid1$ctl01$ctl00");
-			Assert.EndsWith("/Request/filterReq.aspx", site.Url.AbsolutePath);
-			Assert.Equal("Satisfied", Site.Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '1.5 seconds'", q * 10L + 1, req));
-			Assert.Equal("Unsatisfied", Site.Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '3 seconds'", q * 10L + 2, req));
+			string name = "UC " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			int req = 10000 + Rnd.Next(20000);
+			string[] files = { Stored(req * 10L + 1, "BookShop", "1500"), Stored(req * 10L + 2, "SlowShop", "3000") };
+			try
+			{
+				Site.Sql("insert into system (SysName) values (?)", name);
+				Site.Sql("insert into usecase (UseCaseID, DomainName, UseCaseName, Precis, SysID) select 1, 'ResultDom', ?, 'A customer orders a book', SysID from system where SysName = ?", name, name);
+				uc = Convert.ToInt32(Site.Scalar("select UCID from usecase where UseCaseName = ?", name));
+				Site.Sql("delete from requirements where RequirementID = ?", req);
+				Site.Sql("delete from mfitcriteria where RequirementID = ?", req);
+				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'PR', 7, 'Orders complete fast')", req);
+				Site.Sql("insert into reqwithinuc values (?, ?)", req, uc);
+				Site.Sql("insert into mfitcriteria (RequirementID, Characteristic, Dimension, `MaxValue`, MinValue, Unit) values (?, 'performance', 'MeanTimeToComplete', '2', '', 'seconds')", req);
+				var site = new Site().SignIn("admin", "admin").Get("PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&domName=ResultDom&sysName=" + Uri.EscapeDataString(name) + "&ucid=" + uc);
+				site.Get("ContentPreRequest.aspx").Post("cbUCName", "on", "cbPrecis", "on", "NFRDataGrid$ctl01$selectNFReq", "on", "Save2", "Save");
+				site.Get("StartForm.aspx").Post("CreateRequest", "x").Get("Content.aspx").Post("PosSelection", "Noun", "MaxResults", "20", "Precis", "A customer orders a book", "Save2", "Save");
+				site.Get("NFR.aspx").Post("__EVENTTARGET", "AllNFReqDataGrid1$PrettyDataGrid1$ctl01$ctl00");
+				Assert.EndsWith("/Request/filterReq.aspx", site.Url.AbsolutePath);
+				Assert.Equal("Satisfied", Site.Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '1.5 seconds'", req * 10L + 1, req));
+				Assert.Equal("Unsatisfied", Site.Scalar("select Satisfaction from servicereqlink where ServiceID = ? and RequirementID = ? and QoSValue = '3 seconds'", req * 10L + 2, req));
+			}
+			finally { foreach (string f in files) File.Delete(f); }
 		}
 	}
 }

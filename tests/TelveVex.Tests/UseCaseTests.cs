@@ -40,7 +40,7 @@ namespace TelveVex.Tests
 		}
 
 		// Adds a use case through the Management, Basics and Normal Course tabs; stays on Normal Course.
-		static Site NewUseCase(string name, params string[] actions)
+		internal static Site NewUseCase(string name, params string[] actions)
 		{
 			Site s = NewSystem(Unique("dom"), Unique("sys"));
 			Click(Click(s, "UCSpec"), "UseCaseDataGrid1$AddUC").Get("Content.aspx");
