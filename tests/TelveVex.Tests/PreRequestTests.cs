@@ -10,7 +10,7 @@ namespace TelveVex.Tests
 	public class PreRequestTests
 	{
 
-		static int NewReqID() { return Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
+		internal static int NewReqID() { return Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
 
 		// A use case with a functional and a non-functional requirement; returns its UCID.
 		static int UseCase(string name, int req)

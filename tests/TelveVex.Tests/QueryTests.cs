@@ -167,8 +167,6 @@ namespace TelveVex.Tests
 
 		const string LocalRegistryOnly = "PrettyDataGrid1$ctl01$CheckBox1", PatternCatalogueOnly = "PrettyDataGrid1$ctl04$CheckBox1";
 
-		static int NewReqID() { return Convert.ToInt32(Site.Scalar("select coalesce(max(RequirementID), 0) from requirements")) + 1 + new Random().Next(50); }
-
 		int SavedQuery(string by, object id)
 		{
 			return Convert.ToInt32(Site.Scalar("select max(QueryID) from query q, servicerequest s where q.ServiceRequestID = s.ServiceRequestID and s." + by + " = ?", id));
@@ -181,7 +179,7 @@ namespace TelveVex.Tests
 			try
 			{
 				Site.Sql("insert into system (SysName) values (?)", sys);
-				int sysID = Convert.ToInt32(Site.Scalar("select SysID from system where SysName = ?", sys)), req = NewReqID();
+				int sysID = Convert.ToInt32(Site.Scalar("select SysID from system where SysName = ?", sys)), req = PreRequestTests.NewReqID();
 				Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description, SystemReq) values (?, 'FR', 1, 'The trees are irrigated', ?)", req, sysID);
 				Site site = QueryPage("StartForm.aspx?triggerForPreEddie=System&domName=QueryDom&sysName=" + Uri.EscapeDataString(sys) + "&applicationPath=/", "ConstructQuerySystem.aspx",
 					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");

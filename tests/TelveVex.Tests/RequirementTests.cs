@@ -5,30 +5,15 @@ using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
+using static TelveVex.Tests.UseCaseTests;
 
 namespace TelveVex.Tests
 {
 	// Requirements (Volere), fit criteria, the requirement explorer, the glossary, i* models and help pages.
 	public class RequirementTests
 	{
-		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
-
-		static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-		static Site Click(Site s, string button) { return s.Post(button + ".x", "1", button + ".y", "1"); }
-
-		static Site Tab(Site s, int tab) { return s.Get("TelvevexStartForm.aspx").Post("TabStrip1$__theTabStrip$ctl0" + tab + "$Tab", "x").Get("Content.aspx"); }
-
 		// The first postback target (a link in a grid) that starts with the prefix.
 		static string Target(Site s, string prefix) { return Regex.Match(s.Html, "__doPostBack\\(&#39;(" + Regex.Escape(prefix) + "[^&]*)&#39;").Groups[1].Value; }
-
-		static Site NewSystem(string dom, string sys)
-		{
-			Site s = new Site().SignIn("admin", "admin").Post("LoginView1$UseCaseButton", "Systems and use cases");
-			Click(s.Post("NewDomain", dom), "btnNewDomain");
-			Click(s.Post("NewSystem", sys), "btnNewSystem");
-			return s.Post("__EVENTTARGET", "DropDownSystem", "DropDownDomain", dom, "DropDownSystem", sys);
-		}
 
 		// Opens the requirement popup from the grid's add button and submits it.
 		static Site AddReq(Site s, string addButton, string type, string forWhat, string description)

@@ -12,11 +12,11 @@ namespace TelveVex.Tests
 	// Domains, systems and use cases (ViewSystems, ViewUseCases, TelvevexStartForm and its tabs).
 	public class UseCaseTests
 	{
-		static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
+		internal static string Scalar(string sql, params object[] values) { return Convert.ToString(Site.Scalar(sql, values)); }
 
-		static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
+		internal static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
-		static Site Click(Site s, string button) { return s.Post(button + ".x", "1", button + ".y", "1"); }
+		internal static Site Click(Site s, string button) { return s.Post(button + ".x", "1", button + ".y", "1"); }
 
 		// The postback target of the first link with this text after the given text.
 		static string Link(Site s, string after, string text)
@@ -24,8 +24,8 @@ namespace TelveVex.Tests
 			return Regex.Match(s.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">" + text, RegexOptions.Singleline).Groups[1].Value;
 		}
 
-		// Signs in from the home screen and adds a domain and a system; the system ends up selected.
-		static Site NewSystem(string dom, string sys)
+		// Signs in from the home screen and adds a domain and a system; the system ends up selected. RequirementTests uses these too.
+		internal static Site NewSystem(string dom, string sys)
 		{
 			Site s = new Site().SignIn("admin", "admin").Post("LoginView1$UseCaseButton", "Systems and use cases");
 			Click(s.Post("NewDomain", dom), "btnNewDomain");
@@ -33,7 +33,7 @@ namespace TelveVex.Tests
 			return s.Post("__EVENTTARGET", "DropDownSystem", "DropDownDomain", dom, "DropDownSystem", sys);
 		}
 
-		static Site Tab(Site s, int tab)
+		internal static Site Tab(Site s, int tab)
 		{
 			return s.Get("TelvevexStartForm.aspx").Post("TabStrip1$__theTabStrip$ctl0" + tab + "$Tab", "x").Get("Content.aspx");
 		}
