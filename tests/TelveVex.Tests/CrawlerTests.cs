@@ -135,6 +135,13 @@ namespace TelveVex.Tests
 				for (int i = 0; i < 90 && !Scalar(formula, classId, "HotelRoomBooking").Contains("sig" + id); i++) Thread.Sleep(1000);
 				Assert.Equal("0.75", Scalar(weight, classId, "HotelRoomBooking"));   // three operations: -1 + 1 + 2 = 2
 				Assert.Equal("0.25", Scalar(weight, classId, "WeatherForecast"));    // one operation: -1 + 1 - 2 = -2
+
+				// the class deleted on Taxonomy.aspx once the pass has ended takes its weights with it, and the registry's granularity is read without it
+				for (int i = 0; i < 30 && Scalar("select count(*) from crawler_weighting") != Scalar("select count(*) from crawler_services, crawler_taxonomy"); i++) Thread.Sleep(1000);
+				Site t = Go(new Site(), "Taxonomy.aspx");
+				t.Post("__EVENTTARGET", RowLink(t, cls, "LinkButton2"));
+				Assert.Equal("0", Scalar("select count(*) from crawler_weighting where ClassID = ?", classId));
+				new GranularityManager("UseCase").DecomposeRequired();
 			}
 			finally
 			{

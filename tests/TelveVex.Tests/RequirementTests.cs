@@ -143,6 +143,16 @@ namespace TelveVex.Tests
 			Click(s.Get(Regex.Match(s.Html, "window.open\\('(EditReqVolere.aspx[^']*)'").Groups[1].Value), "ImageButtonDublicate");
 			Assert.EndsWith("/SuccessReq.aspx", s.Url.AbsolutePath);
 			Assert.Equal("SR1,SR2,SR3", Scalar("select group_concat(concat(RType, TypeID) order by TypeID) from requirements where Description = ? and SystemReq = ?", text, sysid));
+			// a requirement of an action opens by its row once the action is chosen, though the action grid was empty before
+			string ar = Unique("Aisle "), act = Unique("Choose an aisle seat ");
+			Tab(s, 2).Post("__EVENTTARGET", "ActionDataGrid1$DropDownList1", "ActionDataGrid1$DropDownList1", "end", "ActionDataGrid1$Actxt", act);
+			AddReq(s.Post("__EVENTTARGET", "ActionDataGrid1$PrettyDataGrid1", "__EVENTARGUMENT", "1"), "ActionDataGrid1$AReq", "Functional", "Normal Course Action", ar);
+			string aid = Scalar("select AID from action where NatLang = ?", act);
+			Click(s.Get("ViewSystems.aspx"), "SystemReqDataGrid1$BrowseButton");
+			s.Get("ReqExplorer.aspx").Post("__EVENTTARGET", "UseCaseList", "UseCaseList", ucid, "ActionsList", "[No Use Case selected...]");
+			string grid3 = Regex.Match(s.Post("__EVENTTARGET", "ActionsList", "UseCaseList", ucid, "ActionsList", aid).Html, "id=\"PrettyDataGrid3\".*", RegexOptions.Singleline).Value;
+			Assert.Contains(ar, grid3);
+			Assert.Contains("__doPostBack(&#39;PrettyDataGrid3&#39;,&#39;0&#39;)", grid3);
 		}
 
 		[Fact]

@@ -48,11 +48,12 @@ namespace Crawler.DBDelete_
 			return new DBUpdate_.DBUpdate().UpdateClass(Class, Notes, ClassID);
 		}
 
-		// Deletes the class with its mappings.
+		// Deletes the class with its mappings and weightings.
 		public bool DeleteClass(int ClassID)
 		{
 			Crawler.NoNewClasses = false;
-			return Run("DELETE FROM crawler_mapping WHERE ClassID = ?", ClassID) && Run("DELETE FROM crawler_taxonomy WHERE ClassID = ?", ClassID);
+			return Run("DELETE FROM crawler_mapping WHERE ClassID = ?", ClassID) && Run("DELETE FROM crawler_weighting WHERE ClassID = ?", ClassID)
+				&& Run("DELETE FROM crawler_taxonomy WHERE ClassID = ?", ClassID);
 		}
 	}
 }

@@ -140,6 +140,7 @@ namespace TelveVex
 				{
 					this.PrettyDataGrid1.Columns[0].Visible = false;
 					this.PrettyDataGrid1.AutoGenerateColumns = false;
+					this.PrettyDataGrid1.RowSelectionEnabled = true;
 					
 					PrettyDataGrid1.DataSource = ds;
 					PrettyDataGrid1.DataBind();
@@ -199,6 +200,7 @@ namespace TelveVex
 						this.PrettyDataGrid2.Columns[5].Visible = true;
 						this.PrettyDataGrid2.Columns[6].Visible = true;
 						this.PrettyDataGrid2.AutoGenerateColumns = false;
+						this.PrettyDataGrid2.RowSelectionEnabled = true;
 				
 						PrettyDataGrid2.DataSource = ds;
 						PrettyDataGrid2.DataBind();
@@ -246,6 +248,7 @@ namespace TelveVex
 					this.PrettyDataGrid3.Columns[5].Visible = true;
 					this.PrettyDataGrid3.Columns[6].Visible = true;
 					this.PrettyDataGrid3.AutoGenerateColumns = false;
+					this.PrettyDataGrid3.RowSelectionEnabled = true;
 				
 					PrettyDataGrid3.DataSource = ds;
 					PrettyDataGrid3.DataBind();
