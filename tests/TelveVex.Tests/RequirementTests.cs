@@ -131,14 +131,18 @@ namespace TelveVex.Tests
 			Click(s.Get("ReqExplorer.aspx"), "PrettyDataGrid1$ctl01$ImageButtonLink");
 			Assert.EndsWith("/SuccessReq.aspx", s.Url.AbsolutePath);
 			Assert.Equal(text, Scalar("select Description from requirements r join reqwithinuc u on u.RequirementID = r.RequirementID where u.UCID = ?", ucid));
-			Click(s.Get("ViewSystems.aspx"), "SystemReqDataGrid1$BrowseButton");
-			s.Get("ReqExplorer.aspx").Post("__EVENTTARGET", "UseCaseList", "UseCaseList", ucid, "ActionsList", "[No Use Case selected...]");
+			// opens the explorer from the system's browse button and chooses the use case
+			Action explore = () =>
+			{
+				Click(s.Get("ViewSystems.aspx"), "SystemReqDataGrid1$BrowseButton");
+				s.Get("ReqExplorer.aspx").Post("__EVENTTARGET", "UseCaseList", "UseCaseList", ucid, "ActionsList", "[No Use Case selected...]");
+			};
+			explore();
 			Assert.Contains(text, Regex.Match(s.Html, "PrettyDataGrid2.*", RegexOptions.Singleline).Value);
 			Click(s.Post("UseCaseList", ucid, "ActionsList", "[Select an Action]"), "PrettyDataGrid2$ctl01$ImageButtonDublicate");
 			Assert.EndsWith("/SuccessReq.aspx", s.Url.AbsolutePath);
 			// the requirement opened by its row duplicates too
-			Click(s.Get("ViewSystems.aspx"), "SystemReqDataGrid1$BrowseButton");
-			s.Get("ReqExplorer.aspx").Post("__EVENTTARGET", "UseCaseList", "UseCaseList", ucid, "ActionsList", "[No Use Case selected...]");
+			explore();
 			s.Post("UseCaseList", ucid, "ActionsList", "[Select an Action]", "__EVENTTARGET", "PrettyDataGrid2", "__EVENTARGUMENT", "0");
 			Click(s.Get(Regex.Match(s.Html, "window.open\\('(EditReqVolere.aspx[^']*)'").Groups[1].Value), "ImageButtonDublicate");
 			Assert.EndsWith("/SuccessReq.aspx", s.Url.AbsolutePath);
@@ -148,8 +152,7 @@ namespace TelveVex.Tests
 			Tab(s, 2).Post("__EVENTTARGET", "ActionDataGrid1$DropDownList1", "ActionDataGrid1$DropDownList1", "end", "ActionDataGrid1$Actxt", act);
 			AddReq(s.Post("__EVENTTARGET", "ActionDataGrid1$PrettyDataGrid1", "__EVENTARGUMENT", "1"), "ActionDataGrid1$AReq", "Functional", "Normal Course Action", ar);
 			string aid = Scalar("select AID from action where NatLang = ?", act);
-			Click(s.Get("ViewSystems.aspx"), "SystemReqDataGrid1$BrowseButton");
-			s.Get("ReqExplorer.aspx").Post("__EVENTTARGET", "UseCaseList", "UseCaseList", ucid, "ActionsList", "[No Use Case selected...]");
+			explore();
 			string grid3 = Regex.Match(s.Post("__EVENTTARGET", "ActionsList", "UseCaseList", ucid, "ActionsList", aid).Html, "id=\"PrettyDataGrid3\".*", RegexOptions.Singleline).Value;
 			Assert.Contains(ar, grid3);
 			Assert.Contains("__doPostBack(&#39;PrettyDataGrid3&#39;,&#39;0&#39;)", grid3);
