@@ -55,6 +55,7 @@ namespace ClassComponents
                 {
                     components.Dispose();
                 }
+                CloseDataSource();
             }
             base.Dispose(disposing);
         }
@@ -148,7 +149,10 @@ namespace ClassComponents
             if (m_Connection != null)
             {
                 if (m_Connection.State == ConnectionState.Open)
+                {
+                    m_Connection.Close();
                     m_Connection = null;
+                }
             }
         }
 
