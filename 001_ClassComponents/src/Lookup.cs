@@ -13,8 +13,8 @@ namespace ClassComponents
     [Serializable()]
     public class Lookup : IComparable
     {
-        private Object mKey;
-        private Object mValue;
+        private object mKey;
+        private object mValue;
 
         /// <summary>
         /// Both stay null, so set Value before sorting.
@@ -44,7 +44,7 @@ namespace ClassComponents
         /// <summary> 
         /// CompareTo(obj)
         /// </summary>
-        public int CompareTo(Object obj)
+        public int CompareTo(object obj)
         {
             int i = 0;
 
