@@ -29,6 +29,11 @@ namespace ClassComponents
 			_TaxonomyClasses.RemoveAt(index);
 		}
 
+		public new IEnumerator GetEnumerator()
+		{
+			return _TaxonomyClasses.GetEnumerator();
+		}
+
 		/// <summary>
 		/// An index at or past Count gives null instead of throwing. A negative index still throws
 		/// from the list.
@@ -44,7 +49,7 @@ namespace ClassComponents
 			}
 			set
 			{
-                _TaxonomyClasses.Add(value);
+                _TaxonomyClasses[index] = value;
 			}
 		}
 
