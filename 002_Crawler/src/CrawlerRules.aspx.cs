@@ -41,6 +41,8 @@ namespace Crawler
 			DBSelect dbs = new DBSelect();
 			dbs.GetAllActiveRules();
 			DataSet ds = dbs.GetAllRulesDS();
+			if(ViewState["RuleHeader"] == null)
+				ViewState["RuleHeader"] = PrettyDataGrid1.Columns[2].HeaderText;
 			
 			if(ds.Tables[0].Rows.Count == 0)
 			{
@@ -58,7 +60,13 @@ namespace Crawler
 			else
 			{
 				PrettyDataGrid1.Columns[2].ItemStyle.Width = new Unit(300);
+				PrettyDataGrid1.Columns[2].HeaderText = (string)ViewState["RuleHeader"];
+				PrettyDataGrid1.Columns[0].Visible = true;
 				PrettyDataGrid1.Columns[1].Visible = true;
+				PrettyDataGrid1.Columns[3].Visible = true;
+				PrettyDataGrid1.Columns[4].Visible = true;
+				PrettyDataGrid1.Columns[5].Visible = true;
+				PrettyDataGrid1.Columns[6].Visible = true;
 				PrettyDataGrid1.AutoGenerateColumns = false; 
 				PrettyDataGrid1.DataSource = ds; 
 				PrettyDataGrid1.DataBind();
