@@ -401,7 +401,7 @@ namespace Crawler.DBSelect_
             try
             {
                 // With no table name the result is read by position; an empty rules table gives
-                // DBNull, and Convert.ToInt32 returns 0 for it.
+                // DBNull, which is returned as 0.
                 allRules = crawlerDataService.SelectSqlData(pSQL, "", true);
             }
             catch (Exception ex)
@@ -409,7 +409,7 @@ namespace Crawler.DBSelect_
                 System.Console.WriteLine(ex.ToString());
             }
 
-            return (Convert.ToInt32(allRules.Tables[0].Rows[0].ItemArray.GetValue(0)));
+            return (allRules.Tables[0].Rows[0].IsNull(0) ? 0 : Convert.ToInt32(allRules.Tables[0].Rows[0].ItemArray.GetValue(0)));
         }
 
         public ServiceCollection GetAllServices()
