@@ -85,7 +85,7 @@ namespace Crawler.DBUpdate_
 				",Value2 = " + SQLString(rule.Value2) +
 				",Active = " + rule.Active +
 				",TypeOfRule = " + rule.TypeOfRule + 
-				",Weight = " + rule.Weight + 
+				",Weight = " + rule.Weight.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
 				" where RuleID = " + rule.RuleID; 
 		
 			try
@@ -93,7 +93,11 @@ namespace Crawler.DBUpdate_
 				ws.UpdateSQLData(sSQL,true); 
 
 				if(rule.ClassMapping!=null)
-					UpdateMapping(rule.ClassMapping,rule.RuleID);
+				{
+					sMessage = UpdateMapping(rule.ClassMapping,rule.RuleID);
+					if(sMessage != "")
+						return sMessage;
+				}
 
 				/* Change the flag for rules creation */
 				Crawler.NoNewRules = false;
@@ -140,8 +144,8 @@ namespace Crawler.DBUpdate_
 			CDataService ws = new CDataService();
 
 			string sSQL = "UPDATE crawler_taxonomy SET " +
-				"MinScore= " + min + 
-				", MaxScore = " + max + 
+				"MinScore= " + min.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
+				", MaxScore = " + max.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
 				" WHERE ClassID = " + ClassID;
 
 			try
@@ -166,8 +170,10 @@ namespace Crawler.DBUpdate_
 
 			try
 			{
-				dbd.DeleteMappingByRuleID(RuleID);
-				dbi.InsertMapping(Mapping, RuleID);
+				if(dbd.DeleteMappingByRuleID(RuleID))
+					sMessage = dbi.InsertMapping(Mapping, RuleID);
+				else
+					sMessage = "The class mappings of rule " + RuleID + " could not be deleted.";
 			}
 			catch(Exception e)
 			{
