@@ -79,13 +79,20 @@ namespace Crawler
 		protected System.Web.UI.WebControls.ImageButton Submit;
 		protected System.Web.UI.WebControls.Label ErrorLabel;
 
-		private static Rule rule;
+		private Rule rule;
 	
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			if(!IsPostBack)
 			{
 				BindElements();		
+			}
+			else
+			{
+				DBSelect dbs = new DBSelect();
+				rule = dbs.GetRule(Convert.ToInt32(Request.Params["RuleID"]));
+				if(rule != null)
+					rule.ClassMapping = dbs.GetAllMappingsByRuleID(rule.RuleID);
 			}
 		}
 
