@@ -13,8 +13,8 @@ using System.Collections;
 namespace Crawler
 {
     /// <summary>
-    /// Rules are kept in a private generic list, so the List inherited from CollectionBase always
-    /// stays empty and its members see none of them.
+    /// Rules are kept in a private generic list, mirrored into the InnerList inherited from
+    /// CollectionBase so that its members see them too.
     /// </summary>
     public class RulesCollection : System.Collections.CollectionBase
     {
@@ -32,15 +32,23 @@ namespace Crawler
         public void Add(Rule r)
         {
             _Rules.Add(r);
+            InnerList.Add(r);
         }
 
         public void Remove(Rule r)
         {
             _Rules.Remove(r);
+            InnerList.Remove(r);
         }
         public void RemoveAt(int index)
         {
             _Rules.RemoveAt(index);
+            InnerList.RemoveAt(index);
+        }
+
+        protected override void OnClearComplete()
+        {
+            _Rules.Clear();
         }
 
 
@@ -59,9 +67,9 @@ namespace Crawler
             }
             set
             {
-                // The setter ignores the index and appends the value, so c[0] = r on a two-item
-                // list makes it three items long.
-                _Rules.Add(value);
+                // The setter replaces the rule at the given index.
+                _Rules[index] = value;
+                InnerList[index] = value;
             }
         }
 
