@@ -1744,7 +1744,7 @@ namespace DBSelect_
         public System.Data.DataSet GetAllActionDS(int ucid)
         {
             DataSet dsResult = new DataSet();
-            string sql = "SELECT AID, DomainName, ActionID, NatLang FROM action WHERE UCID = " + ucid + " Order by ActionID";
+            string sql = "SELECT AID, DomainName, ActionID, NatLang, UseCaseName, UCID FROM action WHERE UCID = " + ucid + " Order by ActionID";
             try
             {
                 dsResult = objData.SelectSqlData(sql,"action");
@@ -3489,7 +3489,7 @@ namespace DBSelect_
                 Console.WriteLine(e.ToString());
             }
             object id = null;
-            if (!dsResult.Tables[0].Rows[0].IsNull(0))
+            if (dsResult.Tables[0].Rows.Count > 0 && !dsResult.Tables[0].Rows[0].IsNull(0))
             {
                 DataTable dataTable = dsResult.Tables["users"];
                 DataRow[] dataRows = dataTable.Select("Username = " + FilterStringVar(userName));
