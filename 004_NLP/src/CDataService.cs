@@ -45,6 +45,7 @@ namespace NLP
 				{
 					components.Dispose();
 				}
+				CloseDataSource();
 			}
 			base.Dispose( disposing );
 		}
