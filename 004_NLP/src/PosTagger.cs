@@ -19,7 +19,8 @@ namespace NLP
 		/// Loaded once per process and shared by all instances; every PosTagger after the first
 		/// reuses this table and never reads lex.dat again.
 		/// </summary>
-		static private Hashtable glossHash = null;
+		static private volatile Hashtable glossHash = null;
+		static private readonly object glossLock = new object();
 
 	   	public HttpContext context = HttpContext.Current;
 		public StringProc strProc = new StringProc();
@@ -33,11 +34,15 @@ namespace NLP
         {
 			// Skips loading once the table exists.
 			if (glossHash!=null) return;
-            glossHash = new Hashtable();
+			lock (glossLock)
+			{
+			if (glossHash!=null) return;
 			//filepath to lex.dat
 			string path = SettingsTool.GetSetting("ClassLibrariesPath") + "NLP\\lex.dat";
 			// FileShare.None blocks any other open of lex.dat while it is being read.
 			Stream s= File.Open(path,FileMode.Open, FileAccess.Read, FileShare.None);
+			try
+			{
             IFormatter formatter = new BinaryFormatter();
             // The binder only admits mscorlib collection types and String, so any other type in
             // the file throws a SerializationException.
@@ -45,7 +50,12 @@ namespace NLP
             // If the stream holds something other than a Hashtable, "as" leaves glossHash null,
             // and the next constructor loads the file again.
             glossHash = formatter.Deserialize(s) as Hashtable;
+			}
+			finally
+			{
 			s.Close();
+			}
+			}
 		}
 		
 		/// <summary>
