@@ -40,7 +40,7 @@ namespace PreRequest {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("term", typeof(TermType), IsNullable=false)]
-        public TermType[][] UCName;
+        public TermType[] UCName;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("Actor", IsNullable=false)]
@@ -163,15 +163,15 @@ namespace PreRequest {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("term", typeof(TermType), IsNullable=false)]
-        public TermType[][] SingleTerm;
+        public TermType[] SingleTerm;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("term", typeof(TermType), IsNullable=false)]
-        public TermType[][] CompoundTerm;
+        public TermType[] CompoundTerm;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("term", typeof(TermType), IsNullable=false)]
-        public TermType[][] AdditionalTerm;
+        public TermType[] AdditionalTerm;
     }
 
     /// <remarks/>
