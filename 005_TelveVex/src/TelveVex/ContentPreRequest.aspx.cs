@@ -26,9 +26,8 @@ namespace TelveVex
                 string src = (string)Session["src"];
 		
                 if(src == null) {
-                    // If this session key is missing, ToString throws and the catch below writes
-                    // the exception text to the page.
-                    string trig = Session["TriggerForPreEddie"].ToString();
+                    // If this session key is missing, the trigger is empty and the default page is used.
+                    string trig = Convert.ToString(Session["TriggerForPreEddie"]);
                     if (trig == "System")
                         src = "SelectSystem.aspx";
                     else if (trig == "UseCase")
