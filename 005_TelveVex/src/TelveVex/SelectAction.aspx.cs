@@ -72,6 +72,9 @@ namespace TelveVex
 
                     if (Session["acid"] != null)
                         Session.Remove("acid");
+
+                    if (Session["loadedReqActions"] != null)
+                        Session.Remove("loadedReqActions");
                     
 					int ucid = GetUseCaseID();
                     this.BindGridActions(ucid);
@@ -85,10 +88,9 @@ namespace TelveVex
 						this.BindGridActionReqs();
                     }
                     // In edit mode the actions already stored in the request are ticked, which
-                    // also rebuilds selectedActionsTemp from them. This throws if
-                    // TriggerForPreEddie is missing, and the catch below writes the exception into
-                    // the page.
-                    if(Session["TriggerForPreEddie"].ToString().Equals("UseCase_Action"))
+                    // also rebuilds selectedActionsTemp from them. A missing TriggerForPreEddie
+                    // counts as no trigger.
+                    if(Convert.ToString(Session["TriggerForPreEddie"]).Equals("UseCase_Action"))
                     {
                         if(Session["CurrentServiceRequestID"] != null)
                         {
@@ -294,13 +296,18 @@ namespace TelveVex
                         }
                     }
                 }
-                // In edit mode the checks come from the stored request. Otherwise they come from
-                // the in-session selection, and only if this action is in it.
-                if (Session["CurrentServiceRequestID"] != null)
+                // In edit mode the stored request fills a ticked action once, the first time it is
+                // viewed. The checks then come from the in-session selection, and only if this
+                // action is in it.
+                ArrayList loadedReqActions = (ArrayList)Session["loadedReqActions"];
+                if (Session["CurrentServiceRequestID"] != null && curCheckBoxAction && (loadedReqActions == null || !loadedReqActions.Contains(curActionID)))
                 {
                     this.CheckSelectedReqsWithRequestID(Convert.ToInt16(Session["CurrentServiceRequestID"]), PrettyDataGrid2);
+                    if (loadedReqActions == null)
+                        loadedReqActions = new ArrayList();
+                    loadedReqActions.Add(curActionID);
+                    Session["loadedReqActions"] = loadedReqActions;
                 }
-                else
                 {
                     if (Session["selectedActionsTemp"] != null)
                     {
@@ -659,19 +666,20 @@ namespace TelveVex
                 }
                 else
                 {
-                    // Removal is by value, so the description, or the type of a non-functional
-                    // requirement, removes the first equal entry. If another requirement shares
-                    // that text, the entries can get out of pair or triple alignment.
+                    // Removal is by position, so only this requirement's pair or triple goes,
+                    // even if another requirement shares its type or text.
                     if (tempActionComp.FunctReqs.Contains(reqID))
                     {
-                        tempActionComp.FunctReqs.Remove(reqID);
-                        tempActionComp.FunctReqs.Remove(currentReqNatLang);
+                        int fIndex = tempActionComp.FunctReqs.IndexOf(reqID);
+                        tempActionComp.FunctReqs.RemoveAt(fIndex);
+                        tempActionComp.FunctReqs.RemoveAt(fIndex);
                     }
                     else if (tempActionComp.NonFunctReqs.Contains(reqID))
                     {
-                        tempActionComp.NonFunctReqs.Remove(reqID);
-                        tempActionComp.NonFunctReqs.Remove(type);
-                        tempActionComp.NonFunctReqs.Remove(currentReqNatLang);
+                        int nfIndex = tempActionComp.NonFunctReqs.IndexOf(reqID);
+                        tempActionComp.NonFunctReqs.RemoveAt(nfIndex);
+                        tempActionComp.NonFunctReqs.RemoveAt(nfIndex);
+                        tempActionComp.NonFunctReqs.RemoveAt(nfIndex);
                     }
                 }
                 //Put changes of tempActionComp into the SortedList<ActionComp>
@@ -767,7 +775,8 @@ namespace TelveVex
                 }
                 catch (Exception ex)
                 {
-                    Response.Write(ex.ToString());
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                    this.SavedFailed.Text = "Your selection has not been added - please contact systems administrator.";
                 }
             }
         }
