@@ -66,7 +66,7 @@ namespace TelveVex
 					BindGridFReqs("RequirementID");
 					BindGridNFReqs("RequirementID");
 				
-					if (Session["TriggerForPreEddie"].ToString().Equals("UseCase"))
+					if (Convert.ToString(Session["TriggerForPreEddie"]).Equals("UseCase"))
 					{
 						// Ticks are restored only when an existing request is being edited.
 						// Without a request id, every requirement starts unticked.
@@ -228,24 +228,24 @@ namespace TelveVex
 			ReadServiceRequest readServiceRequest = new ReadServiceRequest("ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml", "ServiceRequest");
 			ClassComponents.UseCaseComp useCaseCompSR = readServiceRequest.GetUseCaseCompFromXML();
 			
-			// A field counts as selected when its value read back from the XML is not an empty
-			// string.
-			if (!useCaseCompSR.UseCaseName.Equals(string.Empty)) cbUCName.Checked = true;
-			if (!useCaseCompSR.Actors.Equals(string.Empty)) cbActors.Checked = true;
+			// A field counts as selected when its value read back from the XML is neither an
+			// empty string nor the placeholder "empty".
+			if (!useCaseCompSR.UseCaseName.Equals(string.Empty) && !useCaseCompSR.UseCaseName.Equals("empty")) cbUCName.Checked = true;
+			if (!useCaseCompSR.Actors.Equals(string.Empty) && !useCaseCompSR.Actors.Equals("empty")) cbActors.Checked = true;
 
-			if (!useCaseCompSR.Precis.Equals(string.Empty))	cbPrecis.Checked = true;
+			if (!useCaseCompSR.Precis.Equals(string.Empty) && !useCaseCompSR.Precis.Equals("empty"))	cbPrecis.Checked = true;
 			
-			if (!useCaseCompSR.ProblemStmt.Equals(string.Empty)) cbProblemStmt.Checked = true;
+			if (!useCaseCompSR.ProblemStmt.Equals(string.Empty) && !useCaseCompSR.ProblemStmt.Equals("empty")) cbProblemStmt.Checked = true;
 			
-			if (!useCaseCompSR.Assumptions.Equals(string.Empty)) cbAssumptions.Checked = true;
+			if (!useCaseCompSR.Assumptions.Equals(string.Empty) && !useCaseCompSR.Assumptions.Equals("empty")) cbAssumptions.Checked = true;
 			
-			if (!useCaseCompSR.Preconditions.Equals(string.Empty)) cbPreconditions.Checked = true;
+			if (!useCaseCompSR.Preconditions.Equals(string.Empty) && !useCaseCompSR.Preconditions.Equals("empty")) cbPreconditions.Checked = true;
 			
-			if (!useCaseCompSR.SuccessEnd.Equals(string.Empty)) cbSuccEnd.Checked = true;
+			if (!useCaseCompSR.SuccessEnd.Equals(string.Empty) && !useCaseCompSR.SuccessEnd.Equals("empty")) cbSuccEnd.Checked = true;
 			
-			if (!useCaseCompSR.FailedEnd.Equals(string.Empty)) cbUnSuccEnd.Checked = true;
+			if (!useCaseCompSR.FailedEnd.Equals(string.Empty) && !useCaseCompSR.FailedEnd.Equals("empty")) cbUnSuccEnd.Checked = true;
 			
-			if (!useCaseCompSR.Trigger.Equals(string.Empty))	cbTriggerEvent.Checked = true;
+			if (!useCaseCompSR.Trigger.Equals(string.Empty) && !useCaseCompSR.Trigger.Equals("empty"))	cbTriggerEvent.Checked = true;
 			
 		}
 
@@ -674,7 +674,8 @@ namespace TelveVex
 				}
 				catch (Exception ex)
 				{
-					Response.Write(ex.ToString());
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+					SavedFailed.Text = "Your selection has not been added - please contact systems administrator.";
 				}
 			}
 		}
