@@ -63,8 +63,8 @@ namespace TelveVex  {
 				//check the check boxes if appropriate
 				if (Session["CurrentServiceRequestID"] != null)
 				{
-					// Convert.ToInt16 overflows for request IDs above 32767.
-					this.CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), this.SysRDataGrid);
+					// The request ID is read as a 32-bit integer.
+					this.CheckSelectedReqs(Convert.ToInt32(Session["CurrentServiceRequestID"]), this.SysRDataGrid);
 				}
 			}
 		}
@@ -474,7 +474,7 @@ namespace TelveVex  {
 				Session["CurrentServiceRequestID"] = maxServiceRequestID+1;
 
 				//save the requiements to the XML doc
-				SaveSystemCompToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), selectedFReqsDescr, selectedNFReqsDescr, fileName);
+				SaveSystemCompToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]), selectedFReqsDescr, selectedNFReqsDescr, fileName);
 
 			}
 			else
@@ -548,7 +548,7 @@ namespace TelveVex  {
                     else
                     {
                         //update the sevice request
-                        flagSaved = this.UpdateServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]), sysID, selectedReqs, selectedSysFReqsDescr, selectedSysNFReqsDescr);
+                        flagSaved = this.UpdateServiceRequest(Convert.ToInt32(Session["CurrentServiceRequestID"]), sysID, selectedReqs, selectedSysFReqsDescr, selectedSysNFReqsDescr);
                         if (flagSaved)
                         {
                             this.SavedOK.Text = "Your selection has been added successfully.";
@@ -568,9 +568,10 @@ namespace TelveVex  {
                 }
                 catch (Exception ex)
                 {
-                    // Any failure, including a database or XML error, is written raw to the
-                    // response instead of to the failure label.
-                    Response.Write(ex.ToString());
+                    // Any failure, including a database or XML error, is traced and reported
+                    // through the failure label.
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                    this.SavedFailed.Text = "Your selection has not been added - please contact systems administrator.";
                 }
             }
 		}
