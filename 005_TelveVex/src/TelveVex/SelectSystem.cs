@@ -503,9 +503,8 @@ namespace TelveVex
 				}
 				catch (Exception ex)
 				{
-					// Any exception is written straight into the response rather than shown in the
-					// failure label.
-					Response.Write(ex.ToString());
+					// Any exception is reported through the failure label with a general message.
+					SavedFailed.Text = "Your selection has not been added - please contact systems administrator.";
 				}
 			}
 		}
