@@ -82,7 +82,7 @@ namespace QueryExpansion
 				{
 					ArrayList synms = extractSynm.RetrieveSynonymsForSynSet(stOriginal.TermValue, posWN, stOriginal.Wnsn);
 
-					if (synms.Count > 0 || synms != null)
+					if (synms != null && synms.Count > 0)
 					{
 						for (int i = 0; i < synms.Count; i++)
 						{
@@ -101,7 +101,7 @@ namespace QueryExpansion
 							termsExpanded.Add(st);					
 						}// END OF FOR EACH ITERATION
 
-					}// END OF if (synms.Count > 0 || synms != null)
+					}// END OF if (synms != null && synms.Count > 0)
 
 				}// END OF if (posWN != "adv" && posWN != "adj")
 
