@@ -26,6 +26,7 @@ namespace QueryMatching
 		{
 			if( disposing )
 			{
+				this.CloseDataSource();
 				if(components != null)
 				{
 					components.Dispose();
