@@ -24,8 +24,8 @@ namespace QueryMatching
         public HttpContext context = HttpContext.Current;
 
         // start VSM filters
-        public static Hashtable words = new Hashtable();
-        public static Hashtable docs = new Hashtable();
+        public Hashtable words = new Hashtable();
+        public Hashtable docs = new Hashtable();
         /// <summary>
         /// allWords maps each term to its inverse document frequency. allWordsTemp maps each term
         /// to the number of service descriptions containing it.
@@ -246,7 +246,7 @@ namespace QueryMatching
         /// </summary>
         private void CalculateScore(SortedList serviceDescriptions, Hashtable queryTerms, string componentType, string attributeType)
         {
-            // Starts from empty indexes, since the static tables may hold data from an earlier
+            // Starts from empty indexes, since the tables may hold data from an earlier
             // attribute.
             words.Clear();
             docs.Clear();
@@ -827,7 +827,6 @@ namespace QueryMatching
                     {
                         for (int j = 0; j < registryServices.Count; j++)
                         {
-                            serviceDescriptions = SelectServiceAttributeFromXml(registryServices[j].ToString());
                             CalculateScore(serviceDescriptions, breadCrumbTrail, "SystemComp", "NonFunctReq");
                         }
                     }
@@ -1112,7 +1111,6 @@ namespace QueryMatching
                     {
                         for (int j = 0; j < registryServices.Count; j++)
                         {
-                            serviceDescriptions = SelectServiceAttributeFromXml(registryServices[j].ToString());
                             CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "NonFunctReq");
                         }
                     }
@@ -1243,7 +1241,6 @@ namespace QueryMatching
                             NonFunctReqComp nonFunctReq = (NonFunctReqComp)actionTLComp.NonFunctReqs[i];
                             currentReqID = nonFunctReq.NonFunctReqID;
                             breadCrumbTrail = CollectAllQueryTermsForAttribute(nonFunctReq.Description);
-                            serviceDescriptions = SelectServiceAttributeFromXml("ShortServiceDescription");
                             CalculateScore(serviceDescriptions, breadCrumbTrail, "ActionComp", "NonFunctReq");
                         }
                     }
