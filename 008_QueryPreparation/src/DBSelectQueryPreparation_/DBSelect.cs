@@ -330,7 +330,7 @@ namespace DBSelectQueryPreparation_{
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
             // The result table is named RequirementTypes for callers that look it up by name.
-            string sqlstr = "SELECT RequirementCode, RequirementTypesFROM RequirementTypes";
+            string sqlstr = "SELECT RequirementCode, RequirementType FROM RequirementTypes";
             
             try
             {
@@ -357,7 +357,15 @@ namespace DBSelectQueryPreparation_{
             string sqlStmt = "SELECT *FROM RequirementTypes";
 
             OdbcCommand dc = new OdbcCommand(sqlStmt, d.OpenDataSource());
-            dr = dc.ExecuteReader();
+            try
+            {
+                dr = dc.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                dc.Connection.Close();
+                throw;
+            }
             
             return dr;
             
@@ -374,7 +382,7 @@ namespace DBSelectQueryPreparation_{
             string sqlStmt = "SELECT RequirementCode FROM RequirementTypes WHERE RequirementType = " + SQLStringVar(reqType);
 
             OdbcCommand dc = new OdbcCommand(sqlStmt, d.OpenDataSource());
-            dr = dc.ExecuteReader();
+            dr = dc.ExecuteReader(CommandBehavior.CloseConnection);
             
             return dr;
             
@@ -554,8 +562,7 @@ namespace DBSelectQueryPreparation_{
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
             // Unlike the max lookups, this query can return zero rows when no system has the name.
-            // In that case Rows[0] throws instead of yielding 0. The 0 default applies only when
-            // the first SysID is NULL.
+            // In that case the method returns 0, as it does when the first SysID is NULL.
             string sqlstr = "select SysID from system where SysName = " + SQLStringVar(sysName);
             
 
@@ -571,7 +578,7 @@ namespace DBSelectQueryPreparation_{
             UseCase uc = null;
             uc = new UseCase();
            
-            if (!ds.Tables[0].Rows[0].IsNull(0))
+            if (ds.Tables[0].Rows.Count > 0 && !ds.Tables[0].Rows[0].IsNull(0))
             {
                 DataTable dtPers = ds.Tables["system"];
                 // If several systems share the name, only the first returned row is used.
@@ -610,7 +617,7 @@ namespace DBSelectQueryPreparation_{
             uc = new UseCase();
             
            
-            // As with GetSystemID, an unknown UCID yields an empty table, and Rows[0] then throws.
+            // An unknown UCID yields an empty table, and Rows[0] then throws.
             // An empty string is returned only for a NULL name.
             if (!ds.Tables[0].Rows[0].IsNull(0))
             {
@@ -648,9 +655,9 @@ namespace DBSelectQueryPreparation_{
             UseCase uc = null;
             uc = new UseCase();
            
-            // An unmatched pair gives zero rows, and Rows[0] throws in that case. The result can
+            // An unmatched pair gives zero rows, and the method then returns 0. The result can
             // hold only UCIDs within the Int16 range.
-            if (!ds.Tables[0].Rows[0].IsNull(0))
+            if (ds.Tables[0].Rows.Count > 0 && !ds.Tables[0].Rows[0].IsNull(0))
             {
                 DataTable dtPers = ds.Tables["usecase"];
                 DataRow[] dr = dtPers.Select();
@@ -977,7 +984,7 @@ namespace DBSelectQueryPreparation_{
             UseCase uc = null;
             uc = new UseCase();
            
-            if (!ds.Tables[0].Rows[0].IsNull(0))
+            if (ds.Tables[0].Rows.Count > 0 && !ds.Tables[0].Rows[0].IsNull(0))
             {
                 DataTable dtPers = ds.Tables["domain"];
                 DataRow[] dr = dtPers.Select();
@@ -1000,7 +1007,7 @@ namespace DBSelectQueryPreparation_{
             string sqlStmt = "select requirements.* from requirements, servicerequestwithreq where servicerequestwithreq.ServiceRequestID = " + serviceRequestID + " and servicerequestwithreq.RequirementID = requirements.RequirementID";
 
             OdbcCommand dc = new OdbcCommand(sqlStmt, d.OpenDataSource());
-            dr = dc.ExecuteReader();
+            dr = dc.ExecuteReader(CommandBehavior.CloseConnection);
             
             return dr;
             
@@ -1552,7 +1559,7 @@ namespace DBSelectQueryPreparation_{
             UseCase uc = null;
             uc = new UseCase();
            
-            if (!ds.Tables[0].Rows[0].IsNull(0))
+            if (ds.Tables[0].Rows.Count > 0 && !ds.Tables[0].Rows[0].IsNull(0))
             {
                 DataTable dtPers = ds.Tables["usecase"];
                 DataRow[] dr = dtPers.Select();
