@@ -59,6 +59,7 @@ namespace DataServiceQueryPreparation_
 				{
 					components.Dispose();
 				}
+				CloseDataSource();
 			}
 			base.Dispose( disposing );
 		}
