@@ -53,8 +53,8 @@ namespace QueryPreparation
 
             generatedTermList.Add(nounList);
             generatedTermList.Add(cTerms);
-            // additionalTermList is an instance field that only the gloss step reassigns, so a
-            // call without gloss expansion returns the list left by an earlier call.
+            // additionalTermList is an instance field that the gloss step fills; a call without
+            // gloss expansion leaves it empty.
             generatedTermList.Add(additionalTermList);
             return generatedTermList;
         }
@@ -299,6 +299,8 @@ namespace QueryPreparation
                 additionalTermList = expTerms.ExpandTermListWithGloss(sList);
                 termIDCounter = expTerms.GetTermIDCounter();
             }
+            else
+                additionalTermList = new ArrayList();
 
             //move expanded ones to resulting arraylist
             if (checkSynonym == true)
