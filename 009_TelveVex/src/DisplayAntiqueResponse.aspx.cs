@@ -231,8 +231,8 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
         {
             MatchedSource matchedSource = response.MatchedSources.MatchedSource[i];
 
-            // This is cleared once per matched source, so phrases build up across all predicates
-            // of the same source.
+            // This is cleared once per matched source and again for each predicate, so only the
+            // current predicate's phrase is applied.
             _highlightPhrases.Clear();
             string sourceDescription=matchedSource.SourceDescription.Text;
 
@@ -249,6 +249,7 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
                 else if (matchedPredicate.MatchType.Equals(SimilarityType.SemanticSimilarity))
                     floatieTextStr = CreatePredicateHtml(matchedPredicate, matchedSource.SourceName);
 
+               _highlightPhrases.Clear();
                _highlightPhrases.Add(searchStr);
                _highlightPhrases.Add(posStr);
                _highlightPhrases.Add(floatieTextStr);
@@ -292,9 +293,8 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
 
                 }
 
-                // This runs once per predicate. _highlightPhrases is cleared only per source, so
-                // it keeps every earlier predicate's phrase, and each call applies all of them
-                // again to text that already carries markup from earlier passes.
+                // This runs once per predicate. _highlightPhrases is cleared per predicate, so
+                // each call applies only the current predicate's phrase.
                 sourceDescription = Highlight(_highlightPhrases, _highlightTerms, sourceDescription);
             }
 
