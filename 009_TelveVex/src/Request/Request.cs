@@ -42,8 +42,8 @@ namespace Request {
 				BindData();
 		
 			// Update the table's background color
-			((HtmlTableCell) FindControl("TabStripTD")).BgColor = TabStripBackColor.Name.Replace("ff", "#");
-			((HtmlTableCell) FindControl("SubTabStripTD")).BgColor = SubTabStripBackColor.Name.Replace("ff", "#");
+			((HtmlTableCell) FindControl("TabStripTD")).BgColor = ColorTranslator.ToHtml(TabStripBackColor);
+			((HtmlTableCell) FindControl("SubTabStripTD")).BgColor = ColorTranslator.ToHtml(SubTabStripBackColor);
 		}
 
 		/// <summary>
@@ -62,11 +62,11 @@ namespace Request {
 		}
 		
 		/// <summary>
-		/// Only the main strip's ItemCommand is wired here, so __theSubTabStrip_ItemCommand is
-		/// reached only if the markup hooks it up.
+		/// Wires the ItemCommand events of both the main strip and the sub-tab strip.
 		/// </summary>
 		void InitializeComponent() {    
 			__theTabStrip.ItemCommand +=  new System.Web.UI.WebControls.RepeaterCommandEventHandler(__theTabStrip_ItemCommand);
+			__theSubTabStrip.ItemCommand +=  new System.Web.UI.WebControls.RepeaterCommandEventHandler(__theSubTabStrip_ItemCommand);
 		}
 
 		void BindData() {
