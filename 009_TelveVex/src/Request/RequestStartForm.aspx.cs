@@ -79,15 +79,15 @@ namespace Request
 						//Usecase details					
 						UseCase newUseCase=new UseCase();
 						newUseCase=newDbSelect.GetUseCase(currentUCID);
-						// Each null field is skipped, so an earlier use case's value stays in
-						// session for that key.
-						if (newUseCase.Precis != null)			Session["UseCasePrecis"] = newUseCase.Precis;
-						if (newUseCase.UseCaseName != null)		Session["ucName"] =  newUseCase.UseCaseName;
-						if (newUseCase.ProblemStmt != null)		Session["probS"] =  newUseCase.ProblemStmt;
-						if (newUseCase.Assumptions != null)		Session["assumption"] = newUseCase.Assumptions;
-						if (newUseCase.Preconditions != null)	Session["precondition"] = newUseCase.Preconditions;
-						if (newUseCase.SuccessEnd != null)		Session["succEnd"] =  newUseCase.SuccessEnd;						
-						if (newUseCase.Other != null)			Session["others"] = newUseCase.Other;
+						// Each null field removes its key from session, so no earlier use case's
+						// value stays there.
+						if (newUseCase.Precis != null)			Session["UseCasePrecis"] = newUseCase.Precis; else Session.Remove("UseCasePrecis");
+						if (newUseCase.UseCaseName != null)		Session["ucName"] =  newUseCase.UseCaseName; else Session.Remove("ucName");
+						if (newUseCase.ProblemStmt != null)		Session["probS"] =  newUseCase.ProblemStmt; else Session.Remove("probS");
+						if (newUseCase.Assumptions != null)		Session["assumption"] = newUseCase.Assumptions; else Session.Remove("assumption");
+						if (newUseCase.Preconditions != null)	Session["precondition"] = newUseCase.Preconditions; else Session.Remove("precondition");
+						if (newUseCase.SuccessEnd != null)		Session["succEnd"] =  newUseCase.SuccessEnd; else Session.Remove("succEnd");
+						if (newUseCase.Other != null)			Session["others"] = newUseCase.Other; else Session.Remove("others");
 
 						//then for actors
 						string actorName = "";
