@@ -28,7 +28,7 @@ namespace Request.UserControls
                 if (!(Page.IsPostBack))
                 {
 
-                    BindGrid("QueryID");
+                    BindGrid("Date DESC");
 
                     // The selection is restored only on the first load. On a postback the grid
                     // keeps its own state, so setting it again would override a newer choice.
@@ -121,7 +121,8 @@ namespace Request.UserControls
             else
             {
                 PrettyDataGrid1.AutoGenerateColumns = false;                
-                PrettyDataGrid1.DataSource = myDataSet;                
+                myDataSet.Tables[0].DefaultView.Sort = strSort;
+                PrettyDataGrid1.DataSource = myDataSet.Tables[0].DefaultView;                
                 PrettyDataGrid1.DataBind();
             }
         }
@@ -200,7 +201,7 @@ namespace Request.UserControls
             // The grid must be rebound after changing the page index, or the old page's rows stay
             // displayed.
             PrettyDataGrid1.CurrentPageIndex = e.NewPageIndex;
-            BindGrid("QueryID");
+            BindGrid("Date DESC");
         }
 
         protected void PrettyDataGrid1_SortCommand(object source, DataGridSortCommandEventArgs e)
