@@ -58,8 +58,8 @@ namespace TelveVex
                     //initialise the termID as 1
                     termIDCounter = 1;
 
-                    string dateString = DateTime.Today.ToString();
-                    Date.Text = dateString.Remove(10,9);
+                    string dateString = DateTime.Today.ToShortDateString();
+                    Date.Text = dateString;
                             
                     int curServiceRequestID = 0;
                     if (Session["CurrentServiceRequestID"] != null)
@@ -138,11 +138,11 @@ namespace TelveVex
                     RequestHistoryDisabled();
             }
             //------------------------date and owner--------------------------------
-            string dateString = DateTime.Today.ToString();
+            string dateString = DateTime.Today.ToShortDateString();
             if (Session["selectedRequestDate"] == null)
-                Date.Text = dateString.Remove(10, 9);
+                Date.Text = dateString;
             else
-                Date.Text = Session["selectedRequestDate"].ToString().Remove(10, 9);
+                Date.Text = Convert.ToDateTime(Session["selectedRequestDate"]).ToShortDateString();
             if (Session["selectedProvider"] != null)
                 Provider.Text = Session["selectedProvider"].ToString();
 
@@ -655,9 +655,14 @@ namespace TelveVex
                 DBSelect dbSelect = new DBSelect();
                 DataSet ds = dbSelect.GetRegPropertiesDS(0); 
 
-                if (ds == null)
+                if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
-                    for (int i = 0; i < 1; i++)
+                    if (ds == null)
+                    {
+                        ds = new DataSet();
+                        ds.Tables.Add();
+                    }
+                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = ds.Tables[0].NewRow();
                         ds.Tables[0].Rows.Add(dr);
@@ -667,6 +672,12 @@ namespace TelveVex
                     PrettyDataGrid2.Columns[4].Visible = false;
                     PrettyDataGrid2.RowSelectionEnabled = false;
                     PrettyDataGrid2.Columns[1].HeaderText = "Please select an registry to view related requirements!";
+                    PrettyDataGrid2.DataSource = ds;
+                    PrettyDataGrid2.DataBind();
+                }
+                else
+                {
+                    PrettyDataGrid2.AutoGenerateColumns = false;
                     PrettyDataGrid2.DataSource = ds;
                     PrettyDataGrid2.DataBind();
                 }
@@ -687,7 +698,9 @@ namespace TelveVex
 
                 if (ds == null)
                 {
-                    for (int i = 0; i < 1; i++)
+                    ds = new DataSet();
+                    ds.Tables.Add();
+                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = ds.Tables[0].NewRow();
                         ds.Tables[0].Rows.Add(dr);
@@ -702,6 +715,7 @@ namespace TelveVex
                 }
                 else
                 {
+                    PrettyDataGrid2.Columns[1].HeaderText = "Property";
                     PrettyDataGrid2.Columns[1].Visible = true;
                     PrettyDataGrid2.Columns[2].Visible = true;
                     PrettyDataGrid2.Columns[4].Visible = true;
@@ -827,6 +841,11 @@ namespace TelveVex
                     else
                     {
                         selectedRegistriesTemp.Remove(regID);
+                        // When the grid shows another registry, this registry's properties are
+                        // loaded from the database instead.
+                        if (Session["Regid"] == null || Convert.ToInt32(Session["Regid"]) != regID)
+                            registry.Properties = new DBSelect().GetRegProperties(regID);
+                        else
                         //loop through each item in the properties grid view
                         foreach (DataGridItem myItem in PrettyDataGrid2.Items)
                         {
@@ -1250,6 +1269,7 @@ namespace TelveVex
             if (Page.IsValid)
             {
                 DBSelect dbSelect = new DBSelect();
+                int insertedQueryID = -1;
                 try
                 {
                     NoContent.Text = "";
@@ -1267,6 +1287,7 @@ namespace TelveVex
                     
                     if (errorI == "")
                     {
+                        insertedQueryID = maxQueryID + 1;
                         int curQueryID = dbSelect.GetMaxQueryID();
                         Session["CurrentQueryID"] = curQueryID;
                         
@@ -1281,9 +1302,12 @@ namespace TelveVex
                 {
                     //delete operations
                     //if error delete the query in the table
-                    int curQueryID = dbSelect.GetMaxQueryID();
-                    DBDelete dbDelete = new DBDelete();
-                    dbDelete.DeleteQuery(curQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    if (insertedQueryID != -1)
+                    {
+                        int curQueryID = insertedQueryID;
+                        DBDelete dbDelete = new DBDelete();
+                        dbDelete.DeleteQuery(curQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    }
 
                     string error = string.Empty;
                     if (ex.ToString().Contains("The operation has timed out"))
