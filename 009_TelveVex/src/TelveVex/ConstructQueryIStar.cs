@@ -68,11 +68,9 @@ namespace TelveVex
 					//initialize others
 					termIDCounter = 1;
 					// Put date in the Date box properly
-					string todaysDate = DateTime.Today.ToString();
-					// Keeps only the first 10 characters of the date string, which assumes
-					// ToString() puts the date part first and takes exactly 10 characters; a
-					// culture with a shorter date or time part makes Remove(10,9) throw.
-					Date.Text = todaysDate.Remove(10,9);
+					string todaysDate = DateTime.Today.ToShortDateString();
+					// Shows only the date part, in the short date format of the current culture.
+					Date.Text = todaysDate;
 
 					// Retrieving service request details from xml file
 					// from session var CurrentServiceRequestID
@@ -336,6 +334,10 @@ namespace TelveVex
 				// An empty name is stored as the literal "empty", not as an empty string.
 				sc.SystemName = "empty";
 			}
+			if (!Other.Text.Equals(string.Empty))
+				sc.Other = Other.Text;
+			else
+				sc.Other = "none";
 			return sc;
 		}
 
@@ -820,8 +822,8 @@ namespace TelveVex
 							int queryID = dbselect.GetMaxQueryID();				
 							Session["CurrentQueryID"] = queryID;
                 
-							SaveServiceRequestToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]),
-								"ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
+							SaveServiceRequestToXml(serviceRequestID,
+								"ServiceRequest_" + serviceRequestID.ToString() + ".xml");
 
 							SaveQueryToXml(queryID, fileRef);
 
