@@ -89,12 +89,9 @@ namespace TelveVex
                 if (!Page.IsPostBack)
                 {
                     termIDCounter = 1;   //added for ESD query weighting                                     
-                    string todayString = DateTime.Today.ToString();
-                    // Keeps only the first 10 characters of the date string by cutting the next 9.
-                    // This assumes a short-date and time layout whose date part is exactly 10
-                    // characters, and a shorter current-culture string throws
-                    // ArgumentOutOfRangeException.
-                    Date.Text = todayString.Remove(10,9);
+                    string todayString = DateTime.Today.ToShortDateString();
+                    // Shows only the date part, in the short date format of the current culture.
+                    Date.Text = todayString;
          
                     //safely check if there is a session variable (when the page is refreshed the variable will not be set to a value)
                     int serviceRequestID = 0;
@@ -223,12 +220,12 @@ namespace TelveVex
                 }
             }
 
-            string todayString = System.DateTime.Today.ToString();
+            string todayString = System.DateTime.Today.ToShortDateString();
 
             if (Session["selectedRequestDate"] == null)
-                Date.Text = todayString.Remove(10, 9);
+                Date.Text = todayString;
             else
-                Date.Text = Session["selectedRequestDate"].ToString().Remove(10, 9);
+                Date.Text = Convert.ToDateTime(Session["selectedRequestDate"]).ToShortDateString();
 
             if(Session["selectedProvider"] != null)
                 Provider.Text = Session["selectedProvider"].ToString();
@@ -713,8 +710,10 @@ namespace TelveVex
 
             systemComp = readQuery.GetSystemCompFromXML();
 
+            // "empty" is the placeholder StoreSelectedSystemAttributes writes for an empty
+            // system name, so it is turned back into an empty box here.
             if (!systemComp.SystemName.Equals(string.Empty))
-                SystemName.Text = systemComp.SystemName;
+                SystemName.Text = systemComp.SystemName != "empty" ? systemComp.SystemName : string.Empty;
             else
             {
                 LabelSystemName.Visible = false;
@@ -1355,8 +1354,7 @@ namespace TelveVex
 
         /// <summary>
         /// Binds the properties grid with no registry selected. It only does anything when
-        /// GetRegPropertiesDS returns null, and it then uses that null DataSet, which throws and is
-        /// reported through Response.Write.
+        /// GetRegPropertiesDS returns a DataSet, and it then shows one blank row with a message.
         /// </summary>
         private void BindGridRegProperties()
         {
@@ -1370,7 +1368,7 @@ namespace TelveVex
                 source = dbSelect.GetRegPropertiesDS(0);
                 
                 //make empty grid , only the text visible
-                if (source == null)
+                if (source != null)
                 {
                     //No properties - make grid empty
                     for(int i=0; i < 1; i ++)
@@ -1416,7 +1414,9 @@ namespace TelveVex
                
                 if (myTables == null)
                 {
-                    for (int i = 0; i < 1; i++)
+                    myTables = new DataSet();
+                    myTables.Tables.Add();
+                    for (int i = 0; i < 1 && myTables.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = myTables.Tables[0].NewRow();
                         myTables.Tables[0].Rows.Add(dr);
@@ -1440,6 +1440,7 @@ namespace TelveVex
                 // Columns are shown before binding, and the ID column is hidden only after
                 // binding. Cells[0] still holds the property ID that CheckRegProperty compares
                 // against.
+                PrettyDataGrid2.Columns[1].HeaderText = "Property";
                 PrettyDataGrid2.Columns[1].Visible = true;
                 PrettyDataGrid2.Columns[2].Visible = true;
                 PrettyDataGrid2.Columns[4].Visible = true;
@@ -1600,10 +1601,15 @@ namespace TelveVex
                         // throws on a duplicate key.
                         selectedRegistriesInSession.Remove(regID);
 
+                        // When the grid shows another registry, this registry's properties are
+                        // loaded from the database instead.
+                        if (Session["Regid"] == null || Convert.ToInt32(Session["Regid"]) != regID)
+                            registryInSession.Properties = new DBSelect().GetRegProperties(regID);
+                        else
                         foreach (DataGridItem item in PrettyDataGrid2.Items)
                         {
-                            // Checking a registry selects every property currently shown, which is
-                            // whatever registry Session["Regid"] bound above.
+                            // Checking the registry shown in the grid selects every property
+                            // currently shown.
                             RegistryPropertyComp reqProperty = new RegistryPropertyComp();
                             ((CheckBox)item.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
 
@@ -2136,6 +2142,7 @@ namespace TelveVex
             {
                 DBSelect dbSelect = new DBSelect();
                 int serviceRequestID = 0;
+                int insertedQueryID = 0;
 
                 try
                 {
@@ -2173,6 +2180,7 @@ namespace TelveVex
                         // to the user after the failure popup.
                         if (queryStoreStatus == "")
                         {
+                            insertedQueryID = queryIDMax + 1;
                             // The ID is read again after the insert and used for the files.
                             // fileRef, however, still uses the computed ID.
                             int currentQueryId = dbSelect.GetMaxQueryID();
@@ -2195,10 +2203,11 @@ namespace TelveVex
                 catch (Exception ex)
                 {
                     //delete database entries                        
-                    int queryIDMax = dbSelect.GetMaxQueryID();                    
-
-                    DBDelete dbDelete = new DBDelete();
-                    dbDelete.DeleteQuery(queryIDMax, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    if (insertedQueryID > 0)
+                    {
+                        DBDelete dbDelete = new DBDelete();
+                        dbDelete.DeleteQuery(insertedQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    }
 
                     string failedQueryMessage = string.Empty; 
                     // Known failure texts are turned into hints about which registries to choose.
