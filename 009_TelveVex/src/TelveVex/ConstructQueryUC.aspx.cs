@@ -156,12 +156,12 @@ namespace TelveVex
                     RequestHistoryDisabled();
             }
 
-            string d = DateTime.Today.ToString();
+            string d = DateTime.Today.ToShortDateString();
 
             if (Session["selectedRequestDate"] == null)
-                Date.Text = d.Remove(10, 9);
+                Date.Text = d;
             else
-                Date.Text = Session["selectedRequestDate"].ToString().Remove(10, 9);
+                Date.Text = Convert.ToDateTime(Session["selectedRequestDate"]).ToShortDateString();
             if (Session["selectedProvider"] != null)
                 Provider.Text = Session["selectedProvider"].ToString();
 
@@ -1345,7 +1345,7 @@ namespace TelveVex
             {
                 DBSelect dbSelect = new DBSelect();
                 DataSet dsRegistryProperties = dbSelect.GetRegPropertiesDS(0);
-                if (dsRegistryProperties == null)
+                if (dsRegistryProperties != null && dsRegistryProperties.Tables[0].Rows.Count == 0)
                 {
                     for (int i = 0; i < 1; i++)
                     {
@@ -1378,7 +1378,9 @@ namespace TelveVex
                 DataSet dsRegistryProperties = dbSelect.GetRegPropertiesDS(Convert.ToInt32(Session["Regid"]));
                 if (dsRegistryProperties == null)
                 {
-                    for (int i = 0; i < 1; i++)
+                    dsRegistryProperties = new DataSet();
+                    dsRegistryProperties.Tables.Add();
+                    for (int i = 0; i < 1 && dsRegistryProperties.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = dsRegistryProperties.Tables[0].NewRow();
                         dsRegistryProperties.Tables[0].Rows.Add(dr);
@@ -1396,6 +1398,7 @@ namespace TelveVex
                 }
                 else
                 {
+                    PrettyDataGrid2.Columns[1].HeaderText = "Property";
                     PrettyDataGrid2.Columns[1].Visible = true;
                     PrettyDataGrid2.Columns[2].Visible = true;
                     PrettyDataGrid2.Columns[4].Visible = true;
@@ -1520,6 +1523,11 @@ namespace TelveVex
                     {
                         slFederationTemp.Remove(resultID);
 
+                        // When the grid shows another registry, this registry's properties are
+                        // loaded from the database instead.
+                        if (Session["Regid"] == null || Convert.ToInt32(Session["Regid"]) != resultID)
+                            regTemp.Properties = new DBSelect().GetRegProperties(resultID);
+                        else
                         foreach (DataGridItem dli in PrettyDataGrid2.Items)
                         {
                             RegistryPropertyComp rpComp = new RegistryPropertyComp();
@@ -1927,6 +1935,7 @@ namespace TelveVex
 
             }
 
+            int insertedQueryID = 0;
             try
             {
                 for (int i = 0; i < numberOfIterations; i++)
@@ -1979,6 +1988,7 @@ namespace TelveVex
 
                         if (result == "")
                         {
+                            insertedQueryID = maxQueryID + 1;
 
                             int queryID = dbSelect.GetMaxQueryID();
                             Session["CurrentQueryID"] = queryID;
@@ -2061,10 +2071,11 @@ namespace TelveVex
             }
             catch (Exception x)
             {
-                int maxQueryID = dbSelect.GetMaxQueryID();
-
-                DBDelete dbDelete = new DBDelete();
-                dbDelete.DeleteQuery(maxQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                if (insertedQueryID > 0)
+                {
+                    DBDelete dbDelete = new DBDelete();
+                    dbDelete.DeleteQuery(insertedQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                }
 
                 string message = string.Empty;
                 if (x.ToString().Contains("The operation has timed out"))
@@ -2269,6 +2280,10 @@ namespace TelveVex
             if (!TriggerEvent.Text.Equals(string.Empty))
                 revUseCaseComp.Trigger = TriggerEvent.Text;
             else revUseCaseComp.Trigger = "empty";
+
+            if (!Other.Text.Equals(string.Empty))
+                revUseCaseComp.Other = Other.Text;
+            else revUseCaseComp.Other = "none";
 
             return revUseCaseComp;
         }
