@@ -77,6 +77,7 @@ namespace TelveVex
 			this.systemComp = sC;
 			this.requirementsList = rList;
 			this.ServiceRequestID = SID;
+			this.scoringEngine = new SemanticSimilarity();
 
 			pairs = PairUpRequirements();
 		} //End Class Constructor
