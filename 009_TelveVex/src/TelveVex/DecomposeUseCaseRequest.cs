@@ -155,9 +155,9 @@ namespace TelveVex
 						// Duration makes the gap positive, so pair order does not matter.
 						tSpan = tSpan.Duration();
 						p.TimeCreatedScore = tSpan.TotalSeconds;
-						// Equal timestamps give the highest score, 1; otherwise the score is the
+						// Gaps under one second give the highest score, 1; otherwise the score is the
 						// reciprocal of the gap in seconds, so a 10 s gap gives 0.1.
-						if (p.TimeCreatedScore == 0)
+						if (p.TimeCreatedScore < 1)
 							p.TimeCreatedScore = 1;
 						  else p.TimeCreatedScore = 1/p.TimeCreatedScore;					
 					
