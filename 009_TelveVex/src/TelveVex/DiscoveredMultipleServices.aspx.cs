@@ -263,9 +263,9 @@ namespace TelveVex
 								dr["QueryID"] = id;
 							}
 							tmpDt.AcceptChanges();
-							// Clone copies only the schema, so this query's rows are not added to
-							// the merged table.
-							ds.Tables.Add(tmpDt.Clone());
+							// Copy brings the schema and rows, so this query's rows start the
+							// merged table.
+							ds.Tables.Add(tmpDt.Copy());
 						}
 					
 					}
@@ -447,8 +447,7 @@ namespace TelveVex
 
         /// <summary>
         /// Writes one refined file per query. Queries with unticked services lose those entries,
-        /// and the rest are copied whole. The page always redirects afterwards, even when saving
-        /// failed.
+        /// and the rest are copied whole. The page redirects afterwards unless saving failed.
         /// </summary>
         protected void Save2_Click(object sender, System.EventArgs e)
 		{
@@ -542,6 +541,7 @@ namespace TelveVex
 				catch(Exception exc)
 				{
 					Response.Write(exc.ToString());
+					return;
 				}
 			}
 			
