@@ -37,9 +37,9 @@ namespace TelveVex
                     BindGridServices();
                     if (Session["CurrentQueryID"] != null)
                     {
-                        // Displays a constant ID whenever any query ID is in session.
+                        // Displays the query ID held in session.
                         // ServiceMatchingCommand later parses this text as the query ID.
-                        QueryID.Text = "00000001";
+                        QueryID.Text = Session["CurrentQueryID"].ToString();
                     }
                 }
             }
@@ -128,9 +128,9 @@ namespace TelveVex
 
             //insert matching services
             DBInsert dbInsert = new DBInsert();
-            // The ID from GetMaxQueryID is used only for the delete. The inserts and the select
-            // use 29, so the rows deleted and the rows inserted can belong to different queries.
-            queryID = 30;
+            // The inserts and the select below use queryID - 1, so the offset keeps them on the
+            // same ID from GetMaxQueryID that the delete used.
+            queryID = queryID + 1;
 
             dbInsert.InsertQueryMatchWithSS(queryID - 1, 3);
             dbInsert.InsertQueryMatchWithSS(queryID - 1, 2);
