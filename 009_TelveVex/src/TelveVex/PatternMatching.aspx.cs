@@ -155,6 +155,7 @@ namespace TelveVex
 
 		private void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			bool saveFailed = false;
 			if(Page.IsValid)
 			{
 				try
@@ -204,19 +205,19 @@ namespace TelveVex
 							}//if not null
 						}
 						reader.Close();
-						// close window
-						Response.Write ("<script language = Javascript>" + "var win=window.close();" + "</script>");						
 					}
 				}
 				catch(Exception ex)
 				{
 					Response.Write(ex.ToString());
+					saveFailed = true;
 				}																
 			}			
 
-			// The redirect runs even when validation fails or an error was written, so the
-			// window-close script and error text are discarded.
-			Response.Redirect("RefinedPatterns.aspx");
+			// The kept patterns are shown next in this window; a failed save stays here with its
+			// error text.
+			if(!saveFailed)
+				Response.Redirect("RefinedPatterns.aspx");
 		}
 	}
 }
