@@ -223,9 +223,9 @@ namespace TelveVex
 								dr["QueryID"] = i;
 							}
 							dtTempFile.AcceptChanges();
-							// Clone copies only the schema, so when the first file gave no table,
-							// this file's rows are not added.
-							ds.Tables.Add(dtTempFile.Clone());
+							// Copy takes the schema and the rows, so when the first file gave no
+							// table, this file's rows seed the result.
+							ds.Tables.Add(dtTempFile.Copy());
 						}
 					}
 				}
@@ -506,6 +506,7 @@ namespace TelveVex
 								XmlTextReader reader = new XmlTextReader(SettingsTool.GetSetting("XmlFilePath") + @"MatchedServices\Refined\RefinedServices_" + oriQueryID + ".xml");
 
 								xdoc.Load(reader);
+								reader.Close();
 
 								XmlTextWriter xmlWrite = new XmlTextWriter(SettingsTool.GetSetting("XmlFilePath") + @"MatchedServices\Refined\RefinedServices_" + oriQueryID + ".xml", null);
 
@@ -527,11 +528,11 @@ namespace TelveVex
 				catch(Exception E)
 				{
 					Response.Write(E.ToString());
+					return;
 				}
 			}                
 
-			// Always reloads the page, so output written by the catch block above is discarded by
-			// the redirect.
+			// Reloads the page after a save; a failed save returns above, so its error text stays.
 			Response.Redirect("RefinedMultipleServices.aspx");
 		}
 
