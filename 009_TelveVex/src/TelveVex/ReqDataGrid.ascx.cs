@@ -32,8 +32,8 @@ namespace TelveVex
         }
 
         /// <summary>
-        /// The strSort argument is not applied inside BindGrid, so paging shows the data in DataSet
-        /// order.
+        /// BindGrid sorts the rows by the strSort argument, so paging shows the data ordered by
+        /// RequirementID.
         /// </summary>
         private void PrettyDataGrid1_PageIndexChanged_1(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
@@ -115,14 +115,15 @@ namespace TelveVex
             if (dsReqs != null)
             {
                 // An empty table gets one blank row so the grid still renders and can show the
-                // message in the header. The blank row is added to the session DataSet itself, so
-                // later binds see a count of 1.
+                // message in the header. The blank row is added to a copy of the DataSet, so
+                // the session data stays empty.
                 if (dsReqs.Tables[0].Rows.Count == 0)
                 {
+                    DataSet dsEmpty = dsReqs.Clone();
                     for (int i = 0; i < 1; i++)
                     {
-                        DataRow dr = dsReqs.Tables[0].NewRow();
-                        dsReqs.Tables[0].Rows.Add(dr);
+                        DataRow dr = dsEmpty.Tables[0].NewRow();
+                        dsEmpty.Tables[0].Rows.Add(dr);
                     }
                     // These column indexes assume the column layout in the markup; a grid with
                     // fewer columns throws here.
@@ -134,13 +135,15 @@ namespace TelveVex
                     PrettyDataGrid1.RowSelectionEnabled = false;
                     PrettyDataGrid1.HeaderStyle.HorizontalAlign = HorizontalAlign.Center;
                     PrettyDataGrid1.Columns[1].HeaderText = "No requirements matched this service.";
-                    PrettyDataGrid1.DataSource = dsReqs;
+                    PrettyDataGrid1.DataSource = dsEmpty;
                     PrettyDataGrid1.DataBind();
                 }
                 else
                 {
                     PrettyDataGrid1.AutoGenerateColumns = false;
-                    PrettyDataGrid1.DataSource = dsReqs;
+                    DataView dvReqs = new DataView(dsReqs.Tables[0]);
+                    dvReqs.Sort = strSort;
+                    PrettyDataGrid1.DataSource = dvReqs;
                     PrettyDataGrid1.DataBind();
                     // Hiding column 0 after binding keeps its value in the cells while it stays
                     // off screen.
@@ -162,8 +165,15 @@ namespace TelveVex
             // to 32767.
             int intRequirementID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
             dbDel.DeleteReqWithinQuery(intRequirementID);
-            // The grid is rebound from the session DataSet, which this method does not update, so
-            // the deleted row can still appear.
+            // The deleted row is removed from the session DataSet before the grid is rebound.
+            DataSet dsReqs = (DataSet)Session["ReqDS"];
+            if (dsReqs != null)
+            {
+                foreach (DataRow drDel in dsReqs.Tables[0].Select(PrettyDataGrid1.DataKeyField + " = " + intRequirementID))
+                {
+                    dsReqs.Tables[0].Rows.Remove(drDel);
+                }
+            }
             BindGrid("RequirementID");
         }
         #endregion
@@ -195,7 +205,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the requirements.");
             }
 
         }
