@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Globalization;
 using System.Web;
 using System.Xml;
 using System.Web.SessionState;
@@ -61,9 +62,9 @@ namespace TelveVex
 				if (Session["CurrentQueryID"] != null)
 					QueryID.Text = Session["CurrentQueryID"].ToString();
 				// A missing CurrentQueryID converts to 0, and the page then tries to load
-				// MatchedServices_0.xml. An ID above 32767 makes Convert.ToInt16 throw.
+				// MatchedServices_0.xml.
 				int tempQueryID = 0;
-				tempQueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+				tempQueryID = Convert.ToInt32(Session["CurrentQueryID"]);
 				// The three loaders fill three parallel columns of labels joined by <br>. Rows
 				// line up only when the number of query-term lines equals the number of match-term
 				// and match-value lines.
@@ -103,11 +104,11 @@ namespace TelveVex
 			XmlNodeList xnNumOfTerms = null;				
 			GetXmlDoc(qid);
 			
-			// Throws NullReferenceException when CurrentServiceID is not in session, even when
-			// precisClicked is absent.
-			string serviceid = Session["CurrentServiceID"].ToString();
+			// Empty when CurrentServiceID is not in session; the terms are then shown as not
+			// available.
+			string serviceid = Convert.ToString(Session["CurrentServiceID"]);
 			
-			if (Session["precisClicked"] != null)
+			if (Session["precisClicked"] != null && serviceid != "")
 			{
 				// The service ID goes into the XPath without quotes, so it must be numeric for the
 				// predicate to compare as a number.
@@ -146,10 +147,10 @@ namespace TelveVex
 			XmlNodeList xnExpanType = null;			
 			GetXmlDoc(qid);
 			
-			string serviceid = Session["CurrentServiceID"].ToString();
+			string serviceid = Convert.ToString(Session["CurrentServiceID"]);
 			string parentterm = "";			
 					
-			if (Session["precisClicked"] != null)
+			if (Session["precisClicked"] != null && serviceid != "")
 			{
 				xnRes = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceid + "]/Facet/FacetSpecificationData/Description/ShortServiceDescription/SingleTerm/QueryTerm/MatchTerm");
 				xnExpanType = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceid + "]/Facet/FacetSpecificationData/Description/ShortServiceDescription/SingleTerm/QueryTerm/MatchTerm[@ExpansionType]");
@@ -211,9 +212,9 @@ namespace TelveVex
 			XmlNodeList xnRes = null;
 			GetXmlDoc(qid);
 			
-			string serviceid = Session["CurrentServiceID"].ToString();
+			string serviceid = Convert.ToString(Session["CurrentServiceID"]);
 
-			if (Session["precisClicked"] != null)
+			if (Session["precisClicked"] != null && serviceid != "")
 			{
 				xnRes = xmlDoc.SelectNodes("/MatchedServices/MatchedService[@ServiceId=" + serviceid + "]/Facet/FacetSpecificationData/Description/ShortServiceDescription/SingleTerm/QueryTerm/MatchTerm[@MatchValue]");
 				matchvalues = GetSingleTermMatchValue(qid, xnRes);
@@ -224,28 +225,28 @@ namespace TelveVex
 			{
 				// Each 0.2-wide band maps to one to five stars. For example, 0.45 gives 3stars. A
 				// value of 0 or less, or above 1.0, adds no line at all, which shifts this column
-				// against the term columns. Values are parsed with the server culture.
-				if (Convert.ToDouble(matchvalues[i])> 0.0 && Convert.ToDouble(matchvalues[i]) <= 0.2)
+				// against the term columns. Values are parsed with the invariant culture.
+				if (Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.0 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.2)
 				{
 					matchValue.Text += "<img src='images/star.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i])> 0.2 && Convert.ToDouble(matchvalues[i]) <= 0.4)
+				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.2 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.4)
 				{
 					matchValue.Text += "<img src='images/2stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i])> 0.4 && Convert.ToDouble(matchvalues[i]) <= 0.6)
+				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.4 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.6)
 				{
 					matchValue.Text += "<img src='images/3stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i])> 0.6 && Convert.ToDouble(matchvalues[i]) <= 0.8)
+				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.6 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.8)
 				{
 					matchValue.Text += "<img src='images/4stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i])> 0.8 && Convert.ToDouble(matchvalues[i]) <= 1.0)
+				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.8 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 1.0)
 				{
 					matchValue.Text += "<img src='images/5stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
