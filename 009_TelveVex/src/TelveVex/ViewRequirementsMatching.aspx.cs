@@ -23,7 +23,7 @@ namespace TelveVex
 
         /// <summary>
         /// Nothing is loaded unless a current service is set. The request and query ids are read
-        /// with Convert.ToInt16, so ids above 32767 throw.
+        /// with Convert.ToInt32.
         /// </summary>
         protected void Page_Load(object sender, System.EventArgs e)
         {
@@ -34,9 +34,9 @@ namespace TelveVex
                     if (Session["CurrentServiceID"] != null)
                     {   
                         // A null request id converts to 0.
-                        int reqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        int reqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
                         int qid = 0;
-                        qid = Convert.ToInt16(Session["CurrentQueryID"]);
+                        qid = Convert.ToInt32(Session["CurrentQueryID"]);
                         xmlDoc = GetXmlDoc(qid);
 
                         ArrayList matchedReqs = new ArrayList();
@@ -60,7 +60,8 @@ namespace TelveVex
             catch (Exception ex)
             {
                 // As in the other pages, an error is written out and no data set is stored.
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the requirements.");
             }
         }
 
