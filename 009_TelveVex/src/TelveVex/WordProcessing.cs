@@ -231,11 +231,11 @@ namespace TelveVex
 			{
 				isStopWord = false;
 
-				// The last word is never handled on its own. It is only used as the second half of
-				// a pair, so a one-word text returns an empty list.
-				if (seperatedTerms.Count > j+1)
+				// The last word has no following word, so it is handled on its own unless it was
+				// already used as the second half of a pair.
+				if (seperatedTerms.Count > j)
 				{
-					string twotogether = CheckTwoSuccessiveWords((string)seperatedTerms[j],(string)seperatedTerms[j+1],pos);
+					string twotogether = (seperatedTerms.Count > j+1) ? CheckTwoSuccessiveWords((string)seperatedTerms[j],(string)seperatedTerms[j+1],pos) : "false";
 
 					if (twotogether == "false")  //Wenn CheckSuccessiveWords "false" erhalten wird, folgende Behandlung der einzelnen Begriffe
 					{
