@@ -40,9 +40,9 @@ namespace TelveVex
 				if (!Page.IsPostBack)
 				{					
 					int ReqID1 = 0;
-					// Convert.ToInt16 throws OverflowException for session ids above 32767.
+					// Session ids are read as 32-bit integers.
 					if(Session["ReqID"] != null)
-						ReqID1 = Convert.ToInt16(Session["ReqID"]);										
+						ReqID1 = Convert.ToInt32(Session["ReqID"]);										
 
 					String rid = "";
 					req = dbs.GetRequirement(ReqID1);
@@ -57,10 +57,10 @@ namespace TelveVex
 					int QueryID = 0;
 
 					if(Session["CurrentServiceRequestID"] != null)
-						srID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						srID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
 					if(Session["CurrentQueryID"] != null)
-						QueryID = Convert.ToInt16(Session["CurrentQueryID"]);				
+						QueryID = Convert.ToInt32(Session["CurrentQueryID"]);				
 
 					// Filtering writes the service-requirement links first, so the grid bound next
 					// shows this request's results.
@@ -189,7 +189,7 @@ namespace TelveVex
 
                         for (int k = 0; k < allSelectedNFR.Count; k++)
                         {
-							int selectedreqID = Convert.ToInt16(allSelectedNFR[k]);
+							int selectedreqID = Convert.ToInt32(allSelectedNFR[k]);
 							String rid="";
 							req = dbs.GetRequirement(selectedreqID);
 							String Rtype = req.RType;
@@ -301,10 +301,11 @@ namespace TelveVex
 										}
                                     }
                                 }
-                                else 
+                                else if (j == 0 && !charArray.Contains(reqcharTemp))
 								{									
-									// For a characteristic that does not match, each requirement
-									// dimension is converted from the whole QoS spec. Only a
+									// For a characteristic that no QoS characteristic of the service
+									// matches, each requirement dimension is converted once per
+									// service from the whole QoS spec. Only a
 									// positive converted value is compared.
 									ArrayList reqDimensColumn = dbs.GetReqDimension(selectedreqID, reqcharTemp);
 									for (int n = 0; n < reqDimensColumn.Count; n++)
