@@ -54,10 +54,10 @@ using skmDataGrid;
 					int serReqID = 0;
 					int currentQueryID = 0;
 
-					// Convert.ToInt16 throws OverflowException above 32767, and the catch below
+					// Convert.ToInt32 throws OverflowException above int.MaxValue, and the catch below
 					// only writes the exception to the response.
-					if(Session["CurrentServiceRequestID"]!= null) serReqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
-					if(Session["CurrentQueryID"]!= null) currentQueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+					if(Session["CurrentServiceRequestID"]!= null) serReqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
+					if(Session["CurrentQueryID"]!= null) currentQueryID = Convert.ToInt32(Session["CurrentQueryID"]);
 
 					// Results are written before the grid is bound, so the grid shows the links
 					// this request just created.
@@ -161,6 +161,15 @@ using skmDataGrid;
 				}
 			}
 			return ServiceName;
+		}
+
+		private bool HasCharacteristic(ArrayList chars, string name)
+		{
+			foreach(object c in chars)
+			{
+				if(c != null && c.ToString() == name) return true;
+			}
+			return false;
 		}
 
 		/// <summary>
@@ -345,11 +354,11 @@ using skmDataGrid;
 										}
 									}
 								}
-								else
+								else if(a == 0 && !HasCharacteristic(charList, reqChar))
 									//*****************************in case the dimension has only one list/array
 								{
-									// When the characteristic names differ, each dimension of the
-									// requirement is converted from the service's whole QoS spec
+									// When no service characteristic has this name, each dimension of the
+									// requirement is converted once from the service's whole QoS spec
 									// instead.
 									dimensionList = req.GetReqDimension(nfReqID, reqChar); 
 
