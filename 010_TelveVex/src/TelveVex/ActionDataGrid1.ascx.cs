@@ -425,6 +425,10 @@ namespace TelveVex
 
 		public void PrettyDataGrid1_SelectItem(Object source, DataGridCommandEventArgs e) 
 		{
+			if (string.Compare(e.CommandName, DataGrid.DeleteCommandName, true) == 0
+				|| string.Compare(e.CommandName, DataGrid.EditCommandName, true) == 0
+				|| string.Compare(e.CommandName, DataGrid.UpdateCommandName, true) == 0)
+				return;
 			try
 			{
 				Label1.Text="";
