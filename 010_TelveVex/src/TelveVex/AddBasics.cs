@@ -413,7 +413,7 @@ namespace TelveVex
 				
 				foreach(DataRow dtr in dt.Rows)
 				{
-					int actorID =  Convert.ToInt16(dtr["ActorID"]);
+					int actorID =  Convert.ToInt32(dtr["ActorID"]);
 					bool succ = dd.DeleteActor(actorID);
 				}
 			}
@@ -633,7 +633,7 @@ namespace TelveVex
 					// Passes the case ID to IsSameAsUsecaseInSession, for the same reason sysID is
 					// stored above.
 					Session["ucID"] = ucID;
-					int usecaseIndex = currSystem.Usecases.FindIndex(this.IsSameAsUsecaseInSession);
+					int usecaseIndex = currSystem.Usecases == null ? -1 : currSystem.Usecases.FindIndex(this.IsSameAsUsecaseInSession);
 					if(usecaseIndex > -1)
 					{
 						UseCaseComp currUsecase = currSystem.Usecases[usecaseIndex];
