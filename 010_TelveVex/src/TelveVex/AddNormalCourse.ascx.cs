@@ -130,9 +130,9 @@ namespace TelveVex
             for (int i = 0; i < glossaryTerms.Count; i++)
             {
                 // Backslash is escaped first so the escapes added after it are not doubled. Quotes
-                // are escaped so a term cannot close the JS string, and "</" is split so a term
-                // cannot end the script block.
-                string term = glossaryTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("</", "<\\/");
+                // and line breaks are escaped so a term cannot close the JS string, and "</" is
+                // split so a term cannot end the script block.
+                string term = glossaryTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("</", "<\\/");
                 // Each term is emitted with a trailing space, for example 'Order ' for "Order".
                 scriptContent = scriptContent + "'" + term + " ',";
             }
@@ -185,7 +185,7 @@ namespace TelveVex
             if (Session["CurrentUCID"] != null)
             {
                 DBSelect dbSelect = new DBSelect();
-                UseCase tempUseCase = dbSelect.GetUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+                UseCase tempUseCase = dbSelect.GetUseCase(Convert.ToInt32(Session["CurrentUCID"]));
                 TriggerEvent.Text = tempUseCase.Trigger;
                 Preconditions.Text = tempUseCase.Preconditions;
                 Successful.Text = tempUseCase.SuccessEnd;
@@ -316,7 +316,7 @@ namespace TelveVex
                     }
                     else
                     {
-                        itemUpdated = UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+                        itemUpdated = UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]));
                         if (itemUpdated)
                         {
                             Response.Write("<script language = Javascript> "
@@ -464,7 +464,7 @@ namespace TelveVex
             }
             else
             {
-                itemUpdated = UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+                itemUpdated = UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]));
             }
 
             //if one of the fields are modified, refresh the autocomplete
