@@ -737,7 +737,10 @@ namespace TelveVex
 					
 				}
 				else
+				{
 					UpdateFailed.Text = "Error occured - please contact systems administrator.";
+					return;
+				}
 				
 				Response.Redirect("EditMFC.aspx");
 			}            
@@ -786,7 +789,7 @@ namespace TelveVex
 					updateReqAttr = UpdateRequirement();
                               
 					if (updateReqAttr == "")	
-						Response.Redirect("SuccessReq.aspx");					             
+						Response.Redirect("SuccessReq.aspx", false);
 					else
 						Response.Write(updateReqAttr);
 				}             
@@ -798,6 +801,8 @@ namespace TelveVex
 						Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('SuccessReq.aspx','big','width=670,height=385,resizable=yes','true');</script>");
 					else
 					{
+						UpdateFailed.Text = "Error occured - please contact systems administrator.";
+						return;
 					}
 				}                
 			}
