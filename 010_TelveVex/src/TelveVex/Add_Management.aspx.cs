@@ -41,11 +41,9 @@ namespace TelveVex
                 if (!Page.IsPostBack)
                 {
                     string curDate;
-                    curDate = DateTime.Today.ToString();
-                    // Keeps only the first ten characters of the date text; this depends on the
-                    // date format of the current culture, and Remove throws if the string is
-                    // shorter than nineteen characters.
-                    Date.Text = curDate.Remove(10, 9);
+                    curDate = DateTime.Today.ToShortDateString();
+                    // Shows the date part only, in the short date format of the current culture.
+                    Date.Text = curDate;
                     // The system list is filled before RetrieveUseCaseMgmt selects the session
                     // system in it, otherwise setting SelectedValue fails.
                     GetAllDomainNames();
