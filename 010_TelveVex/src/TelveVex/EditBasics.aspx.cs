@@ -154,7 +154,7 @@ namespace TelveVex
 			//creating javascript array with all terms for autocomplete					
 			for(int i = 0; i < glossaryTerms.Count; i++)
 			{
-				constantStr	+= "'" + glossaryTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'") + " ',";
+				constantStr	+= "'" + glossaryTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("<", "\\x3C") + " ',";
 			}
 			constantStr += "'');";
 			constantStr += System.Environment.NewLine;
@@ -255,7 +255,7 @@ namespace TelveVex
 			if(Session["SelectedUCID"] != null)
 				Session["UCID"] = Session["SelectedUCID"];
 
-			int currentUCID = System.Convert.ToInt16(Session["UCID"]);
+			int currentUCID = System.Convert.ToInt32(Session["UCID"]);
 			return currentUCID;
 		}
 
@@ -325,7 +325,7 @@ namespace TelveVex
 				DataTable testTable = ds.Tables[0];
 				foreach (DataRow dr in testTable.Rows)
 				{
-					int actorID = System.Convert.ToInt16(dr["ActorID"]);
+					int actorID = System.Convert.ToInt32(dr["ActorID"]);
 					bool returnValue = dbDelete.DeleteActor(actorID);
 
 				}
@@ -344,7 +344,7 @@ namespace TelveVex
 				if(outResult7 == "")
 				{
 					actorID5 = dbSelect.GetMaxActorID(); 
-					if(!sl5[i].ToString().Equals('\n'))
+					if(sl5.GetByIndex(i).ToString().Trim().Length != 0)
 					{
 						outResult5 = dbInsert.InsertActors(actorID5 + 1, sl5.GetByIndex(i).ToString()); 
 						outResult7 += outResult5;
@@ -483,7 +483,7 @@ namespace TelveVex
 				{
 					SystemComp system = domain.Systems[iSystemIndex];
 					Session["ucID"] = ucID;
-					int iUCIndex = system.Usecases.FindIndex(IsSameAsUsecaseInSession);
+					int iUCIndex = system.Usecases == null ? -1 : system.Usecases.FindIndex(IsSameAsUsecaseInSession);
 					if(iUCIndex > -1)
 					{
 						UseCaseComp usecase = system.Usecases[iUCIndex];
