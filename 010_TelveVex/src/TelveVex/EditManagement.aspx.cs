@@ -135,7 +135,7 @@ namespace TelveVex
 
         for (int i = 0; i < termList.Count; i++)
         {
-            string term = termList[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'");
+            string term = termList[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("<", "\\x3C");
             javascript += @"'" + term + " ',";
         }
 
@@ -251,9 +251,9 @@ namespace TelveVex
         
         ClassComponents.UseCase indUC = ds.GetUseCase(currentUCID);
         
-        string date = indUC.DateCreated.ToString();
+        string date = indUC.DateCreated.ToShortDateString();
         
-        Date.Text = date.Remove(10, 9);
+        Date.Text = date;
         Author.Text = indUC.Author;
         Source.Text = indUC.Source;
         AddedValue.Text = indUC.AddedValue;
