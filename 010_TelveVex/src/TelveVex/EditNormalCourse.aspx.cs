@@ -167,9 +167,8 @@ namespace TelveVex
 			// is reused.
 			if(Session["SelectedUCID"] != null)
 				Session["UCID"] = Session["SelectedUCID"];
-			// ToInt16 limits the ID to -32768..32767; a larger value throws OverflowException. A
-			// missing UCID gives 0.
-			int ucid = System.Convert.ToInt16(Session["UCID"]);
+			// A missing UCID gives 0.
+			int ucid = System.Convert.ToInt32(Session["UCID"]);
 			return ucid;
 		}
 		
