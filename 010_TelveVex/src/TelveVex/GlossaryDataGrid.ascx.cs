@@ -62,20 +62,23 @@ namespace TelveVex
 
             if (Session["GlossFor"] != null && Session["GlossFor"].ToString() == "Dom")
             {
-                nsysID = Convert.ToInt16(Session["GlossForID"]);
+                nsysID = Convert.ToInt32(Session["GlossForID"]);
                 gloss = ds.GetGlossaryForDomDS(nsysID);
             }
             else if (Session["GlossFor"] != null && Session["GlossFor"].ToString() == "Sys")
             {
-                nsysID = Convert.ToInt16(Session["GlossForID"]);
+                nsysID = Convert.ToInt32(Session["GlossForID"]);
                 gloss = ds.GetGlossaryForSysDS(nsysID);
             }
             else if (Session["GlossFor"] != null && Session["GlossFor"].ToString() == "UC")
             {
-                nsysID = Convert.ToInt16(Session["GlossForID"]);
+                nsysID = Convert.ToInt32(Session["GlossForID"]);
                 gloss = ds.GetGlossaryForUCDS(nsysID);
             }
             
+            if (gloss == null)
+                return;
+
             if (gloss.Tables[0].Rows.Count == 0)
             {
                 for(int i = 0; i < 1; i++)
@@ -216,7 +219,7 @@ namespace TelveVex
             DBDelete ds = new DBDelete();
             
             //get the ID of the relevant term
-            int nTermID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            int nTermID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
                      
             //delete ...
             ds.DeleteTerm(nTermID);
