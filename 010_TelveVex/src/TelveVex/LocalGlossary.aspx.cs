@@ -87,7 +87,7 @@ namespace TelveVex
             catch (Exception ex)
             {
                 //write error to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred while loading the glossary.");
                
             }
 
@@ -207,6 +207,13 @@ namespace TelveVex
                     GlossaryDataGrid.DataSource = glossDataSet;
                     GlossaryDataGrid.DataBind();
                     GlossaryDataGrid.Columns[0].Visible = false;
+                    GlossaryDataGrid.Columns[1].HeaderText = "Term";
+                    GlossaryDataGrid.Columns[2].Visible = true;
+                    GlossaryDataGrid.Columns[3].Visible = true;
+                    GlossaryDataGrid.Columns[4].Visible = true;
+                    GlossaryDataGrid.Columns[5].Visible = true;
+                    this.GlossaryDataGrid.RowSelectionEnabled = true;
+                    CheckUsersRole();
                 }
                 this.GlossaryDataGrid.RowClickEventCommandName = "Edit";
 
@@ -216,7 +223,7 @@ namespace TelveVex
             catch (Exception ex)
             {
                 //write error to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -284,21 +291,27 @@ namespace TelveVex
         /// Checks if termName already exists in current glossary
         /// </summary>
         /// <param name="termValue"></param>
-        /// <param name="glossID"></param>
+        /// <param name="glossForID">ID of the domain, system or use case</param>
+        /// <param name="glossFor">Dom, Sys or UC</param>
         /// <returns></returns>
-        private bool CheckTermNameExists(string termValue, int glossID)
+        private bool CheckTermNameExists(string termValue, int glossForID, string glossFor)
         {
             DBSelect_.DBSelect dbSelector = new DBSelect_.DBSelect();
-            OdbcDataReader odbcDataReader = dbSelector.GetAllTermNamesWithinGlossaryDR(glossID);
+            DataSet terms;
+            if (glossFor == "Sys")
+                terms = dbSelector.GetGlossaryForSysDS(glossForID);
+            else if (glossFor == "UC")
+                terms = dbSelector.GetGlossaryForUCDS(glossForID);
+            else
+                terms = dbSelector.GetGlossaryForDomDS(glossForID);
             bool returnValue = false;
-            while (odbcDataReader.Read())
+            foreach (DataRow row in terms.Tables[0].Rows)
             {
-                string currentValue = odbcDataReader["TermValue"].ToString().ToLower();
+                string currentValue = row["TermValue"].ToString().ToLower();
                 string newValue = termValue.ToLower();
                 if (newValue == currentValue)
                     returnValue = true;
             }
-            odbcDataReader.Close();
             return returnValue;
         }
         /// <summary>
@@ -455,7 +468,7 @@ namespace TelveVex
                     string newTerm = tbNewTerm.Text.Trim();
 
                     //check if termName already exists
-                    bool termNameExists = CheckTermNameExists(newTerm, Convert.ToInt16(Session["GlossForID"]));
+                    bool termNameExists = CheckTermNameExists(newTerm, Convert.ToInt16(Session["GlossForID"]), Convert.ToString(Session["GlossFor"]));
                     if (!termNameExists)
                     {
                         DefineTerm(newTerm);
@@ -474,7 +487,7 @@ namespace TelveVex
             {
               
               //write exception to response
-            Response.Write(ex.ToString());
+            Response.Write("An error occurred.");
             }
         }
         /// <summary>
@@ -537,7 +550,7 @@ namespace TelveVex
             {
 
                 //write exception to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -604,7 +617,7 @@ namespace TelveVex
             {
 
                 //write exception to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -655,7 +668,7 @@ namespace TelveVex
             {
 
                 //write exception to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -717,7 +730,7 @@ namespace TelveVex
             catch (Exception ex)
             {
                 //write exception to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -757,7 +770,7 @@ namespace TelveVex
             catch (Exception ex)
             {
                 //write exception to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
 
         }
@@ -787,7 +800,7 @@ namespace TelveVex
             {
 
                 //write exception to response
-                Response.Write(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
         /// <summary>
