@@ -268,8 +268,8 @@ namespace TelveVex
 		private void BindDataGrid()
 		{
 			DBSelect dbSelect= new DBSelect();
-			// The grid lists criteria for the id returned by GetMaxReqID.
-			DataSet ds = dbSelect.GetAllMFDS(dbSelect.GetMaxReqID());
+			// The grid lists criteria for the requirement id stored in the session.
+			DataSet ds = dbSelect.GetAllMFDS(GetRequirementID());
 			
 			PrettyDataGrid1.DataSource = ds;
 			
@@ -399,7 +399,7 @@ namespace TelveVex
 			}
 			catch(Exception error)
 			{
-				Response.Write(error.ToString());
+				Response.Write("An error occurred.");
 
 			}
 		}
@@ -643,7 +643,9 @@ namespace TelveVex
 				
 				// get all dimension names
 				GetAllDimensionNames(r.RType, mDropDown.SelectedItem.Value.ToString());
-				levDropDown.SelectedIndex = 0;
+				DDropDown.SelectedValue = mfc.Dimension;
+				GetAllLevelNames(r.RType, mDropDown.SelectedItem.Value.ToString(), mfc.Dimension);
+				levDropDown.SelectedValue = mfc.Level;
 			   
 				desTxt.Text = mfc.Description;
 				if(DDropDown.SelectedValue=="Criticality" || levDropDown.SelectedValue =="User Defined")
@@ -658,7 +660,7 @@ namespace TelveVex
 			}
 			catch(Exception error)
 			{
-				Response.Write(error.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 		#endregion
