@@ -79,9 +79,16 @@ namespace TelveVex
             {
                 if (li.Selected == true)
                 {
-                    Roles.DeleteRole(li.ToString());
+                    try
+                    {
+                        Roles.DeleteRole(li.ToString());
 
-                    lblDeleteMessage.Text = "Role deleted successfully!";
+                        lblDeleteMessage.Text = "Role deleted successfully!";
+                    }
+                    catch (Exception ex)
+                    {
+                        lblDeleteMessage.Text = ex.Message;
+                    }
                 }
             }
             // Rebinds once after the loop so the list drops every role deleted above.
