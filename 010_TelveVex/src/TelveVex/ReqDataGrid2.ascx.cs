@@ -362,7 +362,7 @@ namespace TelveVex
             DBDelete_.DBDelete oDelete = new DBDelete_.DBDelete();
             
             //getting primary key of record in table using which we delete record
-            int requirementID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            int requirementID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 
             oDelete.DeleteRequirement(requirementID);
 
