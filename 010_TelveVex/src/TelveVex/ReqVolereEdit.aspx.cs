@@ -131,7 +131,7 @@ namespace TelveVex
 			str_ += "var customarray=new Array(";
 			for (int i = 0; i < domainSystemGLTerms.Count; i++)
 			{
-				str_ += "'" + domainSystemGLTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'") +" '," ;
+				str_ += "'" + domainSystemGLTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("<", "\\x3C") +" '," ;
 			}
 			str_ += "'The system shall ','');";
 			str_ +=Environment.NewLine;
@@ -189,6 +189,14 @@ namespace TelveVex
 			}
 
 			
+		}
+
+		private bool IsReadOnlyUser()
+		{
+			return System.Web.HttpContext.Current.User.IsInRole("Read (Guest)") ||
+			   System.Web.HttpContext.Current.User.IsInRole("Read (TelveVex only)") ||
+			   System.Web.HttpContext.Current.User.IsInRole("Read & Write (Service Discovery only)") || 
+			   System.Web.HttpContext.Current.User.IsInRole("Full Control (Service Discovery only)");
 		}
 
 		private int GetUseCaseID()
@@ -451,6 +459,8 @@ namespace TelveVex
 
 		protected void ImageButton_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if (IsReadOnlyUser())
+				return;
 			string RetVal = "not ok";
 			
 			DBSelect_.DBSelect dbSelect_ = new DBSelect();
@@ -594,7 +604,7 @@ namespace TelveVex
 
 		protected void EditFC_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			string RetVal = UpdateRequirement();
+			string RetVal = IsReadOnlyUser() ? "" : UpdateRequirement();
 
 			if (RetVal == "")
 			{
