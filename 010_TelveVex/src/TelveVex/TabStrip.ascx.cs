@@ -42,8 +42,8 @@ namespace TelveVex
             // until a selection rebinds it.
             if (!IsPostBack) BindData();
             //** Set the table background color.
-            ((HtmlTableCell)this.FindControl("TabStripTD")).BgColor = TabStripBackColor.Name.Replace("ff", "#");
-            ((HtmlTableCell)this.FindControl("SubTabStripTD")).BgColor = SubTabStripBackColor.Name.Replace("ff", "#");
+            ((HtmlTableCell)this.FindControl("TabStripTD")).BgColor = ColorTranslator.ToHtml(TabStripBackColor);
+            ((HtmlTableCell)this.FindControl("SubTabStripTD")).BgColor = ColorTranslator.ToHtml(SubTabStripBackColor);
         }
 
         /// <summary>
