@@ -33,7 +33,7 @@ namespace TelveVex
             }
             
             //write the physical xml file to the server
-            String importedFileName = physicalPath + FileUpload.FileName;
+            String importedFileName = physicalPath + Guid.NewGuid().ToString("N") + "_" + FileUpload.FileName;
 
             // Takes the last four characters, so "cases.xml" gives ".xml". The comparison is
             // case-sensitive, so ".XML" is refused.
