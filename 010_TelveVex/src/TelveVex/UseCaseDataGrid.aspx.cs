@@ -323,6 +323,7 @@ namespace TelveVex {
 					xDoc.Load(fName);
 					System.Xml.XmlNodeList xNodeList = xDoc.GetElementsByTagName("w:t");
 					String[] usecase = new String[15];
+					for(int k = 0; k < usecase.Length; k++) usecase[k] = "";
 					bool finished;
 					int ucValueCount = 0;
 					int goon = 0, i;
@@ -561,7 +562,7 @@ namespace TelveVex {
 					for(int y = 0; y < reqNFuncReqStatements.Length/2; y++) {
 						if(reqNFuncReqStatements[y,0] == null) {
 							y = reqNFuncReqStatements.Length;
-						} else {
+						} else if(CheckReqType(reqNFuncReqStatements[y,0])) {
 							string reqStatement = reqNFuncReqStatements[y,1].ToString();
 							int reqID = dbSelect.GetMaxReqID() + 1;
 							ClassComponents.Requirement r = new ClassComponents.Requirement(); 
