@@ -379,6 +379,24 @@ namespace TelveVex
 
             return exists;
         }
+
+        private int GetSystemIDInDomain(string sysName, int domID)
+        {
+            DBSelect dbSelect = new DBSelect();
+            OdbcDataReader dr = dbSelect.GetAllSystemsDR(domID);
+
+            int sysID = 0;
+
+            while (dr.Read())
+            {
+                if (dr["SysName"].ToString().ToLower() == sysName.ToLower())
+                    sysID = Convert.ToInt32(dr["SysID"]);
+            }
+
+            dr.Close();
+
+            return sysID;
+        }
         #endregion
 
         #endregion
@@ -540,7 +558,7 @@ namespace TelveVex
                         if (errorMsg == "")//no error
                         {
                             //get newSystemID in the SystemTable in the AEPDB 
-                            int insertedSystemID = dbSelect.GetSystemID(NewSystem.Text);
+                            int insertedSystemID = GetSystemIDInDomain(NewSystem.Text, domID_);
 
                             //insert info into glossary table
                             string errMsg = dbInsert.InsertGlossaryForSys(insertedSystemID);
