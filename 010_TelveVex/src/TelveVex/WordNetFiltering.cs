@@ -205,7 +205,7 @@ namespace TelveVex
             // underscore and the next word is skipped.
             for (int i = 0; i < actor.Count; i++)
             {
-                // The last word is only looked at as the second half of a pair, never on its own.
+                // A word with no following word is looked up on its own.
                 if (actor.Count > (i + 1))
                 {
                     checkTwoWordsRetVal = wp.CheckTwoSuccessiveWords(actor[i].ToString(), actor[i + 1].ToString(), pos);
@@ -227,13 +227,20 @@ namespace TelveVex
 
                     }
                 }
+                else
+                {
+                    string check = CheckWordAndStems(actor[i].ToString().ToLower(), pos);
+                    if (check != "false")
+                    {
+                        synsetReturned = this.GlossExtraction(check, pos);
+                    }
+                }
 
             }
 
 
-            // The result of the last pair check is returned, not the gloss collected in
-            // synsetReturned.
-            return checkTwoWordsRetVal;
+            // The gloss collected in synsetReturned is returned.
+            return synsetReturned;
 
 
         }
@@ -247,7 +254,9 @@ namespace TelveVex
             PartOfSpeech pos = PartOfSpeech.of(p);
             ArrayList aList = AddSearchFor(parsedTerm, pos, "SYNS");
 
-            // Throws when the search finds no senses, since the list is then empty.
+            // An empty string is returned when the search finds no senses.
+            if (aList == null || aList.Count == 0)
+                return "";
             return aList[0].ToString();
         }
 
