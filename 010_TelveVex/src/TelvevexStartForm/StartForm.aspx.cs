@@ -306,7 +306,7 @@ namespace TelvevexStartForm
 
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('LocalGlossary.aspx','big','width=1050,height=460,resizable=yes','true');</script>");
 
-            switch(Session["src"].ToString())
+            switch(Convert.ToString(Session["src"]))
             {
             case "AddManagement.aspx":
                 SetWindowSizes("Mgmt");
