@@ -34,9 +34,9 @@ public class ViewIStarModels : System.Web.UI.Page
             {
                 for (int i = 0; i < xmlFiles.Length; i++)
                 {
-                    // Every model is staged through the same temp.xml in its own folder, so a
-                    // copy, edit, read and delete cycle must finish before the next file starts.
-                    String tempXmlString = xmlFiles[i].DirectoryName + "//temp.xml";
+                    // Every model is staged through a uniquely named temp copy in its own folder, so
+                    // concurrent requests do not share a staging file.
+                    String tempXmlString = xmlFiles[i].DirectoryName + "//temp" + Guid.NewGuid().ToString("N") + ".tmp";
                     FileInfo tempFile = new FileInfo(tempXmlString);
                     // CopyTo without overwrite throws if the target exists, so an existing temp
                     // file is overwritten instead.
