@@ -14,14 +14,14 @@ public class login : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        // Any request carrying ReturnUrl is sent back to a bare login page, so the query string
+        // Any anonymous request carrying ReturnUrl is sent back to a bare login page, so the query string
         // never survives.
-        if (Request.QueryString["ReturnUrl"] != null)
+        if (!User.Identity.IsAuthenticated && Request.QueryString["ReturnUrl"] != null)
         {
             Response.Redirect("login.aspx");
         }
 
-        // Only reached when the redirect above does not end the response.
+        // Authenticated users sent here with a ReturnUrl lack rights to that page.
         if (User.Identity.IsAuthenticated && Request.QueryString["ReturnUrl"] != null)
         {
             Response.Redirect("NotAuthorized.aspx");
