@@ -66,6 +66,7 @@ namespace DataService_
 				{
 					components.Dispose();
 				}
+				CloseDataSource();
 			}
 			base.Dispose( disposing );
 		}
