@@ -104,6 +104,8 @@ namespace WSD
 		//Method to extract terms with Distances(Synonyms, hypernyms & hyponyms)
 		public ArrayList ExtractTermsWithDistances(ArrayList parsedList)
 		{			
+			ambiguousTerms = new ArrayList();
+			nonAmbiguousTerms = new ArrayList();
 			for (int i=0; i<parsedList.Count; i++)
 			{
 				SingleTerm term = (SingleTerm)parsedList[i];
