@@ -108,13 +108,15 @@ namespace XMLProc
 				XmlAttribute xmlAttr = node.Attributes[attributeName];
 				if(xmlAttr != null)
 				{
-					// A null list deletes every node that has the attribute, whatever its value.
-					// An empty list deletes none of them.
+					// A null list matches attributeValue, or every node that has the attribute when
+					// no attributeValue is given. An empty list deletes none of them.
 					if(attributeValues == null)
 					{
-						return true;
+						if(attributeValue == null || attributeValue == string.Empty)
+							return true;
+						return xmlAttr.Value == attributeValue;
 					}
-					// attributeValue is never consulted; only the attributeValues list is matched.
+					// When a list is given, only the attributeValues list is matched.
 					for(int i = 0; i < attributeValues.Count; i++)
 					{
 						if(xmlAttr.Value == attributeValues[i].ToString())
