@@ -375,8 +375,9 @@ namespace XMLProc
 				foreach(NonFunctReqComp nonFunctReqComp in nonFunctReqCompList)
 				{
 					DataRow dr = dt.NewRow();
-					// ReqType is never filled, so that column stays empty for every row.
+					// ReqType is filled only for non-functional rows.
 					dr["RequirementID"] = "NFR"+nonFunctReqComp.NonFunctReqID;
+					dr["ReqType"] = nonFunctReqComp.ReqType;
 					dr["Description"] = nonFunctReqComp.DescriptionString;
 					dt.Rows.Add(dr);
 					dt.AcceptChanges();
