@@ -174,6 +174,9 @@ namespace XMLProc
                     functReqElem.AppendChild(singleTermElem);
 
                     top.AppendChild(functReqElem);
+
+                    //start a new "SingleTerm" for the next FunctReq
+                    singleTermElem = xmlDoc.CreateElement("SingleTerm");
                 }
                 else
                     top.AppendChild(singleTermElem);
