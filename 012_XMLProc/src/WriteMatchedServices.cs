@@ -534,13 +534,13 @@ public void WriteActionCompToXml(Hashtable matchedSingleTermList, string attribu
                     // create service ID Node
                     XmlElement servIDElem;
                     servIDElem = newXmlDoc.CreateElement("ServiceId");
-                    // In this overload, ServiceId and ServiceName are read as attributes of
+                    // In this overload, ServiceId and ServiceName are read as child elements of
                     // MatchedService. A service without them throws here.
-                    servIDElem.InnerText = xmlN.Attributes["ServiceId"].Value;
+                    servIDElem.InnerText = xmlN.SelectSingleNode("child::ServiceId").InnerText;
                     // create Service Name Node
                     XmlElement servNameElem;
                     servNameElem = newXmlDoc.CreateElement("ServiceName");
-                    servNameElem.InnerText = xmlN.Attributes["ServiceName"].Value;
+                    servNameElem.InnerText = xmlN.SelectSingleNode("child::ServiceName").InnerText;
 
                     // Every MatchedService must have a ShortServiceDescription somewhere below it,
                     // or the next call throws on null.
@@ -644,7 +644,7 @@ public void WriteActionCompToXml(Hashtable matchedSingleTermList, string attribu
         }
 
         /// <summary>
-        /// Multi-file form. Unlike the single-file form, ServiceId and ServiceName are copied here
+        /// Multi-file form. As in the single-file form, ServiceId and ServiceName are copied here
         /// as child elements of MatchedService, so the detailed files must hold them as elements.
         /// </summary>
         public void WriteDifferentVersionMatchedServicesToXml(string xmlDocType, bool manyDocs)
