@@ -439,8 +439,9 @@ namespace XMLProc
             {
                 foreach (string xmlPath in xmlPaths)
                 {
+                    string detailedDocPath = SettingsTool.GetSetting("XmlFilePath") + "MatchedServices\\Detailed\\" + xmlPath;
                     XmlDocument xmlDocument = new XmlDocument();
-                    xmlDocument.Load(xmlUri);
+                    xmlDocument.Load(detailedDocPath);
 
                     foreach (object key in overallScoreValues.Keys)
                     {
@@ -454,7 +455,7 @@ namespace XMLProc
                             XmlAttributeCollection xmlNodeAttributes = matchedServiceNode.Attributes;
                             xmlNodeAttributes.Append(attribute);
 
-                            XmlTextWriter xmlwriter = new XmlTextWriter(xmlUri, null);
+                            XmlTextWriter xmlwriter = new XmlTextWriter(detailedDocPath, null);
                             xmlwriter.Formatting = Formatting.Indented;
                             xmlwriter.Indentation = 4;
                             xmlDocument.Save(xmlwriter);
