@@ -65,7 +65,7 @@ namespace XMLProc
 
 			try
             {
-                doc.Load(stream);
+                doc.Load(xmlFileName);
 
                 // On success chkDel counts every removed element across all depths, e.g. two
                 // matches under the root plus one deeper gives 3.
@@ -75,7 +75,7 @@ namespace XMLProc
 				// is left exactly as it was on disk.
 				if (chkDel > 0)
                 {
-					XmlTextWriter xmlWriter = new XmlTextWriter(stream, null);
+					XmlTextWriter xmlWriter = new XmlTextWriter(xmlFileName, null);
 					xmlWriter.Formatting	= Formatting.Indented;
 					xmlWriter.Indentation	= 4;
 
@@ -179,11 +179,14 @@ namespace XMLProc
 
                 if (attr != null)
                 {
-                    // A null list accepts any element that carries the attribute at all; an empty
-                    // list matches nothing, since the loop below never runs.
+                    // A null list matches attributeValue, or any element that carries the attribute
+                    // when no attributeValue is given; an empty list matches nothing, since the loop
+                    // below never runs.
                     if (attributeValues == null)
                     {
-                        return true;
+                        if (attributeValue == null || attributeValue == String.Empty)
+                            return true;
+                        return attr.Value == attributeValue;
                     }
                     else
                     {
