@@ -60,11 +60,10 @@ namespace QueryMatching
 		public Hashtable relativesHelp = new Hashtable();
 
 		/// <summary>
-		/// words and docs are static and therefore shared by every instance and request, while the
-		/// scoring methods clear them as they go.
+		/// words and docs belong to this instance; the scoring methods clear them as they go.
 		/// </summary>
-		public static Hashtable words = new Hashtable();
-		public static Hashtable docs = new Hashtable();
+		public Hashtable words = new Hashtable();
+		public Hashtable docs = new Hashtable();
 		protected NLP.StringProc strProc = new NLP.StringProc();
 		public Hashtable matchTerms = new Hashtable();
 		
@@ -163,7 +162,7 @@ namespace QueryMatching
 		}
 
 		/// <summary>
-		/// This string overload clears the static words and docs tables after every service, so
+		/// This string overload clears the words and docs tables after every service, so
 		/// each service is compared with the query alone. It applies no global inverse document
 		/// frequency weights.
 		/// </summary>
@@ -819,7 +818,6 @@ namespace QueryMatching
 					{
 						for (int j = 0; j < reqProp.Count; j++)
 						{
-							serviceDescriptions = SelectServiceAttributeFromXml((reqProp[j]).ToString());
 							CalculateScore(serviceDescriptions, queryTerms, "SystemComp", "NonFunctReq");
 						}
 					}
@@ -1136,7 +1134,6 @@ namespace QueryMatching
 					{
 						for (int j = 0; j < reqProp.Count; j++)
 						{
-							serviceDescriptions = SelectServiceAttributeFromXml((reqProp[j]).ToString());
 							CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "NonFunctReq");
 						}
 					}
@@ -1269,7 +1266,6 @@ namespace QueryMatching
 							currentReqID = nFR.NonFunctReqID;
 							Hashtable queryTerms = CollectAllQueryTermsForAttribute(((ClassComponents.GenericReqComp)nFR).Description);
 
-							serviceDescriptions = SelectServiceAttributeFromXml("ShortServiceDescription");
 							CalculateScore(serviceDescriptions, queryTerms, "ActionComp", "NonFunctReq");
 						}
 					}
