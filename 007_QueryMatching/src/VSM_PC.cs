@@ -21,10 +21,9 @@ namespace QueryMatching
   public class VSM_PC
   {
     /// <summary>
-    /// Static, so the word index is shared by every instance in the process; CalculateScore clears
-    /// it, which means two matchers running at once would overwrite each other's index.
+    /// The word index of this matcher; CalculateScore clears it.
     /// </summary>
-    public static Hashtable words = new Hashtable();
+    public Hashtable words = new Hashtable();
 
     public WordIndex LoadWord(string key)
     {
@@ -36,10 +35,10 @@ namespace QueryMatching
     }
 
     /// <summary>
-    /// Static like words and cleared the same way; keys carry a "doc-" prefix so they stay apart
+    /// Cleared like words; keys carry a "doc-" prefix so they stay apart
     /// from word keys.
     /// </summary>
-    public static  Hashtable docs = new Hashtable();
+    public Hashtable docs = new Hashtable();
 
     public Document LoadDoc(string key)
     {
@@ -236,7 +235,7 @@ namespace QueryMatching
     private void CalculateScore(SortedList patternDescriptions, Hashtable queryTerms, 
                                 string componentType, string attributeType)
     {
-      // Statics may still hold entries from an earlier attribute, and they would skew the document
+      // The tables may still hold entries from an earlier attribute, and they would skew the document
       // frequencies.
       words.Clear();
       docs.Clear();
