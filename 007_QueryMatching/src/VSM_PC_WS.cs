@@ -17,8 +17,8 @@ namespace QueryMatching
     public class VSM_PC_WS
     {
         // Fields
-        public static Hashtable words = new Hashtable();
-        public static Hashtable docs = new Hashtable();
+        public Hashtable words = new Hashtable();
+        public Hashtable docs = new Hashtable();
         public HttpContext context = HttpContext.Current;
         /// <summary>
         /// Holds the inverse document frequency for each pattern word, filled by
