@@ -238,10 +238,11 @@ namespace TelveVex
 			{
 				existStop = false;
 
-				// The last word is checked only as the second half of a pair, never alone.
-				if(words.Count > i+1)
+				// The last word has no following word, so it is checked alone unless it was
+				// already used as the second half of a pair.
+				if(words.Count > i)
 				{
-					string checkDouble = this.CheckTwoSuccessiveWords(words[i].ToString(), words[i+1].ToString(), pos);
+					string checkDouble = (words.Count > i+1) ? this.CheckTwoSuccessiveWords(words[i].ToString(), words[i+1].ToString(), pos) : "false";
 
 					if(checkDouble == "false")
 					{
