@@ -396,6 +396,9 @@ namespace TelveVex
 
 		protected void ImageButton_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(HttpContext.Current.User.IsInRole("Read (Guest)") || HttpContext.Current.User.IsInRole("Read (TelveVex only)") ||
+				HttpContext.Current.User.IsInRole("Read & Write (Service Discovery only)") || HttpContext.Current.User.IsInRole("Full Control (Service Discovery only)"))
+				return;
 			string outcome = "not ok";
 			DBSelect dbSelect = new DBSelect();
 			
