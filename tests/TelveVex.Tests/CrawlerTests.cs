@@ -46,8 +46,16 @@ namespace TelveVex.Tests
 
 			Go(s, "CrawlerRules.aspx").Post("__EVENTTARGET", RowLink(s, name, "editButton"));
 			Assert.Contains("RuleID=" + id, s.Url.Query);
+			// meanwhile a second user opens another rule for editing; the first user's save still goes to the first rule
+			Site.Sql("insert into crawler_rules (Name, Facet, Path, TypeOfRule, Operator, Value1, Value2, Weight) values ('other', 'ServiceSpecification', '/ServiceName', 4, 'match any word', 'Inn', '', 1)");
+			string other = Scalar("select max(RuleID) from crawler_rules where Name = 'other'");
+			Go(new Site(), "EditRule.aspx?mode=edit&RuleID=" + other);
 			s.Post("dropFacet", "ServiceSpecification", "RadioButtonListTypeOfCheck", "keyword", "dropKeyword", "match all words", "txtKeywords", "Hotel",
 				"txtWeight", "3", "CheckBoxActive", "on", "ListBoxRuleFalse", "4", "Submit.x", "1", "Submit.y", "1");
+			string otherAfter = Scalar("select concat(Name, ' ', Operator, ' ', Weight) from crawler_rules where RuleID = ?", other);
+			Site.Sql("delete from crawler_rules where RuleID = ?", other);
+			Site.Sql("delete from crawler_mapping where RuleID = ?", other);
+			Assert.Equal("other match any word 1", otherAfter);
 			Assert.EndsWith("/CrawlerRules.aspx", s.Url.AbsolutePath);
 			Assert.Equal("match all words 3", Scalar("select concat(Operator, ' ', Weight) from crawler_rules where RuleID = ?", id));
 			Assert.Equal("4:0", Scalar("select group_concat(concat(ClassID, ':', HowItAffects)) from crawler_mapping where RuleID = ?", id));
