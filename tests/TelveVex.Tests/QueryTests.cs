@@ -219,12 +219,14 @@ namespace TelveVex.Tests
 		{
 			string file = "istar_" + tag + ".xml", folder = Xml + "ServiceRequest/IStar/";
 			Directory.CreateDirectory(folder);
-			File.WriteAllText(folder + file, "<IStar><Context><Name>Orchard</Name><Actors/><FunctReqs><FunctReq FcID=\"1\" ReqType=\"Goal\"><Description>Trees are irrigated</Description></FunctReq></FunctReqs><NonFunctReqs/></Context></IStar>");
+			File.WriteAllText(folder + file, "<IStar><Context><Name>Orchard</Name><Actors/><FunctReqs><FunctReq FcID=\"1\" ReqType=\"Goal\"><Description>Trees are irrigated</Description></FunctReq></FunctReqs>" +
+				"<NonFunctReqs><NonFunctReq NFcID=\"2\" ReqType=\"Softgoal\"><Description>Irrigation is cheap</Description></NonFunctReq></NonFunctReqs></Context></IStar>");
 			try
 			{
 				Site site = QueryPage("StartIStarForm.aspx?triggerForPreEddie=System&iStarFileName=" + file + "&username=admin&domName=&sysName=Orchard", "ConstructQueryIStar.aspx",
-					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");
+					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "SysRDataGrid$ctl02$selectSysReq", "on", "Save2", "Save");
 				Assert.Contains("Trees are irrigated", site.Html);
+				Assert.Contains("Irrigation is cheap</td><td>Softgoal</td>", site.Html);   // the type of the non-functional requirement is listed
 				site.Post("PosSelection", "Noun", "Save2", "Save");
 				Assert.Contains("SuccessQuery.aspx", site.Html);
 				object queryID = Site.Scalar("select max(QueryID) from query where Type = 'IStar'");
