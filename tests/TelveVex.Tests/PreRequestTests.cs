@@ -31,7 +31,11 @@ namespace TelveVex.Tests
 		public void UseCaseWithTwoRequirementsIsSavedReopenedAndLeadsToTheRequest()
 		{
 			int req = NewReqID(), ucid = UseCase("UC " + Guid.NewGuid().ToString("N"), req);
-			Site site = Open("StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + ucid);
+			// without a trigger in the session the default page opens
+			Site site = new Site().SignIn("admin", "admin").Get("PreRequest/ContentPreRequest.aspx");
+			Assert.EndsWith("/PreRequest/SelectBasics.aspx", site.Url.AbsolutePath);
+			Assert.DoesNotContain("Exception", site.Html);
+			site = Open("StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + ucid);
 			Assert.EndsWith("/PreRequest/SelectBasics.aspx", site.Url.AbsolutePath);
 			site.Post("cbUCName", "on", "cbPrecis", "on", "FRDataGrid$ctl01$selectFReq", "on", "NFRDataGrid$ctl01$selectNFReq", "on", "Save2", "Save");
 			Assert.Contains("Your selection has been added successfully.", site.Html);
@@ -78,6 +82,25 @@ namespace TelveVex.Tests
 			Assert.Contains("Your selection has been added successfully.", site.Html);
 			int srid = Convert.ToInt32(Site.Scalar("select ServiceRequestID from servicerequestwithaction where AID = ?", aid));
 			Assert.Equal(req, Convert.ToInt32(Site.Scalar("select RequirementID from servicerequestwithreq where ServiceRequestID = ?", srid)));
+
+			// two non-functional requirements of one type (PR1) are ticked, then the later one unticked: the earlier one is saved whole
+			text = "Clerk checks " + Guid.NewGuid().ToString("N");
+			req = NewReqID();
+			ucid = UseCase("UC " + Guid.NewGuid().ToString("N"), req);
+			Site.Sql("insert into requirements (RequirementID, RType, TypeID, Description) values (?, 'PR', 1, 'Pages come fast')", req + 2);
+			Site.Sql("insert into action (ActionID, NatLang, UCID) values (1, ?, ?)", text, ucid);
+			aid = Convert.ToInt32(Site.Scalar("select AID from action where NatLang = ?", text));
+			Site.Sql("insert into reqwithinaction values (?, ?, 1, ?, ?), (?, ?, 1, ?, ?)", req + 1, ucid, text, aid, req + 2, ucid, text, aid);
+			site = Open("StartForm.aspx?triggerForPreEddie=UseCase_Action&ucid=" + ucid);
+			string nf1 = "PrettyDataGrid2$ctl01$cbSelectDelete", nf2 = "PrettyDataGrid2$ctl02$cbSelectDelete";
+			site.Post(action, "on", "__EVENTTARGET", action).Post(action, "on", "__EVENTTARGET", "PrettyDataGrid1", "__EVENTARGUMENT", "0");
+			site.Post(action, "on", nf1, "on", "__EVENTTARGET", nf1).Post(action, "on", nf1, "on", nf2, "on", "__EVENTTARGET", nf2)
+				.Post(action, "on", nf1, "on", "__EVENTTARGET", nf2).Post(action, "on", nf1, "on", "Save2", "Save");
+			Assert.Contains("Your selection has been added successfully.", site.Html);
+			srid = Convert.ToInt32(Site.Scalar("select ServiceRequestID from servicerequestwithaction where AID = ?", aid));
+			string xml = File.ReadAllText(ConfigurationManager.AppSettings["XmlFilePath"] + "ServiceRequest/ServiceRequest_" + srid + ".xml");
+			Assert.Matches("NFcID=\"" + (req + 1) + "\" ReqType=\"PR1\">\\s*<NonFunctDescription>Lists come fast</NonFunctDescription>", xml);
+			Assert.DoesNotContain("Pages come fast", xml);
 		}
 
 		[Fact]
