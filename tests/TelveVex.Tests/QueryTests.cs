@@ -227,10 +227,13 @@ namespace TelveVex.Tests
 					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "SysRDataGrid$ctl02$selectSysReq", "on", "Save2", "Save");
 				Assert.Contains("Trees are irrigated", site.Html);
 				Assert.Contains("Irrigation is cheap</td><td>Softgoal</td>", site.Html);   // the type of the non-functional requirement is listed
-				site.Post("PosSelection", "Noun", "Save2", "Save");
+				site.Post("PosSelection", "Noun", "Other", "Pruned by hand", "Save2", "Save");
 				Assert.Contains("SuccessQuery.aspx", site.Html);
 				object queryID = Site.Scalar("select max(QueryID) from query where Type = 'IStar'");
 				Assert.Contains(">tree<", File.ReadAllText(Xml + "Query/Query_" + queryID + ".xml"));
+				// the Other text is kept in the rewritten service request
+				object sr = Site.Scalar("select ServiceRequestID from query where QueryID = ?", queryID);
+				Assert.Contains("<Other>Pruned by hand</Other>", File.ReadAllText(Xml + "ServiceRequest/ServiceRequest_" + sr + ".xml"));
 			}
 			finally { File.Delete(folder + file); }
 		}
@@ -270,6 +273,7 @@ namespace TelveVex.Tests
 		{
 			Post(UseCaseQueryPage(Precis), Precis, "Save2", "Save").Get("DiscoveredServicesNew.aspx").Post("Save2", "Save");
 			Assert.Single(QueryIDs());
+			Assert.Equal(8, Convert.ToInt32(Site.Scalar("select count(*) from querymatchwithss where QueryID = ?", QueryIDs()[0])));
 		}
 
 		[Fact]
