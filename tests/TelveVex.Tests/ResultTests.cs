@@ -103,6 +103,9 @@ namespace TelveVex.Tests
 		{
 			var site = new Site().SignIn("admin", "admin");
 			int req, q = Query(site, out req);
+			Assert.Contains("Not available!", site.Get("TermsMatching.aspx").Html);   // no service chosen yet
+			string detailed = Xml + "MatchedServices/Detailed/MatchedServices_" + q + ".xml";   // the service matched the requirement
+			File.WriteAllText(detailed, File.ReadAllText(detailed).Replace("</SingleTerm></ShortServiceDescription>", "</SingleTerm><NonFunctReq NonFunctReqId=\"" + req + "\" /></ShortServiceDescription>"));
 			site.Get("../PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + uc).Get("../Request/RequestStartForm.aspx").Post("Services.x", "1", "Services.y", "1");
 			site.Post("__EVENTTARGET", "ServiceDataGrid$ctl01$ctl00");
 			Assert.EndsWith("/Request/ViewServiceMatching.aspx", site.Url.AbsolutePath);
@@ -114,6 +117,9 @@ namespace TelveVex.Tests
 			Assert.Contains("Customer orders a " + mark, site.Html);     // the service's description
 			site.Post("bprecis.x", "1", "bprecis.y", "1").Get("TermsMatching.aspx");
 			Assert.Matches("oriTerm\">book<br>.*specTerm\">book<br>", site.Html.Replace("\n", ""));
+			Assert.Contains("Orders complete fast", site.Get("ViewRequirementsMatching.aspx").Html);
+			site.Post("__EVENTTARGET", Regex.Match(site.Html, "AllReqDataGrid1\\$PrettyDataGrid1\\$ctl\\d+\\$ctl\\d+").Value);   // its delete link
+			Assert.DoesNotContain("Orders complete fast", site.Html);
 		}
 
 		// The export: the offline service browser workbook (a text file of CSV sheets with the stand-in provider) is downloaded,
