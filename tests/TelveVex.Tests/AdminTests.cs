@@ -163,6 +163,13 @@ namespace TelveVex.Tests
 			s.Post("ManageRolesControl1$lstRoles", role, "ManageRolesControl1$btnDeleteRole", "Delete role");
 			Assert.Contains("Role deleted successfully", s.Html);
 			Assert.Equal("0", Scalar("select count(*) from roles where Rolename = ?", role));
+			// a role that still has a user stays, and the screen says why
+			s.Post("ManageRolesControl1$txtRoleName", role, "ManageRolesControl1$btnAddRole", "Add role");
+			NewUser(Admin(), role);
+			Go(s, "admin/ManageRoles.aspx").Post("ManageRolesControl1$lstRoles", role, "ManageRolesControl1$btnDeleteRole", "Delete role");
+			Assert.Contains("has users", s.Html);
+			Assert.Contains(">" + role + "</option>", s.Html);
+			Assert.Equal("1", Scalar("select count(*) from roles where Rolename = ?", role));
 		}
 	}
 }
