@@ -161,8 +161,8 @@ namespace TelveVex.Tests
 		[Fact]
 		public void GlossaryTermGetsItsWordNetDefinition()
 		{
-			string dom = Unique("dom");
-			Site s = NewSystem(dom, Unique("sys"));
+			string dom = Unique("dom"), sys = Unique("sys");
+			Site s = NewSystem(dom, sys);
 			Assert.Contains("LocalGlossary.aspx", Click(s.Post("DropDownSystem", "[Select a System]"), "Glossary").Html);
 			Click(s.Get("LocalGlossary.aspx").Post("GlossFor", "Whole Domain", "tbNewTerm", "ticket"), "BtnAddTerm");
 			Click(s.Post("GlossFor", "Whole Domain", "ddPos", "noun"), "BtnAddTermPos");
@@ -177,6 +177,15 @@ namespace TelveVex.Tests
 			Assert.Equal("a pass for the train", Scalar("select TermDef " + term, dom));
 			s.Post("GlossFor", "Whole Domain", "__EVENTTARGET", Target(s, "GlossaryDataGrid$"));
 			Assert.Equal("0", Scalar("select count(*) " + term, dom));
+			// a term is refused a second time in the system's glossary, whose definitions show after switching from the empty domain one
+			Func<Site> sysGlossary = () => Click(s.Get("ViewSystems.aspx").Post("__EVENTTARGET", "DropDownSystem", "DropDownDomain", dom, "DropDownSystem", sys), "Glossary")
+				.Get("LocalGlossary.aspx").Post("__EVENTTARGET", "GlossFor", "GlossFor", "Whole System");
+			Click(sysGlossary().Post("GlossFor", "Whole System", "tbNewTerm", "ticket"), "BtnAddTerm");
+			Click(s.Post("GlossFor", "Whole System", "ddPos", "noun"), "BtnAddTermPos");
+			Click(s.Post("GlossFor", "Whole System", "ddGloss", sense), "BtnAddTermGloss");
+			Assert.Contains("commercial document", sysGlossary().Html);
+			Click(s.Post("GlossFor", "Whole System", "tbNewTerm", "ticket"), "BtnAddTerm");
+			Assert.Contains("Term already exists!", s.Html);
 		}
 
 		[Fact]
