@@ -71,6 +71,9 @@ namespace TelveVex.Tests
 			Assert.Equal("2", Scalar("select count(*) from glossary where DomID = ? or SysID = ?", domId, sysId));
 			Assert.NotEqual("0", Scalar("select count(*) from userinsystem where SysName = ?", sys));
 			Assert.Contains("LocalGlossary.aspx", Click(s, "Glossary").Html);
+			string dom2 = Unique("dom");
+			Assert.Contains(">" + sys + "<", NewSystem(dom2, sys).Html);
+			Assert.Equal("1", Scalar("select count(*) from glossary g join system y using (SysID) join domain d on d.DomID = y.DomID where d.DomName = ?", dom2));
 			s.Post("__EVENTTARGET", "DelSystem", "DropDownDomain", dom, "DropDownSystem", sys);
 			Assert.Equal("0", Scalar("select count(*) from system where SysName = ?", sys));
 			Assert.Equal("0", Scalar("select count(*) from userinsystem where SysName = ?", sys));
@@ -150,7 +153,7 @@ namespace TelveVex.Tests
 			string name = Unique("Imported ");
 			// the template's values in order (Name, Use Case ID, Author, ..., Normal Course, the two requirement lists), most left empty
 			string[] values = { name, "", "Ann", "", "", "Clerk, Customer", "", "", "", "", "Card inserted", "", "", "", "",
-				"[1] Customer inserts card[FR] The system shall read cards[2] System asks for the PIN", "[FR] The system shall log", "[PR] Answer within a second" };
+				"[1] Customer inserts card[FR] The system shall read cards[2] System asks for the PIN", "[FR] The system shall log", "[PR] Answer within a second[XR] Look nice" };
 			Site s = Click(NewSystem(Unique("dom"), Unique("sys")), "UCSpec");
 			string template = Regex.Match(s.Html, "<a href=\"([^\"]*)\"><span id=\"UseCaseDataGrid1_downloaductemp\">download UC template").Groups[1].Value;
 			Assert.Contains("UploadFile.aspx", Click(s, "UseCaseDataGrid1$ImportUC").Html);
