@@ -14,6 +14,7 @@ namespace TelveVex.Tests
 			site.Post("Logout.x", "1", "Logout.y", "1");
 			Assert.EndsWith("/TelveVex/login.aspx", site.Url.AbsolutePath);
 			Assert.Contains("Login1$UserName", site.Get("default.aspx").Html);
+			Assert.EndsWith("/TelveVex/NotAuthorized.aspx", new Site().SignIn("admin", "admin").Get("login.aspx?ReturnUrl=%2fTelveVex%2fdefault.aspx").Url.AbsolutePath);
 		}
 
 		[Fact]
