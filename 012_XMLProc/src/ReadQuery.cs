@@ -365,8 +365,8 @@ namespace XMLProc
 				{
 					DataRow dataRow = reqCompTable.NewRow();
 					// Functional IDs get the prefix "FR" and non-functional IDs the prefix "NFR";
-					// for example ID 3 becomes "FR3" or "NFR3". The ReqType column is never filled
-					// for either kind.
+					// for example ID 3 becomes "FR3" or "NFR3". The ReqType column is filled only
+					// for non-functional rows.
 					dataRow["RequirementID"] = "FR" + funcReqComp.FunctReqID;
 					dataRow["Description"] = funcReqComp.DescriptionString;
 					reqCompTable.Rows.Add(dataRow);
@@ -384,6 +384,7 @@ namespace XMLProc
 				{
 					DataRow dataRow = reqCompTable.NewRow();
 					dataRow["RequirementID"] = "NFR" + nonfuncReqComp.NonFunctReqID;
+					dataRow["ReqType"] = nonfuncReqComp.ReqType;
 					dataRow["Description"] = nonfuncReqComp.DescriptionString;
 					reqCompTable.Rows.Add(dataRow);
 					reqCompTable.AcceptChanges();
