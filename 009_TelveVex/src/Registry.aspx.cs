@@ -153,7 +153,9 @@ using skmDataGrid;
                 // ever binds here.
                 if (ds == null)
                 { // If the dataset is known to be empty, then insert a fake row into it before binding it.
-                    for (int i = 0; i < 1; i++)
+                    ds = new DataSet();
+                    ds.Tables.Add();
+                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
                     { // This for statement adds one empty row to our data set.
                         DataRow dr = ds.Tables[0].NewRow();
                         ds.Tables[0].Rows.Add(dr);
@@ -190,7 +192,9 @@ using skmDataGrid;
 
                 if (ds == null)
                 { // If the dataset is known to be empty, then insert a fake row into it before binding it.
-                    for (int i = 0; i < 1; i++)
+                    ds = new DataSet();
+                    ds.Tables.Add();
+                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
                     { // This for statement adds one empty row to our data set.
                         DataRow dr = ds.Tables[0].NewRow();
                         ds.Tables[0].Rows.Add(dr);
