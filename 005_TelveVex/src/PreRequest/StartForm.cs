@@ -20,7 +20,7 @@ namespace PreRequest
 			if (Request.QueryString["triggerForPreEddie"] != null) Session["TriggerForPreEddie"] = Request.QueryString["triggerForPreEddie"];
 			if (Request.QueryString["ucid"] != null) Session["SelectedUCID"] = Request.QueryString["ucid"];
 			if (Session["SelectedUCID"] == null) Session["SelectedUCID"] = Session["UCID"] ?? Session["CurrentUCID"];
-			string trigger = Session["TriggerForPreEddie"].ToString();
+			string trigger = Convert.ToString(Session["TriggerForPreEddie"]);
 			if (Request.QueryString["sysName"] != null)
 			{
 				// a new start from a system or an i* model
@@ -39,7 +39,7 @@ namespace PreRequest
 		/// <summary>The Select page for ContentPreRequest; null lets it follow TriggerForPreEddie.</summary>
 		protected virtual string Src()
 		{
-			if (Session["TriggerForPreEddie"].ToString() == "IStar")
+			if (Convert.ToString(Session["TriggerForPreEddie"]) == "IStar")
 				return "SelectIStar.aspx?iStarFileName=" + Server.UrlEncode(Convert.ToString(Cache["IStarFileName"]));
 			return null;
 		}
