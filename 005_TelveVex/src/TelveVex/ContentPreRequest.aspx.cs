@@ -40,12 +40,13 @@ namespace TelveVex
                 // Remembering the choice means later visits skip the trigger lookup.
                 Session["src"] = src;
                 // Response.Redirect ends the request with ThreadAbortException, which the catch
-                // below also receives and writes out.
+                // below also receives and traces.
                 Response.Redirect(src);
 			}
 			catch (Exception ex) 
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}              	
 		}
 	}

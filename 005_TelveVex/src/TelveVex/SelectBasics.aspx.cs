@@ -73,7 +73,7 @@ namespace TelveVex
 						if (Session["CurrentServiceRequestID"] != null)
 						{
 							// Convert.ToInt16 limits ids to 32767; a larger session value throws
-							// OverflowException, and the catch below writes it to the response.
+							// OverflowException, and the catch below traces it.
 							CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), NFRDataGrid);
 							CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), FRDataGrid);
 						}
@@ -83,7 +83,8 @@ namespace TelveVex
 			catch(Exception ex)
 			{
 				
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the use case.");
 			}
 		}
 
