@@ -57,9 +57,10 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
                     CreateSourcePanelHtml(response);
                 }
         } catch (Exception ex) {
-            // Any load or render failure prints the full exception, including the stack trace,
+            // Any load or render failure is traced, and a general message is written
             // into the page instead of the panels.
-            Response.Write(ex.ToString());
+            System.Diagnostics.Trace.TraceError(ex.ToString());
+            Response.Write("An error occurred while loading the response.");
         }
         
     }
@@ -173,7 +174,7 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
     private void CreateTargetPanelHtml(AntiqueRequest request)
     {
         // Only the first target of the request is rendered. An empty Target list throws, and that
-        // exception is written to the response by Page_Load.
+        // exception is traced by Page_Load.
         Target.InnerHtml = "<div><div class=\"panelHeaderTarget\">Car Park Booking Application</div>" +
                                                  "<div  class=\"panelContentTarget\">" + CreateNestedAccordionTargetHtml(request.Target[0]) + "</div></div>";
     }

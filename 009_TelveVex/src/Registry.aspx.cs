@@ -62,7 +62,8 @@ using skmDataGrid;
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the registries.");
             }
         }
         #endregion
@@ -174,7 +175,8 @@ using skmDataGrid;
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 

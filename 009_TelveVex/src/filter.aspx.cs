@@ -55,7 +55,7 @@ using skmDataGrid;
 					int currentQueryID = 0;
 
 					// Convert.ToInt32 throws OverflowException above int.MaxValue, and the catch below
-					// only writes the exception to the response.
+					// only traces the exception.
 					if(Session["CurrentServiceRequestID"]!= null) serReqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 					if(Session["CurrentQueryID"]!= null) currentQueryID = Convert.ToInt32(Session["CurrentQueryID"]);
 
@@ -68,7 +68,8 @@ using skmDataGrid;
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the requirements.");
 			}
 		}
 
@@ -109,7 +110,8 @@ using skmDataGrid;
 			}
 			catch(Exception ee)
 			{
-				Response.Write(ee.ToString());
+				System.Diagnostics.Trace.TraceError(ee.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 
@@ -407,7 +409,8 @@ using skmDataGrid;
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());  
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -271,8 +271,8 @@ namespace Request {
 				//Route to appropriate page
 				if (destURL == null ){
 					// Throws when ServiceRequestType is absent. If it matches none of the three
-					// types, destURL stays null and Redirect fails; either way the catch writes
-					// the exception to the response.
+					// types, destURL stays null and Redirect fails; either way the catch traces
+					// the exception.
 					string ServiceRequestType = Session["ServiceRequestType"].ToString();
 					if (ServiceRequestType ==  "SystemComp")
 						destURL = "ConstructQuerySystem.aspx" ;
@@ -285,7 +285,8 @@ namespace Request {
 				// which this catch also intercepts before the runtime rethrows it.
 				Response.Redirect(destURL);
 			}catch (Exception ex){
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

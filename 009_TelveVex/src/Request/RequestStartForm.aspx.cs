@@ -117,7 +117,8 @@ namespace Request
 			}
 			catch (System.Exception exceptMessage)
 			{
-				Response.Write(exceptMessage.ToString());
+				System.Diagnostics.Trace.TraceError(exceptMessage.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -41,9 +41,10 @@ namespace TelveVex
             }
             catch (Exception es)
             {
-                // Any failure is written into the response as full exception text, and the rest of
-                // the load is skipped.
-                Response.Write(es.ToString());
+                // Any failure is traced and a general message is written into the response, and the
+                // rest of the load is skipped.
+                System.Diagnostics.Trace.TraceError(es.ToString());
+                Response.Write("An error occurred while loading the requirements.");
             }
         }
 

@@ -38,7 +38,8 @@ namespace TelveVex
             }
             catch(Exception E)
             {
-                Response.Write(E.ToString());
+                System.Diagnostics.Trace.TraceError(E.ToString());
+                Response.Write("An error occurred while loading the requirements.");
             }
         }
 
@@ -75,8 +76,8 @@ namespace TelveVex
         {
             lblNewReq.Text = "add new Requirement...";
 
-            // Throws if CurrentServiceRequestID is missing from session; the caught exception text
-            // is written into the page by Page_Load.
+            // Throws if CurrentServiceRequestID is missing from session; the caught exception
+            // is traced by Page_Load.
             string FileServiceRequestName = "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml";
 
             XMLProc.ReadServiceRequest rs = new XMLProc.ReadServiceRequest(FileServiceRequestName, "ServiceRequest");

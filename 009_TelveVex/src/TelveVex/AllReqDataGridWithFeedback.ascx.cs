@@ -39,7 +39,8 @@ namespace TelveVex
 			}
 			catch(Exception E)
 			{
-				Response.Write(E.ToString());
+				System.Diagnostics.Trace.TraceError(E.ToString());
+				Response.Write("An error occurred while loading the requirements.");
 			}
 		}
 

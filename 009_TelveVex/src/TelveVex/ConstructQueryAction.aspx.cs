@@ -87,7 +87,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString());
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred while loading the page.");
             }
 		}
 
@@ -684,7 +685,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -888,7 +890,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -952,7 +955,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1030,7 +1034,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1128,7 +1133,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1232,7 +1238,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -1246,7 +1253,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 

@@ -87,7 +87,8 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());	
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the page.");
 			}
 		}
 
@@ -852,7 +853,8 @@ namespace TelveVex
 				}
 				catch (Exception ex)
 				{
-					Response.Write(ex.ToString()+"<br>");
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+					Response.Write("An error occurred.<br>");
 				}
 			}
 		}

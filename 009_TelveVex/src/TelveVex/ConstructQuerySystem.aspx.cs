@@ -137,9 +137,10 @@ namespace TelveVex
             }
             catch (Exception exc)
             {
-                // Any failure during the first load is written raw into the response rather than
-                // redirected to the error page.
-                Response.Write(exc.ToString());
+                // Any failure during the first load is traced and a general message is written into
+                // the response rather than redirected to the error page.
+                System.Diagnostics.Trace.TraceError(exc.ToString());
+                Response.Write("An error occurred while loading the page.");
             }
         }
 
@@ -1395,7 +1396,8 @@ namespace TelveVex
 
             catch (Exception exception)
             {
-                Response.Write(exception.ToString());
+                System.Diagnostics.Trace.TraceError(exception.ToString());
+                Response.Write("An error occurred.");
             }
 
         }        
@@ -1663,7 +1665,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1750,7 +1753,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1849,7 +1853,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
         
@@ -1970,7 +1975,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -2099,7 +2105,8 @@ namespace TelveVex
                 }
                 catch (Exception error)
                 {
-                    Response.Write(error.ToString());
+                    System.Diagnostics.Trace.TraceError(error.ToString());
+                    Response.Write("An error occurred.");
                 }
         }
 
@@ -2116,7 +2123,8 @@ namespace TelveVex
             }
             catch (Exception error)
             {
-                Response.Write(error.ToString());
+                System.Diagnostics.Trace.TraceError(error.ToString());
+                Response.Write("An error occurred.");
             }
         }
 

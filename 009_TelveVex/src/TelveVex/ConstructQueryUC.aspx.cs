@@ -102,7 +102,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the page.");
             }
         }
 
@@ -1366,7 +1367,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -1574,7 +1576,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1626,7 +1629,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1708,7 +1712,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1816,7 +1821,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -2089,7 +2095,7 @@ namespace TelveVex
                 else
                     message = x.ToString();
 
-                Response.Write(x.ToString());
+                System.Diagnostics.Trace.TraceError(x.ToString());
                 Session.Remove("CurrentQueryID");
                 Session["FailedQueryMessage"] = message;
                 Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} " +
@@ -2307,7 +2313,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -2323,7 +2330,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
         protected void BtnHideOrShowHistory_Click(object sender, EventArgs e)

@@ -318,7 +318,8 @@ namespace TelveVex
 			}
 			catch(Exception exc)
 			{
-				Response.Write(exc.ToString());
+				System.Diagnostics.Trace.TraceError(exc.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
         
@@ -540,7 +541,8 @@ namespace TelveVex
 				}
 				catch(Exception exc)
 				{
-					Response.Write(exc.ToString());
+					System.Diagnostics.Trace.TraceError(exc.ToString());
+					Response.Write("An error occurred.");
 					return;
 				}
 			}

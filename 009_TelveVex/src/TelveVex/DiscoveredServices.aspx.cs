@@ -213,7 +213,8 @@ namespace TelveVex
 
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 
@@ -982,7 +983,8 @@ namespace TelveVex
 
 				catch(Exception exc)
 				{
-					Response.Write(exc.ToString());
+					System.Diagnostics.Trace.TraceError(exc.ToString());
+					Response.Write("An error occurred.");
 				}
 			}
 						

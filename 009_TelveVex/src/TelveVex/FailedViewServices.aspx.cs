@@ -33,7 +33,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                Label1.Text = "The service request could not be processed - please contact systems administrator.";
             }
         }
 

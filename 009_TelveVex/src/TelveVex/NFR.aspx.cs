@@ -31,8 +31,7 @@ namespace TelveVex
 					if(Session["CurrentQueryID"] != null)
 					{
 						int qid = 0;
-						// Convert.ToInt16 throws for ids over 32767; the catch writes the error
-						// into the page.
+						// Convert.ToInt16 throws for ids over 32767; the catch traces the error.
 						qid = Convert.ToInt16(Session["CurrentQueryID"]);
 						QueryID.Text = qid.ToString();
 					}
@@ -40,7 +39,8 @@ namespace TelveVex
 			}
 			catch(Exception E)
 			{
-				Response.Write(E.ToString());
+				System.Diagnostics.Trace.TraceError(E.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -37,8 +37,7 @@ namespace TelveVex
 					{
 						int QueryID1 = 0;
 
-						// Int16 conversion throws above 32767; the outer catch writes the error to
-						// the response.
+						// Int16 conversion throws above 32767; the outer catch traces the error.
 						QueryID1 = Convert.ToInt16(Session["CurrentQueryID"]);						
 						QueryID.Text = QueryID1.ToString();
 			
@@ -60,7 +59,8 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the patterns.");
 			}
 		}
 
@@ -209,7 +209,8 @@ namespace TelveVex
 				}
 				catch(Exception ex)
 				{
-					Response.Write(ex.ToString());
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+					Response.Write("An error occurred.");
 					saveFailed = true;
 				}																
 			}			

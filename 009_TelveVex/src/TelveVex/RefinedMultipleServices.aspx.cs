@@ -83,7 +83,8 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the services.");
 			}
 		}
 
@@ -265,8 +266,7 @@ namespace TelveVex
 		}
 
 		/// <summary>
-		/// Reads only ServiceId values; a missing file throws, which Page_Load catches and writes
-		/// out.
+		/// Reads only ServiceId values; a missing file throws, which Page_Load catches and traces.
 		/// </summary>
 		private ArrayList GetAllServices(int qid)
 		{
@@ -527,7 +527,8 @@ namespace TelveVex
 				}
 				catch(Exception E)
 				{
-					Response.Write(E.ToString());
+					System.Diagnostics.Trace.TraceError(E.ToString());
+					Response.Write("An error occurred.");
 					return;
 				}
 			}                

@@ -72,9 +72,10 @@ namespace TelveVex
 			}
 			catch(System.Exception ex)
 			{
-				// Any failure, such as a missing refined file, is written raw into the page
-				// instead of the grid.
-				Response.Write(ex.ToString());
+				// Any failure, such as a missing refined file, is traced and a general message is
+				// written into the page instead of the grid.
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the patterns.");
 			}
 
 		}
@@ -263,9 +264,10 @@ namespace TelveVex
 				}
 				catch(System.Exception err)
 				{
-					// Redirect raises ThreadAbortException, which this catch also traps, so its
-					// text can appear on a successful save.
-					Response.Write(err.ToString());
+					// Redirect raises ThreadAbortException, which this catch also traps, so it is
+					// traced on a successful save as well.
+					System.Diagnostics.Trace.TraceError(err.ToString());
+					Response.Write("An error occurred.");
 				}			
 			} 
 		}

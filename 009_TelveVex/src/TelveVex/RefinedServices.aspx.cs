@@ -62,7 +62,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the services.");
             }
         }
 
@@ -305,7 +306,8 @@ namespace TelveVex
                 }
                 catch (Exception ex)
                 {
-                    Response.Write(ex.ToString());
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                    Response.Write("An error occurred.");
                 }
             }//end if (Page.IsValid) 
         }

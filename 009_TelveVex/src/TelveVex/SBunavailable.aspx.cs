@@ -37,7 +37,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                error.Text = "The service browser could not be generated - please contact systems administrator.";
             }
         }
 

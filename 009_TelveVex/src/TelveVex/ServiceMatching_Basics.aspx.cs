@@ -274,7 +274,8 @@ namespace TelveVex
 			}
 			catch(Exception e1)
 			{
-				Response.Write(e1.ToString());
+				System.Diagnostics.Trace.TraceError(e1.ToString());
+				Response.Write("An error occurred while loading the service.");
 			}
 		}
 

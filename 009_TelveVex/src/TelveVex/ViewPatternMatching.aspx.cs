@@ -73,7 +73,8 @@ namespace TelveVex
             }
             catch ( Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the pattern.");
             }
         }
         #endregion
@@ -157,7 +158,7 @@ namespace TelveVex
             doc.Load(SettingsTool.GetSetting("XmlFilePath") + "MatchedPatterns\\Basic\\Basic_MatchedPatternServices_" + qid + ".xml");
 
             // patID is put into the XPath unquoted, so it must be numeric text. Otherwise
-            // SelectNodes throws, and Page_Load writes the exception to the page.
+            // SelectNodes throws, and Page_Load traces the exception.
             XmlNodeList nodeList = doc.SelectNodes("ServiceClasses/ServiceClass[@PatternId=" + patID +"]/MatchedService/ShortServiceDescription");
             ServiceDataGrid.DataSource = nodeList;
             ServiceDataGrid.DataBind();
@@ -801,8 +802,7 @@ namespace TelveVex
                     // Both save steps always run, but each writes only when the session's
                     // ServiceRequestType matches its own component type, so at most one of them
                     // writes the file. Session["CurrentServiceRequestID"] must be set here:
-                    // ToString on a missing value throws, and the catch below writes the exception
-                    // to the page.
+                    // ToString on a missing value throws, and the catch below traces the exception.
                     this.SaveRevisedServiceRequestToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
                     this.SaveRevisedServiceRequestActionToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
 
@@ -810,7 +810,8 @@ namespace TelveVex
                 }
                 catch (Exception ex)
                 {
-                    Response.Write(ex.ToString());
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                    Response.Write("An error occurred.");
                 }
             }
 

@@ -111,9 +111,10 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				// Any failure, such as a missing XML file or node, is written into the page
-				// instead of propagating.
-				Response.Write(ex.ToString());
+				// Any failure, such as a missing XML file or node, is traced and a general message
+				// is written into the page instead of propagating.
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the services.");
 			}
 		}
 		#endregion

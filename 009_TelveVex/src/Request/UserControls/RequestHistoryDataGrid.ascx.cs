@@ -43,7 +43,8 @@ namespace Request.UserControls
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the request history.");
             }
         }
 
