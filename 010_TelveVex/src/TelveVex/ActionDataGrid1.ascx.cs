@@ -811,7 +811,8 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write (ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -30,7 +30,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                Label1.Text = "An error has occured.";
             }
         }
 

@@ -20,15 +20,15 @@ namespace TelveVex
 			//Put user code to initialize the page here
 			try
 			{
-				// Nothing is set up on first load; any exception is written straight into the
-				// response.
+				// Nothing is set up on first load; any exception is traced.
 				if (!this.Page.IsPostBack)
 				{
 				}
 			}
 			catch(Exception exc)
 			{
-				Response.Write(exc.ToString());
+				System.Diagnostics.Trace.TraceError(exc.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -442,7 +442,8 @@ namespace TelveVex
 			}
 			catch(Exception ex) 
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 
@@ -464,7 +465,8 @@ namespace TelveVex
 			}
 			catch(Exception ex) 
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -26,7 +26,8 @@ namespace TelveVex
 			}
 			catch(Exception error)
 			{
-				Response.Write(error.ToString());
+				System.Diagnostics.Trace.TraceError(error.ToString());
+				Response.Write("An error occurred.");
 			}
 		
 		}

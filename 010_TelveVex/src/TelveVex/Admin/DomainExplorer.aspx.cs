@@ -192,7 +192,8 @@ namespace TelveVex.Admin
             catch (Exception ex)
             {
                 // Errors are written inline into the response; the page keeps rendering.
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
 
             }
         }
@@ -804,7 +805,8 @@ namespace TelveVex.Admin
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -905,7 +907,8 @@ namespace TelveVex.Admin
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
 
             }
         }
@@ -1103,7 +1106,8 @@ namespace TelveVex.Admin
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
 
             }
 
@@ -1372,7 +1376,8 @@ namespace TelveVex.Admin
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
 
             }
 
