@@ -139,14 +139,13 @@ namespace Crawler
                     {
                         // Each mapping row is [class id, 1] when the rule being true places the
                         // service in that class, and [class id, 0] when the rule being false does.
-                        // Ids must fit in a 16-bit integer or Convert.ToInt16 throws.
-                        temp[j, 0] = Convert.ToInt16(ListBoxRuleTrue.Items[i].Value);
+                        temp[j, 0] = Convert.ToInt32(ListBoxRuleTrue.Items[i].Value);
                         temp[j, 1] = 1;
                         j++;
                     }
                     else if (ListBoxRuleTrue.Items[i].Selected == false && ListBoxRuleFalse.Items[i].Selected == true)
                     {
-                        temp[j, 0] = Convert.ToInt16(ListBoxRuleFalse.Items[i].Value);
+                        temp[j, 0] = Convert.ToInt32(ListBoxRuleFalse.Items[i].Value);
                         temp[j, 1] = 0;
                         j++;
                     }

@@ -414,13 +414,13 @@ namespace Crawler
 				{
 					if(ListBoxRuleTrue.Items[i].Selected == true && ListBoxRuleFalse.Items[i].Selected == false)
 					{
-						mapping[counter, 0] = Convert.ToInt16(ListBoxRuleTrue.Items[i].Value); // set classid
+						mapping[counter, 0] = Convert.ToInt32(ListBoxRuleTrue.Items[i].Value); // set classid
 						mapping[counter, 1] = 1;	// true
 						counter++;
 					}
 					else if(ListBoxRuleTrue.Items[i].Selected == false && ListBoxRuleFalse.Items[i].Selected == true)
 					{
-						mapping[counter, 0] = Convert.ToInt16(ListBoxRuleFalse.Items[i].Value); // set classid
+						mapping[counter, 0] = Convert.ToInt32(ListBoxRuleFalse.Items[i].Value); // set classid
 						mapping[counter, 1] = 0; // false
 						counter++;
 					}

@@ -667,8 +667,7 @@ namespace Crawler.DBSelect_
 
             for (int i = 0; i < result.GetLength(0); i++)
             {
-                // Values go through Int16, so IDs above 32767 throw OverflowException.
-                result[i, 0] = Convert.ToInt16(dt.Rows[i].ItemArray[0]);
+                result[i, 0] = Convert.ToInt32(dt.Rows[i].ItemArray[0]);
                 result[i, 1] = Convert.ToInt16(dt.Rows[i].ItemArray[1]);
             }
 
@@ -701,7 +700,7 @@ namespace Crawler.DBSelect_
 
             for (int i = 0; i < result.GetLength(0); i++)
             {
-                result[i, 0] = Convert.ToInt16(dt.Rows[i].ItemArray[0]);
+                result[i, 0] = Convert.ToInt32(dt.Rows[i].ItemArray[0]);
                 result[i, 1] = Convert.ToInt16(dt.Rows[i].ItemArray[1]);
             }
 
