@@ -185,7 +185,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["user"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 userID = u.UseCaseID;
             }
             return userID;
@@ -259,9 +259,9 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables[0]; 
             foreach (DataRow dr in dataTable.Rows)
             {
-                r.UseCaseID = System.Convert.ToInt16(dr["UseCaseID"]);
+                r.UseCaseID = System.Convert.ToInt32(dr["UseCaseID"]);
                 r.DomainName = dr["DomainName"].ToString();
-                r.ScenarioID = System.Convert.ToInt16(dr["ScenarioID"]);
+                r.ScenarioID = System.Convert.ToInt32(dr["ScenarioID"]);
                 r.Description = dr["Description"].ToString();
             }            
             return r;
@@ -309,9 +309,9 @@ namespace DBSelect_
             foreach (DataRow dr in dataTable.Rows)
             {
                 Requirement r = new Requirement();
-                r.ReqID = System.Convert.ToInt16(dr["RequirementID"]);
+                r.ReqID = System.Convert.ToInt32(dr["RequirementID"]);
                 r.RType = dr["RType"].ToString();
-                r.TypeID = System.Convert.ToInt16(dr["TypeID"]);
+                r.TypeID = System.Convert.ToInt32(dr["TypeID"]);
                 r.Description = dr["Description"].ToString();
                 r.Rational = dr["Rational"].ToString();
                 r.Source = dr["Source"].ToString();
@@ -341,10 +341,10 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables["Requirements"];
             DataRow[] dataRows = dataTable.Select("RequirementID =" + reqID);
             if (!dataRows[0].IsNull("DomainName")) r.DomainName = dataRows[0]["DomainName"].ToString();
-            if (!dataRows[0].IsNull("UseCaseID")) r.UseCaseID = System.Convert.ToInt16(dataRows[0]["UseCaseID"]);
-            if (!dataRows[0].IsNull("ScenarioID")) r.ScenarioID = System.Convert.ToInt16(dataRows[0]["ScenarioID"]);
+            if (!dataRows[0].IsNull("UseCaseID")) r.UseCaseID = System.Convert.ToInt32(dataRows[0]["UseCaseID"]);
+            if (!dataRows[0].IsNull("ScenarioID")) r.ScenarioID = System.Convert.ToInt32(dataRows[0]["ScenarioID"]);
             if (!dataRows[0].IsNull("RType")) r.RType = dataRows[0]["RType"].ToString();
-            if (!dataRows[0].IsNull("TypeID")) r.TypeID = System.Convert.ToInt16(dataRows[0]["TypeID"]);
+            if (!dataRows[0].IsNull("TypeID")) r.TypeID = System.Convert.ToInt32(dataRows[0]["TypeID"]);
             if (!dataRows[0].IsNull("Description")) r.Description = dataRows[0]["Description"].ToString();
             if (!dataRows[0].IsNull("Owner")) r.Owner = dataRows[0]["Owner"].ToString();
             if (!dataRows[0].IsNull("Source")) r.Source = dataRows[0]["Source"].ToString();
@@ -483,7 +483,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["requirements"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 eachReqType = u.UseCaseID;
             }
             return eachReqType;
@@ -532,7 +532,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["requirements"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 reqID = u.UseCaseID;
             }
             return reqID;
@@ -550,7 +550,7 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables[0];
             foreach (DataRow dr in dataTable.Rows)
             {
-                selectedReqIDs.Add(System.Convert.ToInt16(dr["RequirementID"]));
+                selectedReqIDs.Add(System.Convert.ToInt32(dr["RequirementID"]));
             }
             return selectedReqIDs;
         }
@@ -750,7 +750,7 @@ namespace DBSelect_
                 {
                     DataTable dataTable = dsResult.Tables["domain"];
                     DataRow[] dataRows = dataTable.Select();
-                    u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                    u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                     domainID = u.UseCaseID;
                 }
             }
@@ -782,7 +782,7 @@ namespace DBSelect_
                 {
                     DataTable dataTable = dsResult.Tables["system"];
                     DataRow[] dataRows = dataTable.Select();
-                    u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                    u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                     domainID = u.UseCaseID;
                 }
             }
@@ -839,7 +839,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["system"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 sysID = u.UseCaseID;
             }
             return sysID;
@@ -867,7 +867,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 sysID = u.UseCaseID;
             }
             return sysID;
@@ -895,7 +895,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["servicerequest"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 sysID = u.UseCaseID;
             }
             return sysID;
@@ -949,7 +949,7 @@ namespace DBSelect_
                     for (int i = 0; i < dataRows.Length; i++)
                     {
                         SystemComp s = new SystemComp();
-                        s.SystemID = System.Convert.ToInt16(dataRows[i]["SysID"]);
+                        s.SystemID = System.Convert.ToInt32(dataRows[i]["SysID"]);
                         s.SystemName = dataRows[i]["SysName"].ToString();
                         systemList.Add(s);
                     }
@@ -1016,7 +1016,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 ucid = u.UseCaseID;
             }
             return ucid;
@@ -1085,7 +1085,7 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables["Usecase"];           
             foreach (DataRow dr in dataTable.Rows)
             {
-                u.UseCaseID = System.Convert.ToInt16(dr["UseCaseID"]);
+                u.UseCaseID = System.Convert.ToInt32(dr["UseCaseID"]);
                 u.DomainName = dr["DomainName"].ToString();
                 u.UseCaseName = dr["UseCaseName"].ToString();
                 u.Author = dr["Author"].ToString();
@@ -1114,7 +1114,7 @@ namespace DBSelect_
                     for (int i = 0; i < dataRows.Length; i++)
                     {
                         UseCaseComp useCase = new UseCaseComp();
-                        useCase.UseCaseID = System.Convert.ToInt16(dataRows[i]["UCID"]);
+                        useCase.UseCaseID = System.Convert.ToInt32(dataRows[i]["UCID"]);
                         useCase.UseCaseName = dataRows[i]["UseCaseName"].ToString();
                         useCaseList.Add(useCase);
                     }
@@ -1148,9 +1148,9 @@ namespace DBSelect_
             u = new UseCase();
             DataTable dataTable = dsResult.Tables[0];
             DataRow[] dataRows = dataTable.Select();
-            if (!dataRows[0].IsNull("UCID")) u.UCID = System.Convert.ToInt16(dataRows[0]["UCID"]);
+            if (!dataRows[0].IsNull("UCID")) u.UCID = System.Convert.ToInt32(dataRows[0]["UCID"]);
             if (!dataRows[0].IsNull("DomainName")) u.DomainName = dataRows[0]["DomainName"].ToString();
-            if (!dataRows[0].IsNull("UseCaseID")) u.UseCaseID = System.Convert.ToInt16(dataRows[0]["UseCaseID"]);
+            if (!dataRows[0].IsNull("UseCaseID")) u.UseCaseID = System.Convert.ToInt32(dataRows[0]["UseCaseID"]);
             if (!dataRows[0].IsNull("UseCaseName")) u.UseCaseName = dataRows[0]["UseCaseName"].ToString();
             if (!dataRows[0].IsNull("Author")) u.Author = dataRows[0]["Author"].ToString();
             if (!dataRows[0].IsNull("Source")) u.Source = dataRows[0]["Source"].ToString();
@@ -1163,7 +1163,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("SuccessEnd")) u.SuccessEnd = dataRows[0]["SuccessEnd"].ToString();
             if (!dataRows[0].IsNull("FailedEnd")) u.FailedEnd = dataRows[0]["FailedEnd"].ToString();
             if (!dataRows[0].IsNull("Trigger")) u.Trigger = dataRows[0]["Trigger"].ToString();
-            if (!dataRows[0].IsNull("SysID")) u.SysID = System.Convert.ToInt16(dataRows[0]["SysID"]);
+            if (!dataRows[0].IsNull("SysID")) u.SysID = System.Convert.ToInt32(dataRows[0]["SysID"]);
             if (!dataRows[0].IsNull("DateCreated")) u.DateCreated = System.Convert.ToDateTime(dataRows[0]["DateCreated"]);
             return u;
         }
@@ -1209,7 +1209,7 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables["usecase"];
             DataRow[] dataRows = dataTable.Select();
             if (!dataRows[0].IsNull("DomainName")) u.DomainName = dataRows[0]["DomainName"].ToString();
-            if (!dataRows[0].IsNull("UseCaseID")) u.UseCaseID = System.Convert.ToInt16(dataRows[0]["UseCaseID"]);
+            if (!dataRows[0].IsNull("UseCaseID")) u.UseCaseID = System.Convert.ToInt32(dataRows[0]["UseCaseID"]);
             if (!dataRows[0].IsNull("UseCaseName")) u.UseCaseName = dataRows[0]["UseCaseName"].ToString();
             if (!dataRows[0].IsNull("Author")) u.Author = dataRows[0]["Author"].ToString();
             if (!dataRows[0].IsNull("Source")) u.Source = dataRows[0]["Source"].ToString();
@@ -1248,7 +1248,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 userID = u.UseCaseID;
             }
             return userID;
@@ -1277,7 +1277,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 useCaseID = u.UseCaseID;
             }
             return useCaseID;
@@ -1304,7 +1304,7 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables["usecase"];
             DataRow[] dataRows = dataTable.Select();
             if (!dataRows[0].IsNull("DomainName")) u.DomainName = dataRows[0]["DomainName"].ToString();
-            if (!dataRows[0].IsNull("UseCaseID")) u.UseCaseID = System.Convert.ToInt16(dataRows[0]["UseCaseID"]);
+            if (!dataRows[0].IsNull("UseCaseID")) u.UseCaseID = System.Convert.ToInt32(dataRows[0]["UseCaseID"]);
             if (!dataRows[0].IsNull("UseCaseName")) u.UseCaseName = dataRows[0]["UseCaseName"].ToString();
             if (!dataRows[0].IsNull("Author")) u.Author = dataRows[0]["Author"].ToString();
             if (!dataRows[0].IsNull("Source")) u.Source = dataRows[0]["Source"].ToString();
@@ -1343,7 +1343,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 userID = u.UseCaseID;
             }
             return userID;
@@ -1371,7 +1371,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 useCaseID = u.UseCaseID;
             }
             return useCaseID;
@@ -1462,7 +1462,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["actor"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 eachActorID = u.UseCaseID;
             }
             return eachActorID;
@@ -1565,7 +1565,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["glossary"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 glossaryID = u.UseCaseID;
             }
             return glossaryID;
@@ -1593,7 +1593,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["glossary"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 glossaryID = u.UseCaseID;
             }
             return glossaryID;
@@ -1618,7 +1618,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["glossary"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 glossaryID = u.UseCaseID;
             }
             return glossaryID;
@@ -1765,8 +1765,8 @@ namespace DBSelect_
             foreach (DataRow dr in dataTable.Rows)
             {
                 ActionComp a = new ActionComp();
-                a.ActionID = System.Convert.ToInt16(dr["AID"]);
-                a.ActionInNormalCourseID = System.Convert.ToInt16(dr["ActionID"]);
+                a.ActionID = System.Convert.ToInt32(dr["AID"]);
+                a.ActionInNormalCourseID = System.Convert.ToInt32(dr["ActionID"]);
                 a.NatLang = dr["NatLang"].ToString();
                 actionList.Add(a);
             }            
@@ -1782,11 +1782,11 @@ namespace DBSelect_
             DataTable dataTable = dsResult.Tables["Action"];            
             foreach (DataRow dr in dataTable.Rows)
             {
-                a.ActionID = System.Convert.ToInt16(dr["ActionID"]);
+                a.ActionID = System.Convert.ToInt32(dr["ActionID"]);
                 a.DomainName = dr["DomainName"].ToString();
                 a.UseCaseName = dr["UseCaseName"].ToString();
                 a.NatLang = dr["NatLang"].ToString();
-                a.UCID = System.Convert.ToInt16(dr["UCID"]);
+                a.UCID = System.Convert.ToInt32(dr["UCID"]);
             }            
             return a;
 
@@ -1820,7 +1820,7 @@ namespace DBSelect_
                 a.ActionType = dr["ActionType"].ToString();
                 a.ObjectName = dr["ObjectName"].ToString();
                 a.UseCaseName = dr["UseCaseName"].ToString();
-                a.UCID = System.Convert.ToInt16(dr["UCID"]);
+                a.UCID = System.Convert.ToInt32(dr["UCID"]);
             }
             
             return a;
@@ -1850,7 +1850,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["action"];
                 DataRow[] dataRows = dataTable.Select();
-                a.ActionID = System.Convert.ToInt16(dataRows[0][0]);
+                a.ActionID = System.Convert.ToInt32(dataRows[0][0]);
                 actionID = a.ActionID;
             }
             return actionID;
@@ -1912,9 +1912,9 @@ namespace DBSelect_
                 {
                     if (dr["RType"].ToString().Equals("FR"))
                     {
-                        r.ReqID = System.Convert.ToInt16(dr["RequirementID"]);
+                        r.ReqID = System.Convert.ToInt32(dr["RequirementID"]);
                         r.RType = dr["RType"].ToString();
-                        r.TypeID = System.Convert.ToInt16(dr["TypeID"]);
+                        r.TypeID = System.Convert.ToInt32(dr["TypeID"]);
                         r.Description = dr["Description"].ToString();
                         r.Source = dr["Source"].ToString();
                         reqList.Add(r);
@@ -1924,9 +1924,9 @@ namespace DBSelect_
                 {
                     if (!dr["RType"].ToString().Equals("FR"))
                     {
-                        r.ReqID = System.Convert.ToInt16(dr["RequirementID"]);
+                        r.ReqID = System.Convert.ToInt32(dr["RequirementID"]);
                         r.RType = dr["RType"].ToString();
-                        r.TypeID = System.Convert.ToInt16(dr["TypeID"]);
+                        r.TypeID = System.Convert.ToInt32(dr["TypeID"]);
                         r.Description = dr["Description"].ToString();
                         r.Source = dr["Source"].ToString();
                         reqList.Add(r);
@@ -2226,7 +2226,7 @@ namespace DBSelect_
             m = new mFitCriteria();
             DataTable dataTable = dsResult.Tables["mfitcriteria"];
             DataRow[] dataRows = dataTable.Select("FitCrID =" + mfid);
-            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt16(dataRows[0]["FitCrID"]);
+            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt32(dataRows[0]["FitCrID"]);
             if (!dataRows[0].IsNull("Characteristic")) m.Characteristic = dataRows[0]["Characteristic"].ToString();
             if (!dataRows[0].IsNull("CharSpecification")) m.CharSpecification = dataRows[0]["CharSpecification"].ToString();
             if (!dataRows[0].IsNull("Dimension")) m.Dimension = dataRows[0]["Dimension"].ToString();
@@ -2238,7 +2238,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("MinValue")) m.MinValue = dataRows[0]["MinValue"].ToString();
             if (!dataRows[0].IsNull("Test")) m.Test = dataRows[0]["Test"].ToString();
             if (!dataRows[0].IsNull("Context")) m.Context = dataRows[0]["Context"].ToString();
-            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt16(dataRows[0]["RequirementID"]);
+            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt32(dataRows[0]["RequirementID"]);
             return m;
         }
 
@@ -2261,7 +2261,7 @@ namespace DBSelect_
             m = new mFitCriteria();
             DataTable dataTable = dsResult.Tables["mfitcriteria"];
             DataRow[] dataRows = dataTable.Select("RequirementID =" + Reqid);
-            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt16(dataRows[0]["FitCrID"]);
+            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt32(dataRows[0]["FitCrID"]);
             if (!dataRows[0].IsNull("Characteristic")) m.Characteristic = dataRows[0]["Characteristic"].ToString();
             if (!dataRows[0].IsNull("CharSpecification")) m.CharSpecification = dataRows[0]["CharSpecification"].ToString();
             if (!dataRows[0].IsNull("Dimension")) m.Dimension = dataRows[0]["Dimension"].ToString();
@@ -2272,7 +2272,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("MinValue")) m.MinValue = dataRows[0]["MinValue"].ToString();
             if (!dataRows[0].IsNull("Test")) m.Test = dataRows[0]["Test"].ToString();
             if (!dataRows[0].IsNull("Context")) m.Context = dataRows[0]["Context"].ToString();
-            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt16(dataRows[0]["RequirementID"]);
+            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt32(dataRows[0]["RequirementID"]);
             return m;
         }
 
@@ -2323,7 +2323,7 @@ namespace DBSelect_
             m = new mFitCriteria();
             DataTable dataTable = dsResult.Tables["mfitcriteria"];
             DataRow[] dataRows = dataTable.Select("RequirementID =" + ReqID);
-            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt16(dataRows[0]["FitCrID"]);
+            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt32(dataRows[0]["FitCrID"]);
             if (!dataRows[0].IsNull("Characteristic")) m.Characteristic = dataRows[0]["Characteristic"].ToString();
             if (!dataRows[0].IsNull("CharSpecification")) m.CharSpecification = dataRows[0]["CharSpecification"].ToString();
             if (!dataRows[0].IsNull("Dimension")) m.Dimension = dataRows[0]["Dimension"].ToString();
@@ -2334,7 +2334,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("MinValue")) m.MinValue = dataRows[0]["MinValue"].ToString();
             if (!dataRows[0].IsNull("Test")) m.Test = dataRows[0]["Test"].ToString();
             if (!dataRows[0].IsNull("Context")) m.Context = dataRows[0]["Context"].ToString();
-            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt16(dataRows[0]["RequirementID"]);
+            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt32(dataRows[0]["RequirementID"]);
             return m;
         }
 
@@ -2633,7 +2633,7 @@ namespace DBSelect_
                 DataTable dataTable = dsResult.Tables["mfitcriteria"];
                 DataRow[] dataRows = dataTable.Select();
                 if (dataRows[0].IsNull(0)) return 0;
-                m.FitCrID = System.Convert.ToInt16(dataRows[0][0]);
+                m.FitCrID = System.Convert.ToInt32(dataRows[0][0]);
                 return m.FitCrID;
             }
 
@@ -2661,7 +2661,7 @@ namespace DBSelect_
             m = new mFitCriteria();
             DataTable dataTable = dsResult.Tables["mfitcriteria"];
             DataRow[] dataRows = dataTable.Select("FitCrID =" + mfid);
-            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt16(dataRows[0]["FitCrID"]);
+            if (!dataRows[0].IsNull("FitCrID")) m.FitCrID = System.Convert.ToInt32(dataRows[0]["FitCrID"]);
             if (!dataRows[0].IsNull("Measure")) m.Measure = dataRows[0]["Measure"].ToString();
             if (!dataRows[0].IsNull("Dimension")) m.Dimension = dataRows[0]["Dimension"].ToString();
             if (!dataRows[0].IsNull("Level")) m.Level = dataRows[0]["Level"].ToString();
@@ -2671,7 +2671,7 @@ namespace DBSelect_
             if (!dataRows[0].IsNull("Operator")) m.Operator = dataRows[0]["Operator"].ToString();
             if (!dataRows[0].IsNull("Test")) m.Test = dataRows[0]["Test"].ToString();
             if (!dataRows[0].IsNull("Context")) m.Context = dataRows[0]["Context"].ToString();
-            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt16(dataRows[0]["RequirementID"]);
+            if (!dataRows[0].IsNull("RequirementID")) m.RequirementID = System.Convert.ToInt32(dataRows[0]["RequirementID"]);
             return m;
         }
 
@@ -2749,7 +2749,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["servicerequest"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 ucID = u.UseCaseID;
             }
             return ucID;
@@ -2832,7 +2832,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["query"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 queryID = u.UseCaseID;
             }
             return queryID;
@@ -2917,7 +2917,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["unstructquerycomponent"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 uqID = u.UseCaseID;
             }
             return uqID;
@@ -2945,7 +2945,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["query"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 uqID = u.UseCaseID;
             }
             return uqID;
@@ -2974,7 +2974,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["functionalcomponent"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 uqID = u.UseCaseID;
             }
             return uqID;
@@ -3003,7 +3003,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["qosconstraint"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 uqID = u.UseCaseID;
             }
             return uqID;
@@ -3046,7 +3046,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["servicespec"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 uqID = u.UseCaseID;
             }
             return uqID;
@@ -3075,7 +3075,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["usecase"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 ucid = u.UseCaseID;
             }
             return ucid;
@@ -3172,7 +3172,7 @@ namespace DBSelect_
                     for (int i = 0; i < dataRows.Length; i++)
                     {
                         RegistryPropertyComp r = new RegistryPropertyComp();
-                        r.PropertyID = System.Convert.ToInt16(dataRows[i]["PropertyID"]);
+                        r.PropertyID = System.Convert.ToInt32(dataRows[i]["PropertyID"]);
                         r.PropertyName = dataRows[i]["PropertyName"].ToString();
                         r.PropertyValue = dataRows[i]["PropertyValue"].ToString();
                         regPropertyList.Add(r);
@@ -3209,7 +3209,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["registry"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 RegistryID = u.UseCaseID;
             }
             return RegistryID;
@@ -3258,7 +3258,7 @@ namespace DBSelect_
             {
                 DataTable dataTable = dsResult.Tables["registryproperty"];
                 DataRow[] dataRows = dataTable.Select();
-                u.UseCaseID = System.Convert.ToInt16(dataRows[0][0]);
+                u.UseCaseID = System.Convert.ToInt32(dataRows[0][0]);
                 regPropID = u.UseCaseID;
             }
             return regPropID;
@@ -3324,7 +3324,7 @@ namespace DBSelect_
                     for (int i = 0; i < dataRows.Length; i++)
                     {
                         DomainComp r = new DomainComp();
-                        r.DomainID = System.Convert.ToInt16(dataRows[i]["DomID"]);
+                        r.DomainID = System.Convert.ToInt32(dataRows[i]["DomID"]);
                         r.DomainName = dataRows[i]["DomName"].ToString();
                         domainList.Add(r);
                     }
@@ -3358,7 +3358,7 @@ namespace DBSelect_
                     for (int i = 0; i < dataRows.Length; i++)
                     {
                         SystemComp s = new SystemComp();
-                        s.SystemID = System.Convert.ToInt16(dataRows[i]["SysID"]);
+                        s.SystemID = System.Convert.ToInt32(dataRows[i]["SysID"]);
                         s.SystemName = dataRows[i]["SysName"].ToString();
                         systemList.Add(s);
                     }
@@ -3392,7 +3392,7 @@ namespace DBSelect_
                     for (int i = 0; i < dataRows.Length; i++)
                     {
                         UseCaseComp u = new UseCaseComp();
-                        u.UseCaseID = System.Convert.ToInt16(dataRows[i]["UCID"]);
+                        u.UseCaseID = System.Convert.ToInt32(dataRows[i]["UCID"]);
                         u.UseCaseName = dataRows[i]["UseCaseName"].ToString();
                         useCaseList.Add(u);
                     }
