@@ -30,7 +30,7 @@ namespace PreRequest
 				NewRequest();
 			}
 			else if (trigger.StartsWith("UseCase") && Session["CurrentServiceRequestID"] != null
-				&& new DBSelect().GetUCPrimaryKeyID(Convert.ToInt16(Session["CurrentServiceRequestID"])) != Convert.ToInt16(Session["SelectedUCID"]))
+				&& new DBSelect().GetUCPrimaryKeyID(Convert.ToInt32(Session["CurrentServiceRequestID"])) != Convert.ToInt32(Session["SelectedUCID"]))
 				NewRequest(); // the current request is of another use case
 			UseCaseTabs.Visible = trigger.StartsWith("UseCase");
 			Session["src"] = Src();

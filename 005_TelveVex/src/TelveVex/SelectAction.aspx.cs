@@ -94,7 +94,7 @@ namespace TelveVex
                     {
                         if(Session["CurrentServiceRequestID"] != null)
                         {
-                            this.CheckSelectedReqsWithRequestID(Convert.ToInt16(Session["CurrentServiceRequestID"]), PrettyDataGrid1);
+                            this.CheckSelectedReqsWithRequestID(Convert.ToInt32(Session["CurrentServiceRequestID"]), PrettyDataGrid1);
                         }
                     }
 				}
@@ -131,8 +131,8 @@ namespace TelveVex
         {
             int ucid = 0;
 
-            // Convert.ToInt16 fails on IDs above 32767, and a missing session value gives 0.
-            ucid = Convert.ToInt16(Session["SelectedUCID"]);
+            // A missing session value gives 0.
+            ucid = Convert.ToInt32(Session["SelectedUCID"]);
 
             return ucid;
         }
@@ -260,8 +260,8 @@ namespace TelveVex
             {
                 DBSelect dbSelect = new DBSelect();            
 
-                int curID = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
-                int curActionID = Convert.ToInt16(e.Item.Cells[0].Text); 
+                int curID = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+                int curActionID = Convert.ToInt32(e.Item.Cells[0].Text); 
                 Session["curAcID"] = curActionID;
                 bool curCheckBoxAction = ((CheckBox)e.Item.Cells[6].FindControl("CheckBox1")).Checked;
                 Session["curCheckBoxAction"] = curCheckBoxAction;
@@ -275,7 +275,7 @@ namespace TelveVex
                 if (Session["acid"] != null)
                 {
                         string nlang = "";
-                    nlang = dbSelect.GetSelectAction(Convert.ToInt16(ucid), Convert.ToInt16(Session["acid"]));
+                    nlang = dbSelect.GetSelectAction(Convert.ToInt32(ucid), Convert.ToInt32(Session["acid"]));
                     Session["NLang"] = nlang;
                     this.BindGridActionReqs("RequirementID");
 
@@ -303,7 +303,7 @@ namespace TelveVex
                 ArrayList loadedReqActions = (ArrayList)Session["loadedReqActions"];
                 if (Session["CurrentServiceRequestID"] != null && curCheckBoxAction && (loadedReqActions == null || !loadedReqActions.Contains(curActionID)))
                 {
-                    this.CheckSelectedReqsWithRequestID(Convert.ToInt16(Session["CurrentServiceRequestID"]), PrettyDataGrid2);
+                    this.CheckSelectedReqsWithRequestID(Convert.ToInt32(Session["CurrentServiceRequestID"]), PrettyDataGrid2);
                     if (loadedReqActions == null)
                         loadedReqActions = new ArrayList();
                     loadedReqActions.Add(curActionID);
@@ -348,9 +348,9 @@ namespace TelveVex
             while (odbcDataReader.Read())
             {
                 if(dataGrid == this.PrettyDataGrid1)
-                    this.CheckReqWithRequestID(Convert.ToInt16(odbcDataReader["AID"]), dataGrid);
+                    this.CheckReqWithRequestID(Convert.ToInt32(odbcDataReader["AID"]), dataGrid);
                 else if(dataGrid == this.PrettyDataGrid2)
-                    this.CheckReqWithRequestID(Convert.ToInt16(odbcDataReader["RequirementID"]), dataGrid);
+                    this.CheckReqWithRequestID(Convert.ToInt32(odbcDataReader["RequirementID"]), dataGrid);
             }
             odbcDataReader.Close();
         }
@@ -374,8 +374,8 @@ namespace TelveVex
                     if(dataGrid == this.PrettyDataGrid1)
                     {
                         ((CheckBox)dgi.Cells[6].FindControl(checkBoxID)).Checked = true;
-                        int curAcID = Convert.ToInt16(dgi.Cells[0].Text); 
-                        int curAcInNCID = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[dgi.ItemIndex]);
+                        int curAcID = Convert.ToInt32(dgi.Cells[0].Text); 
+                        int curAcInNCID = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[dgi.ItemIndex]);
                         string currentActionNatLang = dgi.Cells[2].Text;
                         
                         if (Session["selectedActionsTemp"] != null)
@@ -408,7 +408,7 @@ namespace TelveVex
                         // the flag must already be in session, or the cast throws.
                         if(curCheckBoxAction)
                         {
-                            int curAcID = Convert.ToInt16(Session["curAcID"]);
+                            int curAcID = Convert.ToInt32(Session["curAcID"]);
                             ActionComp tempActionComp = (ActionComp)this.selectedActionsTemp[curAcID];
                             string isFRorNFR = "";
                             if (type.StartsWith("FR"))
@@ -517,7 +517,7 @@ namespace TelveVex
                     // Storing the ID switches later saves on this session to UpdateServiceRequest.
                     Session["CurrentServiceRequestID"] = (maxTempServiceRequestID+1);
                     //XML Saving     
-                    this.SaveActionCompToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), fileRef);
+                    this.SaveActionCompToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]), fileRef);
                 }
                 else
                     status = false;
@@ -586,8 +586,8 @@ namespace TelveVex
             CheckBox cb = (CheckBox) sender;
             DataGridItem dgi = (DataGridItem) cb.NamingContainer;
             bool curCheckBoxAction = ((CheckBox)dgi.Cells[6].FindControl("CheckBox1")).Checked;
-            int curAcID = Convert.ToInt16(dgi.Cells[0].Text); 
-            int curAcInNCID = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[dgi.ItemIndex]);
+            int curAcID = Convert.ToInt32(dgi.Cells[0].Text); 
+            int curAcInNCID = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[dgi.ItemIndex]);
             string currentActionNatLang = dgi.Cells[2].Text;
 
             if (Session["selectedActionsTemp"] != null)
@@ -626,7 +626,7 @@ namespace TelveVex
             CheckBox cb = (CheckBox) sender;
             DataGridItem dgi = (DataGridItem) cb.NamingContainer;
             bool curCheckBoxReq = ((CheckBox)dgi.Cells[5].FindControl("cbSelectDelete")).Checked;
-            int reqID = Convert.ToInt16(this.PrettyDataGrid2.DataKeys[dgi.ItemIndex]);
+            int reqID = Convert.ToInt32(this.PrettyDataGrid2.DataKeys[dgi.ItemIndex]);
             Label labelType = (Label)dgi.FindControl("Label3");
             string type = labelType.Text;
             string currentReqNatLang = dgi.Cells[2].Text;
@@ -634,7 +634,7 @@ namespace TelveVex
             
             if(curCheckBoxAction)
             {
-                int curAcID = Convert.ToInt16(Session["curAcID"]);
+                int curAcID = Convert.ToInt32(Session["curAcID"]);
                 ActionComp tempActionComp = (ActionComp)this.selectedActionsTemp[curAcID];
                 if(curCheckBoxReq == true)
                 {
@@ -745,7 +745,7 @@ namespace TelveVex
                         //If new Request
                         if(Session["CurrentServiceRequestID"] == null)
                         {
-                            status = CreateNewServiceRequest(Convert.ToInt16(Session["SelectedUCID"]));
+                            status = CreateNewServiceRequest(Convert.ToInt32(Session["SelectedUCID"]));
                          
                             if (status)
                             {
@@ -759,7 +759,7 @@ namespace TelveVex
                         }
                         else //edit existing Request
                         {
-                            status = UpdateServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]));
+                            status = UpdateServiceRequest(Convert.ToInt32(Session["CurrentServiceRequestID"]));
                             if (status)
                             {
                                 this.SavedOK.Text = "Your selection has been added successfully.";

@@ -72,10 +72,8 @@ namespace TelveVex
 						// Without a request id, every requirement starts unticked.
 						if (Session["CurrentServiceRequestID"] != null)
 						{
-							// Convert.ToInt16 limits ids to 32767; a larger session value throws
-							// OverflowException, and the catch below traces it.
-							CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), NFRDataGrid);
-							CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), FRDataGrid);
+							CheckSelectedReqs(Convert.ToInt32(Session["CurrentServiceRequestID"]), NFRDataGrid);
+							CheckSelectedReqs(Convert.ToInt32(Session["CurrentServiceRequestID"]), FRDataGrid);
 						}
 					}
 				}
@@ -90,8 +88,7 @@ namespace TelveVex
 
 		private int GetUseCaseID()
 		{
-			// Session ids are read as Int16, so an id above 32767 throws here.
-			int ucID = Convert.ToInt16(Session["SelectedUCID"]);
+			int ucID = Convert.ToInt32(Session["SelectedUCID"]);
 			return ucID;
 		}
 
@@ -253,7 +250,7 @@ namespace TelveVex
 		private void BindGridFReqs(string strSort)
 		{
 			int ucID = 0;
-			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt16(Session["SelectedUCID"]);
+			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt32(Session["SelectedUCID"]);
 			DBSelect dbSelect= new DBSelect();
 			DataSet dsAllFReqsWithinUC = dbSelect.GetAllRequirementsDS(ucID);
 			
@@ -292,7 +289,7 @@ namespace TelveVex
 		private void BindGridNFReqs(string strSort)
 		{
 			int ucID = 0;
-			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt16(Session["SelectedUCID"]);
+			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt32(Session["SelectedUCID"]);
 			DBSelect dbSelect= new DBSelect();
 			DataSet dsAllNFReqsWithinUC = dbSelect.GetAllNFRequirementsDS(ucID);
 			
@@ -331,7 +328,7 @@ namespace TelveVex
 			OdbcDataReader dataReader = dbSelect.GetAllRequirementWithinServiceRequest(serviceRequestID);
 			while(dataReader.Read())
 			{
-				CheckReq(Convert.ToInt16(dataReader["RequirementID"]), dataGrid);
+				CheckReq(Convert.ToInt32(dataReader["RequirementID"]), dataGrid);
 			}
 			dataReader.Close();
 		}
@@ -419,7 +416,7 @@ namespace TelveVex
 					bool tempC = ((CheckBox)dgItem.Cells[5].FindControl("selectFReq")).Checked;
 					if (tempC)
 					{
-						int reqID = Convert.ToInt16(FRDataGrid.DataKeys[dgItem.ItemIndex]);
+						int reqID = Convert.ToInt32(FRDataGrid.DataKeys[dgItem.ItemIndex]);
 						string reqDescr = dgItem.Cells[2].Text.ToString();
 						selectedFReqs.Add(reqID);
 						// The description list stores pairs, id then text. Ticking ids 3 and 7
@@ -456,7 +453,7 @@ namespace TelveVex
 					bool tempC = ((CheckBox)dgItem.Cells[5].FindControl("selectNFReq")).Checked;
 					if (tempC)
 					{
-						int reqID = Convert.ToInt16(NFRDataGrid.DataKeys[dgItem.ItemIndex]);
+						int reqID = Convert.ToInt32(NFRDataGrid.DataKeys[dgItem.ItemIndex]);
 						Label tmp = (Label)dgItem.Cells[1].FindControl("Label1");
                         string reqDescr1 = tmp.Text.ToString();
 						string reqDescr2 = dgItem.Cells[2].Text.ToString();
@@ -545,7 +542,7 @@ namespace TelveVex
 				{
 					for(int i=0; i<selectedReqs.Count; i++)
 					{
-						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(lastServiceRequestID + 1, (int)Convert.ToInt16(selectedReqs[i]));
+						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(lastServiceRequestID + 1, Convert.ToInt32(selectedReqs[i]));
 					}
 				}
 			
@@ -555,7 +552,7 @@ namespace TelveVex
 					// The session id is set before the XML is written, because the write reads it
 					// back. Later saves from this page then take the update path.
 					Session["CurrentServiceRequestID"] = lastServiceRequestID + 1;	
-					SaveUseCaseCompToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), selectedFReqsDescr, selectedNFReqsDescr, xmlFileName);
+					SaveUseCaseCompToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]), selectedFReqsDescr, selectedNFReqsDescr, xmlFileName);
 				}
 				else retValue = false;
 			}
@@ -581,7 +578,7 @@ namespace TelveVex
 				{
 					for(int i=0; i<selectedReqs.Count; i++)
 					{
-						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(serviceRequestID, (int)Convert.ToInt16(selectedReqs[i]));
+						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(serviceRequestID, Convert.ToInt32(selectedReqs[i]));
 					}
 				}
 
@@ -646,7 +643,7 @@ namespace TelveVex
 						// request and replacing an existing one.
 						if (Session["CurrentServiceRequestID"] == null)
 						{
-							resultSelectAdd = CreateNewServiceRequest(Convert.ToInt16(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
+							resultSelectAdd = CreateNewServiceRequest(Convert.ToInt32(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
 							if (resultSelectAdd) 
 							{
 								SavedOK.Text = "Your selection has been added successfully.";					
@@ -658,7 +655,7 @@ namespace TelveVex
 						}
 						else
 						{
-							resultSelectAdd = UpdateServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]), Convert.ToInt16(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
+							resultSelectAdd = UpdateServiceRequest(Convert.ToInt32(Session["CurrentServiceRequestID"]), Convert.ToInt32(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
 							if (resultSelectAdd) 
 							{
 								SavedOK.Text = "Your selection has been added successfully.";					

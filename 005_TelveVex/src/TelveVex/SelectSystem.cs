@@ -52,7 +52,7 @@ namespace TelveVex
 				{
 					// Ticks the grid rows already stored for this request; this has to come after
 					// BindGridSysReqs because CheckReq walks the bound items.
-					CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]),SysRDataGrid);
+					CheckSelectedReqs(Convert.ToInt32(Session["CurrentServiceRequestID"]),SysRDataGrid);
 				}
 	
 			}
@@ -163,7 +163,7 @@ namespace TelveVex
 			reader = obDBSelect.GetAllRequirementWithinServiceRequest(intServiceRequestID);
 			while (reader.Read())
 			{
-				CheckReq(Convert.ToInt16(reader["RequirementID"]), dataGrid);
+				CheckReq(Convert.ToInt32(reader["RequirementID"]), dataGrid);
 			}
 			reader.Close();
 		}
@@ -217,7 +217,7 @@ namespace TelveVex
 					{
 						// DataKeys is indexed by ItemIndex, so this relies on the grid still
 						// holding the items it was bound with.
-						int kee = Convert.ToInt16(((DataGrid)SysRDataGrid).DataKeys[item.ItemIndex]);
+						int kee = Convert.ToInt32(((DataGrid)SysRDataGrid).DataKeys[item.ItemIndex]);
 						Label temp1 = (Label)item.Cells[1].FindControl("Label1");
 						String temp = temp1.Text.ToString();
 						// Cell 1 holds the requirement label (e.g. "FR3") and cell 2 its
@@ -337,7 +337,7 @@ namespace TelveVex
 			{
 				for (int i=0; i<selectedReqs.Count; i++)
 				{
-					strDBInsertResultSysReqs += obDBInsert.InsertServiceRequestWithReq(maxServiceRequestID+1, Convert.ToInt16(selectedReqs[i]));
+					strDBInsertResultSysReqs += obDBInsert.InsertServiceRequestWithReq(maxServiceRequestID+1, Convert.ToInt32(selectedReqs[i]));
 				}
 			}
 
@@ -348,7 +348,7 @@ namespace TelveVex
 				// leaves the page in "new request" mode.
 				Session["CurrentServiceRequestID"] = maxServiceRequestID+1;
 
-				SaveSystemCompToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]),selectedFReqsDescr, selectedNFReqsDescr,serviceRequestFileRef);
+				SaveSystemCompToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]),selectedFReqsDescr, selectedNFReqsDescr,serviceRequestFileRef);
 			}
 			else
 			{
@@ -383,7 +383,7 @@ namespace TelveVex
 			{
 				for (int i=0; i<selectedReqs.Count; i++)
 				{
-					strDBInsertResultReqs += obDBInsert.InsertServiceRequestWithReq(serviceRequestID, Convert.ToInt16(selectedReqs[i]));
+					strDBInsertResultReqs += obDBInsert.InsertServiceRequestWithReq(serviceRequestID, Convert.ToInt32(selectedReqs[i]));
 				}
 			}
 
@@ -481,7 +481,7 @@ namespace TelveVex
 						{
 							//***** service request already exists - return existing service request
 
-							reqResult = UpdateServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]), intSystemID,
+							reqResult = UpdateServiceRequest(Convert.ToInt32(Session["CurrentServiceRequestID"]), intSystemID,
 								 selectedReqs,selectedSysFReqsDescr, selectedSysNFReqsDescr);
 
 							if (reqResult == true)
