@@ -100,9 +100,7 @@ namespace QueryMatching
 				// Table would be null here.
 				DataTable Table = SelectDataSet.Tables["domain"];
 				DataRow[] rows = Table.Select();
-				// Convert.ToInt16 throws an OverflowException for IDs outside -32768..32767, and
-				// this call is not inside the try block, so the exception reaches the caller.
-				useCase.UseCaseID= System.Convert.ToInt16(rows[0][0]);
+				useCase.UseCaseID= System.Convert.ToInt32(rows[0][0]);
 				domainID = useCase.UseCaseID;
 			}
 
@@ -141,7 +139,7 @@ namespace QueryMatching
 			{
 				DataTable Table = SelectDataSet.Tables["system"];
 				DataRow[] rows = Table.Select();
-				useCase.UseCaseID= System.Convert.ToInt16(rows[0][0]);
+				useCase.UseCaseID= System.Convert.ToInt32(rows[0][0]);
 				domainID = useCase.UseCaseID;
 			}
 

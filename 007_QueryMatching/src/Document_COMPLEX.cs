@@ -52,8 +52,7 @@ namespace QueryMatching
 		private int GetCurrentUseCaseID()
 		{
 			int CUC = 0;
-			// Convert.ToInt16 throws OverflowException for a cached use case ID above 32767.
-			if (context.Cache["SelectedUCID"]!=null) CUC = Convert.ToInt16(context.Cache["SelectedUCID"]);
+			if (context.Cache["SelectedUCID"]!=null) CUC = Convert.ToInt32(context.Cache["SelectedUCID"]);
 			return CUC;
 		}
 		public void AddWords(string documentstring)
