@@ -213,12 +213,11 @@ namespace DBSelectQueryPreparation_{
             // hold the values of the last row, or the defaults if there are no rows.
             foreach (DataRow dr in dt.Rows)
             {
-                // Convert.ToInt16 accepts only values from -32768 to 32767 and throws
-                // OverflowException outside that range. A DBNull in UseCaseID or ScenarioID also
-                // throws here, because this loop does no IsNull check.
-                req.UseCaseID = (Int16)Convert.ToInt16(dr["UseCaseID"]);
+                // A DBNull in UseCaseID or ScenarioID throws here, because this loop does no
+                // IsNull check.
+                req.UseCaseID = Convert.ToInt32(dr["UseCaseID"]);
                 req.DomainName = dr["DomainName"].ToString();
-                req.ScenarioID = (Int16)Convert.ToInt16(dr["ScenarioID"]);
+                req.ScenarioID = Convert.ToInt32(dr["ScenarioID"]);
                 req.Description = dr["Description"].ToString();
             }
             return req;
@@ -255,9 +254,8 @@ namespace DBSelectQueryPreparation_{
                 // Select() with no filter returns all rows of the table in order. The one row of
                 // the aggregate is taken at index 0.
                 DataRow[] dr = dtPers.Select();
-                // The UseCase object serves only as a holder for the converted value. Its
-                // UseCaseID property is Int16, so the maximum must not exceed 32767.
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                // The UseCase object serves only as a holder for the converted value.
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 sridn = uc.UseCaseID;
             }
 
@@ -295,13 +293,13 @@ namespace DBSelectQueryPreparation_{
             if (!(dr[0].IsNull("DomainName")))
                 req.DomainName = dr[0]["DomainName"].ToString();
             if (!(dr[0].IsNull("UseCaseID")))
-                req.UseCaseID = (Int16)(Convert.ToInt16(dr[0]["UseCaseID"]));
+                req.UseCaseID = Convert.ToInt32(dr[0]["UseCaseID"]);
             if (!(dr[0].IsNull("ScenarioID")))
-                req.ScenarioID = (Int16)(Convert.ToInt16(dr[0]["ScenarioID"]));
+                req.ScenarioID = Convert.ToInt32(dr[0]["ScenarioID"]);
             if (!(dr[0].IsNull("RType")))
                 req.RType = dr[0]["RType"].ToString();
             if (!(dr[0].IsNull("TypeID")))
-                req.TypeID = (Int16)(Convert.ToInt16(dr[0]["TypeID"]));
+                req.TypeID = Convert.ToInt32(dr[0]["TypeID"]);
             if (!(dr[0].IsNull("Description")))
                 req.Description = dr[0]["Description"].ToString();
             if (!(dr[0].IsNull("Owner")))
@@ -510,8 +508,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["requirements"];
                 DataRow[] dr = dtPers.Select();
-                // TypeID values above 32767 cannot pass through this Int16 conversion.
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 ridn = uc.UseCaseID;
             }
 
@@ -527,7 +524,7 @@ namespace DBSelectQueryPreparation_{
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
             // Finds the highest RequirementID across all domains. The result is 0 for an empty
-            // table and is limited to the Int16 range by the conversion below.
+            // table.
             string sqlstr = "select max(RequirementID) from requirements";
 
             try
@@ -547,7 +544,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["requirements"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 ridn = uc.UseCaseID;
             }
             return ridn;
@@ -583,7 +580,7 @@ namespace DBSelectQueryPreparation_{
                 DataTable dtPers = ds.Tables["system"];
                 // If several systems share the name, only the first returned row is used.
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 sysIDn = uc.UseCaseID;
             }            
             return sysIDn;
@@ -655,13 +652,12 @@ namespace DBSelectQueryPreparation_{
             UseCase uc = null;
             uc = new UseCase();
            
-            // An unmatched pair gives zero rows, and the method then returns 0. The result can
-            // hold only UCIDs within the Int16 range.
+            // An unmatched pair gives zero rows, and the method then returns 0.
             if (ds.Tables[0].Rows.Count > 0 && !ds.Tables[0].Rows[0].IsNull(0))
             {
                 DataTable dtPers = ds.Tables["usecase"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 ucIDn = uc.UseCaseID;
             }            
             return ucIDn;
@@ -706,7 +702,7 @@ namespace DBSelectQueryPreparation_{
             // or the defaults if the domain has none.
             foreach (DataRow dr in dt.Rows)
             {
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr["UseCaseID"]);
+                uc.UseCaseID = Convert.ToInt32(dr["UseCaseID"]);
                 uc.DomainName = dr["DomainName"].ToString();
                 uc.UseCaseName = dr["UseCaseName"].ToString();
                 uc.Author = dr["Author"].ToString();
@@ -744,7 +740,7 @@ namespace DBSelectQueryPreparation_{
             if (!(dr[0].IsNull("DomainName")))
                 uc.DomainName = dr[0]["DomainName"].ToString();
             if (!(dr[0].IsNull("UseCaseID")))
-                uc.UseCaseID = (Int16)(Convert.ToInt16(dr[0]["UseCaseID"]));
+                uc.UseCaseID = Convert.ToInt32(dr[0]["UseCaseID"]);
             if (!(dr[0].IsNull("UseCaseName")))
                 uc.UseCaseName = dr[0]["UseCaseName"].ToString();
             if (!(dr[0].IsNull("Author")))
@@ -839,8 +835,7 @@ namespace DBSelectQueryPreparation_{
             DataSet ds = new DataSet();
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
-            // Finds the highest ActorID across all use cases. It returns 0 for an empty table and
-            // is limited to the Int16 range.
+            // Finds the highest ActorID across all use cases. It returns 0 for an empty table.
             string sqlstr = "select max(ActorID) from actor";
 
             try
@@ -860,7 +855,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["actor"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 ridn = uc.UseCaseID;
             }
             
@@ -967,8 +962,8 @@ namespace DBSelectQueryPreparation_{
             DataSet ds = new DataSet();
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
 
-            // Resolves a domain name to its key. The zero-row and Int16-range rules of GetSystemID
-            // apply here as well.
+            // Resolves a domain name to its key. The zero-row rule of GetSystemID applies here as
+            // well.
             string sqlstr = "select DomID from domain where DomName = " + SQLStringVar(domName);
             
 
@@ -988,7 +983,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["domain"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 domIDn = uc.UseCaseID;
             }            
             return domIDn;
@@ -1020,8 +1015,7 @@ namespace DBSelectQueryPreparation_{
             DataSet ds = new DataSet();
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
-            // As with the other max lookups, the result is 0 when the query table is empty, and
-            // the value must fit in Int16.
+            // As with the other max lookups, the result is 0 when the query table is empty.
             string sqlstr = "select max(QueryID) from query";
             
 
@@ -1042,7 +1036,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["query"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 queryiDn = uc.UseCaseID;
             }
 
@@ -1059,7 +1053,7 @@ namespace DBSelectQueryPreparation_{
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
             // Finds the highest UnstructQID across unstructquerycomponent. It follows the same
-            // NULL-to-0 and Int16 rules.
+            // NULL-to-0 rule.
             string sqlstr = "select max(UnstructQID) from unstructquerycomponent";
             
 
@@ -1080,7 +1074,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["unstructquerycomponent"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 unstructQid = uc.UseCaseID;
             }
             return unstructQid;
@@ -1093,8 +1087,8 @@ namespace DBSelectQueryPreparation_{
             DataSet ds = new DataSet();
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
-            // Finds the highest FCID across functionalcomponent. It follows the same NULL-to-0 and
-            // Int16 rules.
+            // Finds the highest FCID across functionalcomponent. It follows the same
+            // NULL-to-0 rule.
             string sqlstr = "select max(FCID) from functionalcomponent";
             
 
@@ -1115,7 +1109,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["functionalcomponent"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 funcqid = uc.UseCaseID;
             }
             return funcqid;
@@ -1128,8 +1122,8 @@ namespace DBSelectQueryPreparation_{
             DataSet ds = new DataSet();
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
             
-            // Finds the highest QoSID across qosconstraint. It follows the same NULL-to-0 and
-            // Int16 rules.
+            // Finds the highest QoSID across qosconstraint. It follows the same
+            // NULL-to-0 rule.
             string sqlstr = "select max(QoSID) from qosconstraint";
             
 
@@ -1150,7 +1144,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["qosconstraint"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 nonfuncqid = uc.UseCaseID;
             }
 
@@ -1305,13 +1299,13 @@ namespace DBSelectQueryPreparation_{
             // dr[0] throw.
             DataRow[] dr = dtPers.Select("RequirementID =" + Reqid + "");
             if (!(dr[0].IsNull("FitCrID")))
-                mfc.FitCrID = (Int16)(Convert.ToInt16(dr[0]["FitCrID"]));
+                mfc.FitCrID = Convert.ToInt32(dr[0]["FitCrID"]);
             if (!(dr[0].IsNull("Test")))
                 mfc.Test = dr[0]["Test"].ToString();
             if (!(dr[0].IsNull("Context")))
                 mfc.Context = dr[0]["Context"].ToString();
             if (!(dr[0].IsNull("RequirementID")))
-                mfc.RequirementID = (Int16)(Convert.ToInt16(dr[0]["RequirementID"]));
+                mfc.RequirementID = Convert.ToInt32(dr[0]["RequirementID"]);
 
                  
             return mfc;
@@ -1347,7 +1341,7 @@ namespace DBSelectQueryPreparation_{
             // missing one makes dr[0] throw.
             DataRow[] dr = dtPers.Select("RequirementID =" + ReqID + "");
             if (!(dr[0].IsNull("FitCrID")))
-                mfc.FitCrID = (Int16)(Convert.ToInt16(dr[0]["FitCrID"]));
+                mfc.FitCrID = Convert.ToInt32(dr[0]["FitCrID"]);
             if (!(dr[0].IsNull("Characteristic")))
                 mfc.Characteristic = dr[0]["Characteristic"].ToString();
             if (!(dr[0].IsNull("CharSpecification")))
@@ -1369,7 +1363,7 @@ namespace DBSelectQueryPreparation_{
             if (!(dr[0].IsNull("Context")))
                 mfc.Context = dr[0]["Context"].ToString();
             if (!(dr[0].IsNull("RequirementID")))
-                mfc.RequirementID = (Int16)(Convert.ToInt16(dr[0]["RequirementID"]));
+                mfc.RequirementID = Convert.ToInt32(dr[0]["RequirementID"]);
 
                  
             return mfc;
@@ -1447,9 +1441,9 @@ namespace DBSelectQueryPreparation_{
 
             foreach (DataRow dr in dt.Rows)
             {
-                 // IDs are added as boxed Int16 values, so readers of the list must unbox them as
-                 // short, not int.
-                 MyReqIDList.Add(System.Convert.ToInt16(dr["RequirementID"]));
+                 // IDs are added as boxed Int32 values, so readers of the list must unbox them as
+                 // int, not short.
+                 MyReqIDList.Add(System.Convert.ToInt32(dr["RequirementID"]));
             }
             
             return MyReqIDList;
@@ -1506,8 +1500,7 @@ namespace DBSelectQueryPreparation_{
             DataSet ds = new DataSet();
             DataServiceQueryPreparation_.CDataService d = new DataServiceQueryPreparation_.CDataService();
    
-            // Finds the highest ServiceSpecID. It returns 0 for an empty table and is limited to
-            // the Int16 range.
+            // Finds the highest ServiceSpecID. It returns 0 for an empty table.
             string sqlstr = "select max(ServiceSpecID) from servicespec";
             
 
@@ -1526,7 +1519,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["servicespec"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 ssn = uc.UseCaseID;
             }
             return ssn;
@@ -1563,7 +1556,7 @@ namespace DBSelectQueryPreparation_{
             {
                 DataTable dtPers = ds.Tables["usecase"];
                 DataRow[] dr = dtPers.Select();
-                uc.UseCaseID = (Int16)Convert.ToInt16(dr[0][0]);
+                uc.UseCaseID = Convert.ToInt32(dr[0][0]);
                 ssIDn = uc.UseCaseID;
             }            
             return ssIDn;

@@ -365,9 +365,7 @@ namespace QueryPreparation
                 TermStructureType functReqType = functionalReqTypes[i];
                 FunctReqComp functReq = new FunctReqComp();
 
-                // Convert.ToInt16 throws OverflowException for IDs outside -32768..32767, for
-                // example 40000.
-                functReq.FunctReqID = Convert.ToInt16(functReqType.FcID);
+                functReq.FunctReqID = Convert.ToInt32(functReqType.FcID);
                 functReq.Description = CreateTermStructure(functReqType);
 
                 functReqsComp.Add(functReq);
@@ -388,8 +386,7 @@ namespace QueryPreparation
                 TermStructureType nonFunctReqType = nonFunctionalReqTypes[i];
                 NonFunctReqComp nonFunctReq = new NonFunctReqComp();
 
-                // The same Int16 range applies to non-functional requirement IDs.
-                nonFunctReq.NonFunctReqID = Convert.ToInt16(nonFunctReqType.NFcID);
+                nonFunctReq.NonFunctReqID = Convert.ToInt32(nonFunctReqType.NFcID);
                 // The enum or value is stored as text, for example by its member name.
                 nonFunctReq.ReqType = nonFunctReqType.ReqType.ToString();
                 nonFunctReq.Description = CreateTermStructure(nonFunctReqType);

@@ -307,9 +307,8 @@ namespace QueryPreparation
                 for (int funcInd = 0; funcInd < functionalReqTypes.Count; )
                 {
                     FunctReqComp frComp = new FunctReqComp();
-                    // Convert.ToInt16 throws on IDs outside -32768 to 32767 or on values that are
-                    // not numbers.
-                    frComp.FunctReqID = Convert.ToInt16(functionalReqTypes[funcInd]);
+                    // Convert.ToInt32 throws on values that are not numbers.
+                    frComp.FunctReqID = Convert.ToInt32(functionalReqTypes[funcInd]);
                     frComp.Description = qtp.PrepareQueryTerms(posTypeList, expansionTypeList, functionalReqTypes[funcInd + 1].ToString());
                     completeFunReqComp.Add(frComp);
                     // Advances by two to skip to the next ID of the next pair.
@@ -337,7 +336,7 @@ namespace QueryPreparation
                 {
                     NonFunctReqComp nfrComp = new NonFunctReqComp();
 
-                    nfrComp.NonFunctReqID = Convert.ToInt16(nonFunctionalReqTypes[nonfuncInd]);
+                    nfrComp.NonFunctReqID = Convert.ToInt32(nonFunctionalReqTypes[nonfuncInd]);
                     nfrComp.ReqType = nonFunctionalReqTypes[nonfuncInd + 1].ToString();
                     nfrComp.Description = qtp.PrepareQueryTerms(posTypeList, expansionTypeList,nonFunctionalReqTypes[nonfuncInd + 2].ToString());
                     completeNonFunReqComp.Add(nfrComp);
@@ -366,7 +365,7 @@ namespace QueryPreparation
                 for (int funcInd = 0; funcInd < functionalReqTypes.Count; )
                 {
                     FunctReqComp frComp = new FunctReqComp();
-                    frComp.FunctReqID = Convert.ToInt16(functionalReqTypes[funcInd]);
+                    frComp.FunctReqID = Convert.ToInt32(functionalReqTypes[funcInd]);
                     frComp.Description = qtp.PrepareQueryTerms(posTypeList, expansionTypeList, functionalReqTypes[funcInd + 1].ToString());
                     completeFunReqComp.Add(frComp);
                     funcInd++; funcInd++;
@@ -392,7 +391,7 @@ namespace QueryPreparation
                 {
                     NonFunctReqComp nfrComp = new NonFunctReqComp();
 
-                    nfrComp.NonFunctReqID = Convert.ToInt16(nonFunctionalReqTypes[nonfuncInd]);
+                    nfrComp.NonFunctReqID = Convert.ToInt32(nonFunctionalReqTypes[nonfuncInd]);
                     nfrComp.ReqType = nonFunctionalReqTypes[nonfuncInd + 1].ToString();
                     nfrComp.Description = qtp.PrepareQueryTerms(posTypeList, expansionTypeList, nonFunctionalReqTypes[nonfuncInd + 2].ToString());
                     completeNonFunReqComp.Add(nfrComp);
