@@ -67,9 +67,8 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
      
     private int GetQueryID()
     {
-        // ToInt16 yields 0 when the session value is missing and throws for values outside the
-        // short range.
-        int queryID = System.Convert.ToInt16(Session["CurrentQueryID"]);
+        // ToInt32 yields 0 when the session value is missing.
+        int queryID = System.Convert.ToInt32(Session["CurrentQueryID"]);
         return queryID;
     }
 

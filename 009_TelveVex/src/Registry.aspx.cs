@@ -245,10 +245,8 @@ using skmDataGrid;
             try
             {
                 DBSelect_.DBSelect obj = new DBSelect_.DBSelect();
-                // The data key and column 0 are both read as 16-bit values, so ids above 32767
-                // make the conversion throw.
-                int id = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
-                int reg_id = Convert.ToInt16(e.Item.Cells[0].Text);          
+                int id = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+                int reg_id = Convert.ToInt32(e.Item.Cells[0].Text);          
                 // curRegID and curCheckBoxReg are what Check_Clicked_Property reads later to know
                 // which registry a property belongs to.
                 Session["curRegID"] = reg_id;
@@ -323,7 +321,7 @@ using skmDataGrid;
             //See if the checkbox is checked. 
             bool IsChecked = ((CheckBox)dgi.Cells[5].FindControl("CheckBox1")).Checked;
             // Column 0 holds the registry id and column 1 its type text.
-            int Registryid = Convert.ToInt16(dgi.Cells[0].Text);
+            int Registryid = Convert.ToInt32(dgi.Cells[0].Text);
             string RegistryType = dgi.Cells[1].Text;
 
             if (Session["selectedRegistriesTemp"] != null)
@@ -376,7 +374,7 @@ using skmDataGrid;
 
             //See if the checkbox is checked. 
             bool IsChecked = ((CheckBox)dgi.Cells[4].FindControl("cbSelectDelete")).Checked;
-            int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dgi.ItemIndex]);
+            int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dgi.ItemIndex]);
             string propName = (dgi.Cells[1].Text);
             string propValue = (dgi.Cells[2].Text);
             // Throws if no registry row was selected yet in this session, because the unboxing
@@ -385,7 +383,7 @@ using skmDataGrid;
 
             if (isRegSelected)
             {
-                int regID = Convert.ToInt16(Session["curRegID"]);
+                int regID = Convert.ToInt32(Session["curRegID"]);
                 // Null if the current registry was never ticked into the selection, and the
                 // property step then fails.
                 ClassComponents.RegistryComp reg1 = (ClassComponents.RegistryComp)selectedRegistriesTemp[regID];
@@ -513,7 +511,7 @@ using skmDataGrid;
             {
                 ((CheckBox)dgi.Cells[5].FindControl("CheckBox1")).Checked = true;
 
-                propID = Convert.ToInt16(dgi.Cells[0].Text);
+                propID = Convert.ToInt32(dgi.Cells[0].Text);
                 propName = dgi.Cells[1].Text;
 
                 reg = new ClassComponents.RegistryComp();
@@ -541,7 +539,7 @@ using skmDataGrid;
             {
                 ((CheckBox)dgi.Cells[5].FindControl("CheckBox1")).Checked = false;
 
-                propID = Convert.ToInt16(dgi.Cells[0].Text);
+                propID = Convert.ToInt32(dgi.Cells[0].Text);
 
                 // The list here is a fresh field, not the session copy, so removing from it and
                 // saving leaves an empty selection.

@@ -220,7 +220,7 @@ using skmDataGrid;
 
 						for(int k = 0; k < selectedReqID.Count; k++)
 						{
-							int nfReqID = Convert.ToInt16(selectedReqID[k]);
+							int nfReqID = Convert.ToInt32(selectedReqID[k]);
 
 							ClassComponents.Requirement nfRq = req.GetRequirement(nfReqID);
 							string rType = nfRq.RType; //name of the non functional requirement added by the requester

@@ -74,8 +74,8 @@ namespace Request
 					{
 						DBSelect_.DBSelect newDbSelect = new DBSelect_.DBSelect();
 						
-						// ToInt16 fails above 32767, and a missing SelectedUCID becomes 0.
-						int currentUCID = Convert.ToInt16(Session["SelectedUCID"]);
+						// A missing SelectedUCID becomes 0.
+						int currentUCID = Convert.ToInt32(Session["SelectedUCID"]);
 						//Usecase details					
 						UseCase newUseCase=new UseCase();
 						newUseCase=newDbSelect.GetUseCase(currentUCID);

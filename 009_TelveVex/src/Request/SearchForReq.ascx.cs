@@ -81,14 +81,13 @@ namespace Request
 		#endregion
 
 		/// <summary>
-		/// Returns 0 when no use case is in session. Convert.ToInt16 throws OverflowException above
-		/// 32767.
+		/// Returns 0 when no use case is in session.
 		/// </summary>
 		private int GetCurrentUseCaseID()
 		{
 			int currentUseCaseID =0;
 			if(Session["SelectedUCID"] != null)
-				currentUseCaseID = Convert.ToInt16(Session["SelectedUCID"]);
+				currentUseCaseID = Convert.ToInt32(Session["SelectedUCID"]);
 			return currentUseCaseID;
 		}
 
@@ -102,7 +101,7 @@ namespace Request
 
 			int SrvReqID = 0;
 			if(Session["CurrentServiceRequestID"] != null)
-				SrvReqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+				SrvReqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 			DBSelect_.DBSelect db = new DBSelect_.DBSelect();
 			DataSet ds = db.GetAllSelectedActionDS(SrvReqID);
 			// An empty table would render no rows at all, so one blank row is added to carry the
@@ -150,7 +149,7 @@ namespace Request
 			{
 				DBSelect_.DBSelect db = new DBSelect_.DBSelect();
 
-				int ID= Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+				int ID= Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 				// DataSetIndex is the row's position in the whole data source. ItemIndex is its
 				// position on the current page.
 				PrettyDataGrid1.SelectedIndex = e.Item.DataSetIndex;
@@ -162,7 +161,7 @@ namespace Request
 					string strSelectAction = "";
 					// The text returned here becomes "NLang", the filter that BindGrid uses to
 					// load requirements.
-					strSelectAction = db.GetSelectAction(UseCaseID, Convert.ToInt16(Session["acid"]));
+					strSelectAction = db.GetSelectAction(UseCaseID, Convert.ToInt32(Session["acid"]));
 					Session["NLang"] = strSelectAction;
 					BindGrid("RequirementID");
 				}
@@ -212,7 +211,7 @@ namespace Request
 
 					int SrvReqID = 0;
 					if(Session["CurrentServiceRequestID"] != null)
-						SrvReqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						SrvReqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 					DBSelect_.DBSelect db = new DBSelect_.DBSelect();
 					string nlang = "";
 					DataSet ds = db.GetSelectedActionReqDS(SrvReqID,nlang);
@@ -247,7 +246,7 @@ namespace Request
 
 					int SrvReqID = 0;
 					if(Session["CurrentServiceRequestID"] != null)
-						SrvReqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						SrvReqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 					DBSelect_.DBSelect db = new DBSelect_.DBSelect();
 			        if(Session["NLang"] != null)
 					{

@@ -80,7 +80,7 @@ namespace TelveVex
 
             // Without a current request in session the id stays 0 and the query runs for id 0.
             if (Session["CurrentServiceRequestID"] != null)
-                reqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                reqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
                         
             DBSelect_.DBSelect selector = new DBSelect_.DBSelect();
             DataSet ds = selector.GetSelectedNFRequirementsForServiceRequestDS(reqID);
@@ -148,9 +148,9 @@ namespace TelveVex
 
         public void PrettyDataGrid1_EditCommand(System.Object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
-            // Cell 0 holds the id as hidden column text. Convert.ToInt16 throws on a blank cell,
-            // such as the placeholder row, or on ids above 32767.
-            Session["reqID"] = Convert.ToInt16 (e.Item.Cells[0].Text);
+            // Cell 0 holds the id as hidden column text. Convert.ToInt32 throws on a blank cell,
+            // such as the placeholder row.
+            Session["reqID"] = Convert.ToInt32 (e.Item.Cells[0].Text);
 
             Session["ReqType"] = "NFR";
             Session["ReqFor"] = "UC";
@@ -206,8 +206,8 @@ namespace TelveVex
         private void PrettyDataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             DBDelete_.DBDelete dbDelete = new DBDelete_.DBDelete();
-            // DataKeys is indexed by row position on the current page. The id must fit in Int16.
-            int reqid = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            // DataKeys is indexed by row position on the current page.
+            int reqid = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 
             dbDelete.DeleteReqWithinQuery(reqid);
 

@@ -75,7 +75,7 @@ namespace TelveVex
 				// neither is set, ID 0 is queried.
 				servicerequestid = dbSelect.GetServiceRequestIDForQuery(Convert.ToInt32(Session["CurrentQueryID"]));
 			}
-			else if(Session["CurrentServiceRequestID"] != null) servicerequestid = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+			else if(Session["CurrentServiceRequestID"] != null) servicerequestid = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 			
 			DataSet dsSelRequirements = dbSelect.GetSelectedRequirementsForServiceRequestDS(servicerequestid);
 			
@@ -115,9 +115,8 @@ namespace TelveVex
 
 		public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
 		{
-			// Reads the ID from the hidden first cell. This throws for the blank placeholder row
-			// or for an ID above 32767.
-			Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+			// Reads the ID from the hidden first cell. This throws for the blank placeholder row.
+			Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
 			Session["ReqType"] = "NFR";
 			Session["ReqFor"] = "UC";
 			Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx','big','width=670,height=425,resizable=yes','true');</script>"); 		
@@ -166,7 +165,7 @@ namespace TelveVex
 			DBDelete_.DBDelete dbDelete = new DBDelete_.DBDelete();
 			// Uses DataKeys, so DataKeyField must be set on the grid. The grid is rebound right
 			// after the delete so the removed row disappears.
-			int reqid = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+			int reqid = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 			dbDelete.DeleteReqWithinQuery(reqid);
 			BindGrid("RequirementID");
 

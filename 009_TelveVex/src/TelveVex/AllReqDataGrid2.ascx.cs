@@ -83,7 +83,7 @@ namespace TelveVex
 			lblNewReq.Text = "add new Requirement...";
 			int currentsrid = 0;
 			if(Session["CurrentServiceRequestID"] != null)
-				currentsrid = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+				currentsrid = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
 			DBSelect_.DBSelect dbs = new DBSelect_.DBSelect();
 			DataSet ds = dbs.GetSelectedRequirementsForServiceRequestDS(currentsrid);
@@ -141,7 +141,7 @@ namespace TelveVex
 
 		public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
 		{
-			Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+			Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
 			Session["ReqType"] = "NFR";
 			Session["ReqFor"] = "UC";
 			Response.Write ("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx','big','width=670,height=425,resizable=yes','true');</script>");
@@ -186,9 +186,8 @@ namespace TelveVex
 		private void PrettyDataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			DBDelete_.DBDelete dbd = new DBDelete_.DBDelete();
-			// Reads the ID from DataKeys instead of the hidden cell; Convert.ToInt16 throws above
-			// 32767.
-			int delreqid = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+			// Reads the ID from DataKeys instead of the hidden cell.
+			int delreqid = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 			dbd.DeleteReqWithinQuery(delreqid);
 			this.BindGrid("RequirementID");
 

@@ -123,9 +123,9 @@ namespace TelveVex
 
         public void PrettyDataGrid1_EditCommand(Object source, DataGridCommandEventArgs e)
         {
-            // Cell 0 is expected to hold the numeric requirement id; Convert.ToInt16 throws on
-            // empty text or values above 32767.
-            Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+            // Cell 0 is expected to hold the numeric requirement id; Convert.ToInt32 throws on
+            // empty text.
+            Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
             
             Session["ReqType"]="NFR";
             Session["ReqFor"]="UC";			
@@ -171,9 +171,8 @@ namespace TelveVex
         private void PrettyDataGrid1_DeleteCommand(object source, DataGridCommandEventArgs e)
         {
             DBDelete db = new DBDelete();
-            // The data key is the requirement id; it is narrowed through Int16, so ids above 32767
-            // throw an OverflowException.
-            int reqID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            // The data key is the requirement id.
+            int reqID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 
             db.DeleteReqWithinQuery(reqID);
             // Rebinds so the deleted row disappears in this same response.

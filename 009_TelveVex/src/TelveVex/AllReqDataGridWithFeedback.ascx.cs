@@ -74,7 +74,7 @@ namespace TelveVex
 			// empty-state grid.
 			int i=0;
 			if(Session["CurrentServiceRequestID"] != null)
-				i = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+				i = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
 			DBSelect db = new DBSelect();
 			DataSet ds = db.GetSelectedRequirementsForServiceRequestDS(i);
@@ -120,9 +120,8 @@ namespace TelveVex
 
 		public void PrettyDataGrid1_EditCommand(Object source, DataGridCommandEventArgs e)
 		{
-			// Reads the id from the hidden column 0; empty text or values above 32767 make
-			// Convert.ToInt16 throw.
-			Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+			// Reads the id from the hidden column 0; empty text makes Convert.ToInt32 throw.
+			Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
 			
 			Session["ReqType"]="NFR";
 			Session["ReqFor"]="UC";			
@@ -170,8 +169,7 @@ namespace TelveVex
 		private void PrettyDataGrid1_DeleteCommand(object source, DataGridCommandEventArgs e)
 		{
 			DBDelete db = new DBDelete();
-			// The data key is narrowed through Int16, so ids above 32767 overflow.
-			int reqID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+			int reqID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 			
 			db.DeleteReqWithinQuery(reqID);
 			BindGrid("RequirementID");

@@ -63,7 +63,7 @@ namespace TelveVex
                             
                     int curServiceRequestID = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        curServiceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        curServiceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     if (Session["CurrentQueryID"] != null)
                         GetQueryFromXml("Query_" + Session["CurrentQueryID"].ToString() + ".xml");
@@ -294,7 +294,7 @@ namespace TelveVex
         {
             int currentUseCaseID = 0;
             if (Session["SelectedUCID"] != null)
-                currentUseCaseID = Convert.ToInt16(Session["SelectedUCID"]);
+                currentUseCaseID = Convert.ToInt32(Session["SelectedUCID"]);
 
 			return currentUseCaseID;
 		}
@@ -306,7 +306,7 @@ namespace TelveVex
             if (Session["SelectedUCID"] != null)
             {
                 DBSelect dbSelect = new DBSelect();
-                currentUseCaseName = dbSelect.GetUseCaseName(Convert.ToInt16(Session["SelectedUCID"]));
+                currentUseCaseName = dbSelect.GetUseCaseName(Convert.ToInt32(Session["SelectedUCID"]));
             }
             return currentUseCaseName;
         }
@@ -445,7 +445,7 @@ namespace TelveVex
         {   
             int serviceRequestID = 0;
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             //extract lists
             StoreAttributeSelection storeAttriSelectionList = new StoreAttributeSelection(serviceRequestID, Session["SelectedPatterns"], DetermineRegistryType(), GetCurrentDomainID(), GetCurrentSystemID(), 0, DeterminePartOfSpeechTypes(), DetermineExpansionTypes());
@@ -754,9 +754,9 @@ namespace TelveVex
         private void SelectedRegistryItem(DataGridCommandEventArgs e, PrettyDataGrid dataGridReg, PrettyDataGrid dataGridProp)
         {
             //get the ID stored as the data key of the row
-            int regID = Convert.ToInt16(dataGridReg.DataKeys[e.Item.ItemIndex]);
+            int regID = Convert.ToInt32(dataGridReg.DataKeys[e.Item.ItemIndex]);
 
-            int tempRegID = Convert.ToInt16(e.Item.Cells[0].Text);
+            int tempRegID = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["curRegID"] = tempRegID;
 
             bool curCheckBoxReg = ((CheckBox)e.Item.Cells[6].FindControl("CheckBox1")).Checked;
@@ -805,7 +805,7 @@ namespace TelveVex
                 bool isChked = ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Checked;
 
                 //pass the id of the selected reg to the registrycomp
-                int regID = Convert.ToInt16(itm.Cells[0].Text);
+                int regID = Convert.ToInt32(itm.Cells[0].Text);
                 string regType = itm.Cells[1].Text;
                 string regName = itm.Cells[2].Text;
 
@@ -853,7 +853,7 @@ namespace TelveVex
                         {
                             RegistryPropertyComp prop = new RegistryPropertyComp();
                             ((CheckBox)myItem.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
-                            int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[myItem.ItemIndex]);
+                            int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[myItem.ItemIndex]);
                             string propName = myItem.Cells[1].Text;
                             string propValue = myItem.Cells[2].Text;
                             prop.PropertyID = propID;
@@ -912,7 +912,7 @@ namespace TelveVex
                 bool isChked = ((CheckBox)itm.Cells[4].FindControl("cbSelectDelete")).Checked;
 
                 //get the data now
-                int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
+                int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
 
                 Session["propID"] = propID;  //this is required because the delegate cant pass propId
 
@@ -923,7 +923,7 @@ namespace TelveVex
 
                 if (regIsChk)
                 {
-                    int curRegID = Convert.ToInt16(Session["curRegID"]);
+                    int curRegID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp reg = (RegistryComp)selectedRegistriesTemp[curRegID];
 
                     //if check clicked
@@ -1011,12 +1011,12 @@ namespace TelveVex
                 {
                     selectedRegistriesTemp = (SortedList)Session["selectedRegistries"];
 
-                    int curRegID = Convert.ToInt16(Session["curRegID"]);
+                    int curRegID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp reg = (RegistryComp)selectedRegistriesTemp[curRegID];
 
                     foreach (DataGridItem itm in PrettyDataGrid2.Items)
                     {
-                        int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
+                        int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
                         string propName = itm.Cells[1].Text;
                         string propValue = itm.Cells[2].Text;
 
@@ -1114,7 +1114,7 @@ namespace TelveVex
                     if (!itm.Cells[1].Text.Equals("SeCSE federations (local)"))
                     {
                         ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Checked = true;
-                        int regID = Convert.ToInt16(itm.Cells[0].Text);
+                        int regID = Convert.ToInt32(itm.Cells[0].Text);
                         string regType = itm.Cells[1].Text;
                         string regName = itm.Cells[2].Text;
 
@@ -1152,7 +1152,7 @@ namespace TelveVex
                 ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Visible = true;
                 ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Enabled = true;
                 ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Checked = false;
-                int regID = Convert.ToInt16(itm.Cells[0].Text);
+                int regID = Convert.ToInt32(itm.Cells[0].Text);
             }
 
             selectedRegistriesTemp.Clear();
@@ -1284,7 +1284,7 @@ namespace TelveVex
                     //obtain service request ID
                     int currentServiceRequestID = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        currentServiceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        currentServiceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     int maxQueryID = dbSelect.GetMaxQueryID();       //the new max query ID number
                     string fileRef = (maxQueryID + 1).ToString() + ".xml";

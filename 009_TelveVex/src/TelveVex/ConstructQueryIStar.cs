@@ -76,9 +76,8 @@ namespace TelveVex
 					// from session var CurrentServiceRequestID
 					int serviceRequestID = 0; 
 					// Without a request ID in session the page falls back to ServiceRequest_0.xml.
-					// Convert.ToInt16 throws for IDs above 32767.
 					if (Session["CurrentServiceRequestID"]!=null)
-						serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 					GetServiceRequestFromXml("ServiceRequest_" + serviceRequestID.ToString() + ".xml");
 					Owner.Text = "demo";
 
@@ -377,7 +376,7 @@ namespace TelveVex
 		{
 			int serviceRequestID = 0; 
 			if (Session["CurrentServiceRequestID"]!=null)
-				serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+				serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 			string serviceRefXml = "ServiceRequest_" + serviceRequestID.ToString() + ".xml";
 
 			XMLProc.ReadServiceRequest readerServReq = new XMLProc.ReadServiceRequest(serviceRefXml,"ServiceRequest");
@@ -417,18 +416,18 @@ namespace TelveVex
 		private void StoreAllSelectedReqsTemp()
 		{
 			DBSelect dbselect = new DBSelect();
-			OdbcDataReader queryResults = dbselect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt16(Session["CurrentServiceRequestID"]));
+			OdbcDataReader queryResults = dbselect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt32(Session["CurrentServiceRequestID"]));
 			
 			while (queryResults.Read())
 			{
 				if ((string)queryResults["RType"] == "FR")
 				{
-					functionalReqTypes.Add(Convert.ToInt16(queryResults["RequirementID"]));
+					functionalReqTypes.Add(Convert.ToInt32(queryResults["RequirementID"]));
 					functionalReqTypes.Add((string)queryResults["Description"]);
 				}
 				else
 				{
-					nonFunctionalReqTypes.Add(Convert.ToInt16(queryResults["RequirementID"]));
+					nonFunctionalReqTypes.Add(Convert.ToInt32(queryResults["RequirementID"]));
 					nonFunctionalReqTypes.Add((string)queryResults["RType"]);
 					nonFunctionalReqTypes.Add((string)queryResults["Description"]);
 				}
@@ -447,7 +446,7 @@ namespace TelveVex
 			for(int iTemp = 0; iTemp < functionalReqTypes.Count; iTemp++)
 			{	
 				ClassComponents.FunctReqComp funcReqComponent = new ClassComponents.FunctReqComp();
-				funcReqComponent.FunctReqID = Convert.ToInt16(functionalReqTypes[iTemp]);
+				funcReqComponent.FunctReqID = Convert.ToInt32(functionalReqTypes[iTemp]);
 				funcReqComponent.Description = PrepareQueryTerms(functionalReqTypes[iTemp+1].ToString());	
 				retFunctReqComponents.Add(funcReqComponent);
 				iTemp++;
@@ -466,7 +465,7 @@ namespace TelveVex
 			for(int iTemp = 0; iTemp < nonFunctionalReqTypes.Count; iTemp++)
 			{
 				ClassComponents.NonFunctReqComp nonFunctReqComponent = new ClassComponents.NonFunctReqComp();
-				nonFunctReqComponent.NonFunctReqID = Convert.ToInt16(nonFunctionalReqTypes[iTemp]);
+				nonFunctReqComponent.NonFunctReqID = Convert.ToInt32(nonFunctionalReqTypes[iTemp]);
 				nonFunctReqComponent.ReqType = nonFunctionalReqTypes[iTemp+1].ToString();
 				nonFunctReqComponent.Description = PrepareQueryTerms(nonFunctionalReqTypes[iTemp+2].ToString());	
 				retNonFunctReqComponents.Add(nonFunctReqComponent);
@@ -789,7 +788,7 @@ namespace TelveVex
 					int serviceRequestID = 0;
 	
 					if (Session["CurrentServiceRequestID"]!=null)
-						serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
                 
 					DBSelect dbselect = new DBSelect();
 					DataSet reqTypeXml = dbselect.GetSelectedRequirementsForServiceRequestDS(serviceRequestID);
@@ -814,7 +813,7 @@ namespace TelveVex
 						//Saving query in database
 						DBInsert dbinsert = new DBInsert();
 						string returnErrorMessage = dbinsert.InsertGeneralQuery(maxQueryID + 1, Owner.Text, 
-							"IStar", fileRef, resultsAvail, Convert.ToInt16(Session["CurrentServiceRequestID"]));
+							"IStar", fileRef, resultsAvail, Convert.ToInt32(Session["CurrentServiceRequestID"]));
 						
 						if(returnErrorMessage == String.Empty)
 						{

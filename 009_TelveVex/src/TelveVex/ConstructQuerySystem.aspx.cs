@@ -96,10 +96,9 @@ namespace TelveVex
                     //safely check if there is a session variable (when the page is refreshed the variable will not be set to a value)
                     int serviceRequestID = 0;
                     // A missing session value leaves the ID at 0, so the page then reads
-                    // ServiceRequest_0.xml. Convert.ToInt16 throws OverflowException for IDs above
-                    // 32767.
+                    // ServiceRequest_0.xml.
                     if (Session["CurrentServiceRequestID"] != null)
-                        serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     // When a saved query is being reopened, its stored selections are copied into
                     // the session first. InitListBoxes and the registry binding below then pick
@@ -580,7 +579,7 @@ namespace TelveVex
             int serviceRequestID = 0;
 
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             // Session["SelectedPatterns"] is passed as it is and may be null. The argument before
             // the PoS list is hard-coded to 0.
@@ -846,19 +845,19 @@ namespace TelveVex
         private void StoreAllSelectedReqsTemp()
         {
             DBSelect dbSelect = new DBSelect();
-            OdbcDataReader reqTypes = dbSelect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt16(Session["CurrentServiceRequestID"]));           
+            OdbcDataReader reqTypes = dbSelect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt32(Session["CurrentServiceRequestID"]));           
 
             //store functional requirements
             while (reqTypes.Read())
             {                
                 if ((string)reqTypes["RType"] == "FR")
                 {
-                    functionalReqTypes.Add(Convert.ToInt16(reqTypes["RequirementID"]));
+                    functionalReqTypes.Add(Convert.ToInt32(reqTypes["RequirementID"]));
                     functionalReqTypes.Add((string)reqTypes["Description"]);
                 }
                 else
                 {
-                    nonFunctionalReqTypes.Add(Convert.ToInt16(reqTypes["RequirementID"]));
+                    nonFunctionalReqTypes.Add(Convert.ToInt32(reqTypes["RequirementID"]));
                     nonFunctionalReqTypes.Add((string)reqTypes["RType"]);
                     nonFunctionalReqTypes.Add((string)reqTypes["Description"]);
                 }
@@ -880,7 +879,7 @@ namespace TelveVex
             for (int i = 0; i < functionalReqTypes.Count; i++)
             {
                 functReqComp = new FunctReqComp();
-                functReqComp.FunctReqID = (int)Convert.ToInt16(functionalReqTypes[i]);                
+                functReqComp.FunctReqID = Convert.ToInt32(functionalReqTypes[i]);                
                 functReqComp.Description = (ArrayList)(PrepareQueryTerms(functionalReqTypes[i + 1].ToString()));
 
                 functReqCompList.Add(functReqComp);
@@ -903,7 +902,7 @@ namespace TelveVex
             for (int i = 0; i < nonFunctionalReqTypes.Count; i++)
             {
                 nonFunctReqComp = new NonFunctReqComp();
-                nonFunctReqComp.NonFunctReqID = (int)Convert.ToInt16(nonFunctionalReqTypes[i]);
+                nonFunctReqComp.NonFunctReqID = Convert.ToInt32(nonFunctionalReqTypes[i]);
                 nonFunctReqComp.ReqType = nonFunctionalReqTypes[i + 1].ToString();
                 nonFunctReqComp.Description = (ArrayList)(PrepareQueryTerms(nonFunctionalReqTypes[i + 2].ToString()));
 
@@ -1485,9 +1484,9 @@ namespace TelveVex
         {            
             // key is the grid's data key, stored as Regid for binding properties. rowIndex is the
             // registry ID in column 0, used as the key for selectedRegistries. Both go through
-            // Convert.ToInt16.
-            int key = Convert.ToInt16(dataGridReg.DataKeys[e.Item.ItemIndex]);
-            int rowIndex = Convert.ToInt16(e.Item.Cells[0].Text);
+            // Convert.ToInt32.
+            int key = Convert.ToInt32(dataGridReg.DataKeys[e.Item.ItemIndex]);
+            int rowIndex = Convert.ToInt32(e.Item.Cells[0].Text);
 
             //store current regid in session curRegID
             Session["curRegID"] = rowIndex;
@@ -1554,7 +1553,7 @@ namespace TelveVex
                 DataGridItem dgItem = (DataGridItem)currentCheckBox.NamingContainer;
 
                 bool checkRegistry = ((CheckBox)dgItem.Cells[6].FindControl("CheckBox1")).Checked;
-                int regID = Convert.ToInt16(dgItem.Cells[0].Text);
+                int regID = Convert.ToInt32(dgItem.Cells[0].Text);
                 // In this grid, column 1 holds the registry type and column 2 the name.
                 string regType = dgItem.Cells[1].Text;  //this is reversed in the dataset type
                 string regName = dgItem.Cells[2].Text;
@@ -1616,7 +1615,7 @@ namespace TelveVex
                             ((CheckBox)item.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
 
                             //get relevant request property
-                            int reqPropID = Convert.ToInt16(PrettyDataGrid2.DataKeys[item.ItemIndex]);
+                            int reqPropID = Convert.ToInt32(PrettyDataGrid2.DataKeys[item.ItemIndex]);
                             string reqPropName = item.Cells[1].Text;
                             string reqProValue = item.Cells[2].Text;
 
@@ -1690,7 +1689,7 @@ namespace TelveVex
                 bool checkProperty = ((CheckBox)dgItem.Cells[4].FindControl("cbSelectDelete")).Checked;
 
                 //get relevant request property              
-                int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dgItem.ItemIndex]);
+                int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dgItem.ItemIndex]);
                 // propID is stored so that IsSameAsPropertyInSession, which FindIndex calls with
                 // only the item, can compare against it.
                 Session["propID"] = propID;
@@ -1704,7 +1703,7 @@ namespace TelveVex
                 if (curCheckBoxReg)
                 {
                     //get latest registry id and name
-                    int latestRegID = Convert.ToInt16(Session["curRegID"]);
+                    int latestRegID = Convert.ToInt32(Session["curRegID"]);
                     
                     //get the registry content corresponding to latest regID
                     RegistryComp latestRegistry = (RegistryComp)selectedRegistriesTemp[latestRegID];                    
@@ -1820,7 +1819,7 @@ namespace TelveVex
                     selectedRegistriesTemp = (SortedList)Session["selectedRegistries"];
 
                     //get session request id
-                    int regID = Convert.ToInt16(Session["curRegID"]);
+                    int regID = Convert.ToInt32(Session["curRegID"]);
 
                     // Looks up the registry last clicked. If it is not selected, tempRegEntry is
                     // null and the loop throws, which is reported through Response.Write.
@@ -1829,7 +1828,7 @@ namespace TelveVex
                     foreach (DataGridItem item in PrettyDataGrid2.Items)
                     {
                         //get id for each requirement
-                        int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[item.ItemIndex]);
+                        int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[item.ItemIndex]);
 
                         //get registry fields to match with requirement
                         string itemName = item.Cells[1].Text;
@@ -1950,7 +1949,7 @@ namespace TelveVex
                         ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Checked = true;
 
                         //get relevant request property
-                        int regID = Convert.ToInt16(item.Cells[0].Text);
+                        int regID = Convert.ToInt32(item.Cells[0].Text);
                         string regType = item.Cells[1].Text;
                         string itemName = item.Cells[2].Text;
 
@@ -1995,7 +1994,7 @@ namespace TelveVex
                 ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Enabled = true;
                 ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Checked = false;
              
-                int itemRegID = Convert.ToInt16(item.Cells[0].Text);
+                int itemRegID = Convert.ToInt32(item.Cells[0].Text);
             }
 
             selectedRegistriesTemp.Clear();
@@ -2159,7 +2158,7 @@ namespace TelveVex
 
                     //safely check if there is a session variable (when the page is refreshed the variable will not be set to a value)
                     if (Session["CurrentServiceRequestID"] != null)
-                        serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     DataSet result = dbSelect.GetSelectedRequirementsForServiceRequestDS(serviceRequestID);
                     

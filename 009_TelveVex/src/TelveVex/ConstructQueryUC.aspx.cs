@@ -59,7 +59,7 @@ namespace TelveVex
                     termIDCounter = 1;
                     int id = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        id = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        id = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     if (Session["CurrentQueryID"] == null)
                         GetServiceRequestFromXml("ServiceRequest_" + id.ToString() + ".xml");
@@ -312,7 +312,7 @@ namespace TelveVex
         {
             int curUseCaseID = 0;
             if (Session["SelectedUCID"] != null)
-                curUseCaseID = Convert.ToInt16(Session["SelectedUCID"]);
+                curUseCaseID = Convert.ToInt32(Session["SelectedUCID"]);
             return curUseCaseID;
         }
 
@@ -612,7 +612,7 @@ namespace TelveVex
             int serviceRequestId = 0;
 
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestId = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestId = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             StoreAttributeSelection saSelection = new StoreAttributeSelection(serviceRequestId,
                 Session["SelectedPatterns"], DetermineRegistryType(), GetCurrentDomainID(), GetCurrentSystemID(), GetCurrentUseCaseID(),
@@ -731,7 +731,7 @@ namespace TelveVex
             int serviceRequestId = 0;
 
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestId = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestId = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             StoreAttributeSelection saSelection = new StoreAttributeSelection(serviceRequestId,
             Session["SelectedPatterns"], DetermineRegistryType(), GetCurrentDomainID(), GetCurrentSystemID(), GetCurrentUseCaseID(),
@@ -1437,8 +1437,8 @@ namespace TelveVex
 
         private void SelectedRegistryItem(DataGridCommandEventArgs e, PrettyDataGrid dataGridReg, PrettyDataGrid dataGridProp)
         {
-            int regID = Convert.ToInt16(dataGridReg.DataKeys[e.Item.ItemIndex]);
-            int regIDreg = Convert.ToInt16(e.Item.Cells[0].Text);
+            int regID = Convert.ToInt32(dataGridReg.DataKeys[e.Item.ItemIndex]);
+            int regIDreg = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["curRegID"] = regIDreg;
 
             bool cbRegCheck = ((CheckBox)e.Item.Cells[6].FindControl("CheckBox1")).Checked;
@@ -1484,7 +1484,7 @@ namespace TelveVex
 
                 bool cbRegCheck = ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Checked;
 
-                int resultID = Convert.ToInt16(item.Cells[0].Text);
+                int resultID = Convert.ToInt32(item.Cells[0].Text);
                 string regType = item.Cells[1].Text;
                 string regName = item.Cells[2].Text;
 
@@ -1535,7 +1535,7 @@ namespace TelveVex
                             RegistryPropertyComp rpComp = new RegistryPropertyComp();
                             ((CheckBox)dli.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
 
-                            int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
+                            int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
                             string propName = dli.Cells[1].Text;
                             string propValue = dli.Cells[2].Text;
 
@@ -1592,7 +1592,7 @@ namespace TelveVex
                 DataGridItem dli = (DataGridItem)cbProp.NamingContainer;
 
                 bool cbPropCheck = ((CheckBox)dli.Cells[4].FindControl("cbSelectDelete")).Checked;
-                int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
+                int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
                 Session["propID"] = propID;
                 string regPropName = dli.Cells[1].Text;
                 string regPropValue = dli.Cells[2].Text;
@@ -1601,7 +1601,7 @@ namespace TelveVex
 
                 if (curRegCheck)
                 {
-                    int regID = Convert.ToInt16(Session["curRegID"]);
+                    int regID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp regComp = (RegistryComp)selectedRegistriesTemp[regID];
 
                     if (cbPropCheck)
@@ -1688,12 +1688,12 @@ namespace TelveVex
                 {
                     selectedRegistriesTemp = (SortedList)Session["selectedRegistries"];
 
-                    int regID = Convert.ToInt16(Session["curRegID"]);
+                    int regID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp regComp = (RegistryComp)selectedRegistriesTemp[regID];
 
                     foreach (DataGridItem dgRow in PrettyDataGrid2.Items)
                     {
-                        int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dgRow.ItemIndex]);
+                        int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dgRow.ItemIndex]);
                         string regPropName = dgRow.Cells[1].Text;
                         string regPropValue = dgRow.Cells[2].Text;
 
@@ -1797,7 +1797,7 @@ namespace TelveVex
                     {
                         ((CheckBox)dgRow.Cells[6].FindControl("CheckBox1")).Checked = true;
 
-                        int resultID = Convert.ToInt16(dgRow.Cells[0].Text);
+                        int resultID = Convert.ToInt32(dgRow.Cells[0].Text);
                         string regType = dgRow.Cells[1].Text;
                         string regName = dgRow.Cells[2].Text;
 
@@ -1839,7 +1839,7 @@ namespace TelveVex
                 ((CheckBox)dgRow.Cells[6].FindControl("CheckBox1")).Enabled = true;
                 ((CheckBox)dgRow.Cells[6].FindControl("CheckBox1")).Checked = false;
 
-                int resultID = Convert.ToInt16(dgRow.Cells[0].Text);
+                int resultID = Convert.ToInt32(dgRow.Cells[0].Text);
             }
 
             selectedRegistriesTemp.Clear();
@@ -1953,14 +1953,14 @@ namespace TelveVex
                     if (i == 0)
                     {
                         if (Session["CurrentServiceRequestID"] != null)
-                            serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                            serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
                     }
                     else
                     {
                         // if it is the first iteration, the serviceRequestID is the same as the service request ID
                         // of the initial UseCaseComp
                         // otherwise, loop over selected IDs of service requests
-                        serviceRequestID = Convert.ToInt16(subRequestIDsAndFileRefs[i - 1]);
+                        serviceRequestID = Convert.ToInt32(subRequestIDsAndFileRefs[i - 1]);
                     }
 
                     ds4Run = dbSelect.GetSelectedRequirementsForServiceRequestDS(serviceRequestID);
@@ -2130,8 +2130,8 @@ namespace TelveVex
                     }
                     else
                     {
-                        int firstID = Convert.ToInt16(queryIDs[0]);
-                        int lastID = Convert.ToInt16(queryIDs[queryIDs.Count - 1]);
+                        int firstID = Convert.ToInt32(queryIDs[0]);
+                        int lastID = Convert.ToInt32(queryIDs[queryIDs.Count - 1]);
 
                         Session["CurrentRangeOfQueryIDs"] = firstID.ToString() + "to" + lastID.ToString();
                     }

@@ -285,12 +285,12 @@ namespace TelveVex
 					// IDs.
 					for(int j = 0; j < act.FunctReqs.Count-1; j+=2)
 					{
-						sqliteString += dbi.InsertSubServiceRequestWithReq(sID, (int)Convert.ToInt16(act.FunctReqs[j]));
+						sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(act.FunctReqs[j]));
 					}
 					// NonFunctReqs is read in groups of three, so every third index is an ID.
 					for(int j = 0; j < act.NonFunctReqs.Count-2; j+=3)
 					{
-						sqliteString += dbi.InsertSubServiceRequestWithReq(sID, (int)Convert.ToInt16(act.NonFunctReqs[j]));
+						sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(act.NonFunctReqs[j]));
 					}
 				}
 				result = sqliteString;

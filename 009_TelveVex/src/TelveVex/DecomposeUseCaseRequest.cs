@@ -438,8 +438,7 @@ namespace TelveVex
 			{
 				for(int i = 0; i < sl.Count; i++ )
 				{
-					// Convert.ToInt16 throws for IDs above 32767.
-					sqliteString += dbi.InsertSubServiceRequestWithReq(sID, (int)Convert.ToInt16(sl[i]));
+					sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(sl[i]));
 				}
 				result = sqliteString;
 				if(sqliteString == "")

@@ -163,7 +163,7 @@ namespace TelveVex
 
 		private int GetQueryID()
 		{
-			int queryID = Convert.ToInt16(Session["CurrentQueryID"]);
+			int queryID = Convert.ToInt32(Session["CurrentQueryID"]);
 			return queryID;
 		}
 
@@ -194,8 +194,8 @@ namespace TelveVex
         private void BindGridServices(ArrayList queryIDs)
 		{
 			DataSet ds = new DataSet();
-			int smallest = Convert.ToInt16(queryIDs[0]);
-			int largest = Convert.ToInt16(queryIDs[queryIDs.Count - 1]);
+			int smallest = Convert.ToInt32(queryIDs[0]);
+			int largest = Convert.ToInt32(queryIDs[queryIDs.Count - 1]);
 
 			for(int id=smallest;id<=largest;id++)
 			{
@@ -337,7 +337,7 @@ namespace TelveVex
 					selected = ((CheckBox)dgi.Cells[5].FindControl("selectService")).Checked;
 					if (selected==true) 
 					{
-                        int ID = Convert.ToInt16(ServiceDataGrid.DataKeys[dgi.ItemIndex]);
+                        int ID = Convert.ToInt32(ServiceDataGrid.DataKeys[dgi.ItemIndex]);
 						Session["serviceID"] = ID;
 						alSelectedServices.Add(ID);
 					}

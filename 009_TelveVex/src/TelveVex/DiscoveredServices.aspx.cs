@@ -110,15 +110,14 @@ namespace TelveVex
 
 		private int GetQueryID()
 		{
-			// Convert.ToInt16 throws OverflowException for IDs above 32767. A missing session
-			// value converts to 0.
-			int qid=Convert.ToInt16(Session["CurrentQueryID"]);
+			// A missing session value converts to 0.
+			int qid=Convert.ToInt32(Session["CurrentQueryID"]);
 			return qid;
 		}
 
 		private int GetSRID()
 		{
-			int srid=Convert.ToInt16(Session["CurrentServiceRequestID"]);
+			int srid=Convert.ToInt32(Session["CurrentServiceRequestID"]);
 			return srid;
 		}
 		/**
@@ -174,7 +173,7 @@ namespace TelveVex
 			{
 				// The query ID is read from the label set on first load, because the page keeps it
 				// across postbacks.
-				int qid=Convert.ToInt16(QueryID.Text);
+				int qid=Convert.ToInt32(QueryID.Text);
 				switch(e.CommandName)
 				{
 					case "Select":
@@ -237,7 +236,7 @@ namespace TelveVex
 					{
 						// DataKeys is indexed by ItemIndex, so only the rows of the current grid
 						// page are seen.
-						serviceID=Convert.ToInt16(ServiceDataGrid.DataKeys[dgi.ItemIndex]);
+						serviceID=Convert.ToInt32(ServiceDataGrid.DataKeys[dgi.ItemIndex]);
 						Session["serviceID"]=serviceID;
 						SelectedServices.Add(serviceID);
 						
@@ -518,7 +517,7 @@ namespace TelveVex
 						for(int g = 0; g < FunctReq.Count; g++)
 						{
 							ClassComponents.Requirement funReq = new ClassComponents.Requirement();
-							funReq = dbSelect.GetRequirement(Convert.ToInt16(FunctReq[g].ToString()));
+							funReq = dbSelect.GetRequirement(Convert.ToInt32(FunctReq[g].ToString()));
 							ReqID = "FR" + funReq.TypeID.ToString();
 
 							ExecuteWithValues(command, "INSERT INTO [QueryFR$] (FRID, Description) VALUES (?, ?)",
@@ -531,7 +530,7 @@ namespace TelveVex
 						for(int h = 0; h < NonFunctReq.Count; h++)
 						{
 							ClassComponents.Requirement nonReq = new ClassComponents.Requirement();
-							nonReq = dbSelect.GetRequirement(Convert.ToInt16(NonFunctReq[h].ToString()));
+							nonReq = dbSelect.GetRequirement(Convert.ToInt32(NonFunctReq[h].ToString()));
 							ReqID = nonReq.RType.ToString() + nonReq.TypeID.ToString();
 
 							ReqType = dbSelect.GetOneRequirementType(nonReq.RType.ToString());
@@ -615,7 +614,7 @@ namespace TelveVex
 								case(XmlNodeType.Element):
 									if(xmlReaderQ.Name == "UseCase")
 									{
-										useCaseID = Convert.ToInt16(xmlReaderQ.GetAttribute("useCaseID"));
+										useCaseID = Convert.ToInt32(xmlReaderQ.GetAttribute("useCaseID"));
 										foundUC = true;
 									}
 									break;

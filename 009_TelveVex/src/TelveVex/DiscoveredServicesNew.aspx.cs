@@ -31,8 +31,8 @@ namespace TelveVex
 
                 if (!this.Page.IsPostBack)
                 {
-                    // The result is unused, but Convert.ToInt16 still throws when the session
-                    // value is non-numeric or above 32767.
+                    // The result is unused, but Convert.ToInt32 still throws when the session
+                    // value is non-numeric.
                     int intQueryID = GetQueryID();
                     BindGridServices();
                     if (Session["CurrentQueryID"] != null)
@@ -53,7 +53,7 @@ namespace TelveVex
         private int GetQueryID()
         {
             int intQueryID = 0;
-            intQueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+            intQueryID = Convert.ToInt32(Session["CurrentQueryID"]);
             return intQueryID;
         }
 
@@ -76,8 +76,8 @@ namespace TelveVex
                 DBSelect dbSelect = new DBSelect();
                 // Column 0 must hold a numeric service ID and column 1 its description, matching
                 // the grid markup.
-                int intServiceID = Convert.ToInt16(e.Item.Cells[0].Text);
-                int intQueryID = Convert.ToInt16(QueryID.Text);
+                int intServiceID = Convert.ToInt32(e.Item.Cells[0].Text);
+                int intQueryID = Convert.ToInt32(QueryID.Text);
                 string strServiceDes = (e.Item.Cells[1].Text).ToString();
                 Session["CurrentServiceID"] = intServiceID;
                 Session["CurrentQueryID"] = intQueryID;

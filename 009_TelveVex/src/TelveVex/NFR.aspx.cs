@@ -31,8 +31,7 @@ namespace TelveVex
 					if(Session["CurrentQueryID"] != null)
 					{
 						int qid = 0;
-						// Convert.ToInt16 throws for ids over 32767; the catch traces the error.
-						qid = Convert.ToInt16(Session["CurrentQueryID"]);
+						qid = Convert.ToInt32(Session["CurrentQueryID"]);
 						QueryID.Text = qid.ToString();
 					}
 				}

@@ -37,8 +37,7 @@ namespace TelveVex
 					{
 						int QueryID1 = 0;
 
-						// Int16 conversion throws above 32767; the outer catch traces the error.
-						QueryID1 = Convert.ToInt16(Session["CurrentQueryID"]);						
+						QueryID1 = Convert.ToInt32(Session["CurrentQueryID"]);						
 						QueryID.Text = QueryID1.ToString();
 			
 						ArrayList PatternArray = GetAllPatterns(QueryID1);
@@ -66,7 +65,7 @@ namespace TelveVex
 
 		private int GetQueryID()
 		{					
-			int QueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+			int QueryID = Convert.ToInt32(Session["CurrentQueryID"]);
 			return QueryID;
 		}
 

@@ -123,7 +123,7 @@ namespace TelveVex
 		#region get the queryid
 		private int GetQueryID()
 		{
-			int qid = Convert.ToInt16(Session["CurrentQueryID"]);
+			int qid = Convert.ToInt32(Session["CurrentQueryID"]);
 
 			return qid;
 		}
@@ -152,8 +152,8 @@ namespace TelveVex
 		{
 			DataSet ds = new DataSet();
 
-			int startQID = Convert.ToInt16(queryIDs[0]);
-			int endQID = Convert.ToInt16(queryIDs[queryIDs.Count-1]);
+			int startQID = Convert.ToInt32(queryIDs[0]);
+			int endQID = Convert.ToInt32(queryIDs[queryIDs.Count-1]);
 
 			// The first file seeds the result; later files add only rows whose ServiceId is not
 			// there yet, so a service matched by several queries keeps the first QueryID.

@@ -83,8 +83,7 @@ namespace TelveVex
 		//To get Queid.
 		private int GetQueryID()
 		{
-			// ToInt16 throws OverflowException for IDs above 32767, so larger query IDs fail here.
-			int qid = System.Convert.ToInt16(Session["CurrentQueryID"]);
+			int qid = System.Convert.ToInt32(Session["CurrentQueryID"]);
 			return qid;
 		}
 
@@ -188,7 +187,7 @@ namespace TelveVex
 				string patternName = e.Item.Cells[1].Text.ToString();//current pattern name
 				// Takes the ID from the label rather than session, so it matches the query that
 				// was displayed.
-				int qid = System.Convert.ToInt16(this.QueryID.Text);//current query ID  
+				int qid = System.Convert.ToInt32(this.QueryID.Text);//current query ID  
 
 				Session["CurrentPatternID"] = patternID;
 				Session["CurrentQueryID"] = qid;

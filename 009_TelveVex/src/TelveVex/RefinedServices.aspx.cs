@@ -70,8 +70,7 @@ namespace TelveVex
         #region GetQueryID
         private int GetQueryID()
         {
-            // Parsed as a 16-bit value, so a query id above 32767 throws here.
-            int queryId = Convert.ToInt16(Session["CurrentQueryID"].ToString());
+            int queryId = Convert.ToInt32(Session["CurrentQueryID"].ToString());
             return queryId;
         }
         #endregion GetQueryID
@@ -158,7 +157,7 @@ namespace TelveVex
 
                         serviceID_string = e.Item.Cells[0].Text.ToString();
                         serviceName = e.Item.Cells[1].Text.ToString();
-                        queryId_int = Convert.ToInt16(this.QueryID.Text);
+                        queryId_int = Convert.ToInt32(this.QueryID.Text);
 
                         Session["CurrentServiceID"] = serviceID_string;
                         Session["CurrentQueryID"] = queryId_int;

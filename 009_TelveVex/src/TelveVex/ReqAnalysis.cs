@@ -30,11 +30,10 @@ namespace TelveVex
 				if (!Page.IsPostBack)
 				{
 					// Without a current query ID the label stays as designed in markup.
-					// Convert.ToInt16 limits IDs to 32767.
 					if (Session["CurrentQueryID"] != null)
 					{	
 						int queryID = 0;
-						queryID = Convert.ToInt16(Session["CurrentQueryID"]);
+						queryID = Convert.ToInt32(Session["CurrentQueryID"]);
 						QueryID.Text = queryID.ToString();
 					}
 				}

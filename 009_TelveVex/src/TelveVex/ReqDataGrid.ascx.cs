@@ -21,11 +21,11 @@ namespace TelveVex
         
         /// <summary>
         /// Stores the clicked row's ID and fixed request type in session for the popup editor.
-        /// Convert.ToInt16 throws on IDs above 32767 or on non-numeric cell text.
+        /// Convert.ToInt32 throws on non-numeric cell text.
         /// </summary>
         public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
         {
-            Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+            Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["ReqType"]="NFR";
             Session["ReqFor"]="UC";
             Response.Write(@"<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx','big','width=670,height=425,resizable=yes','true');</script>");
@@ -161,9 +161,8 @@ namespace TelveVex
         private void PrettyDataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             DBDelete dbDel = new DBDelete();
-            // DataKeys needs DataKeyField to be set in the markup. The Int16 conversion limits IDs
-            // to 32767.
-            int intRequirementID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            // DataKeys needs DataKeyField to be set in the markup.
+            int intRequirementID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
             dbDel.DeleteReqWithinQuery(intRequirementID);
             // The deleted row is removed from the session DataSet before the grid is rebound.
             DataSet dsReqs = (DataSet)Session["ReqDS"];

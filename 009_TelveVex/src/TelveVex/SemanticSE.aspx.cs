@@ -494,11 +494,10 @@ namespace TelveVex
                 foreach (object keys in scoreValuesInitial.Keys)
                 {
                     object key = keys;
-                    // The keys are compared as 16-bit numbers, so ids must be numeric and no
-                    // larger than 32767.
-                    int suffix = Convert.ToInt16(key);
+                    // The keys are compared as numbers, so ids must be numeric.
+                    int suffix = Convert.ToInt32(key);
 
-                    if (Convert.ToInt16(serviceDescriptionList.GetKey(i)) == suffix)
+                    if (Convert.ToInt32(serviceDescriptionList.GetKey(i)) == suffix)
                         duplicate = true;
 
 
@@ -517,7 +516,7 @@ namespace TelveVex
                     ReIndex();
 
                     scoreValues.Clear();
-                    MostSimilarTo("query", Convert.ToInt16(serviceDescriptionList.GetKey(i)));
+                    MostSimilarTo("query", Convert.ToInt32(serviceDescriptionList.GetKey(i)));
                     words.Clear();
                     docs.Clear();
                     Response.Write("<br>");

@@ -263,10 +263,10 @@ namespace TelveVex
 					if (Session["CurrentServiceName"] != null) ServiceName.Text = HttpUtility.HtmlEncode(Session["CurrentServiceName"].ToString());
 					if (Session["CurrentQueryID"] != null) QueryID.Text = HttpUtility.HtmlEncode(Session["CurrentQueryID"].ToString());
 
-					// Convert.ToInt16 gives 0 when the session value is null, which loads
-					// MatchedServices_0.xml. It throws OverflowException outside -32768..32767.
+					// Convert.ToInt32 gives 0 when the session value is null, which loads
+					// MatchedServices_0.xml.
 					int qid = 0;
-					qid = Convert.ToInt16(Session["CurrentQueryID"]);
+					qid = Convert.ToInt32(Session["CurrentQueryID"]);
         
 					GetUseCase(qid);
 					GetMatchedServices(qid);

@@ -50,7 +50,7 @@ namespace TelveVex
                     {
                         //get current querid
                         int currentqueryid = 0;
-                        currentqueryid = Convert.ToInt16(Session["CurrentQueryID"]);
+                        currentqueryid = Convert.ToInt32(Session["CurrentQueryID"]);
                         QueryID.Text = currentqueryid.ToString();
                         // Without both pattern values in the session, the grids stay unbound and a
                         // later save finds no ticked services.
@@ -103,7 +103,7 @@ namespace TelveVex
         #region get functions
         private int GetQueryID()
         {
-            int qid = Convert.ToInt16(Session["CurrentQueryID"]);
+            int qid = Convert.ToInt32(Session["CurrentQueryID"]);
            return qid;
         }
 
@@ -247,7 +247,7 @@ namespace TelveVex
             string serviceDescription = "";
             if (Session["CurrentPatternID"] != null)
             {
-                int patternID = Convert.ToInt16(Session["CurrentPatternID"]);
+                int patternID = Convert.ToInt32(Session["CurrentPatternID"]);
                 XmlNodeList nodeList = xmlDoc.SelectNodes("/MatchedPatterns/MatchedPattern[@PatternId=" + patternID + "]/Facet/FacetSpecificationData/Description/Service");
                 for (int i = 0; i < servicenames.Count; i++)
                 {
@@ -279,7 +279,7 @@ namespace TelveVex
             string STdescription = "";
             if (Session["CurrentPatternID"] != null)
             {
-                int patternID = Convert.ToInt16(Session["CurrentPatternID"]);
+                int patternID = Convert.ToInt32(Session["CurrentPatternID"]);
                 for (int i = 0; i < servicenames.Count; i++)
                 {
                     string serviceName = servicenames[i].ToString();
@@ -310,7 +310,7 @@ namespace TelveVex
 
             if (Session["CurrentPatternID"] != null)
             {
-                int patternID = Convert.ToInt16(Session["CurrentPatternID"]);
+                int patternID = Convert.ToInt32(Session["CurrentPatternID"]);
                 for (int i = 0; i < servicenames.Count; i++)
                 {
                     string serviceName = servicenames[i].ToString();
@@ -339,7 +339,7 @@ namespace TelveVex
             string serviceRationale = "";
             if (Session["CurrentPatternID"] != null)
             {
-                int patternID = Convert.ToInt16(Session["CurrentPatternID"]);
+                int patternID = Convert.ToInt32(Session["CurrentPatternID"]);
                 for (int i = 0; i < servicenames.Count; i++)
                 {
                     string serviceName = servicenames[i].ToString();
@@ -371,7 +371,7 @@ namespace TelveVex
             ArrayList operations = new ArrayList();
             if (Session["CurrentPatternID"] != null)
             {
-                int patternID = Convert.ToInt16(Session["CurrentPatternID"]);
+                int patternID = Convert.ToInt32(Session["CurrentPatternID"]);
                 for (int i = 0; i < servicenames.Count; i++)
                 {
                     string serviceName = servicenames[i].ToString();
@@ -427,7 +427,7 @@ namespace TelveVex
             RevisedUseCaseComp revisedUseCaseComp = new RevisedUseCaseComp();
             int currentSRID = 0;
             if (Session["CurrentServiceRequestID"] != null)
-                currentSRID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                currentSRID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
             UseCaseComp useCase = new UseCaseComp();
             useCase = GetServiceRequestFromXml("ServiceRequest_" + currentSRID.ToString() + ".xml");
 
@@ -528,7 +528,7 @@ namespace TelveVex
             RevisedUseCaseComp revisedUseCaseComp = new RevisedUseCaseComp();
             int currentSRID = 0;
             if (Session["CurrentServiceRequestID"] != null)
-                currentSRID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                currentSRID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
             UseCaseComp useCase = new UseCaseComp();
             useCase = GetServiceRequestFromXml("ServiceRequest_" + currentSRID.ToString() + ".xml");
 
@@ -732,9 +732,7 @@ namespace TelveVex
         private void StoreAllSelectedReqs()
         {
             DBSelect_.DBSelect dbSelect = new DBSelect_.DBSelect();
-            // Convert.ToInt16 throws OverflowException for IDs above 32767. The same limit applies
-            // to every session ID read this way on this page.
-            OdbcDataReader reader = dbSelect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt16(Session["CurrentServiceRequestID"]));
+            OdbcDataReader reader = dbSelect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt32(Session["CurrentServiceRequestID"]));
 
             // Rows are appended to the page's fields. A new page instance is made per request, so
             // each save starts from empty lists.
@@ -745,12 +743,12 @@ namespace TelveVex
                 // lists must step through them in the same widths.
                 if ((string)reader["RType"] == "FR")
                 {
-                    functionalReqTypes.Add(Convert.ToInt16(reader["RequirementID"]));
+                    functionalReqTypes.Add(Convert.ToInt32(reader["RequirementID"]));
                     functionalReqTypes.Add((string)reader["Description"]);
                 }
                 else
                 {
-                    nonFunctionalReqTypes.Add(Convert.ToInt16(reader["RequirementID"]));
+                    nonFunctionalReqTypes.Add(Convert.ToInt32(reader["RequirementID"]));
                     nonFunctionalReqTypes.Add((string)reader["RType"]);
                     nonFunctionalReqTypes.Add((string)reader["Description"]);
                 }
@@ -795,7 +793,7 @@ namespace TelveVex
 
                     int currentSRID = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        currentSRID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        currentSRID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
 
 
@@ -803,8 +801,8 @@ namespace TelveVex
                     // ServiceRequestType matches its own component type, so at most one of them
                     // writes the file. Session["CurrentServiceRequestID"] must be set here:
                     // ToString on a missing value throws, and the catch below traces the exception.
-                    this.SaveRevisedServiceRequestToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
-                    this.SaveRevisedServiceRequestActionToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
+                    this.SaveRevisedServiceRequestToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]), "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
+                    this.SaveRevisedServiceRequestActionToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]), "ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
 
                     Response.Redirect("SuccessPattern.aspx");
                 }

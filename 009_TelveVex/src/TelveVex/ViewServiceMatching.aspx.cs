@@ -122,8 +122,8 @@ namespace TelveVex
 			{
 				// Passing false skips ending the response. When both IDs are set, both redirects
 				// run and the second Location header wins.
-				if (Session["CurrentUCID"] != null) Response.Redirect("../PreEDDiE/StartForm.aspx?ucid=" + Convert.ToInt16(Session["CurrentUCID"]),false);
-				if (Session["UCID"] != null) Response.Redirect("../PreEDDiE/StartForm.aspx?ucid=" + Convert.ToInt16(Session["UCID"]),false);
+				if (Session["CurrentUCID"] != null) Response.Redirect("../PreEDDiE/StartForm.aspx?ucid=" + Convert.ToInt32(Session["CurrentUCID"]),false);
+				if (Session["UCID"] != null) Response.Redirect("../PreEDDiE/StartForm.aspx?ucid=" + Convert.ToInt32(Session["UCID"]),false);
 			}
 			catch (Exception ex)
 			{

@@ -47,14 +47,13 @@ namespace TelveVex
 				{
 					int reqID=0, qID=0;
 					// Without a session value the ID stays 0 and requirement 0 is looked up.
-					// Convert.ToInt16 throws above 32767.
 					if(Session["ReqID"] != null)
-						reqID = Convert.ToInt16(Session["ReqID"]);
+						reqID = Convert.ToInt32(Session["ReqID"]);
 					req = dbs.GetRequirement(reqID);
 					ReqID.Text = req.RType.ToString()+req.TypeID.ToString();
 
 					if(Session["CurrentQueryID"] != null)
-						qID = Convert.ToInt16(Session["CurrentQueryID"]);
+						qID = Convert.ToInt32(Session["CurrentQueryID"]);
 					xmlDoc = GetXmlDoc(qID);
 					XmlNodeList servicesFromResult = GetServicesFromResult(xmlDoc);
 

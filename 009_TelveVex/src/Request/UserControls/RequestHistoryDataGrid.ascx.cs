@@ -132,7 +132,7 @@ namespace Request.UserControls
         {
             // These cell indexes follow the column order of the grid markup: 0 is the query id, 2
             // is the query type and 4 is the request date.
-            Session["CurrentQueryID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+            Session["CurrentQueryID"] = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["QueryFor"] = e.Item.Cells[2].Text;
             Session["selectedRequestDate"] = e.Item.Cells[4].Text;
 
@@ -145,10 +145,10 @@ namespace Request.UserControls
 
             Response.Write(e.Item.Cells[0].Text + "<br>");
 
-            Session["CurrentServiceRequestID"] = dbselect.GetServiceRequestIDForQuery(Convert.ToInt16(e.Item.Cells[0].Text));
+            Session["CurrentServiceRequestID"] = dbselect.GetServiceRequestIDForQuery(Convert.ToInt32(e.Item.Cells[0].Text));
 
 
-            int ucID = dbselect.GetUCPrimaryKeyID(Convert.ToInt16(Session["CurrentServiceRequestID"]));
+            int ucID = dbselect.GetUCPrimaryKeyID(Convert.ToInt32(Session["CurrentServiceRequestID"]));
             int systemID;
 
             // A zero use-case id means the query has no use case. In that case the system is
@@ -158,7 +158,7 @@ namespace Request.UserControls
                 Session["UCID"] = ucID;
                 Session["SelectedUCID"] = ucID;
                 Session["Edit"] = "true";
-                systemID = dbselect.GetSystemID(Convert.ToInt16(Session["UCID"]));
+                systemID = dbselect.GetSystemID(Convert.ToInt32(Session["UCID"]));
             }
             else//no usecaseid then it must be a system comparison
             {
@@ -168,7 +168,7 @@ namespace Request.UserControls
                 Session.Remove("SelectedUCID");
                 Session.Remove("Edit");
 
-                systemID = dbselect.GetSystemIDFromServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]));                
+                systemID = dbselect.GetSystemIDFromServiceRequest(Convert.ToInt32(Session["CurrentServiceRequestID"]));                
             }
 
             Session["SystemName"] = dbselect.GetSystemName(systemID);
