@@ -145,9 +145,9 @@ namespace TelveVex
 		{
 			int useCaseID = 0;
 			if (Session["UCID"]!=null)
-				useCaseID = Convert.ToInt16(Session["UCID"]);
+				useCaseID = Convert.ToInt32(Session["UCID"]);
 			if (Session["CurrentUCID"]!=null)
-				useCaseID=Convert.ToInt16(Session["CurrentUCID"]); 
+				useCaseID=Convert.ToInt32(Session["CurrentUCID"]); 
 			return useCaseID;
 		}
 
@@ -156,9 +156,9 @@ namespace TelveVex
 			lblOrdering.Text = "...change ordering of actions";
 			int useCaseID = 0;
 			if (Session["UCID"]!=null)
-				useCaseID = Convert.ToInt16(Session["UCID"]);
+				useCaseID = Convert.ToInt32(Session["UCID"]);
 			if (Session["CurrentUCID"]!=null)
-				useCaseID=Convert.ToInt16(Session["CurrentUCID"]); 
+				useCaseID=Convert.ToInt32(Session["CurrentUCID"]); 
 
 			DBSelect_.DBSelect select = new DBSelect_.DBSelect();
 			DataSet ucDS = select.GetAllActionDS(useCaseID);
@@ -204,7 +204,7 @@ namespace TelveVex
 			insertTxt.Text="";
 
 			int actionID = 
-				Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex].ToString());
+				Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex].ToString());
 
 			DBUpdate_.DBUpdate update = new DBUpdate_.DBUpdate();
 			ClassComponents.Action action = new ClassComponents.Action();
@@ -272,7 +272,7 @@ namespace TelveVex
 			ClassComponents.Action action = new ClassComponents.Action();
 			
 			int actionID = 
-				Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex].ToString());
+				Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex].ToString());
 
 			action.UCID=GetUseCaseID();
 			bool s = delete.DeleteAction(action, actionID);
@@ -363,7 +363,7 @@ namespace TelveVex
 					Label1.Text="";
 					if (insertTxt.Text!="")
 					{
-						int actionID = Convert.ToInt16(insertTxt.Text);
+						int actionID = Convert.ToInt32(insertTxt.Text);
 				
 						string success = update.UpdateDownActionID(action, actionID);
 						InsertAction(actionID);
@@ -435,7 +435,7 @@ namespace TelveVex
 				DBSelect_.DBSelect select = new DBSelect_.DBSelect();
 
 				int ID = 
-					Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex].ToString());
+					Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex].ToString());
 			
 				this.PrettyDataGrid1.SelectedIndex = ID-1;
 			
@@ -447,7 +447,7 @@ namespace TelveVex
 				if (Session["acid"]!=null)
 				{
 					string NLangAction="";
-						NLangAction = select.GetSelectAction(Convert.ToInt16(useCaseID),Convert.ToInt16(Session["acid"]));
+						NLangAction = select.GetSelectAction(Convert.ToInt32(useCaseID),Convert.ToInt32(Session["acid"]));
 					Session["NLang"]=NLangAction;
 
 						BindGrid("RequirementID");
@@ -483,7 +483,7 @@ namespace TelveVex
 				}
 				else
 				{
-					int actionID = Convert.ToInt16(insertTxt.Text);
+					int actionID = Convert.ToInt32(insertTxt.Text);
 				
 					if(actionID!=1)
 					{
@@ -533,7 +533,7 @@ namespace TelveVex
 				}
 				else
 				{
-					int actionID = Convert.ToInt16(insertTxt.Text);
+					int actionID = Convert.ToInt32(insertTxt.Text);
 				
 					if(actionID!=GetMaxActionID())
 					{
@@ -698,7 +698,7 @@ namespace TelveVex
 		public void PrettyDataGrid2_EditCommand(object source, DataGridCommandEventArgs e)
 		{
 			///AFTER REQUIREMENT WAS SELECTED FROM DATAGRID2 --> ITS EDITABLE
-			Session["reqID"] =  Convert.ToInt16(e.Item.Cells[0].Text);
+			Session["reqID"] =  Convert.ToInt32(e.Item.Cells[0].Text);
 			Session["ReqFor"]="NC";
 			Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx','big','width=670,height=425,resizable=yes','true');</script>");
 			CheckBox cb;
@@ -761,7 +761,7 @@ namespace TelveVex
 					((CheckBox) item.Cells[5].FindControl("cbSelectDelete")).Checked;
 				if(checkBox)
 				{
-					int reqID = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[item.ItemIndex].ToString());
+					int reqID = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[item.ItemIndex].ToString());
 				
 					del.DeleteRequirement(reqID);
 					selected=true;
@@ -795,7 +795,7 @@ namespace TelveVex
 
 				int reqID = 0;
 				reqID = 
-					Convert.ToInt16(this.PrettyDataGrid2.DataKeys[e.Item.ItemIndex].ToString());
+					Convert.ToInt32(this.PrettyDataGrid2.DataKeys[e.Item.ItemIndex].ToString());
 
 				delete.DeleteRequirement(reqID);
 
@@ -804,7 +804,7 @@ namespace TelveVex
 
 				int acID = 0;
 				if (Session["acid"]!=null)
-					acID=Convert.ToInt16(Session["acid"]);
+					acID=Convert.ToInt32(Session["acid"]);
 
 				delete.DeleteRequirementWithinAction(useCaseID, reqID, acID);
 				BindGrid("RequirementID");

@@ -133,7 +133,7 @@ namespace TelveVex
 			int currentUCID = 0;
 			// With no case open, ID 0 is passed to the actor and glossary queries.
 			if(Session["CurrentUCID"] != null)
-				currentUCID = Convert.ToInt16(Session["CurrentUCID"]);
+				currentUCID = Convert.ToInt32(Session["CurrentUCID"]);
 
 			//get current domain id
 			int domainID = GetDomainID();
@@ -191,7 +191,7 @@ namespace TelveVex
 			//gets current use case ID
 			int currentUCID = 0;
 			if(Session["CurrentUCID"] != null)
-				currentUCID = Convert.ToInt16(Session["CurrentUCID"]);
+				currentUCID = Convert.ToInt32(Session["CurrentUCID"]);
 
 			//get current domain id
 			int domainID = GetDomainID();
@@ -276,7 +276,7 @@ namespace TelveVex
             if (Session["CurrentUCID"] != null)
             {
                 DBSelect db = new DBSelect();
-                int currentUCID = Convert.ToInt16(Session["CurrentUCID"]);
+                int currentUCID = Convert.ToInt32(Session["CurrentUCID"]);
 
                 UseCase uc = db.GetUseCase(currentUCID);
 
@@ -294,7 +294,7 @@ namespace TelveVex
 			if(Session["CurrentUCID"] != null)
 			{
 				DBSelect dbSelect1 = new DBSelect();
-				DataSet ds = dbSelect1.GetAllActorsWithinUC(Convert.ToInt16(Session["CurrentUCID"]));
+				DataSet ds = dbSelect1.GetAllActorsWithinUC(Convert.ToInt32(Session["CurrentUCID"]));
 				DataTable dt = ds.Tables[0];
 
 				string users = "";
@@ -327,7 +327,7 @@ namespace TelveVex
 			}
 			else
 			{
-				UseCase uc = db.GetUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+				UseCase uc = db.GetUseCase(Convert.ToInt32(Session["CurrentUCID"]));
 				systemID = uc.SysID;
 			}
 
@@ -529,12 +529,12 @@ namespace TelveVex
 					//update
 					else
 					{
-						bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+						bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]));
                         
 						//if successful
 						if(SuccessUpdateUCBasics)
 						{
-							bool SuccessUpdateActors = UpdateActors(Convert.ToInt16(Session["CurrentUCID"]));
+							bool SuccessUpdateActors = UpdateActors(Convert.ToInt32(Session["CurrentUCID"]));
 							//if true
 							if(SuccessUpdateActors)
 								Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('SuccessUC.aspx','big','width=670,height=385,resizable=yes','true');</script>");
@@ -690,7 +690,7 @@ namespace TelveVex
 			//if the change is to existing entry
 			else
 			{
-				bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+				bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]));
 			}
 
 			//renew autocompletion
@@ -749,7 +749,7 @@ namespace TelveVex
 			{
 				// For an existing case, the author's link name and the cached session tree are
 				// renamed along with the row.
-				bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+				bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]));
 				DBUpdate dbU = new DBUpdate("useradmin");
 				dbU.UpdateUsecaseLinkedToUser(membershipUserIDStr,Convert.ToInt32(Session["CurrentUCID"]),ucName);
 				EditUsecaseInUserInfoSession(GetDomainID(),systemID,Convert.ToInt32(Session["CurrentUCID"]),ucName);
@@ -792,11 +792,11 @@ namespace TelveVex
 			//if the change is to existing entry
 			else
 			{
-				bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+				bool SuccessUpdateUCBasics = this.UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]));
 				//if successful
 				if(SuccessUpdateUCBasics)
 				{
-					bool SuccessUpdateActors = UpdateActors(Convert.ToInt16(Session["CurrentUCID"]));
+					bool SuccessUpdateActors = UpdateActors(Convert.ToInt32(Session["CurrentUCID"]));
 				}
 			}
 			//renew autocompletion

@@ -109,7 +109,7 @@ namespace TelveVex
             int currentUCID = 0;
 
             if (Session["CurrentUCID"] != null)
-                currentUCID = Convert.ToInt16(Session["CurrentUCID"]);
+                currentUCID = Convert.ToInt32(Session["CurrentUCID"]);
 
             int domainID = GetDomainID();
 
@@ -205,7 +205,7 @@ namespace TelveVex
                 sysID = dbselect.GetSystemID(Session["SystemName"].ToString());
             else
             {
-                UseCase uc = dbselect.GetUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+                UseCase uc = dbselect.GetUseCase(Convert.ToInt32(Session["CurrentUCID"]));
                 sysID = uc.SysID;
             }
 

@@ -70,11 +70,10 @@ namespace TelveVex
 					if (Session["InsertThroughMFC"] != null)
 					{             
 						// GetRequirementTypes must run before GetRequirementInfo, because the
-						// latter selects a ReqType item and needs the list filled. Convert.ToInt16
-						// throws for a reqID above 32767.
+						// latter selects a ReqType item and needs the list filled.
 						GetRequirementTypes();
-						PopulateAttributesForExistingReq(Convert.ToInt16(Session["reqID"]));
-						GetRequirementInfo(Convert.ToInt16(Session["reqID"]));
+						PopulateAttributesForExistingReq(Convert.ToInt32(Session["reqID"]));
+						GetRequirementInfo(Convert.ToInt32(Session["reqID"]));
 					}
 					else
 					{
@@ -237,9 +236,9 @@ namespace TelveVex
 			
 			// If both or neither of UCID and CurrentUCID are set, 0 is returned.
 			if (Session["UCID"] != null && Session["CurrentUCID"] == null)
-				ucID = Convert.ToInt16(Session["UCID"]);
+				ucID = Convert.ToInt32(Session["UCID"]);
 			else if (Session["UCID"] == null && Session["CurrentUCID"] != null)
-                 ucID = Convert.ToInt16(Session["CurrentUCID"]);
+                 ucID = Convert.ToInt32(Session["CurrentUCID"]);
 
 			return ucID;
 		}
@@ -537,7 +536,7 @@ namespace TelveVex
 					{						
 					  // Enter values into R_Use Cases table...
 						if (Session["acid"] != null && Session["NLang"] != null)
-							insertS = dbinsItem.InsertReqWithinAction(maxRequirementID+1, currentUcID, Session["NLang"].ToString(), Convert.ToInt16(Session["acid"]));  
+							insertS = dbinsItem.InsertReqWithinAction(maxRequirementID+1, currentUcID, Session["NLang"].ToString(), Convert.ToInt32(Session["acid"]));  
 						
 						if ( insertS == "")	 // No errors						 
 					       ok2Insert = true;
@@ -580,12 +579,12 @@ namespace TelveVex
 				// Get currentUCID --> useCaseID 
 				DBSelect_.DBSelect ucs = new DBSelect_.DBSelect();
 				UseCase ucObj;				
-				ucObj = ucs.GetUseCase(Convert.ToInt16(Session["UCID"])); 
+				ucObj = ucs.GetUseCase(Convert.ToInt32(Session["UCID"])); 
 					
 				int UcId = ucObj.UseCaseID; 
                     				
                 // Insert values into Requirements Table...
-				ok2Insert = InsertRequirement(Convert.ToInt16(Session["UCID"]), Session["DomainName"].ToString(), UcId);
+				ok2Insert = InsertRequirement(Convert.ToInt32(Session["UCID"]), Session["DomainName"].ToString(), UcId);
 						            
 			}	
 			else if (Session["UCID"] == null && Session["CurrentUCID"] != null && Session["AddSystemReq"] == null) // from Use Case Cell
@@ -593,14 +592,14 @@ namespace TelveVex
 				// Get useCaseID 
 				DBSelect_.DBSelect ucs = new DBSelect_.DBSelect();
 				UseCase ucObj;				
-				ucObj = ucs.GetUseCase(Convert.ToInt16(Session["CurrentUCID"])); 
+				ucObj = ucs.GetUseCase(Convert.ToInt32(Session["CurrentUCID"])); 
 					
 				int UcId = ucObj.UseCaseID; 	
 				// domain name...
 				string domName = ucObj.DomainName;
                     				
                 // Insert values into Requirements Table...
-				ok2Insert = InsertRequirement(Convert.ToInt16(Session["CurrentUCID"]), domName, UcId);
+				ok2Insert = InsertRequirement(Convert.ToInt32(Session["CurrentUCID"]), domName, UcId);
 			}			
 			else if (Session["UCID"] == null && Session["CurrentUCID"] == null && Session["AddSystemReq"] != null) // from Manage System Requirements
 				 ok2Insert = InsertRequirement(0, Session["DomainName"].ToString(), 0);
@@ -619,7 +618,7 @@ namespace TelveVex
 			string updateR;
 			DBSelect_.DBSelect reqItem1 = new DBSelect_.DBSelect(); 
             // Get requirement atributes...
-			Requirement reqObjOld = reqItem1.GetRequirement(Convert.ToInt16(Session["reqID"]));
+			Requirement reqObjOld = reqItem1.GetRequirement(Convert.ToInt32(Session["reqID"]));
 
 
 			DBUpdate_.DBUpdate updItem = new DBUpdate_.DBUpdate();
@@ -676,7 +675,7 @@ namespace TelveVex
 			
 
 
-			updateR = updItem.UpdateRequirement(reqObj, Convert.ToInt16(Session["reqID"]));
+			updateR = updItem.UpdateRequirement(reqObj, Convert.ToInt32(Session["reqID"]));
             
 			return updateR;
         }

@@ -119,7 +119,7 @@ namespace TelveVex
             int systemID = dbSelect.GetSystemID(Session["SystemName"].ToString());
             int ucID = 0;
             if (Session["CurrentUCID"] != null)
-                ucID = Convert.ToInt16(Session["CurrentUCID"]);
+                ucID = Convert.ToInt32(Session["CurrentUCID"]);
             int domainID = GetDomainID();
 
             ArrayList actorsList = GetActorsForAutoCompl(ucID);
@@ -205,7 +205,7 @@ namespace TelveVex
             if (Session["CurrentUCID"] != null)
             {
                 DBSelect_.DBSelect dbSelect = new DBSelect_.DBSelect();
-                UseCase useCase = dbSelect.GetUseCase(Convert.ToInt16(Session["CurrentUCID"]));
+                UseCase useCase = dbSelect.GetUseCase(Convert.ToInt32(Session["CurrentUCID"]));
 
                 Author.Text = useCase.Author;
                 Source.Text = useCase.Source;
@@ -353,7 +353,7 @@ namespace TelveVex
                         // The maximum is computed for the currently selected system, so a system
                         // change gets a free ID there.
                         useCaseID = GetMaxUseCaseID();
-                        result = UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]), useCaseID);
+                        result = UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]), useCaseID);
                         if (result)
                             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('SuccessUC.aspx','big','width=670,height=385,resizable=yes','true');</script>");
                         else
@@ -472,13 +472,13 @@ namespace TelveVex
 
                     // The glossary for the new use case is created only after CurrentUCID is set,
                     // since it is read from the session.
-                    string result2 = dbInsert.InsertGlossaryForUC(Convert.ToInt16(Session["CurrentUCID"]));
+                    string result2 = dbInsert.InsertGlossaryForUC(Convert.ToInt32(Session["CurrentUCID"]));
                 }
             }
             else
             {
                 useCaseID = GetMaxUseCaseID();
-                result = UpdateUseCase(Convert.ToInt16(Session["CurrentUCID"]), useCaseID);
+                result = UpdateUseCase(Convert.ToInt32(Session["CurrentUCID"]), useCaseID);
             }
 
             // The script is rebuilt because the use case ID, and so the actor and glossary terms,

@@ -192,7 +192,7 @@ namespace TelveVex
 		private int GetRequirementID()
 		{
 			//Get the Requirement ID From Session State
-			int requirementID=Convert.ToInt16(Session["reqID"]);
+			int requirementID=Convert.ToInt32(Session["reqID"]);
 			return requirementID;
 		}
 		protected void PrettyDataGrid1_DeleteCommand(object source, DataGridCommandEventArgs e)
@@ -201,7 +201,7 @@ namespace TelveVex
 			DBDelete a = new DBDelete();
 		
 			//Get the primary key from the datagrid 
-			int mfuncID=Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+			int mfuncID=Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 			
 			//delete the record
 			Boolean result=a.DeleteMFC(mfuncID);
@@ -220,7 +220,7 @@ namespace TelveVex
 		private int GetMFCID()
 		{
 			//Get the Function ID From Session State
-			int mfid=Convert.ToInt16(Session["mfid"]);
+			int mfid=Convert.ToInt32(Session["mfid"]);
 			return mfid;
 		}
 		protected void PrettyDataGrid1_ItemDataBound(object sender, DataGridItemEventArgs e)
@@ -545,7 +545,7 @@ namespace TelveVex
 				DBSelect line = new DBSelect();
 
 				//Get the primary key from the datagrid 
-				int mfid=Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+				int mfid=Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 
 				//save the mfuncID to the session state
 				Session["mfid"]=mfid;
@@ -664,9 +664,8 @@ namespace TelveVex
 					m.Test	= test.Text;
 					m.Context = context.Text;
 					
-					// Convert.ToInt16 throws OverflowException for IDs above 32767, and a missing
-					// session value becomes 0.
-					int mfuncID=Convert.ToInt16(Session["mfid"]);
+					// A missing session value becomes 0.
+					int mfuncID=Convert.ToInt32(Session["mfid"]);
 					//executr the statemnets
 					string results = line.UpdateMFC(m,mfuncID);
 					

@@ -201,7 +201,7 @@ namespace TelveVex
         if (Session["SelectedUCID"] != null)
             Session["UCID"] = Session["SelectedUCID"];
         
-        int ucID = Convert.ToInt16(Session["UCID"]);
+        int ucID = Convert.ToInt32(Session["UCID"]);
 
         return ucID;
     }

@@ -203,7 +203,7 @@ namespace TelveVex
             DBDelete ds = new DBDelete();
             
             //get the ID of the relevant term
-            int nTermID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            int nTermID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
                      
             //delete ...
             ds.DeleteTerm(nTermID);

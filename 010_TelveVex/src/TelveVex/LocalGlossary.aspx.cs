@@ -156,13 +156,13 @@ namespace TelveVex
 
                 if ((Session["GlossFor"] != null) && (Session["GlossFor"].ToString() == "Dom"))
                 {
-                    domID = Convert.ToInt16(Session["GlossForID"]);
+                    domID = Convert.ToInt32(Session["GlossForID"]);
                     glossDataSet = dbSelector.GetGlossaryForDomDS(domID);
                     
                 }
                 else if ((Session["GlossFor"] != null) && (Session["GlossFor"].ToString() == "Sys"))
                 {
-                    sysID = Convert.ToInt16(Session["GlossForID"]);
+                    sysID = Convert.ToInt32(Session["GlossForID"]);
                     domID = dbSelector.GetDomainID(Session["DomainName"].ToString());
                     glossDataSetDom = dbSelector.GetGlossaryForDomDS(domID);
                     glossDataSetSys = dbSelector.GetGlossaryForSysDS(sysID);
@@ -171,7 +171,7 @@ namespace TelveVex
                 }
                 else if ((Session["GlossFor"] != null) && (Session["GlossFor"].ToString() == "UC"))
                 {
-                    int ucID = Convert.ToInt16(Session["GlossForID"]);
+                    int ucID = Convert.ToInt32(Session["GlossForID"]);
                     sysID = dbSelector.GetSystemID(Session["SystemName"].ToString());
                     domID = dbSelector.GetDomainID(Session["DomainName"].ToString());
                     glossDataSetDom = dbSelector.GetGlossaryForDomDS(domID);
@@ -468,7 +468,7 @@ namespace TelveVex
                     string newTerm = tbNewTerm.Text.Trim();
 
                     //check if termName already exists
-                    bool termNameExists = CheckTermNameExists(newTerm, Convert.ToInt16(Session["GlossForID"]), Convert.ToString(Session["GlossFor"]));
+                    bool termNameExists = CheckTermNameExists(newTerm, Convert.ToInt32(Session["GlossForID"]), Convert.ToString(Session["GlossFor"]));
                     if (!termNameExists)
                     {
                         DefineTerm(newTerm);
@@ -565,11 +565,11 @@ namespace TelveVex
             {
                 int glossID = 0;
                 if (GlossFor.SelectedValue == "Whole Domain")
-                    glossID = GetGlossaryID(Convert.ToInt16(Session["GlossForID"]), "Dom");
+                    glossID = GetGlossaryID(Convert.ToInt32(Session["GlossForID"]), "Dom");
                 else if (GlossFor.SelectedValue == "Whole System")
-                    glossID = GetGlossaryID(Convert.ToInt16(Session["GlossForID"]), "Sys");
+                    glossID = GetGlossaryID(Convert.ToInt32(Session["GlossForID"]), "Sys");
                 else if (GlossFor.SelectedValue == "Whole Use Case")
-                    glossID = GetGlossaryID(Convert.ToInt16(Session["GlossForID"]), "UC");
+                    glossID = GetGlossaryID(Convert.ToInt32(Session["GlossForID"]), "UC");
 
 
                 //add term and definition to database
@@ -651,13 +651,13 @@ namespace TelveVex
                     string ucName = "";
                     if (Session["CurrentUCID"] != null)
                     {
-                        ucName = dbSelector.GetUseCaseName((int)Convert.ToInt16(Session["CurrentUCID"]));
-                        Session["GlossForID"] = Convert.ToInt16(Session["CurrentUCID"]);
+                        ucName = dbSelector.GetUseCaseName(Convert.ToInt32(Session["CurrentUCID"]));
+                        Session["GlossForID"] = Convert.ToInt32(Session["CurrentUCID"]);
                     }
                     if (Session["UCID"] != null)
                     {
-                        ucName = dbSelector.GetUseCaseName((int)Convert.ToInt16(Session["UCID"]));
-                        Session["GlossForID"] = Convert.ToInt16(Session["UCID"]);
+                        ucName = dbSelector.GetUseCaseName(Convert.ToInt32(Session["UCID"]));
+                        Session["GlossForID"] = Convert.ToInt32(Session["UCID"]);
                     }
                     GlossForName.Text = ucName;
                     Session["GlossFor"] ="UC";
@@ -708,7 +708,7 @@ namespace TelveVex
             {
                 DBDelete_.DBDelete dbDelete = new DBDelete_.DBDelete();
                 //get term id
-                int termID = Convert.ToInt16(e.Item.Cells[0].Text);
+                int termID = Convert.ToInt32(e.Item.Cells[0].Text);
                 //delete from table
                 dbDelete.DeleteTerm(termID);
                 Session.Remove("CurrentTermID");
@@ -764,7 +764,7 @@ namespace TelveVex
                 //get current values to be edited
                 tbNewTerm.Text = e.Item.Cells[1].Text;
                 tbxDefinition.Text = e.Item.Cells[2].Text;
-                Session["CurrentTermID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+                Session["CurrentTermID"] = Convert.ToInt32(e.Item.Cells[0].Text);
 
             }
             catch (Exception ex)
@@ -781,7 +781,7 @@ namespace TelveVex
             {
                 //update table with new value
                 DBUpdate_.DBUpdate dbUpdate = new DBUpdate_.DBUpdate();
-                dbUpdate.UpdateGlossaryTerm(Convert.ToInt16(Session["CurrentTermID"]), tbxDefinition.Text);
+                dbUpdate.UpdateGlossaryTerm(Convert.ToInt32(Session["CurrentTermID"]), tbxDefinition.Text);
 
                 Session.Remove("CurrentTermID");
                 //close any opened divs

@@ -194,7 +194,7 @@ namespace TelveVex
 		{
 			int reqID = 0;
 			if(Session["reqID"]!=null)
-				reqID = Convert.ToInt16(Session["reqID"]);
+				reqID = Convert.ToInt32(Session["reqID"]);
 			return reqID;
 		}
 		
@@ -323,7 +323,7 @@ namespace TelveVex
 		{
 			DBDelete mydb = new DBDelete();
 
-			int index = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+			int index = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 			
 			bool Temp= mydb.DeleteMFC(index);
 			
@@ -585,7 +585,7 @@ namespace TelveVex
 					mfc.Context = context.Text;
 					
 					// Session["mfid"] is the id stored when a grid row was chosen for editing.
-					string result = dbU.UpdateMFC(mfc,Convert.ToInt16(Session["mfid"]));
+					string result = dbU.UpdateMFC(mfc,Convert.ToInt32(Session["mfid"]));
 
 					desTxt.Text="";
 					opeTxt.Text="";
@@ -627,7 +627,7 @@ namespace TelveVex
 				
 				// DataKeys holds the criterion id. It is kept in the session because the update
 				// runs on a later postback.
-				int mFCID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+				int mFCID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 				
 				Session["mfid"] = mFCID;
 
@@ -705,7 +705,7 @@ namespace TelveVex
 					mfc.Test = test.Text;
 					mfc.Context = context.Text;
 					
-					string result = dbU.UpdateMFC(mfc,Convert.ToInt16(Session["mfid"]));
+					string result = dbU.UpdateMFC(mfc,Convert.ToInt32(Session["mfid"]));
 
 					desTxt.Text="";
 					opeTxt.Text="";

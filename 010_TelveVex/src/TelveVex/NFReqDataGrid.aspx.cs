@@ -139,8 +139,8 @@ namespace TelveVex {
 
 		public void PrettyDataGrid1_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e) {
 
-			// ToInt16 throws if the cell text is not a number in Int16 range.
-			Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+			// ToInt32 throws if the cell text is not a number.
+			Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["ReqType"] = "NFR";
             Session["ReqFor"] = "UC";
             // The window name 'big' is shared by the add, edit and error pop-ups, so an open one
@@ -233,7 +233,7 @@ namespace TelveVex {
 
 			// The key comes from DataKeys, not a cell, so it does not depend on which columns are
 			// visible.
-			iReqID = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);	// Get current requirement ID
+			iReqID = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);	// Get current requirement ID
 			
 			db.DeleteRequirement(iReqID);	// Delete requirement
 

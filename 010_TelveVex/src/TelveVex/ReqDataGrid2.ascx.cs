@@ -145,10 +145,10 @@ namespace TelveVex
             int ucid = 0;
 
             if (Session["UCID"] != null)
-                ucid = Convert.ToInt16(Session["UCID"]);
+                ucid = Convert.ToInt32(Session["UCID"]);
 
             if (Session["CurrentUCID"] != null)
-                ucid = Convert.ToInt16(Session["CurrentUCID"]);
+                ucid = Convert.ToInt32(Session["CurrentUCID"]);
 
 			DBSelect_.DBSelect	oSelect		=	new DBSelect_.DBSelect();
             DataSet	    ds		= oSelect.GetAllRequirementsDS(ucid);
@@ -250,7 +250,7 @@ namespace TelveVex
 
 		public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
 		{	
-            Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+            Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["ReqType"] = "FR";
             Session["ReqFor"] = "UC";
 
@@ -317,7 +317,7 @@ namespace TelveVex
 					if(ALLGBActionsSelected)
 					{
 						//getting primary key of record in table using which we delete record
-						int requirementID = Convert.ToInt16(PrettyDataGrid1.DataKeys[item.ItemIndex]);
+						int requirementID = Convert.ToInt32(PrettyDataGrid1.DataKeys[item.ItemIndex]);
 						//deleting the record for selected checkbox
                         oDelete.DeleteRequirement(requirementID);
 						selected = true;

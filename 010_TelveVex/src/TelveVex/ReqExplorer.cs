@@ -269,7 +269,7 @@ namespace TelveVex
 		/// </summary>
 		public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
 		{
-			Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+			Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
 		
 
 			if(source == PrettyDataGrid1)
@@ -507,10 +507,10 @@ namespace TelveVex
 			int ucID = 0;
 
 			if(Session["UCID"] != null)
-				ucID = Convert.ToInt16(Session["UCID"]);
+				ucID = Convert.ToInt32(Session["UCID"]);
 			
 			if(Session["CurrentUCID"] != null)
-				ucID = Convert.ToInt16(Session["CurrentUCID"]);
+				ucID = Convert.ToInt32(Session["CurrentUCID"]);
 
 			return ucID;
 		}

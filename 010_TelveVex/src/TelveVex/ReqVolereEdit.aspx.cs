@@ -203,9 +203,9 @@ namespace TelveVex
 		{
 			int ucID = 0;
 			if (Session["UCID"] != null && Session["CurrentUCID"] == null)
-				ucID = Convert.ToInt16(Session["UCID"]);
+				ucID = Convert.ToInt32(Session["UCID"]);
 			else if(Session["UCID"] == null && Session["CurrentUCID"] != null)
-				ucID = Convert.ToInt16(Session["CurrentUCID"]);
+				ucID = Convert.ToInt32(Session["CurrentUCID"]);
 	
 			return ucID;
 		}

@@ -152,7 +152,7 @@ namespace TelveVex
 		/// </summary>
 		public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
 		{
-			Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+			Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
 			Session["ReqType"] = "NFR";
 			Session["ReqFor"] = "System";
 
@@ -210,7 +210,7 @@ namespace TelveVex
 		private void PrettyDataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e) 
 		{
 			DBDelete dbDel= new DBDelete();
-			int row = Convert.ToInt16(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+			int row = Convert.ToInt32(this.PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
 			dbDel.DeleteRequirement(row);
 
 			BindGrid("RequirementID");			

@@ -172,8 +172,8 @@ namespace TelveVex {
 		public void PrettyDataGrid1_EditCommand(Object source, DataGridCommandEventArgs e) {
 			try {
 				DBSelect dbSelect = new DBSelect();
-				int ucId = Convert.ToInt16(e.Item.Cells[2].Text); //This is the id shown to the user
-				int uc_PrimKey = dbSelect.GetUCPrimaryKeyID((int)Convert.ToInt16(Session["SystemID"]), ucId);
+				int ucId = Convert.ToInt32(e.Item.Cells[2].Text); //This is the id shown to the user
+				int uc_PrimKey = dbSelect.GetUCPrimaryKeyID(Convert.ToInt32(Session["SystemID"]), ucId);
 				if(Session["SelectedUCID"] != null) Session.Remove("SelectedUCID");
 				Session["UCID"] = Session["SelectedUCID"] = uc_PrimKey; //This is the id actually used in the database
 				if(HttpContext.Current.User.IsInRole("Read & Write (Service Discovery only)") || HttpContext.Current.User.IsInRole("Full Control (Service Discovery only)")) {
@@ -212,7 +212,7 @@ namespace TelveVex {
 		private void PrettyDataGrid1_DeleteCommand(Object source, DataGridCommandEventArgs e) {
 			try {
 				DBDelete dbDelete = new DBDelete();
-				int ucId = Convert.ToInt16(e.Item.Cells[0].Text); //This is the id actually used in the database
+				int ucId = Convert.ToInt32(e.Item.Cells[0].Text); //This is the id actually used in the database
 				dbDelete.DeleteUseCase(ucId);
 
 				DBDelete dbDeletionLinkUserToUsecase = new DBDelete("useradmin");

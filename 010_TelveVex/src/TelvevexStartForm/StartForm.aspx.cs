@@ -254,7 +254,7 @@ namespace TelvevexStartForm
             int nUCID = 0;
 
             if (Session["SelectedUCID"] != null)
-                nUCID = Convert.ToInt16(Session["SelectedUCID"]);
+                nUCID = Convert.ToInt32(Session["SelectedUCID"]);
 
             DBSelect_.DBSelect ds = new DBSelect_.DBSelect();
 
@@ -290,15 +290,15 @@ namespace TelvevexStartForm
             
             if (Session["CurrentUCID"] != null)
             {
-                domName = ds.GetUseCaseName(Convert.ToInt16(Session["CurrentUCID"]));
+                domName = ds.GetUseCaseName(Convert.ToInt32(Session["CurrentUCID"]));
                 
-                Session["GlossForID"] = Convert.ToInt16(Session["CurrentUCID"]);
+                Session["GlossForID"] = Convert.ToInt32(Session["CurrentUCID"]);
             }
             if (Session["UCID"] != null)
             {
-                domName = ds.GetUseCaseName(Convert.ToInt16(Session["UCID"]));
+                domName = ds.GetUseCaseName(Convert.ToInt32(Session["UCID"]));
                 
-                Session["GlossForID"] = Convert.ToInt16(Session["UCID"]);
+                Session["GlossForID"] = Convert.ToInt32(Session["UCID"]);
             }
             
             Session["GlossForName"] = domName;

@@ -214,9 +214,8 @@ namespace TelveVex.Admin
                 ((CheckBox)(itemDom.Cells[2].FindControl("CheckBoxDom"))).Checked
                     = true;
 
-                // Cells[0] holds the domain ID and Cells[1] the name. The value goes through
-                // Int16, so an ID above 32767 throws an OverflowException.
-                int curDomainID = Convert.ToInt16(itemDom.Cells[0].Text);
+                // Cells[0] holds the domain ID and Cells[1] the name.
+                int curDomainID = Convert.ToInt32(itemDom.Cells[0].Text);
                 string curDomainName = itemDom.Cells[1].Text;
 
                 DomainComp dom = new DomainComp();
@@ -258,7 +257,7 @@ namespace TelveVex.Admin
                     = false;
 
                 // The converted ID is not used afterwards.
-                int curDomainID = Convert.ToInt16(itemDom.Cells[0].Text);
+                int curDomainID = Convert.ToInt32(itemDom.Cells[0].Text);
 
 
             }
@@ -638,7 +637,7 @@ namespace TelveVex.Admin
             , PrettyDataGrid dataGridSys)
         {
             //Id can be used for querying the information in the other datagrids
-            int domID = Convert.ToInt16(e.Item.Cells[0].Text);
+            int domID = Convert.ToInt32(e.Item.Cells[0].Text);
             // Stored as a boxed int, so ContainsKey on the int-keyed SortedList matches it.
             Session["domID"] = domID;
 
@@ -719,7 +718,7 @@ namespace TelveVex.Admin
                 bool checkBoxState = ((CheckBox)(dgi.Cells[2].FindControl("CheckBoxDom"))).Checked;
 
 
-                int curDomainID = Convert.ToInt16(dgi.Cells[0].Text);
+                int curDomainID = Convert.ToInt32(dgi.Cells[0].Text);
                 string curDomainName = dgi.Cells[1].Text;
 
                 if (Session["selectedInfo"] != null)
@@ -749,7 +748,7 @@ namespace TelveVex.Admin
 
                         // DataKeys gives the system ID by row index, so the grid must have
                         // DataKeyField set.
-                        sys.SystemID = Convert.ToInt16(PrettyDataGrid2.DataKeys[itemSys.ItemIndex]);
+                        sys.SystemID = Convert.ToInt32(PrettyDataGrid2.DataKeys[itemSys.ItemIndex]);
                         sys.SystemName = itemSys.Cells[1].Text;
                         // Every system receives the same use case rows, namely those bound in the
                         // use case grid at this moment.
@@ -762,7 +761,7 @@ namespace TelveVex.Admin
                             ((CheckBox)(itemUC.Cells[2].FindControl("CheckBoxUC")))
                             .Enabled = true;
 
-                            uc.UseCaseID = Convert.ToInt16(PrettyDataGrid3.DataKeys[itemUC.ItemIndex]);
+                            uc.UseCaseID = Convert.ToInt32(PrettyDataGrid3.DataKeys[itemUC.ItemIndex]);
                             uc.UseCaseName = itemUC.Cells[1].Text;
 
                             sys.Usecases.Add(uc);
@@ -832,7 +831,7 @@ namespace TelveVex.Admin
                     .Checked;
 
 
-                int curDomainID = Convert.ToInt16(dgi.Cells[0].Text);
+                int curDomainID = Convert.ToInt32(dgi.Cells[0].Text);
 
                 // Set before BindSystemGrid so the grid lists this domain's systems.
                 Session["domID"] = curDomainID;
@@ -879,7 +878,7 @@ namespace TelveVex.Admin
 
                         // sys carries only the ID that CheckSystem uses for matching; it is not
                         // added to the tree.
-                        sys.SystemID = Convert.ToInt16(PrettyDataGrid2.DataKeys[itemSys.ItemIndex]);
+                        sys.SystemID = Convert.ToInt32(PrettyDataGrid2.DataKeys[itemSys.ItemIndex]);
                         sys.SystemName = itemSys.Cells[1].Text;
 
                         //Check the system in the grid
@@ -925,7 +924,7 @@ namespace TelveVex.Admin
         {
             int domainID = 0;
             if (Session["domID"] != null)
-                domainID = Convert.ToInt16(Session["domID"]);
+                domainID = Convert.ToInt32(Session["domID"]);
 
             DataSet ds = new DataSet();
 
@@ -1038,7 +1037,7 @@ namespace TelveVex.Admin
                 bool checkBoxState = ((CheckBox)(dgi.Cells[2].FindControl("CheckBoxSys")))
                     .Checked;
 
-                int curSystemID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dgi.ItemIndex]);
+                int curSystemID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dgi.ItemIndex]);
                 // Must be set before the FindIndex below, because IsSameAsSystemInSession compares
                 // against Session["sysID"].
                 Session["sysID"] = curSystemID;
@@ -1055,7 +1054,7 @@ namespace TelveVex.Admin
                 if (lastCheckBoxDomState == true)
                 {
                     //Get the current domain by getting the Session["domID"]
-                    int curDomID = Convert.ToInt16(Session["domID"]);
+                    int curDomID = Convert.ToInt32(Session["domID"]);
 
 
                     //Get the domaincomp from the session SortedList
@@ -1156,7 +1155,7 @@ namespace TelveVex.Admin
             , PrettyDataGrid dataGridUC)
         {
             //Id can be used for querying the information in the other datagrids
-            int sysID = Convert.ToInt16(e.Item.Cells[0].Text);
+            int sysID = Convert.ToInt32(e.Item.Cells[0].Text);
             // Set before BindUseCaseGrid, which reads it, and before IsSameAsSystemInSession is
             // used below.
             Session["sysID"] = sysID;
@@ -1244,7 +1243,7 @@ namespace TelveVex.Admin
         {
             int sysID = 0;
             if (Session["sysID"] != null)
-                sysID = Convert.ToInt16(Session["sysID"]);
+                sysID = Convert.ToInt32(Session["sysID"]);
 
             DataSet ds = new DataSet();
 
@@ -1313,7 +1312,7 @@ namespace TelveVex.Admin
                 bool checkBoxState = ((CheckBox)(dgi.Cells[2].FindControl("CheckBoxUC")))
                     .Checked;
 
-                int curUCId = Convert.ToInt16(PrettyDataGrid3.DataKeys[dgi.ItemIndex]);
+                int curUCId = Convert.ToInt32(PrettyDataGrid3.DataKeys[dgi.ItemIndex]);
                 // Must be set before the FindIndex for IsSameAsUsecaseInSession below.
                 Session["ucID"] = curUCId;
 
@@ -1329,8 +1328,8 @@ namespace TelveVex.Admin
                 if (lastCheckBoxSysState == true)
                 {
                     //Get the current domain by getting the Session["domID"]
-                    int curDomID = Convert.ToInt16(Session["domID"]);
-                    int curSysID = Convert.ToInt16(Session["sysID"]);
+                    int curDomID = Convert.ToInt32(Session["domID"]);
+                    int curSysID = Convert.ToInt32(Session["sysID"]);
 
 
                     //Get the domaincomp from the session SortedList
