@@ -302,8 +302,8 @@ namespace XMLProc
 						xmlNodeReader.Read();
 						// Read() moves onto the FunctReq element itself, so the FcID attribute is
 						// taken from that element. A missing attribute gives null, and
-						// Convert.ToInt16 turns null into 0.
-						functReqComp.FunctReqID = Convert.ToInt16(xmlNodeReader.GetAttribute("FcID"));
+						// Convert.ToInt32 turns null into 0.
+						functReqComp.FunctReqID = Convert.ToInt32(xmlNodeReader.GetAttribute("FcID"));
 						// This second Read() steps into the first child of FunctReq, and
 						// ReadInnerXml returns that child's inner markup as the description, not
 						// the text of the whole FunctReq.
@@ -331,7 +331,7 @@ namespace XMLProc
 
 						xmlNodeReader = new XmlNodeReader(xnode);
 						xmlNodeReader.Read();
-						nonFunctReqComp.NonFunctReqID = Convert.ToInt16(xmlNodeReader.GetAttribute("NFcID"));
+						nonFunctReqComp.NonFunctReqID = Convert.ToInt32(xmlNodeReader.GetAttribute("NFcID"));
 						nonFunctReqComp.ReqType = xmlNodeReader.GetAttribute("ReqType");
 						xmlNodeReader.Read();
 						nonFunctReqComp.DescriptionString = xmlNodeReader.ReadInnerXml();

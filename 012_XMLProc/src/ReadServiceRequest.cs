@@ -198,11 +198,10 @@ namespace XMLProc
 				ActionComp acComp = InitActionComp(acComp1);				
 				xReader1 = new XmlNodeReader(xNode);
 				xReader1.Read();
-				// Convert.ToInt16 turns a missing attribute into 0 and throws OverflowException
-				// for values outside -32768..32767.
-				int actionID = Convert.ToInt16(xReader1.GetAttribute("actionID"));
+				// Convert.ToInt32 turns a missing attribute into 0.
+				int actionID = Convert.ToInt32(xReader1.GetAttribute("actionID"));
 				acComp.ActionID = actionID;
-				acComp.ActionInNormalCourseID = Convert.ToInt16(xReader1.GetAttribute("actionInNormalCourseID"));
+				acComp.ActionInNormalCourseID = Convert.ToInt32(xReader1.GetAttribute("actionInNormalCourseID"));
 				// Moves from the Action start tag to its first child, whose inner XML becomes
 				// NatLang.
 				xReader1.Read();
@@ -217,7 +216,7 @@ namespace XMLProc
 					xReader2.Read();
 					// FunctReqs holds flat pairs: id then text, e.g. FcID="3" gives [3, "text"];
 					// readers must step by 2.
-					acComp.FunctReqs.Add(Convert.ToInt16(xReader2.GetAttribute("FcID")));
+					acComp.FunctReqs.Add(Convert.ToInt32(xReader2.GetAttribute("FcID")));
 					xReader2.Read();
 					acComp.FunctReqs.Add(xReader2.ReadInnerXml());
 				}
@@ -232,7 +231,7 @@ namespace XMLProc
 					xReader3 = new XmlNodeReader(xNode2);
 					xReader3.Read();
 					// NonFunctReqs holds flat triples: id, ReqType, text; readers must step by 3.
-					acComp.NonFunctReqs.Add(Convert.ToInt16(xReader3.GetAttribute("NFcID")));
+					acComp.NonFunctReqs.Add(Convert.ToInt32(xReader3.GetAttribute("NFcID")));
 					acComp.NonFunctReqs.Add(xReader3.GetAttribute("ReqType"));
 					xReader3.Read();
 					acComp.NonFunctReqs.Add(xReader3.ReadInnerXml());
@@ -306,7 +305,7 @@ namespace XMLProc
 						FunctReqComp funcReqComp = new FunctReqComp();
 						xReader = new XmlNodeReader(xNode1);
 						xReader.Read();
-						funcReqComp.FunctReqID = Convert.ToInt16(xReader.GetAttribute("FcID"));
+						funcReqComp.FunctReqID = Convert.ToInt32(xReader.GetAttribute("FcID"));
 						xReader.Read();
 						funcReqComp.DescriptionString = xReader.ReadInnerXml();
 						reqCompList.Add(funcReqComp);
@@ -329,7 +328,7 @@ namespace XMLProc
 						NonFunctReqComp nonFunctReqComp = new NonFunctReqComp();
 						xReader = new XmlNodeReader(xNode1);
 						xReader.Read();
-						nonFunctReqComp.NonFunctReqID = Convert.ToInt16(xReader.GetAttribute("NFcID"));
+						nonFunctReqComp.NonFunctReqID = Convert.ToInt32(xReader.GetAttribute("NFcID"));
 						nonFunctReqComp.ReqType = xReader.GetAttribute("ReqType");
 						xReader.Read();
 						nonFunctReqComp.DescriptionString = xReader.ReadInnerXml();

@@ -492,7 +492,7 @@ namespace XMLProc
             int ucID = 0;
 
             if (context.Cache["SelectedUCID"] != null)
-                ucID = Convert.ToInt16(context.Cache["SelectedUCID"]);
+                ucID = Convert.ToInt32(context.Cache["SelectedUCID"]);
 
             return ucID;
         }

@@ -781,14 +781,13 @@ public void WriteActionCompToXml(Hashtable matchedSingleTermList, string attribu
         }
 
         /// <summary>
-        /// Returns the cached selected use-case ID, or 0. Convert.ToInt16 throws for values outside
-        /// the Int16 range (-32768 to 32767).
+        /// Returns the cached selected use-case ID, or 0.
         /// </summary>
         private int GetCurrentUseCaseID()
         {
             int ucID = 0;
             if(context.Cache["SelectedUCID"] != null)
-                ucID = Convert.ToInt16(context.Cache["SelectedUCID"]);
+                ucID = Convert.ToInt32(context.Cache["SelectedUCID"]);
             return ucID; 
 
         }

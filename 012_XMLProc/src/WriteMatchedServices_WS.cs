@@ -741,14 +741,13 @@ namespace XMLProc
         }
 
         /// <summary>
-        /// Returns 0 when no SelectedUCID is cached. Convert.ToInt16 throws OverflowException for
-        /// values outside -32768..32767.
+        /// Returns 0 when no SelectedUCID is cached.
         /// </summary>
         private int GetCurrentUseCaseID()
         {
             int useCaseID = 0;
             if (context.Cache["SelectedUCID"] != null)
-                useCaseID = Convert.ToInt16(context.Cache["SelectedUCID"]);
+                useCaseID = Convert.ToInt32(context.Cache["SelectedUCID"]);
 
             return useCaseID;
         }
