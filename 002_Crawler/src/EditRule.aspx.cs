@@ -79,13 +79,20 @@ namespace Crawler
 		protected System.Web.UI.WebControls.ImageButton Submit;
 		protected System.Web.UI.WebControls.Label ErrorLabel;
 
-		private static Rule rule;
+		private Rule rule;
 	
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			if(!IsPostBack)
 			{
 				BindElements();		
+			}
+			else
+			{
+				DBSelect dbs = new DBSelect();
+				rule = dbs.GetRule(Convert.ToInt32(Request.Params["RuleID"]));
+				if(rule != null)
+					rule.ClassMapping = dbs.GetAllMappingsByRuleID(rule.RuleID);
 			}
 		}
 
@@ -407,13 +414,13 @@ namespace Crawler
 				{
 					if(ListBoxRuleTrue.Items[i].Selected == true && ListBoxRuleFalse.Items[i].Selected == false)
 					{
-						mapping[counter, 0] = Convert.ToInt16(ListBoxRuleTrue.Items[i].Value); // set classid
+						mapping[counter, 0] = Convert.ToInt32(ListBoxRuleTrue.Items[i].Value); // set classid
 						mapping[counter, 1] = 1;	// true
 						counter++;
 					}
 					else if(ListBoxRuleTrue.Items[i].Selected == false && ListBoxRuleFalse.Items[i].Selected == true)
 					{
-						mapping[counter, 0] = Convert.ToInt16(ListBoxRuleFalse.Items[i].Value); // set classid
+						mapping[counter, 0] = Convert.ToInt32(ListBoxRuleFalse.Items[i].Value); // set classid
 						mapping[counter, 1] = 0; // false
 						counter++;
 					}

@@ -57,18 +57,18 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
                     CreateSourcePanelHtml(response);
                 }
         } catch (Exception ex) {
-            // Any load or render failure prints the full exception, including the stack trace,
+            // Any load or render failure is traced, and a general message is written
             // into the page instead of the panels.
-            Response.Write(ex.ToString());
+            System.Diagnostics.Trace.TraceError(ex.ToString());
+            Response.Write("An error occurred while loading the response.");
         }
         
     }
      
     private int GetQueryID()
     {
-        // ToInt16 yields 0 when the session value is missing and throws for values outside the
-        // short range.
-        int queryID = System.Convert.ToInt16(Session["CurrentQueryID"]);
+        // ToInt32 yields 0 when the session value is missing.
+        int queryID = System.Convert.ToInt32(Session["CurrentQueryID"]);
         return queryID;
     }
 
@@ -173,7 +173,7 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
     private void CreateTargetPanelHtml(AntiqueRequest request)
     {
         // Only the first target of the request is rendered. An empty Target list throws, and that
-        // exception is written to the response by Page_Load.
+        // exception is traced by Page_Load.
         Target.InnerHtml = "<div><div class=\"panelHeaderTarget\">Car Park Booking Application</div>" +
                                                  "<div  class=\"panelContentTarget\">" + CreateNestedAccordionTargetHtml(request.Target[0]) + "</div></div>";
     }
@@ -231,8 +231,8 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
         {
             MatchedSource matchedSource = response.MatchedSources.MatchedSource[i];
 
-            // This is cleared once per matched source, so phrases build up across all predicates
-            // of the same source.
+            // This is cleared once per matched source and again for each predicate, so only the
+            // current predicate's phrase is applied.
             _highlightPhrases.Clear();
             string sourceDescription=matchedSource.SourceDescription.Text;
 
@@ -249,6 +249,7 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
                 else if (matchedPredicate.MatchType.Equals(SimilarityType.SemanticSimilarity))
                     floatieTextStr = CreatePredicateHtml(matchedPredicate, matchedSource.SourceName);
 
+               _highlightPhrases.Clear();
                _highlightPhrases.Add(searchStr);
                _highlightPhrases.Add(posStr);
                _highlightPhrases.Add(floatieTextStr);
@@ -292,9 +293,8 @@ public class DisplayAntiqueResponse : System.Web.UI.Page
 
                 }
 
-                // This runs once per predicate. _highlightPhrases is cleared only per source, so
-                // it keeps every earlier predicate's phrase, and each call applies all of them
-                // again to text that already carries markup from earlier passes.
+                // This runs once per predicate. _highlightPhrases is cleared per predicate, so
+                // each call applies only the current predicate's phrase.
                 sourceDescription = Highlight(_highlightPhrases, _highlightTerms, sourceDescription);
             }
 

@@ -54,10 +54,10 @@ using skmDataGrid;
 					int serReqID = 0;
 					int currentQueryID = 0;
 
-					// Convert.ToInt16 throws OverflowException above 32767, and the catch below
-					// only writes the exception to the response.
-					if(Session["CurrentServiceRequestID"]!= null) serReqID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
-					if(Session["CurrentQueryID"]!= null) currentQueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+					// Convert.ToInt32 throws OverflowException above int.MaxValue, and the catch below
+					// only traces the exception.
+					if(Session["CurrentServiceRequestID"]!= null) serReqID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
+					if(Session["CurrentQueryID"]!= null) currentQueryID = Convert.ToInt32(Session["CurrentQueryID"]);
 
 					// Results are written before the grid is bound, so the grid shows the links
 					// this request just created.
@@ -68,7 +68,8 @@ using skmDataGrid;
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the requirements.");
 			}
 		}
 
@@ -109,7 +110,8 @@ using skmDataGrid;
 			}
 			catch(Exception ee)
 			{
-				Response.Write(ee.ToString());
+				System.Diagnostics.Trace.TraceError(ee.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 
@@ -163,6 +165,15 @@ using skmDataGrid;
 			return ServiceName;
 		}
 
+		private bool HasCharacteristic(ArrayList chars, string name)
+		{
+			foreach(object c in chars)
+			{
+				if(c != null && c.ToString() == name) return true;
+			}
+			return false;
+		}
+
 		/// <summary>
 		/// Walks services, then service characteristics, then selected requirements, then
 		/// requirement characteristics. Each matching metric and dimension pair writes one link
@@ -209,7 +220,7 @@ using skmDataGrid;
 
 						for(int k = 0; k < selectedReqID.Count; k++)
 						{
-							int nfReqID = Convert.ToInt16(selectedReqID[k]);
+							int nfReqID = Convert.ToInt32(selectedReqID[k]);
 
 							ClassComponents.Requirement nfRq = req.GetRequirement(nfReqID);
 							string rType = nfRq.RType; //name of the non functional requirement added by the requester
@@ -345,11 +356,11 @@ using skmDataGrid;
 										}
 									}
 								}
-								else
+								else if(a == 0 && !HasCharacteristic(charList, reqChar))
 									//*****************************in case the dimension has only one list/array
 								{
-									// When the characteristic names differ, each dimension of the
-									// requirement is converted from the service's whole QoS spec
+									// When no service characteristic has this name, each dimension of the
+									// requirement is converted once from the service's whole QoS spec
 									// instead.
 									dimensionList = req.GetReqDimension(nfReqID, reqChar); 
 
@@ -398,7 +409,8 @@ using skmDataGrid;
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());  
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

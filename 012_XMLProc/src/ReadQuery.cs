@@ -302,8 +302,8 @@ namespace XMLProc
 						xmlNodeReader.Read();
 						// Read() moves onto the FunctReq element itself, so the FcID attribute is
 						// taken from that element. A missing attribute gives null, and
-						// Convert.ToInt16 turns null into 0.
-						functReqComp.FunctReqID = Convert.ToInt16(xmlNodeReader.GetAttribute("FcID"));
+						// Convert.ToInt32 turns null into 0.
+						functReqComp.FunctReqID = Convert.ToInt32(xmlNodeReader.GetAttribute("FcID"));
 						// This second Read() steps into the first child of FunctReq, and
 						// ReadInnerXml returns that child's inner markup as the description, not
 						// the text of the whole FunctReq.
@@ -331,7 +331,7 @@ namespace XMLProc
 
 						xmlNodeReader = new XmlNodeReader(xnode);
 						xmlNodeReader.Read();
-						nonFunctReqComp.NonFunctReqID = Convert.ToInt16(xmlNodeReader.GetAttribute("NFcID"));
+						nonFunctReqComp.NonFunctReqID = Convert.ToInt32(xmlNodeReader.GetAttribute("NFcID"));
 						nonFunctReqComp.ReqType = xmlNodeReader.GetAttribute("ReqType");
 						xmlNodeReader.Read();
 						nonFunctReqComp.DescriptionString = xmlNodeReader.ReadInnerXml();
@@ -365,8 +365,8 @@ namespace XMLProc
 				{
 					DataRow dataRow = reqCompTable.NewRow();
 					// Functional IDs get the prefix "FR" and non-functional IDs the prefix "NFR";
-					// for example ID 3 becomes "FR3" or "NFR3". The ReqType column is never filled
-					// for either kind.
+					// for example ID 3 becomes "FR3" or "NFR3". The ReqType column is filled only
+					// for non-functional rows.
 					dataRow["RequirementID"] = "FR" + funcReqComp.FunctReqID;
 					dataRow["Description"] = funcReqComp.DescriptionString;
 					reqCompTable.Rows.Add(dataRow);
@@ -384,6 +384,7 @@ namespace XMLProc
 				{
 					DataRow dataRow = reqCompTable.NewRow();
 					dataRow["RequirementID"] = "NFR" + nonfuncReqComp.NonFunctReqID;
+					dataRow["ReqType"] = nonfuncReqComp.ReqType;
 					dataRow["Description"] = nonfuncReqComp.DescriptionString;
 					reqCompTable.Rows.Add(dataRow);
 					reqCompTable.AcceptChanges();

@@ -174,6 +174,9 @@ namespace XMLProc
                     functReqElem.AppendChild(singleTermElem);
 
                     top.AppendChild(functReqElem);
+
+                    //start a new "SingleTerm" for the next FunctReq
+                    singleTermElem = xmlDoc.CreateElement("SingleTerm");
                 }
                 else
                     top.AppendChild(singleTermElem);
@@ -489,7 +492,7 @@ namespace XMLProc
             int ucID = 0;
 
             if (context.Cache["SelectedUCID"] != null)
-                ucID = Convert.ToInt16(context.Cache["SelectedUCID"]);
+                ucID = Convert.ToInt32(context.Cache["SelectedUCID"]);
 
             return ucID;
         }

@@ -439,8 +439,9 @@ namespace XMLProc
             {
                 foreach (string xmlPath in xmlPaths)
                 {
+                    string detailedDocPath = SettingsTool.GetSetting("XmlFilePath") + "MatchedServices\\Detailed\\" + xmlPath;
                     XmlDocument xmlDocument = new XmlDocument();
-                    xmlDocument.Load(xmlUri);
+                    xmlDocument.Load(detailedDocPath);
 
                     foreach (object key in overallScoreValues.Keys)
                     {
@@ -454,7 +455,7 @@ namespace XMLProc
                             XmlAttributeCollection xmlNodeAttributes = matchedServiceNode.Attributes;
                             xmlNodeAttributes.Append(attribute);
 
-                            XmlTextWriter xmlwriter = new XmlTextWriter(xmlUri, null);
+                            XmlTextWriter xmlwriter = new XmlTextWriter(detailedDocPath, null);
                             xmlwriter.Formatting = Formatting.Indented;
                             xmlwriter.Indentation = 4;
                             xmlDocument.Save(xmlwriter);
@@ -740,14 +741,13 @@ namespace XMLProc
         }
 
         /// <summary>
-        /// Returns 0 when no SelectedUCID is cached. Convert.ToInt16 throws OverflowException for
-        /// values outside -32768..32767.
+        /// Returns 0 when no SelectedUCID is cached.
         /// </summary>
         private int GetCurrentUseCaseID()
         {
             int useCaseID = 0;
             if (context.Cache["SelectedUCID"] != null)
-                useCaseID = Convert.ToInt16(context.Cache["SelectedUCID"]);
+                useCaseID = Convert.ToInt32(context.Cache["SelectedUCID"]);
 
             return useCaseID;
         }

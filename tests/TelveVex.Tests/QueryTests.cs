@@ -219,16 +219,21 @@ namespace TelveVex.Tests
 		{
 			string file = "istar_" + tag + ".xml", folder = Xml + "ServiceRequest/IStar/";
 			Directory.CreateDirectory(folder);
-			File.WriteAllText(folder + file, "<IStar><Context><Name>Orchard</Name><Actors/><FunctReqs><FunctReq FcID=\"1\" ReqType=\"Goal\"><Description>Trees are irrigated</Description></FunctReq></FunctReqs><NonFunctReqs/></Context></IStar>");
+			File.WriteAllText(folder + file, "<IStar><Context><Name>Orchard</Name><Actors/><FunctReqs><FunctReq FcID=\"1\" ReqType=\"Goal\"><Description>Trees are irrigated</Description></FunctReq></FunctReqs>" +
+				"<NonFunctReqs><NonFunctReq NFcID=\"2\" ReqType=\"Softgoal\"><Description>Irrigation is cheap</Description></NonFunctReq></NonFunctReqs></Context></IStar>");
 			try
 			{
 				Site site = QueryPage("StartIStarForm.aspx?triggerForPreEddie=System&iStarFileName=" + file + "&username=admin&domName=&sysName=Orchard", "ConstructQueryIStar.aspx",
-					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "Save2", "Save");
+					"cbSysName", "on", "SysRDataGrid$ctl01$selectSysReq", "on", "SysRDataGrid$ctl02$selectSysReq", "on", "Save2", "Save");
 				Assert.Contains("Trees are irrigated", site.Html);
-				site.Post("PosSelection", "Noun", "Save2", "Save");
+				Assert.Contains("Irrigation is cheap</td><td>Softgoal</td>", site.Html);   // the type of the non-functional requirement is listed
+				site.Post("PosSelection", "Noun", "Other", "Pruned by hand", "Save2", "Save");
 				Assert.Contains("SuccessQuery.aspx", site.Html);
 				object queryID = Site.Scalar("select max(QueryID) from query where Type = 'IStar'");
 				Assert.Contains(">tree<", File.ReadAllText(Xml + "Query/Query_" + queryID + ".xml"));
+				// the Other text is kept in the rewritten service request
+				object sr = Site.Scalar("select ServiceRequestID from query where QueryID = ?", queryID);
+				Assert.Contains("<Other>Pruned by hand</Other>", File.ReadAllText(Xml + "ServiceRequest/ServiceRequest_" + sr + ".xml"));
 			}
 			finally { File.Delete(folder + file); }
 		}
@@ -268,6 +273,7 @@ namespace TelveVex.Tests
 		{
 			Post(UseCaseQueryPage(Precis), Precis, "Save2", "Save").Get("DiscoveredServicesNew.aspx").Post("Save2", "Save");
 			Assert.Single(QueryIDs());
+			Assert.Equal(8, Convert.ToInt32(Site.Scalar("select count(*) from querymatchwithss where QueryID = ?", QueryIDs()[0])));
 		}
 
 		[Fact]

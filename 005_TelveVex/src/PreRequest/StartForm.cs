@@ -20,7 +20,7 @@ namespace PreRequest
 			if (Request.QueryString["triggerForPreEddie"] != null) Session["TriggerForPreEddie"] = Request.QueryString["triggerForPreEddie"];
 			if (Request.QueryString["ucid"] != null) Session["SelectedUCID"] = Request.QueryString["ucid"];
 			if (Session["SelectedUCID"] == null) Session["SelectedUCID"] = Session["UCID"] ?? Session["CurrentUCID"];
-			string trigger = Session["TriggerForPreEddie"].ToString();
+			string trigger = Convert.ToString(Session["TriggerForPreEddie"]);
 			if (Request.QueryString["sysName"] != null)
 			{
 				// a new start from a system or an i* model
@@ -30,7 +30,7 @@ namespace PreRequest
 				NewRequest();
 			}
 			else if (trigger.StartsWith("UseCase") && Session["CurrentServiceRequestID"] != null
-				&& new DBSelect().GetUCPrimaryKeyID(Convert.ToInt16(Session["CurrentServiceRequestID"])) != Convert.ToInt16(Session["SelectedUCID"]))
+				&& new DBSelect().GetUCPrimaryKeyID(Convert.ToInt32(Session["CurrentServiceRequestID"])) != Convert.ToInt32(Session["SelectedUCID"]))
 				NewRequest(); // the current request is of another use case
 			UseCaseTabs.Visible = trigger.StartsWith("UseCase");
 			Session["src"] = Src();
@@ -39,7 +39,7 @@ namespace PreRequest
 		/// <summary>The Select page for ContentPreRequest; null lets it follow TriggerForPreEddie.</summary>
 		protected virtual string Src()
 		{
-			if (Session["TriggerForPreEddie"].ToString() == "IStar")
+			if (Convert.ToString(Session["TriggerForPreEddie"]) == "IStar")
 				return "SelectIStar.aspx?iStarFileName=" + Server.UrlEncode(Convert.ToString(Cache["IStarFileName"]));
 			return null;
 		}

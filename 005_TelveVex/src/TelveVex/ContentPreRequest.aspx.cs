@@ -26,9 +26,8 @@ namespace TelveVex
                 string src = (string)Session["src"];
 		
                 if(src == null) {
-                    // If this session key is missing, ToString throws and the catch below writes
-                    // the exception text to the page.
-                    string trig = Session["TriggerForPreEddie"].ToString();
+                    // If this session key is missing, the trigger is empty and the default page is used.
+                    string trig = Convert.ToString(Session["TriggerForPreEddie"]);
                     if (trig == "System")
                         src = "SelectSystem.aspx";
                     else if (trig == "UseCase")
@@ -41,12 +40,13 @@ namespace TelveVex
                 // Remembering the choice means later visits skip the trigger lookup.
                 Session["src"] = src;
                 // Response.Redirect ends the request with ThreadAbortException, which the catch
-                // below also receives and writes out.
+                // below also receives and traces.
                 Response.Redirect(src);
 			}
 			catch (Exception ex) 
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}              	
 		}
 	}

@@ -66,16 +66,14 @@ namespace TelveVex
 					BindGridFReqs("RequirementID");
 					BindGridNFReqs("RequirementID");
 				
-					if (Session["TriggerForPreEddie"].ToString().Equals("UseCase"))
+					if (Convert.ToString(Session["TriggerForPreEddie"]).Equals("UseCase"))
 					{
 						// Ticks are restored only when an existing request is being edited.
 						// Without a request id, every requirement starts unticked.
 						if (Session["CurrentServiceRequestID"] != null)
 						{
-							// Convert.ToInt16 limits ids to 32767; a larger session value throws
-							// OverflowException, and the catch below writes it to the response.
-							CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), NFRDataGrid);
-							CheckSelectedReqs(Convert.ToInt16(Session["CurrentServiceRequestID"]), FRDataGrid);
+							CheckSelectedReqs(Convert.ToInt32(Session["CurrentServiceRequestID"]), NFRDataGrid);
+							CheckSelectedReqs(Convert.ToInt32(Session["CurrentServiceRequestID"]), FRDataGrid);
 						}
 					}
 				}
@@ -83,14 +81,14 @@ namespace TelveVex
 			catch(Exception ex)
 			{
 				
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the use case.");
 			}
 		}
 
 		private int GetUseCaseID()
 		{
-			// Session ids are read as Int16, so an id above 32767 throws here.
-			int ucID = Convert.ToInt16(Session["SelectedUCID"]);
+			int ucID = Convert.ToInt32(Session["SelectedUCID"]);
 			return ucID;
 		}
 
@@ -228,31 +226,31 @@ namespace TelveVex
 			ReadServiceRequest readServiceRequest = new ReadServiceRequest("ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml", "ServiceRequest");
 			ClassComponents.UseCaseComp useCaseCompSR = readServiceRequest.GetUseCaseCompFromXML();
 			
-			// A field counts as selected when its value read back from the XML is not an empty
-			// string.
-			if (!useCaseCompSR.UseCaseName.Equals(string.Empty)) cbUCName.Checked = true;
-			if (!useCaseCompSR.Actors.Equals(string.Empty)) cbActors.Checked = true;
+			// A field counts as selected when its value read back from the XML is neither an
+			// empty string nor the placeholder "empty".
+			if (!useCaseCompSR.UseCaseName.Equals(string.Empty) && !useCaseCompSR.UseCaseName.Equals("empty")) cbUCName.Checked = true;
+			if (!useCaseCompSR.Actors.Equals(string.Empty) && !useCaseCompSR.Actors.Equals("empty")) cbActors.Checked = true;
 
-			if (!useCaseCompSR.Precis.Equals(string.Empty))	cbPrecis.Checked = true;
+			if (!useCaseCompSR.Precis.Equals(string.Empty) && !useCaseCompSR.Precis.Equals("empty"))	cbPrecis.Checked = true;
 			
-			if (!useCaseCompSR.ProblemStmt.Equals(string.Empty)) cbProblemStmt.Checked = true;
+			if (!useCaseCompSR.ProblemStmt.Equals(string.Empty) && !useCaseCompSR.ProblemStmt.Equals("empty")) cbProblemStmt.Checked = true;
 			
-			if (!useCaseCompSR.Assumptions.Equals(string.Empty)) cbAssumptions.Checked = true;
+			if (!useCaseCompSR.Assumptions.Equals(string.Empty) && !useCaseCompSR.Assumptions.Equals("empty")) cbAssumptions.Checked = true;
 			
-			if (!useCaseCompSR.Preconditions.Equals(string.Empty)) cbPreconditions.Checked = true;
+			if (!useCaseCompSR.Preconditions.Equals(string.Empty) && !useCaseCompSR.Preconditions.Equals("empty")) cbPreconditions.Checked = true;
 			
-			if (!useCaseCompSR.SuccessEnd.Equals(string.Empty)) cbSuccEnd.Checked = true;
+			if (!useCaseCompSR.SuccessEnd.Equals(string.Empty) && !useCaseCompSR.SuccessEnd.Equals("empty")) cbSuccEnd.Checked = true;
 			
-			if (!useCaseCompSR.FailedEnd.Equals(string.Empty)) cbUnSuccEnd.Checked = true;
+			if (!useCaseCompSR.FailedEnd.Equals(string.Empty) && !useCaseCompSR.FailedEnd.Equals("empty")) cbUnSuccEnd.Checked = true;
 			
-			if (!useCaseCompSR.Trigger.Equals(string.Empty))	cbTriggerEvent.Checked = true;
+			if (!useCaseCompSR.Trigger.Equals(string.Empty) && !useCaseCompSR.Trigger.Equals("empty"))	cbTriggerEvent.Checked = true;
 			
 		}
 
 		private void BindGridFReqs(string strSort)
 		{
 			int ucID = 0;
-			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt16(Session["SelectedUCID"]);
+			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt32(Session["SelectedUCID"]);
 			DBSelect dbSelect= new DBSelect();
 			DataSet dsAllFReqsWithinUC = dbSelect.GetAllRequirementsDS(ucID);
 			
@@ -291,7 +289,7 @@ namespace TelveVex
 		private void BindGridNFReqs(string strSort)
 		{
 			int ucID = 0;
-			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt16(Session["SelectedUCID"]);
+			if(Session["SelectedUCID"] != null) ucID = Convert.ToInt32(Session["SelectedUCID"]);
 			DBSelect dbSelect= new DBSelect();
 			DataSet dsAllNFReqsWithinUC = dbSelect.GetAllNFRequirementsDS(ucID);
 			
@@ -330,7 +328,7 @@ namespace TelveVex
 			OdbcDataReader dataReader = dbSelect.GetAllRequirementWithinServiceRequest(serviceRequestID);
 			while(dataReader.Read())
 			{
-				CheckReq(Convert.ToInt16(dataReader["RequirementID"]), dataGrid);
+				CheckReq(Convert.ToInt32(dataReader["RequirementID"]), dataGrid);
 			}
 			dataReader.Close();
 		}
@@ -418,7 +416,7 @@ namespace TelveVex
 					bool tempC = ((CheckBox)dgItem.Cells[5].FindControl("selectFReq")).Checked;
 					if (tempC)
 					{
-						int reqID = Convert.ToInt16(FRDataGrid.DataKeys[dgItem.ItemIndex]);
+						int reqID = Convert.ToInt32(FRDataGrid.DataKeys[dgItem.ItemIndex]);
 						string reqDescr = dgItem.Cells[2].Text.ToString();
 						selectedFReqs.Add(reqID);
 						// The description list stores pairs, id then text. Ticking ids 3 and 7
@@ -455,7 +453,7 @@ namespace TelveVex
 					bool tempC = ((CheckBox)dgItem.Cells[5].FindControl("selectNFReq")).Checked;
 					if (tempC)
 					{
-						int reqID = Convert.ToInt16(NFRDataGrid.DataKeys[dgItem.ItemIndex]);
+						int reqID = Convert.ToInt32(NFRDataGrid.DataKeys[dgItem.ItemIndex]);
 						Label tmp = (Label)dgItem.Cells[1].FindControl("Label1");
                         string reqDescr1 = tmp.Text.ToString();
 						string reqDescr2 = dgItem.Cells[2].Text.ToString();
@@ -544,7 +542,7 @@ namespace TelveVex
 				{
 					for(int i=0; i<selectedReqs.Count; i++)
 					{
-						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(lastServiceRequestID + 1, (int)Convert.ToInt16(selectedReqs[i]));
+						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(lastServiceRequestID + 1, Convert.ToInt32(selectedReqs[i]));
 					}
 				}
 			
@@ -554,7 +552,7 @@ namespace TelveVex
 					// The session id is set before the XML is written, because the write reads it
 					// back. Later saves from this page then take the update path.
 					Session["CurrentServiceRequestID"] = lastServiceRequestID + 1;	
-					SaveUseCaseCompToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]), selectedFReqsDescr, selectedNFReqsDescr, xmlFileName);
+					SaveUseCaseCompToXml(Convert.ToInt32(Session["CurrentServiceRequestID"]), selectedFReqsDescr, selectedNFReqsDescr, xmlFileName);
 				}
 				else retValue = false;
 			}
@@ -580,7 +578,7 @@ namespace TelveVex
 				{
 					for(int i=0; i<selectedReqs.Count; i++)
 					{
-						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(serviceRequestID, (int)Convert.ToInt16(selectedReqs[i]));
+						resultInsertServiceRequestReq += dbInsert.InsertServiceRequestWithReq(serviceRequestID, Convert.ToInt32(selectedReqs[i]));
 					}
 				}
 
@@ -645,7 +643,7 @@ namespace TelveVex
 						// request and replacing an existing one.
 						if (Session["CurrentServiceRequestID"] == null)
 						{
-							resultSelectAdd = CreateNewServiceRequest(Convert.ToInt16(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
+							resultSelectAdd = CreateNewServiceRequest(Convert.ToInt32(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
 							if (resultSelectAdd) 
 							{
 								SavedOK.Text = "Your selection has been added successfully.";					
@@ -657,7 +655,7 @@ namespace TelveVex
 						}
 						else
 						{
-							resultSelectAdd = UpdateServiceRequest(Convert.ToInt16(Session["CurrentServiceRequestID"]), Convert.ToInt16(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
+							resultSelectAdd = UpdateServiceRequest(Convert.ToInt32(Session["CurrentServiceRequestID"]), Convert.ToInt32(Session["SelectedUCID"]), selectedReqs, selectedFReqsDescr, selectedNFReqsDescr);
 							if (resultSelectAdd) 
 							{
 								SavedOK.Text = "Your selection has been added successfully.";					
@@ -674,7 +672,8 @@ namespace TelveVex
 				}
 				catch (Exception ex)
 				{
-					Response.Write(ex.ToString());
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+					SavedFailed.Text = "Your selection has not been added - please contact systems administrator.";
 				}
 			}
 		}

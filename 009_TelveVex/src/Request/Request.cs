@@ -42,8 +42,8 @@ namespace Request {
 				BindData();
 		
 			// Update the table's background color
-			((HtmlTableCell) FindControl("TabStripTD")).BgColor = TabStripBackColor.Name.Replace("ff", "#");
-			((HtmlTableCell) FindControl("SubTabStripTD")).BgColor = SubTabStripBackColor.Name.Replace("ff", "#");
+			((HtmlTableCell) FindControl("TabStripTD")).BgColor = ColorTranslator.ToHtml(TabStripBackColor);
+			((HtmlTableCell) FindControl("SubTabStripTD")).BgColor = ColorTranslator.ToHtml(SubTabStripBackColor);
 		}
 
 		/// <summary>
@@ -62,11 +62,11 @@ namespace Request {
 		}
 		
 		/// <summary>
-		/// Only the main strip's ItemCommand is wired here, so __theSubTabStrip_ItemCommand is
-		/// reached only if the markup hooks it up.
+		/// Wires the ItemCommand events of both the main strip and the sub-tab strip.
 		/// </summary>
 		void InitializeComponent() {    
 			__theTabStrip.ItemCommand +=  new System.Web.UI.WebControls.RepeaterCommandEventHandler(__theTabStrip_ItemCommand);
+			__theSubTabStrip.ItemCommand +=  new System.Web.UI.WebControls.RepeaterCommandEventHandler(__theSubTabStrip_ItemCommand);
 		}
 
 		void BindData() {
@@ -271,8 +271,8 @@ namespace Request {
 				//Route to appropriate page
 				if (destURL == null ){
 					// Throws when ServiceRequestType is absent. If it matches none of the three
-					// types, destURL stays null and Redirect fails; either way the catch writes
-					// the exception to the response.
+					// types, destURL stays null and Redirect fails; either way the catch traces
+					// the exception.
 					string ServiceRequestType = Session["ServiceRequestType"].ToString();
 					if (ServiceRequestType ==  "SystemComp")
 						destURL = "ConstructQuerySystem.aspx" ;
@@ -285,7 +285,8 @@ namespace Request {
 				// which this catch also intercepts before the runtime rethrows it.
 				Response.Redirect(destURL);
 			}catch (Exception ex){
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

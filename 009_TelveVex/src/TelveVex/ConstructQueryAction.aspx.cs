@@ -58,12 +58,12 @@ namespace TelveVex
                     //initialise the termID as 1
                     termIDCounter = 1;
 
-                    string dateString = DateTime.Today.ToString();
-                    Date.Text = dateString.Remove(10,9);
+                    string dateString = DateTime.Today.ToShortDateString();
+                    Date.Text = dateString;
                             
                     int curServiceRequestID = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        curServiceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        curServiceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     if (Session["CurrentQueryID"] != null)
                         GetQueryFromXml("Query_" + Session["CurrentQueryID"].ToString() + ".xml");
@@ -87,7 +87,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString());
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred while loading the page.");
             }
 		}
 
@@ -138,11 +139,11 @@ namespace TelveVex
                     RequestHistoryDisabled();
             }
             //------------------------date and owner--------------------------------
-            string dateString = DateTime.Today.ToString();
+            string dateString = DateTime.Today.ToShortDateString();
             if (Session["selectedRequestDate"] == null)
-                Date.Text = dateString.Remove(10, 9);
+                Date.Text = dateString;
             else
-                Date.Text = Session["selectedRequestDate"].ToString().Remove(10, 9);
+                Date.Text = Convert.ToDateTime(Session["selectedRequestDate"]).ToShortDateString();
             if (Session["selectedProvider"] != null)
                 Provider.Text = Session["selectedProvider"].ToString();
 
@@ -293,7 +294,7 @@ namespace TelveVex
         {
             int currentUseCaseID = 0;
             if (Session["SelectedUCID"] != null)
-                currentUseCaseID = Convert.ToInt16(Session["SelectedUCID"]);
+                currentUseCaseID = Convert.ToInt32(Session["SelectedUCID"]);
 
 			return currentUseCaseID;
 		}
@@ -305,7 +306,7 @@ namespace TelveVex
             if (Session["SelectedUCID"] != null)
             {
                 DBSelect dbSelect = new DBSelect();
-                currentUseCaseName = dbSelect.GetUseCaseName(Convert.ToInt16(Session["SelectedUCID"]));
+                currentUseCaseName = dbSelect.GetUseCaseName(Convert.ToInt32(Session["SelectedUCID"]));
             }
             return currentUseCaseName;
         }
@@ -444,7 +445,7 @@ namespace TelveVex
         {   
             int serviceRequestID = 0;
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             //extract lists
             StoreAttributeSelection storeAttriSelectionList = new StoreAttributeSelection(serviceRequestID, Session["SelectedPatterns"], DetermineRegistryType(), GetCurrentDomainID(), GetCurrentSystemID(), 0, DeterminePartOfSpeechTypes(), DetermineExpansionTypes());
@@ -655,9 +656,14 @@ namespace TelveVex
                 DBSelect dbSelect = new DBSelect();
                 DataSet ds = dbSelect.GetRegPropertiesDS(0); 
 
-                if (ds == null)
+                if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
-                    for (int i = 0; i < 1; i++)
+                    if (ds == null)
+                    {
+                        ds = new DataSet();
+                        ds.Tables.Add();
+                    }
+                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = ds.Tables[0].NewRow();
                         ds.Tables[0].Rows.Add(dr);
@@ -670,10 +676,17 @@ namespace TelveVex
                     PrettyDataGrid2.DataSource = ds;
                     PrettyDataGrid2.DataBind();
                 }
+                else
+                {
+                    PrettyDataGrid2.AutoGenerateColumns = false;
+                    PrettyDataGrid2.DataSource = ds;
+                    PrettyDataGrid2.DataBind();
+                }
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -687,7 +700,9 @@ namespace TelveVex
 
                 if (ds == null)
                 {
-                    for (int i = 0; i < 1; i++)
+                    ds = new DataSet();
+                    ds.Tables.Add();
+                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = ds.Tables[0].NewRow();
                         ds.Tables[0].Rows.Add(dr);
@@ -702,6 +717,7 @@ namespace TelveVex
                 }
                 else
                 {
+                    PrettyDataGrid2.Columns[1].HeaderText = "Property";
                     PrettyDataGrid2.Columns[1].Visible = true;
                     PrettyDataGrid2.Columns[2].Visible = true;
                     PrettyDataGrid2.Columns[4].Visible = true;
@@ -738,9 +754,9 @@ namespace TelveVex
         private void SelectedRegistryItem(DataGridCommandEventArgs e, PrettyDataGrid dataGridReg, PrettyDataGrid dataGridProp)
         {
             //get the ID stored as the data key of the row
-            int regID = Convert.ToInt16(dataGridReg.DataKeys[e.Item.ItemIndex]);
+            int regID = Convert.ToInt32(dataGridReg.DataKeys[e.Item.ItemIndex]);
 
-            int tempRegID = Convert.ToInt16(e.Item.Cells[0].Text);
+            int tempRegID = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["curRegID"] = tempRegID;
 
             bool curCheckBoxReg = ((CheckBox)e.Item.Cells[6].FindControl("CheckBox1")).Checked;
@@ -789,7 +805,7 @@ namespace TelveVex
                 bool isChked = ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Checked;
 
                 //pass the id of the selected reg to the registrycomp
-                int regID = Convert.ToInt16(itm.Cells[0].Text);
+                int regID = Convert.ToInt32(itm.Cells[0].Text);
                 string regType = itm.Cells[1].Text;
                 string regName = itm.Cells[2].Text;
 
@@ -827,12 +843,17 @@ namespace TelveVex
                     else
                     {
                         selectedRegistriesTemp.Remove(regID);
+                        // When the grid shows another registry, this registry's properties are
+                        // loaded from the database instead.
+                        if (Session["Regid"] == null || Convert.ToInt32(Session["Regid"]) != regID)
+                            registry.Properties = new DBSelect().GetRegProperties(regID);
+                        else
                         //loop through each item in the properties grid view
                         foreach (DataGridItem myItem in PrettyDataGrid2.Items)
                         {
                             RegistryPropertyComp prop = new RegistryPropertyComp();
                             ((CheckBox)myItem.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
-                            int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[myItem.ItemIndex]);
+                            int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[myItem.ItemIndex]);
                             string propName = myItem.Cells[1].Text;
                             string propValue = myItem.Cells[2].Text;
                             prop.PropertyID = propID;
@@ -869,7 +890,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -890,7 +912,7 @@ namespace TelveVex
                 bool isChked = ((CheckBox)itm.Cells[4].FindControl("cbSelectDelete")).Checked;
 
                 //get the data now
-                int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
+                int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
 
                 Session["propID"] = propID;  //this is required because the delegate cant pass propId
 
@@ -901,7 +923,7 @@ namespace TelveVex
 
                 if (regIsChk)
                 {
-                    int curRegID = Convert.ToInt16(Session["curRegID"]);
+                    int curRegID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp reg = (RegistryComp)selectedRegistriesTemp[curRegID];
 
                     //if check clicked
@@ -933,7 +955,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -988,12 +1011,12 @@ namespace TelveVex
                 {
                     selectedRegistriesTemp = (SortedList)Session["selectedRegistries"];
 
-                    int curRegID = Convert.ToInt16(Session["curRegID"]);
+                    int curRegID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp reg = (RegistryComp)selectedRegistriesTemp[curRegID];
 
                     foreach (DataGridItem itm in PrettyDataGrid2.Items)
                     {
-                        int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
+                        int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[itm.ItemIndex]);
                         string propName = itm.Cells[1].Text;
                         string propValue = itm.Cells[2].Text;
 
@@ -1011,7 +1034,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1090,7 +1114,7 @@ namespace TelveVex
                     if (!itm.Cells[1].Text.Equals("SeCSE federations (local)"))
                     {
                         ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Checked = true;
-                        int regID = Convert.ToInt16(itm.Cells[0].Text);
+                        int regID = Convert.ToInt32(itm.Cells[0].Text);
                         string regType = itm.Cells[1].Text;
                         string regName = itm.Cells[2].Text;
 
@@ -1109,7 +1133,8 @@ namespace TelveVex
             }
             catch (Exception ee)
             {
-                Response.Write(ee.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ee.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1127,7 +1152,7 @@ namespace TelveVex
                 ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Visible = true;
                 ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Enabled = true;
                 ((CheckBox)itm.Cells[6].FindControl("CheckBox1")).Checked = false;
-                int regID = Convert.ToInt16(itm.Cells[0].Text);
+                int regID = Convert.ToInt32(itm.Cells[0].Text);
             }
 
             selectedRegistriesTemp.Clear();
@@ -1213,7 +1238,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -1227,7 +1253,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -1250,13 +1277,14 @@ namespace TelveVex
             if (Page.IsValid)
             {
                 DBSelect dbSelect = new DBSelect();
+                int insertedQueryID = -1;
                 try
                 {
                     NoContent.Text = "";
                     //obtain service request ID
                     int currentServiceRequestID = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        currentServiceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        currentServiceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     int maxQueryID = dbSelect.GetMaxQueryID();       //the new max query ID number
                     string fileRef = (maxQueryID + 1).ToString() + ".xml";
@@ -1267,6 +1295,7 @@ namespace TelveVex
                     
                     if (errorI == "")
                     {
+                        insertedQueryID = maxQueryID + 1;
                         int curQueryID = dbSelect.GetMaxQueryID();
                         Session["CurrentQueryID"] = curQueryID;
                         
@@ -1281,9 +1310,12 @@ namespace TelveVex
                 {
                     //delete operations
                     //if error delete the query in the table
-                    int curQueryID = dbSelect.GetMaxQueryID();
-                    DBDelete dbDelete = new DBDelete();
-                    dbDelete.DeleteQuery(curQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    if (insertedQueryID != -1)
+                    {
+                        int curQueryID = insertedQueryID;
+                        DBDelete dbDelete = new DBDelete();
+                        dbDelete.DeleteQuery(curQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    }
 
                     string error = string.Empty;
                     if (ex.ToString().Contains("The operation has timed out"))

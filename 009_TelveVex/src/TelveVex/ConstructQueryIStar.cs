@@ -68,19 +68,16 @@ namespace TelveVex
 					//initialize others
 					termIDCounter = 1;
 					// Put date in the Date box properly
-					string todaysDate = DateTime.Today.ToString();
-					// Keeps only the first 10 characters of the date string, which assumes
-					// ToString() puts the date part first and takes exactly 10 characters; a
-					// culture with a shorter date or time part makes Remove(10,9) throw.
-					Date.Text = todaysDate.Remove(10,9);
+					string todaysDate = DateTime.Today.ToShortDateString();
+					// Shows only the date part, in the short date format of the current culture.
+					Date.Text = todaysDate;
 
 					// Retrieving service request details from xml file
 					// from session var CurrentServiceRequestID
 					int serviceRequestID = 0; 
 					// Without a request ID in session the page falls back to ServiceRequest_0.xml.
-					// Convert.ToInt16 throws for IDs above 32767.
 					if (Session["CurrentServiceRequestID"]!=null)
-						serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 					GetServiceRequestFromXml("ServiceRequest_" + serviceRequestID.ToString() + ".xml");
 					Owner.Text = "demo";
 
@@ -89,7 +86,8 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());	
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the page.");
 			}
 		}
 
@@ -336,6 +334,10 @@ namespace TelveVex
 				// An empty name is stored as the literal "empty", not as an empty string.
 				sc.SystemName = "empty";
 			}
+			if (!Other.Text.Equals(string.Empty))
+				sc.Other = Other.Text;
+			else
+				sc.Other = "none";
 			return sc;
 		}
 
@@ -374,7 +376,7 @@ namespace TelveVex
 		{
 			int serviceRequestID = 0; 
 			if (Session["CurrentServiceRequestID"]!=null)
-				serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+				serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 			string serviceRefXml = "ServiceRequest_" + serviceRequestID.ToString() + ".xml";
 
 			XMLProc.ReadServiceRequest readerServReq = new XMLProc.ReadServiceRequest(serviceRefXml,"ServiceRequest");
@@ -414,18 +416,18 @@ namespace TelveVex
 		private void StoreAllSelectedReqsTemp()
 		{
 			DBSelect dbselect = new DBSelect();
-			OdbcDataReader queryResults = dbselect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt16(Session["CurrentServiceRequestID"]));
+			OdbcDataReader queryResults = dbselect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt32(Session["CurrentServiceRequestID"]));
 			
 			while (queryResults.Read())
 			{
 				if ((string)queryResults["RType"] == "FR")
 				{
-					functionalReqTypes.Add(Convert.ToInt16(queryResults["RequirementID"]));
+					functionalReqTypes.Add(Convert.ToInt32(queryResults["RequirementID"]));
 					functionalReqTypes.Add((string)queryResults["Description"]);
 				}
 				else
 				{
-					nonFunctionalReqTypes.Add(Convert.ToInt16(queryResults["RequirementID"]));
+					nonFunctionalReqTypes.Add(Convert.ToInt32(queryResults["RequirementID"]));
 					nonFunctionalReqTypes.Add((string)queryResults["RType"]);
 					nonFunctionalReqTypes.Add((string)queryResults["Description"]);
 				}
@@ -444,7 +446,7 @@ namespace TelveVex
 			for(int iTemp = 0; iTemp < functionalReqTypes.Count; iTemp++)
 			{	
 				ClassComponents.FunctReqComp funcReqComponent = new ClassComponents.FunctReqComp();
-				funcReqComponent.FunctReqID = Convert.ToInt16(functionalReqTypes[iTemp]);
+				funcReqComponent.FunctReqID = Convert.ToInt32(functionalReqTypes[iTemp]);
 				funcReqComponent.Description = PrepareQueryTerms(functionalReqTypes[iTemp+1].ToString());	
 				retFunctReqComponents.Add(funcReqComponent);
 				iTemp++;
@@ -463,7 +465,7 @@ namespace TelveVex
 			for(int iTemp = 0; iTemp < nonFunctionalReqTypes.Count; iTemp++)
 			{
 				ClassComponents.NonFunctReqComp nonFunctReqComponent = new ClassComponents.NonFunctReqComp();
-				nonFunctReqComponent.NonFunctReqID = Convert.ToInt16(nonFunctionalReqTypes[iTemp]);
+				nonFunctReqComponent.NonFunctReqID = Convert.ToInt32(nonFunctionalReqTypes[iTemp]);
 				nonFunctReqComponent.ReqType = nonFunctionalReqTypes[iTemp+1].ToString();
 				nonFunctReqComponent.Description = PrepareQueryTerms(nonFunctionalReqTypes[iTemp+2].ToString());	
 				retNonFunctReqComponents.Add(nonFunctReqComponent);
@@ -786,7 +788,7 @@ namespace TelveVex
 					int serviceRequestID = 0;
 	
 					if (Session["CurrentServiceRequestID"]!=null)
-						serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+						serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
                 
 					DBSelect dbselect = new DBSelect();
 					DataSet reqTypeXml = dbselect.GetSelectedRequirementsForServiceRequestDS(serviceRequestID);
@@ -811,7 +813,7 @@ namespace TelveVex
 						//Saving query in database
 						DBInsert dbinsert = new DBInsert();
 						string returnErrorMessage = dbinsert.InsertGeneralQuery(maxQueryID + 1, Owner.Text, 
-							"IStar", fileRef, resultsAvail, Convert.ToInt16(Session["CurrentServiceRequestID"]));
+							"IStar", fileRef, resultsAvail, Convert.ToInt32(Session["CurrentServiceRequestID"]));
 						
 						if(returnErrorMessage == String.Empty)
 						{
@@ -820,8 +822,8 @@ namespace TelveVex
 							int queryID = dbselect.GetMaxQueryID();				
 							Session["CurrentQueryID"] = queryID;
                 
-							SaveServiceRequestToXml(Convert.ToInt16(Session["CurrentServiceRequestID"]),
-								"ServiceRequest_" + Session["CurrentServiceRequestID"].ToString() + ".xml");
+							SaveServiceRequestToXml(serviceRequestID,
+								"ServiceRequest_" + serviceRequestID.ToString() + ".xml");
 
 							SaveQueryToXml(queryID, fileRef);
 
@@ -850,7 +852,8 @@ namespace TelveVex
 				}
 				catch (Exception ex)
 				{
-					Response.Write(ex.ToString()+"<br>");
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+					Response.Write("An error occurred.<br>");
 				}
 			}
 		}

@@ -89,20 +89,16 @@ namespace TelveVex
                 if (!Page.IsPostBack)
                 {
                     termIDCounter = 1;   //added for ESD query weighting                                     
-                    string todayString = DateTime.Today.ToString();
-                    // Keeps only the first 10 characters of the date string by cutting the next 9.
-                    // This assumes a short-date and time layout whose date part is exactly 10
-                    // characters, and a shorter current-culture string throws
-                    // ArgumentOutOfRangeException.
-                    Date.Text = todayString.Remove(10,9);
+                    string todayString = DateTime.Today.ToShortDateString();
+                    // Shows only the date part, in the short date format of the current culture.
+                    Date.Text = todayString;
          
                     //safely check if there is a session variable (when the page is refreshed the variable will not be set to a value)
                     int serviceRequestID = 0;
                     // A missing session value leaves the ID at 0, so the page then reads
-                    // ServiceRequest_0.xml. Convert.ToInt16 throws OverflowException for IDs above
-                    // 32767.
+                    // ServiceRequest_0.xml.
                     if (Session["CurrentServiceRequestID"] != null)
-                        serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     // When a saved query is being reopened, its stored selections are copied into
                     // the session first. InitListBoxes and the registry binding below then pick
@@ -140,9 +136,10 @@ namespace TelveVex
             }
             catch (Exception exc)
             {
-                // Any failure during the first load is written raw into the response rather than
-                // redirected to the error page.
-                Response.Write(exc.ToString());
+                // Any failure during the first load is traced and a general message is written into
+                // the response rather than redirected to the error page.
+                System.Diagnostics.Trace.TraceError(exc.ToString());
+                Response.Write("An error occurred while loading the page.");
             }
         }
 
@@ -223,12 +220,12 @@ namespace TelveVex
                 }
             }
 
-            string todayString = System.DateTime.Today.ToString();
+            string todayString = System.DateTime.Today.ToShortDateString();
 
             if (Session["selectedRequestDate"] == null)
-                Date.Text = todayString.Remove(10, 9);
+                Date.Text = todayString;
             else
-                Date.Text = Session["selectedRequestDate"].ToString().Remove(10, 9);
+                Date.Text = Convert.ToDateTime(Session["selectedRequestDate"]).ToShortDateString();
 
             if(Session["selectedProvider"] != null)
                 Provider.Text = Session["selectedProvider"].ToString();
@@ -582,7 +579,7 @@ namespace TelveVex
             int serviceRequestID = 0;
 
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             // Session["SelectedPatterns"] is passed as it is and may be null. The argument before
             // the PoS list is hard-coded to 0.
@@ -713,8 +710,10 @@ namespace TelveVex
 
             systemComp = readQuery.GetSystemCompFromXML();
 
+            // "empty" is the placeholder StoreSelectedSystemAttributes writes for an empty
+            // system name, so it is turned back into an empty box here.
             if (!systemComp.SystemName.Equals(string.Empty))
-                SystemName.Text = systemComp.SystemName;
+                SystemName.Text = systemComp.SystemName != "empty" ? systemComp.SystemName : string.Empty;
             else
             {
                 LabelSystemName.Visible = false;
@@ -846,19 +845,19 @@ namespace TelveVex
         private void StoreAllSelectedReqsTemp()
         {
             DBSelect dbSelect = new DBSelect();
-            OdbcDataReader reqTypes = dbSelect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt16(Session["CurrentServiceRequestID"]));           
+            OdbcDataReader reqTypes = dbSelect.GetReqTypeFromServiceRequestWithReq(Convert.ToInt32(Session["CurrentServiceRequestID"]));           
 
             //store functional requirements
             while (reqTypes.Read())
             {                
                 if ((string)reqTypes["RType"] == "FR")
                 {
-                    functionalReqTypes.Add(Convert.ToInt16(reqTypes["RequirementID"]));
+                    functionalReqTypes.Add(Convert.ToInt32(reqTypes["RequirementID"]));
                     functionalReqTypes.Add((string)reqTypes["Description"]);
                 }
                 else
                 {
-                    nonFunctionalReqTypes.Add(Convert.ToInt16(reqTypes["RequirementID"]));
+                    nonFunctionalReqTypes.Add(Convert.ToInt32(reqTypes["RequirementID"]));
                     nonFunctionalReqTypes.Add((string)reqTypes["RType"]);
                     nonFunctionalReqTypes.Add((string)reqTypes["Description"]);
                 }
@@ -880,7 +879,7 @@ namespace TelveVex
             for (int i = 0; i < functionalReqTypes.Count; i++)
             {
                 functReqComp = new FunctReqComp();
-                functReqComp.FunctReqID = (int)Convert.ToInt16(functionalReqTypes[i]);                
+                functReqComp.FunctReqID = Convert.ToInt32(functionalReqTypes[i]);                
                 functReqComp.Description = (ArrayList)(PrepareQueryTerms(functionalReqTypes[i + 1].ToString()));
 
                 functReqCompList.Add(functReqComp);
@@ -903,7 +902,7 @@ namespace TelveVex
             for (int i = 0; i < nonFunctionalReqTypes.Count; i++)
             {
                 nonFunctReqComp = new NonFunctReqComp();
-                nonFunctReqComp.NonFunctReqID = (int)Convert.ToInt16(nonFunctionalReqTypes[i]);
+                nonFunctReqComp.NonFunctReqID = Convert.ToInt32(nonFunctionalReqTypes[i]);
                 nonFunctReqComp.ReqType = nonFunctionalReqTypes[i + 1].ToString();
                 nonFunctReqComp.Description = (ArrayList)(PrepareQueryTerms(nonFunctionalReqTypes[i + 2].ToString()));
 
@@ -1355,8 +1354,7 @@ namespace TelveVex
 
         /// <summary>
         /// Binds the properties grid with no registry selected. It only does anything when
-        /// GetRegPropertiesDS returns null, and it then uses that null DataSet, which throws and is
-        /// reported through Response.Write.
+        /// GetRegPropertiesDS returns a DataSet, and it then shows one blank row with a message.
         /// </summary>
         private void BindGridRegProperties()
         {
@@ -1370,7 +1368,7 @@ namespace TelveVex
                 source = dbSelect.GetRegPropertiesDS(0);
                 
                 //make empty grid , only the text visible
-                if (source == null)
+                if (source != null)
                 {
                     //No properties - make grid empty
                     for(int i=0; i < 1; i ++)
@@ -1397,7 +1395,8 @@ namespace TelveVex
 
             catch (Exception exception)
             {
-                Response.Write(exception.ToString());
+                System.Diagnostics.Trace.TraceError(exception.ToString());
+                Response.Write("An error occurred.");
             }
 
         }        
@@ -1416,7 +1415,9 @@ namespace TelveVex
                
                 if (myTables == null)
                 {
-                    for (int i = 0; i < 1; i++)
+                    myTables = new DataSet();
+                    myTables.Tables.Add();
+                    for (int i = 0; i < 1 && myTables.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = myTables.Tables[0].NewRow();
                         myTables.Tables[0].Rows.Add(dr);
@@ -1440,6 +1441,7 @@ namespace TelveVex
                 // Columns are shown before binding, and the ID column is hidden only after
                 // binding. Cells[0] still holds the property ID that CheckRegProperty compares
                 // against.
+                PrettyDataGrid2.Columns[1].HeaderText = "Property";
                 PrettyDataGrid2.Columns[1].Visible = true;
                 PrettyDataGrid2.Columns[2].Visible = true;
                 PrettyDataGrid2.Columns[4].Visible = true;
@@ -1482,9 +1484,9 @@ namespace TelveVex
         {            
             // key is the grid's data key, stored as Regid for binding properties. rowIndex is the
             // registry ID in column 0, used as the key for selectedRegistries. Both go through
-            // Convert.ToInt16.
-            int key = Convert.ToInt16(dataGridReg.DataKeys[e.Item.ItemIndex]);
-            int rowIndex = Convert.ToInt16(e.Item.Cells[0].Text);
+            // Convert.ToInt32.
+            int key = Convert.ToInt32(dataGridReg.DataKeys[e.Item.ItemIndex]);
+            int rowIndex = Convert.ToInt32(e.Item.Cells[0].Text);
 
             //store current regid in session curRegID
             Session["curRegID"] = rowIndex;
@@ -1551,7 +1553,7 @@ namespace TelveVex
                 DataGridItem dgItem = (DataGridItem)currentCheckBox.NamingContainer;
 
                 bool checkRegistry = ((CheckBox)dgItem.Cells[6].FindControl("CheckBox1")).Checked;
-                int regID = Convert.ToInt16(dgItem.Cells[0].Text);
+                int regID = Convert.ToInt32(dgItem.Cells[0].Text);
                 // In this grid, column 1 holds the registry type and column 2 the name.
                 string regType = dgItem.Cells[1].Text;  //this is reversed in the dataset type
                 string regName = dgItem.Cells[2].Text;
@@ -1600,15 +1602,20 @@ namespace TelveVex
                         // throws on a duplicate key.
                         selectedRegistriesInSession.Remove(regID);
 
+                        // When the grid shows another registry, this registry's properties are
+                        // loaded from the database instead.
+                        if (Session["Regid"] == null || Convert.ToInt32(Session["Regid"]) != regID)
+                            registryInSession.Properties = new DBSelect().GetRegProperties(regID);
+                        else
                         foreach (DataGridItem item in PrettyDataGrid2.Items)
                         {
-                            // Checking a registry selects every property currently shown, which is
-                            // whatever registry Session["Regid"] bound above.
+                            // Checking the registry shown in the grid selects every property
+                            // currently shown.
                             RegistryPropertyComp reqProperty = new RegistryPropertyComp();
                             ((CheckBox)item.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
 
                             //get relevant request property
-                            int reqPropID = Convert.ToInt16(PrettyDataGrid2.DataKeys[item.ItemIndex]);
+                            int reqPropID = Convert.ToInt32(PrettyDataGrid2.DataKeys[item.ItemIndex]);
                             string reqPropName = item.Cells[1].Text;
                             string reqProValue = item.Cells[2].Text;
 
@@ -1657,7 +1664,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1681,7 +1689,7 @@ namespace TelveVex
                 bool checkProperty = ((CheckBox)dgItem.Cells[4].FindControl("cbSelectDelete")).Checked;
 
                 //get relevant request property              
-                int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dgItem.ItemIndex]);
+                int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dgItem.ItemIndex]);
                 // propID is stored so that IsSameAsPropertyInSession, which FindIndex calls with
                 // only the item, can compare against it.
                 Session["propID"] = propID;
@@ -1695,7 +1703,7 @@ namespace TelveVex
                 if (curCheckBoxReg)
                 {
                     //get latest registry id and name
-                    int latestRegID = Convert.ToInt16(Session["curRegID"]);
+                    int latestRegID = Convert.ToInt32(Session["curRegID"]);
                     
                     //get the registry content corresponding to latest regID
                     RegistryComp latestRegistry = (RegistryComp)selectedRegistriesTemp[latestRegID];                    
@@ -1744,7 +1752,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1810,7 +1819,7 @@ namespace TelveVex
                     selectedRegistriesTemp = (SortedList)Session["selectedRegistries"];
 
                     //get session request id
-                    int regID = Convert.ToInt16(Session["curRegID"]);
+                    int regID = Convert.ToInt32(Session["curRegID"]);
 
                     // Looks up the registry last clicked. If it is not selected, tempRegEntry is
                     // null and the loop throws, which is reported through Response.Write.
@@ -1819,7 +1828,7 @@ namespace TelveVex
                     foreach (DataGridItem item in PrettyDataGrid2.Items)
                     {
                         //get id for each requirement
-                        int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[item.ItemIndex]);
+                        int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[item.ItemIndex]);
 
                         //get registry fields to match with requirement
                         string itemName = item.Cells[1].Text;
@@ -1843,7 +1852,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
         
@@ -1939,7 +1949,7 @@ namespace TelveVex
                         ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Checked = true;
 
                         //get relevant request property
-                        int regID = Convert.ToInt16(item.Cells[0].Text);
+                        int regID = Convert.ToInt32(item.Cells[0].Text);
                         string regType = item.Cells[1].Text;
                         string itemName = item.Cells[2].Text;
 
@@ -1964,7 +1974,8 @@ namespace TelveVex
             }
             catch (Exception exe)
             {
-                Response.Write(exe.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(exe.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1983,7 +1994,7 @@ namespace TelveVex
                 ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Enabled = true;
                 ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Checked = false;
              
-                int itemRegID = Convert.ToInt16(item.Cells[0].Text);
+                int itemRegID = Convert.ToInt32(item.Cells[0].Text);
             }
 
             selectedRegistriesTemp.Clear();
@@ -2093,7 +2104,8 @@ namespace TelveVex
                 }
                 catch (Exception error)
                 {
-                    Response.Write(error.ToString());
+                    System.Diagnostics.Trace.TraceError(error.ToString());
+                    Response.Write("An error occurred.");
                 }
         }
 
@@ -2110,7 +2122,8 @@ namespace TelveVex
             }
             catch (Exception error)
             {
-                Response.Write(error.ToString());
+                System.Diagnostics.Trace.TraceError(error.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -2136,6 +2149,7 @@ namespace TelveVex
             {
                 DBSelect dbSelect = new DBSelect();
                 int serviceRequestID = 0;
+                int insertedQueryID = 0;
 
                 try
                 {
@@ -2144,7 +2158,7 @@ namespace TelveVex
 
                     //safely check if there is a session variable (when the page is refreshed the variable will not be set to a value)
                     if (Session["CurrentServiceRequestID"] != null)
-                        serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     DataSet result = dbSelect.GetSelectedRequirementsForServiceRequestDS(serviceRequestID);
                     
@@ -2173,6 +2187,7 @@ namespace TelveVex
                         // to the user after the failure popup.
                         if (queryStoreStatus == "")
                         {
+                            insertedQueryID = queryIDMax + 1;
                             // The ID is read again after the insert and used for the files.
                             // fileRef, however, still uses the computed ID.
                             int currentQueryId = dbSelect.GetMaxQueryID();
@@ -2195,10 +2210,11 @@ namespace TelveVex
                 catch (Exception ex)
                 {
                     //delete database entries                        
-                    int queryIDMax = dbSelect.GetMaxQueryID();                    
-
-                    DBDelete dbDelete = new DBDelete();
-                    dbDelete.DeleteQuery(queryIDMax, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    if (insertedQueryID > 0)
+                    {
+                        DBDelete dbDelete = new DBDelete();
+                        dbDelete.DeleteQuery(insertedQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                    }
 
                     string failedQueryMessage = string.Empty; 
                     // Known failure texts are turned into hints about which registries to choose.

@@ -59,7 +59,7 @@ namespace TelveVex
                     termIDCounter = 1;
                     int id = 0;
                     if (Session["CurrentServiceRequestID"] != null)
-                        id = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                        id = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
                     if (Session["CurrentQueryID"] == null)
                         GetServiceRequestFromXml("ServiceRequest_" + id.ToString() + ".xml");
@@ -102,7 +102,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the page.");
             }
         }
 
@@ -156,12 +157,12 @@ namespace TelveVex
                     RequestHistoryDisabled();
             }
 
-            string d = DateTime.Today.ToString();
+            string d = DateTime.Today.ToShortDateString();
 
             if (Session["selectedRequestDate"] == null)
-                Date.Text = d.Remove(10, 9);
+                Date.Text = d;
             else
-                Date.Text = Session["selectedRequestDate"].ToString().Remove(10, 9);
+                Date.Text = Convert.ToDateTime(Session["selectedRequestDate"]).ToShortDateString();
             if (Session["selectedProvider"] != null)
                 Provider.Text = Session["selectedProvider"].ToString();
 
@@ -311,7 +312,7 @@ namespace TelveVex
         {
             int curUseCaseID = 0;
             if (Session["SelectedUCID"] != null)
-                curUseCaseID = Convert.ToInt16(Session["SelectedUCID"]);
+                curUseCaseID = Convert.ToInt32(Session["SelectedUCID"]);
             return curUseCaseID;
         }
 
@@ -611,7 +612,7 @@ namespace TelveVex
             int serviceRequestId = 0;
 
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestId = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestId = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             StoreAttributeSelection saSelection = new StoreAttributeSelection(serviceRequestId,
                 Session["SelectedPatterns"], DetermineRegistryType(), GetCurrentDomainID(), GetCurrentSystemID(), GetCurrentUseCaseID(),
@@ -730,7 +731,7 @@ namespace TelveVex
             int serviceRequestId = 0;
 
             if (Session["CurrentServiceRequestID"] != null)
-                serviceRequestId = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                serviceRequestId = Convert.ToInt32(Session["CurrentServiceRequestID"]);
 
             StoreAttributeSelection saSelection = new StoreAttributeSelection(serviceRequestId,
             Session["SelectedPatterns"], DetermineRegistryType(), GetCurrentDomainID(), GetCurrentSystemID(), GetCurrentUseCaseID(),
@@ -1345,7 +1346,7 @@ namespace TelveVex
             {
                 DBSelect dbSelect = new DBSelect();
                 DataSet dsRegistryProperties = dbSelect.GetRegPropertiesDS(0);
-                if (dsRegistryProperties == null)
+                if (dsRegistryProperties != null && dsRegistryProperties.Tables[0].Rows.Count == 0)
                 {
                     for (int i = 0; i < 1; i++)
                     {
@@ -1366,7 +1367,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -1378,7 +1380,9 @@ namespace TelveVex
                 DataSet dsRegistryProperties = dbSelect.GetRegPropertiesDS(Convert.ToInt32(Session["Regid"]));
                 if (dsRegistryProperties == null)
                 {
-                    for (int i = 0; i < 1; i++)
+                    dsRegistryProperties = new DataSet();
+                    dsRegistryProperties.Tables.Add();
+                    for (int i = 0; i < 1 && dsRegistryProperties.Tables[0].Columns.Count > 0; i++)
                     {
                         DataRow dr = dsRegistryProperties.Tables[0].NewRow();
                         dsRegistryProperties.Tables[0].Rows.Add(dr);
@@ -1396,6 +1400,7 @@ namespace TelveVex
                 }
                 else
                 {
+                    PrettyDataGrid2.Columns[1].HeaderText = "Property";
                     PrettyDataGrid2.Columns[1].Visible = true;
                     PrettyDataGrid2.Columns[2].Visible = true;
                     PrettyDataGrid2.Columns[4].Visible = true;
@@ -1432,8 +1437,8 @@ namespace TelveVex
 
         private void SelectedRegistryItem(DataGridCommandEventArgs e, PrettyDataGrid dataGridReg, PrettyDataGrid dataGridProp)
         {
-            int regID = Convert.ToInt16(dataGridReg.DataKeys[e.Item.ItemIndex]);
-            int regIDreg = Convert.ToInt16(e.Item.Cells[0].Text);
+            int regID = Convert.ToInt32(dataGridReg.DataKeys[e.Item.ItemIndex]);
+            int regIDreg = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["curRegID"] = regIDreg;
 
             bool cbRegCheck = ((CheckBox)e.Item.Cells[6].FindControl("CheckBox1")).Checked;
@@ -1479,7 +1484,7 @@ namespace TelveVex
 
                 bool cbRegCheck = ((CheckBox)item.Cells[6].FindControl("CheckBox1")).Checked;
 
-                int resultID = Convert.ToInt16(item.Cells[0].Text);
+                int resultID = Convert.ToInt32(item.Cells[0].Text);
                 string regType = item.Cells[1].Text;
                 string regName = item.Cells[2].Text;
 
@@ -1520,12 +1525,17 @@ namespace TelveVex
                     {
                         slFederationTemp.Remove(resultID);
 
+                        // When the grid shows another registry, this registry's properties are
+                        // loaded from the database instead.
+                        if (Session["Regid"] == null || Convert.ToInt32(Session["Regid"]) != resultID)
+                            regTemp.Properties = new DBSelect().GetRegProperties(resultID);
+                        else
                         foreach (DataGridItem dli in PrettyDataGrid2.Items)
                         {
                             RegistryPropertyComp rpComp = new RegistryPropertyComp();
                             ((CheckBox)dli.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
 
-                            int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
+                            int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
                             string propName = dli.Cells[1].Text;
                             string propValue = dli.Cells[2].Text;
 
@@ -1566,7 +1576,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1581,7 +1592,7 @@ namespace TelveVex
                 DataGridItem dli = (DataGridItem)cbProp.NamingContainer;
 
                 bool cbPropCheck = ((CheckBox)dli.Cells[4].FindControl("cbSelectDelete")).Checked;
-                int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
+                int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dli.ItemIndex]);
                 Session["propID"] = propID;
                 string regPropName = dli.Cells[1].Text;
                 string regPropValue = dli.Cells[2].Text;
@@ -1590,7 +1601,7 @@ namespace TelveVex
 
                 if (curRegCheck)
                 {
-                    int regID = Convert.ToInt16(Session["curRegID"]);
+                    int regID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp regComp = (RegistryComp)selectedRegistriesTemp[regID];
 
                     if (cbPropCheck)
@@ -1618,7 +1629,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1676,12 +1688,12 @@ namespace TelveVex
                 {
                     selectedRegistriesTemp = (SortedList)Session["selectedRegistries"];
 
-                    int regID = Convert.ToInt16(Session["curRegID"]);
+                    int regID = Convert.ToInt32(Session["curRegID"]);
                     RegistryComp regComp = (RegistryComp)selectedRegistriesTemp[regID];
 
                     foreach (DataGridItem dgRow in PrettyDataGrid2.Items)
                     {
-                        int propID = Convert.ToInt16(PrettyDataGrid2.DataKeys[dgRow.ItemIndex]);
+                        int propID = Convert.ToInt32(PrettyDataGrid2.DataKeys[dgRow.ItemIndex]);
                         string regPropName = dgRow.Cells[1].Text;
                         string regPropValue = dgRow.Cells[2].Text;
 
@@ -1700,7 +1712,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1784,7 +1797,7 @@ namespace TelveVex
                     {
                         ((CheckBox)dgRow.Cells[6].FindControl("CheckBox1")).Checked = true;
 
-                        int resultID = Convert.ToInt16(dgRow.Cells[0].Text);
+                        int resultID = Convert.ToInt32(dgRow.Cells[0].Text);
                         string regType = dgRow.Cells[1].Text;
                         string regName = dgRow.Cells[2].Text;
 
@@ -1808,7 +1821,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString() + "<br>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.<br>");
             }
         }
 
@@ -1825,7 +1839,7 @@ namespace TelveVex
                 ((CheckBox)dgRow.Cells[6].FindControl("CheckBox1")).Enabled = true;
                 ((CheckBox)dgRow.Cells[6].FindControl("CheckBox1")).Checked = false;
 
-                int resultID = Convert.ToInt16(dgRow.Cells[0].Text);
+                int resultID = Convert.ToInt32(dgRow.Cells[0].Text);
             }
 
             selectedRegistriesTemp.Clear();
@@ -1927,6 +1941,7 @@ namespace TelveVex
 
             }
 
+            int insertedQueryID = 0;
             try
             {
                 for (int i = 0; i < numberOfIterations; i++)
@@ -1938,14 +1953,14 @@ namespace TelveVex
                     if (i == 0)
                     {
                         if (Session["CurrentServiceRequestID"] != null)
-                            serviceRequestID = Convert.ToInt16(Session["CurrentServiceRequestID"]);
+                            serviceRequestID = Convert.ToInt32(Session["CurrentServiceRequestID"]);
                     }
                     else
                     {
                         // if it is the first iteration, the serviceRequestID is the same as the service request ID
                         // of the initial UseCaseComp
                         // otherwise, loop over selected IDs of service requests
-                        serviceRequestID = Convert.ToInt16(subRequestIDsAndFileRefs[i - 1]);
+                        serviceRequestID = Convert.ToInt32(subRequestIDsAndFileRefs[i - 1]);
                     }
 
                     ds4Run = dbSelect.GetSelectedRequirementsForServiceRequestDS(serviceRequestID);
@@ -1979,6 +1994,7 @@ namespace TelveVex
 
                         if (result == "")
                         {
+                            insertedQueryID = maxQueryID + 1;
 
                             int queryID = dbSelect.GetMaxQueryID();
                             Session["CurrentQueryID"] = queryID;
@@ -2061,10 +2077,11 @@ namespace TelveVex
             }
             catch (Exception x)
             {
-                int maxQueryID = dbSelect.GetMaxQueryID();
-
-                DBDelete dbDelete = new DBDelete();
-                dbDelete.DeleteQuery(maxQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                if (insertedQueryID > 0)
+                {
+                    DBDelete dbDelete = new DBDelete();
+                    dbDelete.DeleteQuery(insertedQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                }
 
                 string message = string.Empty;
                 if (x.ToString().Contains("The operation has timed out"))
@@ -2078,7 +2095,7 @@ namespace TelveVex
                 else
                     message = x.ToString();
 
-                Response.Write(x.ToString());
+                System.Diagnostics.Trace.TraceError(x.ToString());
                 Session.Remove("CurrentQueryID");
                 Session["FailedQueryMessage"] = message;
                 Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} " +
@@ -2113,8 +2130,8 @@ namespace TelveVex
                     }
                     else
                     {
-                        int firstID = Convert.ToInt16(queryIDs[0]);
-                        int lastID = Convert.ToInt16(queryIDs[queryIDs.Count - 1]);
+                        int firstID = Convert.ToInt32(queryIDs[0]);
+                        int lastID = Convert.ToInt32(queryIDs[queryIDs.Count - 1]);
 
                         Session["CurrentRangeOfQueryIDs"] = firstID.ToString() + "to" + lastID.ToString();
                     }
@@ -2270,6 +2287,10 @@ namespace TelveVex
                 revUseCaseComp.Trigger = TriggerEvent.Text;
             else revUseCaseComp.Trigger = "empty";
 
+            if (!Other.Text.Equals(string.Empty))
+                revUseCaseComp.Other = Other.Text;
+            else revUseCaseComp.Other = "none";
+
             return revUseCaseComp;
         }
 
@@ -2292,7 +2313,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
 
@@ -2308,7 +2330,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred.");
             }
         }
         protected void BtnHideOrShowHistory_Click(object sender, EventArgs e)

@@ -155,9 +155,9 @@ namespace TelveVex
 						// Duration makes the gap positive, so pair order does not matter.
 						tSpan = tSpan.Duration();
 						p.TimeCreatedScore = tSpan.TotalSeconds;
-						// Equal timestamps give the highest score, 1; otherwise the score is the
+						// Gaps under one second give the highest score, 1; otherwise the score is the
 						// reciprocal of the gap in seconds, so a 10 s gap gives 0.1.
-						if (p.TimeCreatedScore == 0)
+						if (p.TimeCreatedScore < 1)
 							p.TimeCreatedScore = 1;
 						  else p.TimeCreatedScore = 1/p.TimeCreatedScore;					
 					
@@ -438,8 +438,7 @@ namespace TelveVex
 			{
 				for(int i = 0; i < sl.Count; i++ )
 				{
-					// Convert.ToInt16 throws for IDs above 32767.
-					sqliteString += dbi.InsertSubServiceRequestWithReq(sID, (int)Convert.ToInt16(sl[i]));
+					sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(sl[i]));
 				}
 				result = sqliteString;
 				if(sqliteString == "")

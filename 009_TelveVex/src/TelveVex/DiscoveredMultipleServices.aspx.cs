@@ -163,7 +163,7 @@ namespace TelveVex
 
 		private int GetQueryID()
 		{
-			int queryID = Convert.ToInt16(Session["CurrentQueryID"]);
+			int queryID = Convert.ToInt32(Session["CurrentQueryID"]);
 			return queryID;
 		}
 
@@ -194,8 +194,8 @@ namespace TelveVex
         private void BindGridServices(ArrayList queryIDs)
 		{
 			DataSet ds = new DataSet();
-			int smallest = Convert.ToInt16(queryIDs[0]);
-			int largest = Convert.ToInt16(queryIDs[queryIDs.Count - 1]);
+			int smallest = Convert.ToInt32(queryIDs[0]);
+			int largest = Convert.ToInt32(queryIDs[queryIDs.Count - 1]);
 
 			for(int id=smallest;id<=largest;id++)
 			{
@@ -263,9 +263,9 @@ namespace TelveVex
 								dr["QueryID"] = id;
 							}
 							tmpDt.AcceptChanges();
-							// Clone copies only the schema, so this query's rows are not added to
-							// the merged table.
-							ds.Tables.Add(tmpDt.Clone());
+							// Copy brings the schema and rows, so this query's rows start the
+							// merged table.
+							ds.Tables.Add(tmpDt.Copy());
 						}
 					
 					}
@@ -318,7 +318,8 @@ namespace TelveVex
 			}
 			catch(Exception exc)
 			{
-				Response.Write(exc.ToString());
+				System.Diagnostics.Trace.TraceError(exc.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
         
@@ -336,7 +337,7 @@ namespace TelveVex
 					selected = ((CheckBox)dgi.Cells[5].FindControl("selectService")).Checked;
 					if (selected==true) 
 					{
-                        int ID = Convert.ToInt16(ServiceDataGrid.DataKeys[dgi.ItemIndex]);
+                        int ID = Convert.ToInt32(ServiceDataGrid.DataKeys[dgi.ItemIndex]);
 						Session["serviceID"] = ID;
 						alSelectedServices.Add(ID);
 					}
@@ -447,8 +448,7 @@ namespace TelveVex
 
         /// <summary>
         /// Writes one refined file per query. Queries with unticked services lose those entries,
-        /// and the rest are copied whole. The page always redirects afterwards, even when saving
-        /// failed.
+        /// and the rest are copied whole. The page redirects afterwards unless saving failed.
         /// </summary>
         protected void Save2_Click(object sender, System.EventArgs e)
 		{
@@ -541,7 +541,9 @@ namespace TelveVex
 				}
 				catch(Exception exc)
 				{
-					Response.Write(exc.ToString());
+					System.Diagnostics.Trace.TraceError(exc.ToString());
+					Response.Write("An error occurred.");
+					return;
 				}
 			}
 			

@@ -31,28 +31,29 @@ namespace TelveVex
 
                 if (!this.Page.IsPostBack)
                 {
-                    // The result is unused, but Convert.ToInt16 still throws when the session
-                    // value is non-numeric or above 32767.
+                    // The result is unused, but Convert.ToInt32 still throws when the session
+                    // value is non-numeric.
                     int intQueryID = GetQueryID();
                     BindGridServices();
                     if (Session["CurrentQueryID"] != null)
                     {
-                        // Displays a constant ID whenever any query ID is in session.
+                        // Displays the query ID held in session.
                         // ServiceMatchingCommand later parses this text as the query ID.
-                        QueryID.Text = "00000001";
+                        QueryID.Text = Session["CurrentQueryID"].ToString();
                     }
                 }
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the services.");
             }
         }
 
         private int GetQueryID()
         {
             int intQueryID = 0;
-            intQueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+            intQueryID = Convert.ToInt32(Session["CurrentQueryID"]);
             return intQueryID;
         }
 
@@ -75,8 +76,8 @@ namespace TelveVex
                 DBSelect dbSelect = new DBSelect();
                 // Column 0 must hold a numeric service ID and column 1 its description, matching
                 // the grid markup.
-                int intServiceID = Convert.ToInt16(e.Item.Cells[0].Text);
-                int intQueryID = Convert.ToInt16(QueryID.Text);
+                int intServiceID = Convert.ToInt32(e.Item.Cells[0].Text);
+                int intQueryID = Convert.ToInt32(QueryID.Text);
                 string strServiceDes = (e.Item.Cells[1].Text).ToString();
                 Session["CurrentServiceID"] = intServiceID;
                 Session["CurrentQueryID"] = intQueryID;
@@ -128,9 +129,9 @@ namespace TelveVex
 
             //insert matching services
             DBInsert dbInsert = new DBInsert();
-            // The ID from GetMaxQueryID is used only for the delete. The inserts and the select
-            // use 29, so the rows deleted and the rows inserted can belong to different queries.
-            queryID = 30;
+            // The inserts and the select below use queryID - 1, so the offset keeps them on the
+            // same ID from GetMaxQueryID that the delete used.
+            queryID = queryID + 1;
 
             dbInsert.InsertQueryMatchWithSS(queryID - 1, 3);
             dbInsert.InsertQueryMatchWithSS(queryID - 1, 2);

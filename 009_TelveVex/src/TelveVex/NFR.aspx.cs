@@ -31,16 +31,15 @@ namespace TelveVex
 					if(Session["CurrentQueryID"] != null)
 					{
 						int qid = 0;
-						// Convert.ToInt16 throws for ids over 32767; the catch writes the error
-						// into the page.
-						qid = Convert.ToInt16(Session["CurrentQueryID"]);
+						qid = Convert.ToInt32(Session["CurrentQueryID"]);
 						QueryID.Text = qid.ToString();
 					}
 				}
 			}
 			catch(Exception E)
 			{
-				Response.Write(E.ToString());
+				System.Diagnostics.Trace.TraceError(E.ToString());
+				Response.Write("An error occurred.");
 			}
 		}
 

@@ -37,9 +37,7 @@ namespace TelveVex
 					{
 						int QueryID1 = 0;
 
-						// Int16 conversion throws above 32767; the outer catch writes the error to
-						// the response.
-						QueryID1 = Convert.ToInt16(Session["CurrentQueryID"]);						
+						QueryID1 = Convert.ToInt32(Session["CurrentQueryID"]);						
 						QueryID.Text = QueryID1.ToString();
 			
 						ArrayList PatternArray = GetAllPatterns(QueryID1);
@@ -60,13 +58,14 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the patterns.");
 			}
 		}
 
 		private int GetQueryID()
 		{					
-			int QueryID = Convert.ToInt16(Session["CurrentQueryID"]);
+			int QueryID = Convert.ToInt32(Session["CurrentQueryID"]);
 			return QueryID;
 		}
 
@@ -155,6 +154,7 @@ namespace TelveVex
 
 		private void Save2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			bool saveFailed = false;
 			if(Page.IsValid)
 			{
 				try
@@ -204,19 +204,20 @@ namespace TelveVex
 							}//if not null
 						}
 						reader.Close();
-						// close window
-						Response.Write ("<script language = Javascript>" + "var win=window.close();" + "</script>");						
 					}
 				}
 				catch(Exception ex)
 				{
-					Response.Write(ex.ToString());
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+					Response.Write("An error occurred.");
+					saveFailed = true;
 				}																
 			}			
 
-			// The redirect runs even when validation fails or an error was written, so the
-			// window-close script and error text are discarded.
-			Response.Redirect("RefinedPatterns.aspx");
+			// The kept patterns are shown next in this window; a failed save stays here with its
+			// error text.
+			if(!saveFailed)
+				Response.Redirect("RefinedPatterns.aspx");
 		}
 	}
 }

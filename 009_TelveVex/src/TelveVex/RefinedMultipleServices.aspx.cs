@@ -83,7 +83,8 @@ namespace TelveVex
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the services.");
 			}
 		}
 
@@ -122,7 +123,7 @@ namespace TelveVex
 		#region get the queryid
 		private int GetQueryID()
 		{
-			int qid = Convert.ToInt16(Session["CurrentQueryID"]);
+			int qid = Convert.ToInt32(Session["CurrentQueryID"]);
 
 			return qid;
 		}
@@ -151,8 +152,8 @@ namespace TelveVex
 		{
 			DataSet ds = new DataSet();
 
-			int startQID = Convert.ToInt16(queryIDs[0]);
-			int endQID = Convert.ToInt16(queryIDs[queryIDs.Count-1]);
+			int startQID = Convert.ToInt32(queryIDs[0]);
+			int endQID = Convert.ToInt32(queryIDs[queryIDs.Count-1]);
 
 			// The first file seeds the result; later files add only rows whose ServiceId is not
 			// there yet, so a service matched by several queries keeps the first QueryID.
@@ -223,9 +224,9 @@ namespace TelveVex
 								dr["QueryID"] = i;
 							}
 							dtTempFile.AcceptChanges();
-							// Clone copies only the schema, so when the first file gave no table,
-							// this file's rows are not added.
-							ds.Tables.Add(dtTempFile.Clone());
+							// Copy takes the schema and the rows, so when the first file gave no
+							// table, this file's rows seed the result.
+							ds.Tables.Add(dtTempFile.Copy());
 						}
 					}
 				}
@@ -265,8 +266,7 @@ namespace TelveVex
 		}
 
 		/// <summary>
-		/// Reads only ServiceId values; a missing file throws, which Page_Load catches and writes
-		/// out.
+		/// Reads only ServiceId values; a missing file throws, which Page_Load catches and traces.
 		/// </summary>
 		private ArrayList GetAllServices(int qid)
 		{
@@ -506,6 +506,7 @@ namespace TelveVex
 								XmlTextReader reader = new XmlTextReader(SettingsTool.GetSetting("XmlFilePath") + @"MatchedServices\Refined\RefinedServices_" + oriQueryID + ".xml");
 
 								xdoc.Load(reader);
+								reader.Close();
 
 								XmlTextWriter xmlWrite = new XmlTextWriter(SettingsTool.GetSetting("XmlFilePath") + @"MatchedServices\Refined\RefinedServices_" + oriQueryID + ".xml", null);
 
@@ -526,12 +527,13 @@ namespace TelveVex
 				}
 				catch(Exception E)
 				{
-					Response.Write(E.ToString());
+					System.Diagnostics.Trace.TraceError(E.ToString());
+					Response.Write("An error occurred.");
+					return;
 				}
 			}                
 
-			// Always reloads the page, so output written by the catch block above is discarded by
-			// the redirect.
+			// Reloads the page after a save; a failed save returns above, so its error text stays.
 			Response.Redirect("RefinedMultipleServices.aspx");
 		}
 

@@ -72,9 +72,10 @@ namespace TelveVex
 			}
 			catch(System.Exception ex)
 			{
-				// Any failure, such as a missing refined file, is written raw into the page
-				// instead of the grid.
-				Response.Write(ex.ToString());
+				// Any failure, such as a missing refined file, is traced and a general message is
+				// written into the page instead of the grid.
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred while loading the patterns.");
 			}
 
 		}
@@ -82,8 +83,7 @@ namespace TelveVex
 		//To get Queid.
 		private int GetQueryID()
 		{
-			// ToInt16 throws OverflowException for IDs above 32767, so larger query IDs fail here.
-			int qid = System.Convert.ToInt16(Session["CurrentQueryID"]);
+			int qid = System.Convert.ToInt32(Session["CurrentQueryID"]);
 			return qid;
 		}
 
@@ -187,7 +187,7 @@ namespace TelveVex
 				string patternName = e.Item.Cells[1].Text.ToString();//current pattern name
 				// Takes the ID from the label rather than session, so it matches the query that
 				// was displayed.
-				int qid = System.Convert.ToInt16(this.QueryID.Text);//current query ID  
+				int qid = System.Convert.ToInt32(this.QueryID.Text);//current query ID  
 
 				Session["CurrentPatternID"] = patternID;
 				Session["CurrentQueryID"] = qid;
@@ -263,9 +263,10 @@ namespace TelveVex
 				}
 				catch(System.Exception err)
 				{
-					// Redirect raises ThreadAbortException, which this catch also traps, so its
-					// text can appear on a successful save.
-					Response.Write(err.ToString());
+					// Redirect raises ThreadAbortException, which this catch also traps, so it is
+					// traced on a successful save as well.
+					System.Diagnostics.Trace.TraceError(err.ToString());
+					Response.Write("An error occurred.");
 				}			
 			} 
 		}

@@ -62,15 +62,15 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the services.");
             }
         }
 
         #region GetQueryID
         private int GetQueryID()
         {
-            // Parsed as a 16-bit value, so a query id above 32767 throws here.
-            int queryId = Convert.ToInt16(Session["CurrentQueryID"].ToString());
+            int queryId = Convert.ToInt32(Session["CurrentQueryID"].ToString());
             return queryId;
         }
         #endregion GetQueryID
@@ -157,7 +157,7 @@ namespace TelveVex
 
                         serviceID_string = e.Item.Cells[0].Text.ToString();
                         serviceName = e.Item.Cells[1].Text.ToString();
-                        queryId_int = Convert.ToInt16(this.QueryID.Text);
+                        queryId_int = Convert.ToInt32(this.QueryID.Text);
 
                         Session["CurrentServiceID"] = serviceID_string;
                         Session["CurrentQueryID"] = queryId_int;
@@ -305,7 +305,8 @@ namespace TelveVex
                 }
                 catch (Exception ex)
                 {
-                    Response.Write(ex.ToString());
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                    Response.Write("An error occurred.");
                 }
             }//end if (Page.IsValid) 
         }

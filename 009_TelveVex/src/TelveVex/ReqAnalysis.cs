@@ -30,18 +30,18 @@ namespace TelveVex
 				if (!Page.IsPostBack)
 				{
 					// Without a current query ID the label stays as designed in markup.
-					// Convert.ToInt16 limits IDs to 32767.
 					if (Session["CurrentQueryID"] != null)
 					{	
 						int queryID = 0;
-						queryID = Convert.ToInt16(Session["CurrentQueryID"]);
+						queryID = Convert.ToInt32(Session["CurrentQueryID"]);
 						QueryID.Text = queryID.ToString();
 					}
 				}
 			}
 			catch(Exception ex)
 			{
-				Response.Write(ex.ToString());	
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				Response.Write("An error occurred.");
 			}				
 		}
 

@@ -21,19 +21,19 @@ namespace TelveVex
         
         /// <summary>
         /// Stores the clicked row's ID and fixed request type in session for the popup editor.
-        /// Convert.ToInt16 throws on IDs above 32767 or on non-numeric cell text.
+        /// Convert.ToInt32 throws on non-numeric cell text.
         /// </summary>
         public void PrettyDataGrid1_EditCommand(object source, DataGridCommandEventArgs e)
         {
-            Session["reqID"] = Convert.ToInt16(e.Item.Cells[0].Text);
+            Session["reqID"] = Convert.ToInt32(e.Item.Cells[0].Text);
             Session["ReqType"]="NFR";
             Session["ReqFor"]="UC";
             Response.Write(@"<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('EditReqVolere.aspx','big','width=670,height=425,resizable=yes','true');</script>");
         }
 
         /// <summary>
-        /// The strSort argument is not applied inside BindGrid, so paging shows the data in DataSet
-        /// order.
+        /// BindGrid sorts the rows by the strSort argument, so paging shows the data ordered by
+        /// RequirementID.
         /// </summary>
         private void PrettyDataGrid1_PageIndexChanged_1(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
@@ -115,14 +115,15 @@ namespace TelveVex
             if (dsReqs != null)
             {
                 // An empty table gets one blank row so the grid still renders and can show the
-                // message in the header. The blank row is added to the session DataSet itself, so
-                // later binds see a count of 1.
+                // message in the header. The blank row is added to a copy of the DataSet, so
+                // the session data stays empty.
                 if (dsReqs.Tables[0].Rows.Count == 0)
                 {
+                    DataSet dsEmpty = dsReqs.Clone();
                     for (int i = 0; i < 1; i++)
                     {
-                        DataRow dr = dsReqs.Tables[0].NewRow();
-                        dsReqs.Tables[0].Rows.Add(dr);
+                        DataRow dr = dsEmpty.Tables[0].NewRow();
+                        dsEmpty.Tables[0].Rows.Add(dr);
                     }
                     // These column indexes assume the column layout in the markup; a grid with
                     // fewer columns throws here.
@@ -134,13 +135,15 @@ namespace TelveVex
                     PrettyDataGrid1.RowSelectionEnabled = false;
                     PrettyDataGrid1.HeaderStyle.HorizontalAlign = HorizontalAlign.Center;
                     PrettyDataGrid1.Columns[1].HeaderText = "No requirements matched this service.";
-                    PrettyDataGrid1.DataSource = dsReqs;
+                    PrettyDataGrid1.DataSource = dsEmpty;
                     PrettyDataGrid1.DataBind();
                 }
                 else
                 {
                     PrettyDataGrid1.AutoGenerateColumns = false;
-                    PrettyDataGrid1.DataSource = dsReqs;
+                    DataView dvReqs = new DataView(dsReqs.Tables[0]);
+                    dvReqs.Sort = strSort;
+                    PrettyDataGrid1.DataSource = dvReqs;
                     PrettyDataGrid1.DataBind();
                     // Hiding column 0 after binding keeps its value in the cells while it stays
                     // off screen.
@@ -158,12 +161,18 @@ namespace TelveVex
         private void PrettyDataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             DBDelete dbDel = new DBDelete();
-            // DataKeys needs DataKeyField to be set in the markup. The Int16 conversion limits IDs
-            // to 32767.
-            int intRequirementID = Convert.ToInt16(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
+            // DataKeys needs DataKeyField to be set in the markup.
+            int intRequirementID = Convert.ToInt32(PrettyDataGrid1.DataKeys[e.Item.ItemIndex]);
             dbDel.DeleteReqWithinQuery(intRequirementID);
-            // The grid is rebound from the session DataSet, which this method does not update, so
-            // the deleted row can still appear.
+            // The deleted row is removed from the session DataSet before the grid is rebound.
+            DataSet dsReqs = (DataSet)Session["ReqDS"];
+            if (dsReqs != null)
+            {
+                foreach (DataRow drDel in dsReqs.Tables[0].Select(PrettyDataGrid1.DataKeyField + " = " + intRequirementID))
+                {
+                    dsReqs.Tables[0].Rows.Remove(drDel);
+                }
+            }
             BindGrid("RequirementID");
         }
         #endregion
@@ -195,7 +204,8 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                Response.Write(ex.ToString());
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("An error occurred while loading the requirements.");
             }
 
         }

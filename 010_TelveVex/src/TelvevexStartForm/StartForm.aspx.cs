@@ -254,7 +254,7 @@ namespace TelvevexStartForm
             int nUCID = 0;
 
             if (Session["SelectedUCID"] != null)
-                nUCID = Convert.ToInt16(Session["SelectedUCID"]);
+                nUCID = Convert.ToInt32(Session["SelectedUCID"]);
 
             DBSelect_.DBSelect ds = new DBSelect_.DBSelect();
 
@@ -290,15 +290,15 @@ namespace TelvevexStartForm
             
             if (Session["CurrentUCID"] != null)
             {
-                domName = ds.GetUseCaseName(Convert.ToInt16(Session["CurrentUCID"]));
+                domName = ds.GetUseCaseName(Convert.ToInt32(Session["CurrentUCID"]));
                 
-                Session["GlossForID"] = Convert.ToInt16(Session["CurrentUCID"]);
+                Session["GlossForID"] = Convert.ToInt32(Session["CurrentUCID"]);
             }
             if (Session["UCID"] != null)
             {
-                domName = ds.GetUseCaseName(Convert.ToInt16(Session["UCID"]));
+                domName = ds.GetUseCaseName(Convert.ToInt32(Session["UCID"]));
                 
-                Session["GlossForID"] = Convert.ToInt16(Session["UCID"]);
+                Session["GlossForID"] = Convert.ToInt32(Session["UCID"]);
             }
             
             Session["GlossForName"] = domName;
@@ -306,7 +306,7 @@ namespace TelvevexStartForm
 
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('LocalGlossary.aspx','big','width=1050,height=460,resizable=yes','true');</script>");
 
-            switch(Session["src"].ToString())
+            switch(Convert.ToString(Session["src"]))
             {
             case "AddManagement.aspx":
                 SetWindowSizes("Mgmt");
