@@ -96,8 +96,7 @@ namespace DBInsert_ {
         /// <param name="sysID">The ID of the system that this requirement belongs to</param>
         /// <returns>An empty string if successful, the error message if not</returns>
         public string InsertSystemRequirement(int reqID, Requirement req, int sysID) {
-            string randomTest = "";
-            DataSet result = new DataSet();
+            string error = "";
 
             //New insert sql with Requirement ID as passed
             string sql;
@@ -113,18 +112,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -135,8 +134,7 @@ namespace DBInsert_ {
         /// <param name="req">The Requirement to be associated with the Use Case</param>
         /// <returns></returns>
         public string InsertRequirementUseCase(int reqID, Requirement req) {
-            string randomTest = "";
-            DataSet result = new DataSet();
+            string error = "";
             //New insert sql with Requirement ID as passed
             string sql;
             sql = "insert into requirements (RequirementID, DomainName, UseCaseID, ScenarioID, RType, Owner, TypeID, Description, Source, " +
@@ -149,17 +147,17 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -171,27 +169,26 @@ namespace DBInsert_ {
         /// <param name="ucID">The ID of the Use Case that the requirement belongs to</param>
         /// <returns></returns>
         public string InsertReqWithinUseCase(int reqID, int ucID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into reqwithinuc (RequirementID, UCID) values (" + reqID + ", " + ucID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -203,9 +200,8 @@ namespace DBInsert_ {
         /// <param name="acID">The ID of the action that the requirement belongs to</param>
         /// <returns></returns>
         public string InsertReqWithinAction(int reqID, int ucID, string des, int acID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into reqwithinaction (RequirementID, UCID, NatLang, ActionID) values (" + reqID + ", " + ucID + ", " +
                 SQLStringVar(des) + ", " + acID + ")";
@@ -213,18 +209,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -234,9 +230,8 @@ namespace DBInsert_ {
         /// <param name="useCase">The Use Case</param>
         /// <returns></returns>
         public string InsertUseCase(UseCase useCase) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into usecase(UseCaseID, DomainName, UseCaseName, Author, Source, ProblemStmt, Precis, AddedValue, Justification, Assumptions, DateCreated) values(" +
                 useCase.UseCaseID + ", " + SQLStringVar(useCase.DomainName) + ", " + SQLStringVar(useCase.UseCaseName) + ", " + SQLStringVar(useCase.Author) + ", " +
@@ -246,18 +241,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -267,9 +262,8 @@ namespace DBInsert_ {
         /// <param name="useCase">The Use Case</param>
         /// <returns></returns>
         public string InsertUseCaseMgmt(UseCase useCase) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into usecase(UseCaseID, DomainName, Author, Source, AddedValue, Justification, SysID, DateCreated) values(" +
                 useCase.UseCaseID + ", " + SQLStringVar(useCase.DomainName) + ", " + SQLStringVar(useCase.Author) + ", " +
@@ -279,18 +273,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -300,9 +294,8 @@ namespace DBInsert_ {
         /// <param name="useCase">The Use Case</param>
         /// <returns></returns>
         public string InsertUseCaseBasics(UseCase useCase) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into usecase(UseCaseID, DomainName, UseCaseName, ProblemStmt, Precis, Assumptions, SysID, DateCreated) values(" +
                 useCase.UseCaseID + ", " + SQLStringVar(useCase.DomainName) + ", " + SQLStringVar(useCase.UseCaseName) + ", " +
@@ -312,18 +305,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -333,9 +326,8 @@ namespace DBInsert_ {
         /// <param name="useCase">The Use Case</param>
         /// <returns></returns>
         public string InsertUseCaseNormalCourse(UseCase useCase) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into usecase(UseCaseID, DomainName, `Trigger`, Preconditions, SuccessEnd, FailedEnd, SysID, DateCreated) values(" +
                 useCase.UseCaseID + ", " + SQLStringVar(useCase.DomainName) + ", " + SQLStringVar(useCase.Trigger) + ", " +
@@ -345,18 +337,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -366,27 +358,26 @@ namespace DBInsert_ {
         /// <param name="ucID">The ID of the Use Case</param>
         /// <returns></returns>
         public string InsertUseCaseID(int ucID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into UCTemp(UCID) values(" + ucID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -396,9 +387,8 @@ namespace DBInsert_ {
         /// <param name="useCase">The Use Case</param>
         /// <returns></returns>
         public string InsertImportedUseCase(UseCase useCase) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into usecase values(NULL," +
                 useCase.UseCaseID + ", " + SQLStringVar(useCase.DomainName) + ", " + SQLStringVar(useCase.UseCaseName) + ", " +
@@ -411,18 +401,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -433,27 +423,26 @@ namespace DBInsert_ {
         /// <param name="actorName">The name of the Actor</param>
         /// <returns></returns>
         public string InsertActors(int actorID, string actorName) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into actor(ActorID, ActorName) values(" + actorID + ", " + SQLStringVar(actorName) + " )";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -465,27 +454,26 @@ namespace DBInsert_ {
         /// <param name="actorID">The ID of the actor</param>
         /// <returns></returns>
         public string InsertActorsWithinUC(int ucID, int actorID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into usecaseconsistsofactors(UCID, ActorID) values(" + ucID + ", " + actorID + " )";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -495,26 +483,25 @@ namespace DBInsert_ {
         /// <param name="domName">The name of the Domain</param>
         /// <returns></returns>
         public string InsertDomain(string domName) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql = "insert into domain (DomName) values (" + SQLStringVar(domName) + " )";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -525,27 +512,26 @@ namespace DBInsert_ {
         /// <param name="domID">The ID of the Domain that the system belongs to</param>
         /// <returns></returns>
         public string InsertSystem(string sysName, int domID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into system (SysName, DomID) values (" + SQLStringVar(sysName) + ", " + domID + " )";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -559,9 +545,8 @@ namespace DBInsert_ {
         /// <param name="glossID">The glossary that the term belongs to</param>
         /// <returns></returns>
         public string InsertTerm(string termValue, int wnSense, string termDef, string pos, int glossID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into term (TermValue, WNSense, TermDef, PoS, GlossID) values (" + SQLStringVar(termValue) + ", " + wnSense +
                 ", " + SQLStringVar(termDef) + ", " + SQLStringVar(pos) + ", " + glossID + " )";
@@ -569,18 +554,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -592,29 +577,28 @@ namespace DBInsert_ {
         public string InsertGlossaryForDom(int domID) {
 
 
-            string randomTest = "";
+            string error = "";
 
             string glossType = "Domain";
 
-            DataSet result = new DataSet();
             string sql = "insert into glossary (GlossType,DomID,SysID,UCID,SpecialisationOfGloss) values (" + SQLStringVar(glossType) +
                 ", " + domID + ",null,null,null)";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -625,29 +609,28 @@ namespace DBInsert_ {
         /// <returns></returns>
         public string InsertGlossaryForSys(int sysID) {
 
-            string randomTest = "";
+            string error = "";
 
             string glossType = "System";
 
-            DataSet result = new DataSet();
             string sql = "insert into glossary (GlossType,DomID,SysID,UCID,SpecialisationOfGloss) values (" + SQLStringVar(glossType) +
                 ",null, " + sysID + ",null,null)";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -658,29 +641,28 @@ namespace DBInsert_ {
         /// <returns></returns>
         public string InsertGlossaryForUC(int ucID) {
 
-            string randomTest = "";
+            string error = "";
 
             string glossType = "UseCase";
 
-            DataSet result = new DataSet();
             string sql = "insert into glossary (GlossType,DomID,SysID,UCID,SpecialisationOfGloss) values (" + SQLStringVar(glossType) +
                 ",null,null, " + ucID + ",null)";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -691,9 +673,8 @@ namespace DBInsert_ {
         /// <returns></returns>
         public string InsertGlossTerms(Query query) {
 
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into query (Owner, MatchRating, RefinementOfQuery, QParamID, UCID) values (" + SQLStringVar(query.Author) + ", "
                 + query.MatchRating + ", 1, 1, 1)";
@@ -702,18 +683,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -727,9 +708,8 @@ namespace DBInsert_ {
         /// <param name="action">The action</param>
         /// <returns></returns>
         public string InsertAction(ClassComponents.Action action) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into action(ActionID, DomainName, UseCaseName, NatLang, UCID) values(" + action.ActionID + ", " + SQLStringVar(action.DomainName) + ", " +
                 SQLStringVar(action.UseCaseName) + ", " + SQLStringVar(action.NatLang) + ", " + action.UCID + " )";
@@ -737,25 +717,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string insertMFC(mFitCriteria mf) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into mfitcriteria(Characteristic, CharSpecification, Dimension, Description, `MaxValue`, MinValue, PeriodOfTime, Unit, PUnit, Criteria, Test, Context, RequirementID)" +
                 " values(" + SQLStringVar(mf.Characteristic) + ", " + SQLStringVarLite(mf.CharSpecification) + ", " + SQLStringVarLite(mf.Dimension)
@@ -767,25 +746,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertDomainsLinkedToUser(string userID, List<DomainComp> domains) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userindomain (UserID, DomID, DomName) values ";
 
@@ -800,25 +778,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertDomainLinkedToUser(string userID, int domID, string domName) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userindomain (UserID, DomID, DomName) values ";
 
@@ -827,25 +804,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertDomainLinkedToUser(string userID, DomainComp domain) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userindomain (UserID, DomID, DomName) values ";
 
@@ -854,25 +830,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSystemsLinkedToUser(string userID, List<SystemComp> systems, int domID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userinsystem (UserID, SysID, SysName, DomID) values ";
 
@@ -887,25 +862,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSystemLinkedToUser(string userID, int sysID, string sysName, int domID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userinsystem (UserID, SysID, SysName, DomID) values ";
 
@@ -914,25 +888,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSystemLinkedToUser(string userID, SystemComp system, int domID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userinsystem (UserID, SysID, SysName, DomID) values ";
 
@@ -941,26 +914,25 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
 
         public string InsertUsecasesLinkedToUser(string userID, List<UseCaseComp> usecases, int sysID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userinusecase (UserID, UCID, UseCaseName, SysID) values ";
 
@@ -975,25 +947,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertUsecaseLinkedToUser(string userID, int ucID, string ucName, int sysID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userinusecase (UserID, UCID, UseCaseName, SysID) values ";
 
@@ -1002,14 +973,14 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
@@ -1018,9 +989,8 @@ namespace DBInsert_ {
         }
 
         public string InsertUsecaseLinkedToUser(string userID, UseCaseComp usecase, int sysID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userinusecase (UserID, UCID, UseCaseName, SysID) values ";
 
@@ -1029,25 +999,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertUserLinkedToProjectManager(string userID, string projectManagerID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into userlinkedtoprojectmanager (ProjectManagerID, UserID) values ";
 
@@ -1056,25 +1025,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertUsersLinkedToProjectManager(ArrayList userIDs, string projectManagerID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert ignore into userlinkedtoprojectmanager (ProjectManagerID, UserID) values ";
 
@@ -1089,25 +1057,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertServiceRequestSys(int serviceRequestID, string owner, string fileRef, int sysID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequest (ServiceRequestID, Owner, Date, FileRef, RefinementOfServiceRequest, SysID, UCID) " +
                 "values (" + serviceRequestID + ", " + SQLStringVar(owner) + ", now(), " + SQLStringVar(fileRef) + ", null, " + sysID +
@@ -1116,25 +1083,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertServiceRequestUC(int serviceRequestID, string owner, string fileRef, int ucID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequest (ServiceRequestID, Owner, Date, FileRef, RefinementOfServiceRequest, SysID, UCID) " +
                 "values (" + serviceRequestID + ", " + SQLStringVar(owner) + ", now(), " + SQLStringVar(fileRef) + ", null, null, " + ucID +
@@ -1143,25 +1109,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertServiceRequestAction(int serviceRequestID, string owner, string fileRef, int ucID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequest (ServiceRequestID, Owner, Date, FileRef, RefinementOfServiceRequest, SysID, UCID) " +
                 "values (" + serviceRequestID + ", " + SQLStringVar(owner) + ", now(), " + SQLStringVar(fileRef) + ", null, null, " + ucID +
@@ -1170,75 +1135,72 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertServiceRequestWithReq(int serviceRequestID, int reqID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequestwithreq (ServiceRequestID, RequirementID) values (" + serviceRequestID + ", " + reqID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertServiceRequestWithAction(int serviceRequestID, int acID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequestwithaction (ServiceRequestID, AID) values (" + serviceRequestID + ", " + acID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSubServiceRequestAction(int subServiceRequestID, string owner, string fileRef, int ucID, int refinementOfServiceRequest) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequest (ServiceRequestID, Owner, Date, FileRef, RefinementOfServiceRequest, SysID, UCID) " +
                 "values (" + subServiceRequestID + ", " + SQLStringVar(owner) + ", now(), " + SQLStringVar(fileRef) + ", " + refinementOfServiceRequest +
@@ -1247,50 +1209,48 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSubServiceRequestWithAction(int subServiceRequestID, int acID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequestwithaction (ServiceRequestID, AID) values (" + subServiceRequestID + ", " + acID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSubServiceRequestUC(int subServiceRequestID, string owner, string fileRef, int ucID, int refinementOfServiceRequest) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequest (ServiceRequestID, Owner, Date, FileRef, RefinementOfServiceRequest, SysID, UCID) " +
                 "values (" + subServiceRequestID + ", " + SQLStringVar(owner) + ", now(), " + SQLStringVar(fileRef) + ", " + refinementOfServiceRequest +
@@ -1299,50 +1259,48 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertSubServiceRequestWithReq(int subServiceRequestID, int reqID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicerequestwithreq (ServiceRequestID, RequirementID) values (" + subServiceRequestID + ", " + reqID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertGeneralQuery(int queryID, string owner, string type, string fileRef, int refineQueryID, int serviceRequestID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
 
             if (refineQueryID == 0) {
@@ -1359,93 +1317,90 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertUnstructComp(string queryTerms, int queryID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into unstructquerycomponent (QueryTerms, QueryID) values (" + SQLStringVar(queryTerms) + ",  " + queryID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertFunctComp(string queryTerms, int queryID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into functionalcomponent (QueryTerms, QueryID) values (" + SQLStringVar(queryTerms) + ",  " + queryID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertNonFunctComp(string queryTerms, int queryID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into qosconstraint (QueryTerms, QueryID) values (" + SQLStringVar(queryTerms) + ",  " + queryID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -1458,9 +1413,8 @@ namespace DBInsert_ {
         /// <param name="explanation">The explanation to insert into the Explanation field.</param>
         /// <returns></returns>
         public string InsertMatchratingForUnstructQuery(int unstructQueryID, int serviceID, double rating, string explanation) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into matchrating (Rating, Explanation, FCID, QoSID, UnstructQID, PPID, SCID, ServiceSpecID) values (" +
                 rating + ", " + SQLStringVar(explanation) + ", null, null, " + unstructQueryID + ", null, null, " + serviceID + ")";
@@ -1468,18 +1422,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -1492,9 +1446,8 @@ namespace DBInsert_ {
         /// <param name="explanation">The explanation to insert into the Explanation field.</param>
         /// <returns></returns>
         public string InsertMatchratingForFunctionalQuery(int functionalQueryID, int serviceID, double rating, string explanation) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into matchrating (Rating, Explanation, FCID, QoSID, UnstructQID, PPID, SCID, ServiceSpecID) values (" +
                 rating + ", " + SQLStringVar(explanation) + ", " + functionalQueryID + ", null, null, null, null, " + serviceID + ")";
@@ -1502,18 +1455,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
@@ -1526,9 +1479,8 @@ namespace DBInsert_ {
         /// <param name="explanation">The explanation to insert into the Explanation field.</param>
         /// <returns></returns>
         public string InsertMatchratingForNonFunctionalQuery(int nonFunctionalQueryID, int serviceID, double rating, string explanation) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into matchrating (Rating, Explanation, FCID, QoSID, UnstructQID, PPID, SCID, ServiceSpecID) values (" +
                 rating + ", " + SQLStringVar(explanation) + ", null, " + nonFunctionalQueryID + ", null, null, null, " + serviceID + ")";
@@ -1536,25 +1488,24 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertMatchedService(int unstructQueryID, ServiceSpec serviceSpec) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into matchrating (ServiceName, Description, DetailedDescription, ExceptionSpec) values (" +
                 SQLStringVar(serviceSpec.ServiceName) + ", " + SQLStringVar(serviceSpec.Description) + ", " +
@@ -1563,51 +1514,49 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
 
         public string InsertQueryMatchWithSS(int queryID, int serviceID) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into querymatchwithss (QueryID, ServiceSpecID) values (" + queryID + ", " + serviceID + ")";
 
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
 
         public string InsertIntoServiceReqLink(long serID, string serName, int reqID, string rtID, string charName, string meName, string cvalue, string qvalue, int serReqID, string satisfy) {
-            string randomTest = "";
+            string error = "";
 
-            DataSet result = new DataSet();
             string sql;
             sql = "insert into servicereqlink (ServiceID, ServiceName, RequirementID, RTypeID, Characteristic, Metric, charValue, QoSValue, ServiceRequestID, Satisfaction) values (" + serID +
                 ", " + SQLStringVar(serName) + ", " + reqID + ", " + SQLStringVar(rtID) + ", " + SQLStringVar(charName) + ", " + SQLStringVar(meName) + ", "
@@ -1616,18 +1565,18 @@ namespace DBInsert_ {
             try {
 
                 objData.InsertSqlData(sql, true);
-                randomTest = "";
+                error = "";
 
             }
 
             catch (Exception excep) {
 
                 Console.WriteLine(excep.ToString());
-                randomTest = excep.ToString();
+                error = excep.ToString();
 
             }
 
-            return randomTest;
+            return error;
 
         }
         #endregion
