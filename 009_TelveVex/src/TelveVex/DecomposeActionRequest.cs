@@ -274,27 +274,27 @@ namespace TelveVex
 			//insertion (as the first step) fails
 			//Create a service request-related action record for the decomposed sub request
 
-			string sqliteString = "";
+			string insertErrors = "";
 			if(result == "")
 			{
 				for(int i = 0; i < acts.Count; i++ )
 				{
 					ActionComp act = (ActionComp)acts[i];
-					sqliteString += dbi.InsertSubServiceRequestWithAction(sID, act.ActionID);
+					insertErrors += dbi.InsertSubServiceRequestWithAction(sID, act.ActionID);
 					// FunctReqs is read as ID and description in turn, so only even indexes are
 					// IDs.
 					for(int j = 0; j < act.FunctReqs.Count-1; j+=2)
 					{
-						sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(act.FunctReqs[j]));
+						insertErrors += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(act.FunctReqs[j]));
 					}
 					// NonFunctReqs is read in groups of three, so every third index is an ID.
 					for(int j = 0; j < act.NonFunctReqs.Count-2; j+=3)
 					{
-						sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(act.NonFunctReqs[j]));
+						insertErrors += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(act.NonFunctReqs[j]));
 					}
 				}
-				result = sqliteString;
-				if(sqliteString == "")
+				result = insertErrors;
+				if(insertErrors == "")
 				{
 					//Write xml representing the decoposed sub request
 					wsr.xmlPath = @"Subs\" + subXmlPathNFileRef;

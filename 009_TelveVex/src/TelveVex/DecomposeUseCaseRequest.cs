@@ -433,15 +433,15 @@ namespace TelveVex
 			//insertion (as the first step) fails
 			//Create a service request-related action record for the decomposed sub request
 			SortedList sl = StoreAllSelectedReqs(fReqIDs, nFReqIDs);
-			string sqliteString = "";
+			string insertErrors = "";
 			if(result == "")
 			{
 				for(int i = 0; i < sl.Count; i++ )
 				{
-					sqliteString += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(sl[i]));
+					insertErrors += dbi.InsertSubServiceRequestWithReq(sID, Convert.ToInt32(sl[i]));
 				}
-				result = sqliteString;
-				if(sqliteString == "")
+				result = insertErrors;
+				if(insertErrors == "")
 				{
 					//Write xml representing the decoposed sub request
 					wsr.xmlPath = @"Subs\" + subXmlPathNFileRef;
