@@ -1301,8 +1301,8 @@ namespace QueryMatching
                 obj = o;
                 s = (double)overallScoreValuesInitial[obj];
                 // Raw totals are rounded to 4 decimals before the mean and deviation are computed.
-                double ttt = Math.Round(s, 4);
-                normalScores.Add(obj, ttt);
+                double roundedScore = Math.Round(s, 4);
+                normalScores.Add(obj, roundedScore);
 
             }
             StatsNormalization statNorm = new StatsNormalization();
@@ -1316,11 +1316,11 @@ namespace QueryMatching
                 // The result is rounded to 2 decimals and multiplied by 100, so 0.857 becomes 86.
                 // Values above 1 are capped at 100, and negative values stay negative.
                 s = statNorm.StatisticalNormalization((double)normalScores[obj], avg, stdDev);
-                double ttt = Math.Round(s, 2);
-                double tttt = ttt * 100;
-                if (tttt > 100) tttt = 100;
+                double roundedScore = Math.Round(s, 2);
+                double percentScore = roundedScore * 100;
+                if (percentScore > 100) percentScore = 100;
 
-                statNormalScores.Add(obj, tttt);
+                statNormalScores.Add(obj, percentScore);
             }
 
             WriteMatchedServices xw = new WriteMatchedServices(xmlPath);
@@ -1362,8 +1362,8 @@ namespace QueryMatching
             {
                 obj = o;
                 s = (double)overallScoreValuesInitial[obj];
-                double ttt = Math.Round(s, 4);
-                normalScores.Add(obj, ttt);
+                double roundedScore = Math.Round(s, 4);
+                normalScores.Add(obj, roundedScore);
 
             }
             StatsNormalization statNorm = new StatsNormalization();
@@ -1375,11 +1375,11 @@ namespace QueryMatching
             {
                 obj = o;
                 s = statNorm.StatisticalNormalization((double)normalScores[obj], avg, stdDev);
-                double ttt = Math.Round(s, 2);
-                double tttt = ttt * 100;
-                if (tttt > 100) tttt = 100;
+                double roundedScore = Math.Round(s, 2);
+                double percentScore = roundedScore * 100;
+                if (percentScore > 100) percentScore = 100;
 
-                statNormalScores.Add(obj, tttt);
+                statNormalScores.Add(obj, percentScore);
             }
             WriteMatchedServices xw = new WriteMatchedServices(xmlPaths);
             // update values in detailed scores
@@ -1395,49 +1395,49 @@ namespace QueryMatching
             string returnValue = "";
 
             // single words
-            ArrayList hlpHelp = (ArrayList)componentList[0];
-            if (hlpHelp != null)
+            ArrayList singleTerms = (ArrayList)componentList[0];
+            if (singleTerms != null)
             {
-                string hlpHlp = "";
-                for (int i = 0; i < hlpHelp.Count; i++)
+                string singleTermsText = "";
+                for (int i = 0; i < singleTerms.Count; i++)
                 {
-                    SingleTerm single = (SingleTerm)hlpHelp[i];
-                    hlpHlp = hlpHlp + single.TermValue + "¬";
-                    if (single.RefTermValue != null) hlpHlp = hlpHlp + single.ExpWeight;
-                    else hlpHlp = hlpHlp + "1.0";
-                    if (i + 1 < hlpHelp.Count) hlpHlp = hlpHlp + ",";
+                    SingleTerm single = (SingleTerm)singleTerms[i];
+                    singleTermsText = singleTermsText + single.TermValue + "¬";
+                    if (single.RefTermValue != null) singleTermsText = singleTermsText + single.ExpWeight;
+                    else singleTermsText = singleTermsText + "1.0";
+                    if (i + 1 < singleTerms.Count) singleTermsText = singleTermsText + ",";
                 }
-                returnValue = returnValue + hlpHlp;
+                returnValue = returnValue + singleTermsText;
             }
 
             // compound words
-            ArrayList hlp1 = (ArrayList)componentList[1];
-            if (hlp1 != null)
+            ArrayList compoundTerms = (ArrayList)componentList[1];
+            if (compoundTerms != null)
             {
-                string hlp11 = "";
-                for (int i = 0; i < hlp1.Count; i++)
+                string compoundTermsText = "";
+                for (int i = 0; i < compoundTerms.Count; i++)
                 {
-                    CompoundTerm comp = (CompoundTerm)hlp1[i];
-                    hlp11 = hlp11 + comp.TermValue.ToString();
-                    hlp11 = hlp11 + ", ";
+                    CompoundTerm comp = (CompoundTerm)compoundTerms[i];
+                    compoundTermsText = compoundTermsText + comp.TermValue.ToString();
+                    compoundTermsText = compoundTermsText + ", ";
                 }
-                returnValue = returnValue + hlp11;
+                returnValue = returnValue + compoundTermsText;
             }
 
             // additional actor terms
-            ArrayList hlp2 = (ArrayList)componentList[2];
-            if (hlp2 != null)
+            ArrayList additionalTerms = (ArrayList)componentList[2];
+            if (additionalTerms != null)
             {
-                string hlp21 = "";
-                for (int i = 0; i < hlp2.Count; i++)
+                string additionalTermsText = "";
+                for (int i = 0; i < additionalTerms.Count; i++)
                 {
-                    AdditionalTerm add = (AdditionalTerm)hlp2[i];
-                    hlp21 = hlp21 + add.TermValue.ToString();
-                    hlp21 = hlp21 + "¬";
-                    hlp21 = hlp21 + add.ExpWeight;
-                    if (i + 1 < hlp2.Count) hlp21 = hlp21 + ",";
+                    AdditionalTerm add = (AdditionalTerm)additionalTerms[i];
+                    additionalTermsText = additionalTermsText + add.TermValue.ToString();
+                    additionalTermsText = additionalTermsText + "¬";
+                    additionalTermsText = additionalTermsText + add.ExpWeight;
+                    if (i + 1 < additionalTerms.Count) additionalTermsText = additionalTermsText + ",";
                 }
-                returnValue = returnValue + hlp21;
+                returnValue = returnValue + additionalTermsText;
             }
 
             return returnValue;
@@ -1453,13 +1453,13 @@ namespace QueryMatching
             // single words
             Hashtable terms;
             // componentList must hold at least three entries; a null entry skips that group.
-            ArrayList hlpHelp = (ArrayList)componentList[0];
-            if (hlpHelp != null)
+            ArrayList singleTerms = (ArrayList)componentList[0];
+            if (singleTerms != null)
             {
                 terms = new Hashtable();
-                for (int i = 0; i < hlpHelp.Count; i++)
+                for (int i = 0; i < singleTerms.Count; i++)
                 {
-                    SingleTerm single = (SingleTerm)hlpHelp[i];
+                    SingleTerm single = (SingleTerm)singleTerms[i];
                     if (returnValue.ContainsKey(single.TermValue.ToString())) continue;
                     char[] separators = { ' ' };
                     // A multi-word term is indexed both as its separate words and as the whole
@@ -1524,12 +1524,12 @@ namespace QueryMatching
             }
 
             // compound words
-            ArrayList hlp1 = (ArrayList)componentList[1];
-            if (hlp1 != null)
+            ArrayList compoundTerms = (ArrayList)componentList[1];
+            if (compoundTerms != null)
             {
-                for (int i = 0; i < hlp1.Count; i++)
+                for (int i = 0; i < compoundTerms.Count; i++)
                 {
-                    CompoundTerm comp = (CompoundTerm)hlp1[i];
+                    CompoundTerm comp = (CompoundTerm)compoundTerms[i];
                     // Compounds carry their compound weight as ExpWeight and are not split into
                     // words.
                     if (returnValue.ContainsKey(comp.TermValue.ToString())) continue;
@@ -1544,12 +1544,12 @@ namespace QueryMatching
             }
 
             // additional actor terms
-            ArrayList hlp2 = (ArrayList)componentList[2];
-            if (hlp2 != null)
+            ArrayList additionalTerms = (ArrayList)componentList[2];
+            if (additionalTerms != null)
             {
-                for (int i = 0; i < hlp2.Count; i++)
+                for (int i = 0; i < additionalTerms.Count; i++)
                 {
-                    AdditionalTerm add = (AdditionalTerm)hlp2[i];
+                    AdditionalTerm add = (AdditionalTerm)additionalTerms[i];
                     if (returnValue.ContainsKey(add.TermValue.ToString())) continue;
                     char[] separators = { ' ' };
                     if (add.TermValue.LastIndexOfAny(separators) > -1)
