@@ -67,11 +67,11 @@ namespace QueryMatching
             {
                 power = power + Math.Pow((double)num[i] - avg, 2);
             }
-            double quad = (double)num.Count;
+            double count = (double)num.Count;
             // Divides by n - 1 for the sample deviation, so a single element gives 0/0 = NaN and
             // an empty list gives NaN.
-            double stdvar = Math.Sqrt(power / (quad - 1));
-            return stdvar;
+            double stdDev = Math.Sqrt(power / (count - 1));
+            return stdDev;
         }
 
         public double GetStandardDeviation(Hashtable num)
@@ -82,33 +82,33 @@ namespace QueryMatching
             {
                 power = power + Math.Pow((double)num[o] - avg, 2);
             }
-            double quad = (double)num.Count;
-            double stdvar = Math.Sqrt(power / (quad - 1));
-            return stdvar;
+            double count = (double)num.Count;
+            double stdDev = Math.Sqrt(power / (count - 1));
+            return stdDev;
         }
 
         public double GetStandardDeviation(double[] num)
         {
             double result = 0;
-            double resultkuad = 0;
+            double sumOfSquares = 0;
             for (int i = 0; i < num.Length; i++)
             {
                 result = result + num[i];
-                resultkuad = resultkuad + Math.Pow(num[i], 2);
+                sumOfSquares = sumOfSquares + Math.Pow(num[i], 2);
             }
             // Uses the one-pass form (n*sum of squares - sum^2) / (n*(n-1)). For {2, 4, 6}: (3*56
             // - 144) / 6 = 4, so the result is 2. Rounding can make the numerator slightly
             // negative, which gives NaN.
-            double kurangi = num.Length * resultkuad - Math.Pow(result, 2);
-            double kali = (double)num.Length * ((double)num.Length - 1);
-            double stdvar = Math.Sqrt(kurangi / kali);
-            return stdvar;
+            double numerator = num.Length * sumOfSquares - Math.Pow(result, 2);
+            double denominator = (double)num.Length * ((double)num.Length - 1);
+            double stdDev = Math.Sqrt(numerator / denominator);
+            return stdDev;
         }
 
         public double GetStandardDeviation(double[,] num, int col)
         {
             double result = 0;
-            double resultkuad = 0;
+            double sumOfSquares = 0;
 
             // Only rows vary, so col must be within the second dimension.
             int length = num.GetLength(0);
@@ -116,13 +116,13 @@ namespace QueryMatching
             for (int i = 0; i < length; i++)
             {
                 result = result + num[i, col];
-                resultkuad = resultkuad + Math.Pow(num[i, col], 2);
+                sumOfSquares = sumOfSquares + Math.Pow(num[i, col], 2);
             }
-            double kurangi = length * resultkuad - Math.Pow(result, 2);
+            double numerator = length * sumOfSquares - Math.Pow(result, 2);
             double lengthTemp = Convert.ToDouble(length);
-            double kali = lengthTemp * (lengthTemp - 1);
-            double stdvar = Math.Sqrt(kurangi / kali);
-            return stdvar;
+            double denominator = lengthTemp * (lengthTemp - 1);
+            double stdDev = Math.Sqrt(numerator / denominator);
+            return stdDev;
         }
 
         #endregion
