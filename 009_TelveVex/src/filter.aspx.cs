@@ -199,7 +199,7 @@ using skmDataGrid;
 
 				ClassComponents.mFitCriteria mfc = new ClassComponents.mFitCriteria();
 				ClassComponents.Requirement rq = new ClassComponents.Requirement();
-				XMLProc.ReadQoSFacet svcs = new XMLProc.ReadQoSFacet();
+				XMLProc.ReadQoSFacet qosReader = new XMLProc.ReadQoSFacet();
 
 				selectedReqID = req.GetAllSelectedNFRequirements(serReqID); //the ids of the non functional requirements added by the requester to a service request
 
@@ -212,7 +212,7 @@ using skmDataGrid;
 					// Each call reloads the whole XML file, so a query with n services reads the
 					// file n+1 times.
 					serviceName = GetServiceName(currentQueryID, serviceID);
-					charList = svcs.GetQoSCharacteristicNameFromXml(currentQueryID, serviceID); //all characteristics of the selected service
+					charList = qosReader.GetQoSCharacteristicNameFromXml(currentQueryID, serviceID); //all characteristics of the selected service
 
 					for(int a = 0; a < charList.Count; a++)
 					{
@@ -239,7 +239,7 @@ using skmDataGrid;
 								// string equality.
 								if(reqChar == svcChar)
 								{
-									metricList = svcs.GetQoSMetricName(currentQueryID, serviceID, svcChar); 
+									metricList = qosReader.GetQoSMetricName(currentQueryID, serviceID, svcChar); 
 									dimensionList = req.GetReqDimension(nfReqID, reqChar); 
 
 									for(int m = 0; m < metricList.Count; m++)
@@ -264,7 +264,7 @@ using skmDataGrid;
 												if(mfc.MinValue != "") minValue = System.Convert.ToDouble(mfc.MinValue);
 
 												string reqUnit = mfc.Unit;
-												string svcUnit = svcs.GetQoSUnit(currentQueryID, serviceID, svcChar, svcMetric);
+												string svcUnit = qosReader.GetQoSUnit(currentQueryID, serviceID, svcChar, svcMetric);
 
 												float svcMaxValue = 0;
 												float svcMinValue = 0;
@@ -274,13 +274,13 @@ using skmDataGrid;
 												// compared in the requester's unit.
 												if(svcUnit == reqUnit)
 												{
-													svcMaxValue= (float)svcs.GetQoSMaxValue(currentQueryID, serviceID, svcChar, svcMetric);
-													svcMinValue = (float)svcs.GetQoSMinValue(currentQueryID, serviceID, svcChar, svcMetric);
+													svcMaxValue= (float)qosReader.GetQoSMaxValue(currentQueryID, serviceID, svcChar, svcMetric);
+													svcMinValue = (float)qosReader.GetQoSMinValue(currentQueryID, serviceID, svcChar, svcMetric);
 												}
 												else if(svcUnit != reqUnit)
 												{
-													float tmpSvcMaxValue = (float)svcs.GetQoSMaxValue(currentQueryID, serviceID, svcChar, svcMetric);
-													float tmpSvcMinValue = (float)svcs.GetQoSMinValue(currentQueryID, serviceID, svcChar, svcMetric);
+													float tmpSvcMaxValue = (float)qosReader.GetQoSMaxValue(currentQueryID, serviceID, svcChar, svcMetric);
+													float tmpSvcMinValue = (float)qosReader.GetQoSMinValue(currentQueryID, serviceID, svcChar, svcMetric);
 
 													XMLProc.WebServices.QoSUnit.UnitConverterService unitC = new XMLProc.WebServices.QoSUnit.UnitConverterService(); 
 
@@ -367,7 +367,7 @@ using skmDataGrid;
 									for(int d = 0; d < dimensionList.Count; d++)
 									{
 										mfc = req.GetMFCWithSelectedReq(nfReqID, reqChar, dimensionList[d].ToString()); // get the mfc that belongs to the non functional requirement added by the requester
-										XMLProc.WebServices.QoSMetric.QoSSpec svcQoSSpec = svcs.GetQosSpecFromXml(currentQueryID, serviceID); 
+										XMLProc.WebServices.QoSMetric.QoSSpec svcQoSSpec = qosReader.GetQosSpecFromXml(currentQueryID, serviceID); 
 										if(svcQoSSpec != null)
 										{
 											XMLProc.WebServices.QoSMetric.MetricConverterService metricC = new XMLProc.WebServices.QoSMetric.MetricConverterService();

@@ -248,11 +248,11 @@ namespace TelveVex
 		/// </summary>
 		private void CheckAllServices()
 		{
-			DataGridItemCollection dataoot = ServiceDataGrid.Items;
+			DataGridItemCollection serviceItems = ServiceDataGrid.Items;
 
-			for(int i=0; i<dataoot.Count; i++)
+			for(int i=0; i<serviceItems.Count; i++)
 			{
-				CheckBox chkService = (CheckBox)dataoot[i].FindControl("selectService");
+				CheckBox chkService = (CheckBox)serviceItems[i].FindControl("selectService");
 
 				if(chkService != null)
 				{

@@ -14,7 +14,7 @@ namespace TelveVex
 {
 public class ListUsersControl : System.Web.UI.UserControl
 {
-    #region Memners
+    #region Members
 
     private MembershipUserCollection _MyUsers;
     protected skmDataGrid.PrettyDataGrid UsersGridView;

@@ -401,10 +401,9 @@ namespace TelveVex {
 
 					string[] splittedFrFlow = frFlow.Split('[');
 					ArrayList funcReqStatements = new ArrayList();
-					foreach(string aaa in splittedFrFlow) {
-						string tmp = aaa;
-						if(tmp != "" && tmp.Length > 3) {
-							funcReqStatements.Add(tmp.Substring(3).Trim());
+					foreach(string statement in splittedFrFlow) {
+						if(statement != "" && statement.Length > 3) {
+							funcReqStatements.Add(statement.Substring(3).Trim());
 						}
 					}
 
@@ -412,10 +411,10 @@ namespace TelveVex {
 					String[,] reqNFuncReqStatements = new String[splittedNFrFlow.Length-1,2];
 					int cut = 0;
 
-					foreach(string aaa in splittedNFrFlow) {
-						if(aaa != "" && aaa.Length > 5) {
-							reqNFuncReqStatements[cut,0] = aaa.Substring(0, 3).Replace("]", "").Trim();				
-							reqNFuncReqStatements[cut,1] = aaa.Substring(3).Replace("]", "").Trim();				
+					foreach(string statement in splittedNFrFlow) {
+						if(statement != "" && statement.Length > 5) {
+							reqNFuncReqStatements[cut,0] = statement.Substring(0, 3).Replace("]", "").Trim();				
+							reqNFuncReqStatements[cut,1] = statement.Substring(3).Replace("]", "").Trim();				
 							cut++;
 						}				
 					}
