@@ -265,19 +265,17 @@ using skmDataGrid;
                     // properties can only be picked under a ticked registry.
                     if (checked1 == false)
                     {
-                        foreach (DataGridItem dg1 in PrettyDataGrid2.Items)
+                        foreach (DataGridItem item in PrettyDataGrid2.Items)
                         {
-                            DataGridItem item1 = (System.Web.UI.WebControls.DataGridItem)dg1;
-                            ((CheckBox)item1.Cells[4].FindControl("cbSelectDelete")).Checked = false;
-                            ((CheckBox)item1.Cells[4].FindControl("cbSelectDelete")).Enabled = false;
+                            ((CheckBox)item.Cells[4].FindControl("cbSelectDelete")).Checked = false;
+                            ((CheckBox)item.Cells[4].FindControl("cbSelectDelete")).Enabled = false;
                         }
                     }
                     else
                     {
-                        foreach (DataGridItem dg1 in PrettyDataGrid2.Items)
+                        foreach (DataGridItem item in PrettyDataGrid2.Items)
                         {
-                            DataGridItem item1 = (System.Web.UI.WebControls.DataGridItem)dg1;
-                            ((CheckBox)item1.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
+                            ((CheckBox)item.Cells[4].FindControl("cbSelectDelete")).Enabled = true;
                         }
                     }
                 } //end if Session["Regid"]
@@ -457,10 +455,9 @@ using skmDataGrid;
         #region CheckRegistries
         private void CheckRegistries()
         {
-            foreach (DataGridItem dg1 in PrettyDataGrid1.Items)
+            foreach (DataGridItem item in PrettyDataGrid1.Items)
             {
-                DataGridItem item1 = (System.Web.UI.WebControls.DataGridItem)dg1;
-                ((CheckBox)item1.Cells[5].FindControl("CheckBox1")).Checked = true;
+                ((CheckBox)item.Cells[5].FindControl("CheckBox1")).Checked = true;
             }
         }
         #endregion

@@ -33,7 +33,7 @@ namespace XMLProc
             writer.WriteStartDocument();
 
             writer.WriteStartElement("UseCase");
-            writer.WriteAttributeString("UCID", uc.UCID.ToString().ToString());
+            writer.WriteAttributeString("UCID", uc.UCID.ToString());
 
             // The literal "empty" marks an unset text field, and that element is left out
             // entirely. A null field is not checked here and is handed straight to the writer.

@@ -292,26 +292,23 @@ namespace TelveVex
             if (!s70.Equals(String.Empty))
                 AddDocument("i", s70);
 
-            foreach (String words in LoadDoc("a").words.Keys)
+            foreach (String word in LoadDoc("a").words.Keys)
             {
-                String sings = (String)words;
-                Response.Write(sings + ", ");
+                Response.Write(word + ", ");
             }
 
             Response.Write("<br>");
 
-            foreach (String words in LoadDoc("h").words.Keys)
+            foreach (String word in LoadDoc("h").words.Keys)
             {
-                String sings = (String)words;
-                Response.Write(sings + ", ");
+                Response.Write(word + ", ");
             }
 
             Response.Write("<br>");
 
-            foreach (String words in LoadDoc("i").words.Keys)
+            foreach (String word in LoadDoc("i").words.Keys)
             {
-                String sings = (String)words;
-                Response.Write(sings + ", ");
+                Response.Write(word + ", ");
             }
 
             Response.Write("<br>");
@@ -432,16 +429,14 @@ namespace TelveVex
                 // below then fails on null.
                 if (!TextBox1.Text.Equals(String.Empty))
                     AddDocument("query", TextBox1.Text);
-                foreach (String words in LoadDoc(serviceDescriptionList.GetKey(i).ToString()).words.Keys)
+                foreach (String word in LoadDoc(serviceDescriptionList.GetKey(i).ToString()).words.Keys)
                 {
-                    String sings = (String)words;
-                    Response.Write(HttpUtility.HtmlEncode(sings) + ", ");
+                    Response.Write(HttpUtility.HtmlEncode(word) + ", ");
                 }
                 Response.Write("<br>");
-                foreach (String words in LoadDoc("query").words.Keys)
+                foreach (String word in LoadDoc("query").words.Keys)
                 {
-                    String sings = (String)words;
-                    Response.Write(HttpUtility.HtmlEncode(sings) + ", ");
+                    Response.Write(HttpUtility.HtmlEncode(word) + ", ");
                 }
                 Response.Write("<br>");
                 ReIndex();

@@ -424,7 +424,7 @@ namespace TelveVex {
 
 					dbInsert = new DBInsert();
 					dbSelect = new DBSelect();
-					uc.DomainName = Session["DomainName"].ToString().ToString();
+					uc.DomainName = Session["DomainName"].ToString();
 					uc.SysID = dbSelect.GetSystemID(Session["SystemName"].ToString());
 					int ucMaxValue = dbSelect.GetMaxUseCaseID(uc.SysID);
 					uc.UseCaseID = ucMaxValue + 1;
