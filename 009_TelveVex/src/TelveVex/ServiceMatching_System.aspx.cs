@@ -8,10 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 namespace TelveVex
 {
-    /// <summary>
-    /// The class name does not match the file name, so the page markup must name this class for the
-    /// page to bind.
-    /// </summary>
     public class ServiceMatching_System : System.Web.UI.Page
     {
         protected System.Web.UI.HtmlControls.HtmlForm Form1;
