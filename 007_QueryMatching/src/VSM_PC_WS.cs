@@ -111,37 +111,37 @@ namespace QueryMatching
                 // one document more common in the IDF step.
                 if (dockey != "query")
                 {
-                    int val;
-                    object obj2;
-                    foreach (string str in document.words.Keys)
+                    int docFreq;
+                    object objNumDocsFound;
+                    foreach (string word in document.words.Keys)
                     {
-                        val = 0;
-                        obj2 = allWordsTemp[str];
-                        if (obj2 == null)
+                        docFreq = 0;
+                        objNumDocsFound = allWordsTemp[word];
+                        if (objNumDocsFound == null)
                         {
-                            val = 1;
+                            docFreq = 1;
                         }
                         else
                         {
-                            val = (int)obj2;
-                            val++;
+                            docFreq = (int)objNumDocsFound;
+                            docFreq++;
                         }
-                        allWordsTemp[str] = val;
+                        allWordsTemp[word] = docFreq;
                     }
                 }
                 SaveDoc(dockey, document);
             }
-            foreach (string str2 in document.words.Keys)
+            foreach (string word in document.words.Keys)
             {
-                WordIndex index = LoadWord(str2);
-                if (index == null)
+                WordIndex wordIndex = LoadWord(word);
+                if (wordIndex == null)
                 {
-                    index = new WordIndex();
+                    wordIndex = new WordIndex();
                 }
                 // The posting stores this document's weight for the word, taken from
                 // Document.words.
-                index.documents[dockey] = document.words[str2];
-                SaveWord(str2, index);
+                wordIndex.documents[dockey] = document.words[word];
+                SaveWord(word, wordIndex);
             }
         }
 
@@ -159,15 +159,15 @@ namespace QueryMatching
                 SaveDoc(dockey, document);
                 stemmedQueryTerms = document.stemmedQueryTerms;
             }
-            foreach (string str in document.words.Keys)
+            foreach (string word in document.words.Keys)
             {
-                WordIndex index = LoadWord(str);
-                if (index == null)
+                WordIndex wordIndex = LoadWord(word);
+                if (wordIndex == null)
                 {
-                    index = new WordIndex();
+                    wordIndex = new WordIndex();
                 }
-                index.documents[dockey] = document.words[str];
-                SaveWord(str, index);
+                wordIndex.documents[dockey] = document.words[word];
+                SaveWord(word, wordIndex);
             }
         }
 
@@ -178,7 +178,7 @@ namespace QueryMatching
         /// </summary>
         private void CalculateScore(SortedList patternDescriptions, string queryTerms, string componentType, string attributeType)
         {
-            string s = "";
+            string compId = "";
             if (!queryTerms.Equals(string.Empty))
             {
                 AddDocument("query", queryTerms);
@@ -189,11 +189,11 @@ namespace QueryMatching
                 {
                     AddDocument(patternDescriptions.GetKey(i).ToString(), patternDescriptions.GetByIndex(i).ToString());
                 }
-                s = patternDescriptions.GetKey(i).ToString().Trim();
+                compId = patternDescriptions.GetKey(i).ToString().Trim();
                 // Pattern keys must parse as long, or Convert.ToInt64 throws. Keys come from
                 // PatternId text in the XML.
-                ReIndex(Convert.ToInt64(s), componentType, attributeType);
-                MostSimilarToInitial("query", Convert.ToInt64(s), componentType, attributeType);
+                ReIndex(Convert.ToInt64(compId), componentType, attributeType);
+                MostSimilarToInitial("query", Convert.ToInt64(compId), componentType, attributeType);
                 words.Clear();
                 docs.Clear();
                 matchTerms.Clear();
@@ -212,8 +212,7 @@ namespace QueryMatching
         {
             words.Clear();
             docs.Clear();
-            TermWeighting weighting = new TermWeighting();
-            string s = "";
+            string compId = "";
             for (int i = 0; i < patternDescriptions.Count; i++)
             {
                 if (!patternDescriptions.GetByIndex(i).ToString().Equals(string.Empty))
@@ -237,15 +236,15 @@ namespace QueryMatching
                 {
                     AddDocument(patternDescriptions.GetKey(j).ToString(), patternDescriptions.GetByIndex(j).ToString());
                 }
-                s = patternDescriptions.GetKey(j).ToString().Trim();
-                ReIndex(Convert.ToInt64(s), componentType, attributeType);
-                MostSimilarToInitial("query", Convert.ToInt64(s), componentType, attributeType);
+                compId = patternDescriptions.GetKey(j).ToString().Trim();
+                ReIndex(Convert.ToInt64(compId), componentType, attributeType);
+                MostSimilarToInitial("query", Convert.ToInt64(compId), componentType, attributeType);
                 // Removes only the current pattern's words and document. The query's entries stay
                 // for the next pattern, but the query's postings then still point at words shared
                 // with the removed pattern until the next pattern overwrites them.
-                foreach (string str2 in LoadDoc(patternDescriptions.GetKey(j).ToString()).words.Keys)
+                foreach (string word in LoadDoc(patternDescriptions.GetKey(j).ToString()).words.Keys)
                 {
-                    words.Remove("word-" + str2);
+                    words.Remove("word-" + word);
                 }
                 docs.Remove("doc-" + patternDescriptions.GetKey(j).ToString());
                 matchTerms.Clear();
@@ -264,11 +263,11 @@ namespace QueryMatching
         private void GlobalTermWeighting(int noOfDocs)
         {
             TermWeighting weighting = new TermWeighting();
-            foreach (string str in allWordsTemp.Keys)
+            foreach (string word in allWordsTemp.Keys)
             {
-                int docFreq = Convert.ToInt32(allWordsTemp[str]);
-                double num3 = weighting.ProbInverseDocumentFrequency(noOfDocs, docFreq);
-                allWords[str] = num3;
+                int docFreq = Convert.ToInt32(allWordsTemp[word]);
+                double idf = weighting.ProbInverseDocumentFrequency(noOfDocs, docFreq);
+                allWords[word] = idf;
             }
         }
 
@@ -279,27 +278,27 @@ namespace QueryMatching
         /// </summary>
         private void AddUpOverallScoreForQueryElements()
         {
-            double d;
-            foreach (object obj2 in scoreValuesInitial.Keys)
+            double scoreValue;
+            foreach (object key in scoreValuesInitial.Keys)
             {
-                d = 0.0;
-                double num2 = Convert.ToDouble(scoreValuesInitial[obj2]);
-                object obj3 = overallScoreValuesInitial[obj2];
-                if (num2 > 0.0)
+                scoreValue = 0.0;
+                double storedScoreValue = Convert.ToDouble(scoreValuesInitial[key]);
+                object overallScoreValue = overallScoreValuesInitial[key];
+                if (storedScoreValue > 0.0)
                 {
-                    if (obj3 == null)
+                    if (overallScoreValue == null)
                     {
-                        d = num2;
-                        overallScoreValuesInitial.Add(obj2, d);
+                        scoreValue = storedScoreValue;
+                        overallScoreValuesInitial.Add(key, scoreValue);
                     }
                     else
                     {
                         // The entry is removed and added again because LookupCollection is updated
                         // here only through Add.
-                        d = (double)obj3;
-                        d += num2;
-                        overallScoreValuesInitial.Remove(obj2);
-                        overallScoreValuesInitial.Add(obj2, d);
+                        scoreValue = (double)overallScoreValue;
+                        scoreValue += storedScoreValue;
+                        overallScoreValuesInitial.Remove(key);
+                        overallScoreValuesInitial.Add(key, scoreValue);
                     }
                 }
             }
@@ -311,68 +310,62 @@ namespace QueryMatching
         /// </summary>
         public void ReIndex(long currentPatternId, string componentType, string attributeType)
         {
-            object obj2;
             Document document;
-            foreach (object obj3 in docs.Values)
+            foreach (object obj in docs.Values)
             {
-                obj2 = obj3;
-                if (obj2 is Document)
+                if (obj is Document)
                 {
-                    document = (Document)obj2;
+                    document = (Document)obj;
                     document.relatives.Clear();
                     relativesHelp.Clear();
                 }
             }
-            foreach (object obj4 in docs.Values)
+            foreach (object obj in docs.Values)
             {
-                obj2 = obj4;
-                if (obj2 is Document)
+                if (obj is Document)
                 {
-                    document = (Document)obj2;
+                    document = (Document)obj;
                     // Each root call gets fresh restriction sets, so words and documents already
                     // seen in one traversal are skipped only within that traversal.
                     IndexDocument(document, document.relatives, relativesHelp, new Hashtable(), new Hashtable(), 1.0, 1, currentPatternId, componentType, attributeType);
                 }
             }
-            WriteMatchedPatterns patterns = new WriteMatchedPatterns(xmlPath, partXmlPath);
+            WriteMatchedPatterns writeXmlMatchedPatterns = new WriteMatchedPatterns(xmlPath, partXmlPath);
             if (componentType.Equals("SystemComp"))
             {
-                patterns.WriteSystemCompToXml(matchTerms, attributeType, currentPatternId);
+                writeXmlMatchedPatterns.WriteSystemCompToXml(matchTerms, attributeType, currentPatternId);
             }
             else if (componentType.Equals("UseCaseComp"))
             {
                 // The writer is rebuilt for every pattern, so the counters are passed in and read
                 // back to keep ids running on.
-                patterns.AssignTermIDCounter(queryTermIDCounter, matchTermIDCounter);
-                patterns.WriteUseCaseCompToXml(matchTerms, attributeType, currentPatternId);
-                queryTermIDCounter = patterns.GetQueryTermIDCounter();
-                matchTermIDCounter = patterns.GetMatchTermIDCounter();
+                writeXmlMatchedPatterns.AssignTermIDCounter(queryTermIDCounter, matchTermIDCounter);
+                writeXmlMatchedPatterns.WriteUseCaseCompToXml(matchTerms, attributeType, currentPatternId);
+                queryTermIDCounter = writeXmlMatchedPatterns.GetQueryTermIDCounter();
+                matchTermIDCounter = writeXmlMatchedPatterns.GetMatchTermIDCounter();
             }
             else if (componentType.Equals("ActionComp"))
             {
-                patterns.WriteActionCompToXml(matchTerms, attributeType, currentPatternId);
+                writeXmlMatchedPatterns.WriteActionCompToXml(matchTerms, attributeType, currentPatternId);
             }
         }
 
         public void ReIndex()
         {
-            object obj2;
             Document document;
-            foreach (object obj3 in docs.Values)
+            foreach (object obj in docs.Values)
             {
-                obj2 = obj3;
-                if (obj2 is Document)
+                if (obj is Document)
                 {
-                    document = (Document)obj2;
+                    document = (Document)obj;
                     document.relatives.Clear();
                 }
             }
-            foreach (object obj4 in docs.Values)
+            foreach (object obj in docs.Values)
             {
-                obj2 = obj4;
-                if (obj2 is Document)
+                if (obj is Document)
                 {
-                    document = (Document)obj2;
+                    document = (Document)obj;
                 }
             }
         }
@@ -384,115 +377,114 @@ namespace QueryMatching
         /// </summary>
         private double IndexDocument(Document parent, Hashtable relatives, Hashtable relativesHelp, Hashtable restrictwords, Hashtable restrictdocs, double relativeScore, int depth, long currentPatternId, string componentType, string attributeType)
         {
-            double score = 0.0;
+            double currentmaxscore_ = 0.0;
             weightedWords.Clear();
-            foreach (string str in parent.words.Keys)
+            foreach (string word in parent.words.Keys)
             {
-                object o = parent.words[str];
-                double num2 = (double)o;
+                double weight = (double)parent.words[word];
                 // Words with a zero IDF, or with a negative weight after weighting, are floored to
                 // 0.1, so a shared word always adds something. Words missing from allWords keep
                 // their raw weight.
-                if (allWords[str] != null)
+                if (allWords[word] != null)
                 {
-                    if (Convert.ToDouble(allWords[str]) != 0.0)
+                    if (Convert.ToDouble(allWords[word]) != 0.0)
                     {
-                        num2 *= (double)allWords[str];
+                        weight *= (double)allWords[word];
                     }
                     else
                     {
-                        num2 = 0.1;
+                        weight = 0.1;
                     }
                 }
-                if (num2 < 0.0)
+                if (weight < 0.0)
                 {
-                    num2 = 0.1;
+                    weight = 0.1;
                 }
-                if (num2 > score)
+                if (weight > currentmaxscore_)
                 {
-                    score = num2;
+                    currentmaxscore_ = weight;
                 }
-                weightedWords[str] = num2;
+                weightedWords[word] = weight;
             }
-            foreach (string str2 in parent.words.Keys)
+            foreach (string word in parent.words.Keys)
             {
-                if (restrictwords[str2] == null)
+                if (restrictwords[word] == null)
                 {
-                    restrictwords[str2] = str2;
-                    WordIndex index = LoadWord(str2);
-                    if (index == null || index.documents.Count == 0)
+                    restrictwords[word] = word;
+                    WordIndex wordIndex = LoadWord(word);
+                    if (wordIndex == null || wordIndex.documents.Count == 0)
                     {
                         continue;
                     }
-                    double num = (double)weightedWords[str2];
+                    double weight = (double)weightedWords[word];
                     // The weight is normalised by the document's largest weight, so the strongest
                     // term adds 1.0. For example, weights 0.6 and 0.3 add 1.0 and 0.5. An all-zero
                     // document would divide by zero.
-                    double num5 = num / score;
-                    foreach (string str3 in index.documents.Keys)
+                    double normalizedWeight = weight / currentmaxscore_;
+                    foreach (string dockey in wordIndex.documents.Keys)
                     {
-                        if (!str3.Equals(parent.dockey))
+                        if (!dockey.Equals(parent.dockey))
                         {
-                            object obj3 = relatives[str3];
-                            relatives[str3] = num5 + ((obj3 != null) ? ((double)obj3) : 0.0);
-                            if (str3.Equals("query"))
+                            object existingObj = relatives[dockey];
+                            relatives[dockey] = normalizedWeight + ((existingObj != null) ? ((double)existingObj) : 0.0);
+                            if (dockey.Equals("query"))
                             {
-                                object obj4 = relativesHelp[parent.dockey];
-                                relativesHelp[parent.dockey] = num5 + ((obj4 != null) ? ((double)obj4) : 0.0);
+                                object relExObj = relativesHelp[parent.dockey];
+                                relativesHelp[parent.dockey] = normalizedWeight + ((relExObj != null) ? ((double)relExObj) : 0.0);
                             }
                             if (parent.dockey.Equals("query"))
                             {
                                 // When the query is the source, each pattern containing the word
                                 // yields a match record keyed by the term it was expanded from, or
                                 // by the term itself if it is original.
-                                SingleTerm term = new SingleTerm();
+                                SingleTerm singleTerm = new SingleTerm();
                                 // Every query word must have an entry in stemmedQueryTerms, or
-                                // term2 is null and the next line throws.
-                                QueryTerm term2 = (QueryTerm)stemmedQueryTerms[str2];
-                                if (term2.RefTermValue != null)
+                                // queryTerm is null and the next line throws.
+                                QueryTerm queryTerm = (QueryTerm)stemmedQueryTerms[word];
+                                if (queryTerm.RefTermValue != null)
                                 {
-                                    if (matchTerms.ContainsKey(term2.RefTermValue))
+                                    if (matchTerms.ContainsKey(queryTerm.RefTermValue))
                                     {
-                                        ArrayList list = (ArrayList)matchTerms[term2.RefTermValue];
-                                        term.TermValue = term2.TermValue;
-                                        term.MatchValue = Math.Round(num5, 4);
-                                        term.RefTermValue = term2.RefTermValue;
-                                        term.ExpType = term2.ExpType;
-                                        list.Add(term);
-                                        matchTerms.Remove(term2.RefTermValue);
-                                        matchTerms.Add(term2.RefTermValue, list);
+                                        ArrayList matchTermsList = (ArrayList)matchTerms[queryTerm.RefTermValue];
+                                        singleTerm.TermValue = queryTerm.TermValue;
+                                        singleTerm.MatchValue = Math.Round(normalizedWeight, 4);
+                                        singleTerm.RefTermValue = queryTerm.RefTermValue;
+                                        singleTerm.ExpType = queryTerm.ExpType;
+                                        matchTermsList.Add(singleTerm);
+                                        matchTerms.Remove(queryTerm.RefTermValue);
+                                        matchTerms.Add(queryTerm.RefTermValue, matchTermsList);
                                     }
                                     else
                                     {
-                                        term.TermValue = term2.TermValue;
-                                        term.MatchValue = Math.Round(num5, 4);
-                                        term.RefTermValue = term2.RefTermValue;
-                                        term.ExpType = term2.ExpType;
-                                        ArrayList list2 = new ArrayList();
-                                        list2.Add(term);
-                                        matchTerms.Add(term2.RefTermValue, list2);
+                                        singleTerm.TermValue = queryTerm.TermValue;
+                                        singleTerm.MatchValue = Math.Round(normalizedWeight, 4);
+                                        singleTerm.RefTermValue = queryTerm.RefTermValue;
+                                        singleTerm.ExpType = queryTerm.ExpType;
+                                        ArrayList matchTermsList = new ArrayList();
+                                        matchTermsList.Add(singleTerm);
+                                        matchTerms.Add(queryTerm.RefTermValue, matchTermsList);
                                     }
                                 }
-                                else if (matchTerms.ContainsKey(term2.TermValue))
+                                else if (matchTerms.ContainsKey(queryTerm.TermValue))
                                 {
-                                    ArrayList list3 = (ArrayList)matchTerms[term2.TermValue];
-                                    term.TermValue = term2.TermValue;
-                                    term.MatchValue = Math.Round(num5, 4);
-                                    term.RefTermValue = term2.TermValue;
-                                    term.ExpType = "original";
-                                    list3.Add(term);
-                                    matchTerms.Remove(term2.TermValue);
-                                    matchTerms.Add(term2.TermValue, list3);
+                                    ArrayList matchTermsList = (ArrayList)matchTerms[queryTerm.TermValue];
+                                    singleTerm.TermValue = queryTerm.TermValue;
+                                    singleTerm.MatchValue = Math.Round(normalizedWeight, 4);
+                                    singleTerm.RefTermValue = queryTerm.TermValue;
+                                    singleTerm.ExpType = "original";
+                                    matchTermsList.Add(singleTerm);
+                                    matchTerms.Remove(queryTerm.TermValue);
+                                    matchTerms.Add(queryTerm.TermValue, matchTermsList);
                                 }
                                 else
                                 {
-                                    term.TermValue = term2.TermValue;
-                                    term.MatchValue = Math.Round(num5, 4);
-                                    term.RefTermValue = term2.TermValue;
-                                    term.ExpType = "original";
-                                    ArrayList list4 = new ArrayList();
-                                    list4.Add(term);
-                                    matchTerms.Add(term2.TermValue, list4);
+                                    singleTerm.TermValue = queryTerm.TermValue;
+                                    singleTerm.MatchValue = Math.Round(normalizedWeight, 4);
+                                    singleTerm.RefTermValue = queryTerm.TermValue;
+                                    singleTerm.ExpType = "original";
+                                    ArrayList matchTermsList = new ArrayList();
+                                    matchTermsList.Add(singleTerm);
+                                    matchTerms.Add(queryTerm.TermValue, matchTermsList);
                                 }
                             }
                         }
@@ -507,13 +499,13 @@ namespace QueryMatching
             }
             // The keys are copied, because recursion adds entries to relatives while this loop
             // runs.
-            ArrayList array = new ArrayList(relatives.Keys);
-            foreach (string str4 in array)
+            ArrayList base_relatives = new ArrayList(relatives.Keys);
+            foreach (string dockey in base_relatives)
             {
-                if (restrictdocs[str4] == null)
+                if (restrictdocs[dockey] == null)
                 {
-                    restrictdocs[str4] = str4;
-                    Document doc = LoadDoc(str4);
+                    restrictdocs[dockey] = dockey;
+                    Document doc = LoadDoc(dockey);
                     if (doc != parent)
                     {
                         IndexDocument(doc, relatives, relativesHelp, restrictwords, restrictdocs, relativeScore / 2.0, depth + 1, currentPatternId, componentType, attributeType);
@@ -536,11 +528,11 @@ namespace QueryMatching
                 SortedList list = new SortedList();
                 if (document.relatives.Count > 0)
                 {
-                    object str = "";
+                    object ret = "";
                     foreach (DictionaryEntry entry in document.relatives)
                     {
-                        double key = (double)entry.Value;
-                        list[key] = entry.Key;
+                        double val = (double)entry.Value;
+                        list[val] = entry.Key;
                     }
                     for (int i = 0; i < list.Count; i++)
                     {
@@ -549,13 +541,13 @@ namespace QueryMatching
                     for (int j = list.Count - 1; j >= 0; j--)
                     {
                         string s = (string)list.GetByIndex(j);
-                        str = list.GetKey(j);
+                        ret = list.GetKey(j);
                     }
                 }
                 else
                 {
-                    double num3 = 0.0;
-                    scoreValuesInitial.Add(currentPatternId, num3);
+                    double storeZero = 0.0;
+                    scoreValuesInitial.Add(currentPatternId, storeZero);
                 }
             }
         }
@@ -568,11 +560,11 @@ namespace QueryMatching
                 SortedList list = new SortedList();
                 if (document.relatives.Count > 0)
                 {
-                    object str = "";
+                    object ret = "";
                     foreach (DictionaryEntry entry in document.relatives)
                     {
-                        double key = (double)entry.Value;
-                        list[key] = entry.Key;
+                        double val = (double)entry.Value;
+                        list[val] = entry.Key;
                     }
                     for (int i = 0; i < list.Count; i++)
                     {
@@ -581,7 +573,7 @@ namespace QueryMatching
                     for (int j = list.Count - 1; j >= 0; j--)
                     {
                         string s = (string)list.GetByIndex(j);
-                        str = list.GetKey(j);
+                        ret = list.GetKey(j);
                     }
                 }
             }
@@ -622,12 +614,12 @@ namespace QueryMatching
                 queryTerms = new Hashtable();
                 for (int i = 0; i < useCaseTLComp.Actors.Count; i++)
                 {
-                    ActorTermList list = (ActorTermList)useCaseTLComp.Actors[i];
-                    ArrayList actors = list.ActorName;
-                    Hashtable hashtable2 = CollectAllQueryTermsForAttribute(actors);
-                    foreach (string str in hashtable2.Keys)
+                    ActorTermList actor = (ActorTermList)useCaseTLComp.Actors[i];
+                    ArrayList actorNamesList = actor.ActorName;
+                    Hashtable currentQueries = CollectAllQueryTermsForAttribute(actorNamesList);
+                    foreach (string currentQueryItem in currentQueries.Keys)
                     {
-                        queryTerms[str] = hashtable2[str];
+                        queryTerms[currentQueryItem] = currentQueries[currentQueryItem];
                     }
                 }
                 patternDescriptions = SelectPatternAttributeFromXml("PatternComsumers");
@@ -649,8 +641,8 @@ namespace QueryMatching
             {
                 for (int j = 0; j < selectedFReqsDescr.Count; j++)
                 {
-                    FunctReqComp comp = (FunctReqComp)selectedFReqsDescr[j];
-                    queryTerms = CollectAllQueryTermsForAttribute(comp.Description);
+                    FunctReqComp freqCurr = (FunctReqComp)selectedFReqsDescr[j];
+                    queryTerms = CollectAllQueryTermsForAttribute(freqCurr.Description);
                     patternDescriptions = SelectPatternAttributeFromXml("ShortPatternDescription");
                     CalculateScore(patternDescriptions, queryTerms, "UseCaseComp", "FunctReq");
                 }
@@ -658,69 +650,64 @@ namespace QueryMatching
             if (selectedNFReqsDescr != null)
             {
             }
-            NodeDeleteManager manager = new NodeDeleteManager("PC");
-            ArrayList list2 = new ArrayList();
+            NodeDeleteManager xmlDeleteNode = new NodeDeleteManager("PC");
+            ArrayList deleteNodesList = new ArrayList();
             // Uses patternDescriptions from the last attribute scored, and is null if no attribute
             // was present. Patterns with no total score are marked for deletion.
             for (int k = 0; k < patternDescriptions.Count; k++)
             {
-                string s = patternDescriptions.GetKey(k).ToString().Trim();
-                object obj2 = overallScoreValuesInitial[patternDescriptions.GetKey(k)];
-                if (obj2 == null)
+                string patternID = patternDescriptions.GetKey(k).ToString().Trim();
+                object currentOverallSum = overallScoreValuesInitial[patternDescriptions.GetKey(k)];
+                if (currentOverallSum == null)
                 {
-                    list2.Add(s);
+                    deleteNodesList.Add(patternID);
                 }
             }
-            object o;
-            double num5;
-            foreach (object obj3 in overallScoreValuesInitial.Keys)
+            foreach (object key in overallScoreValuesInitial.Keys)
             {
-                o = obj3;
-                double num3 = Convert.ToDouble(overallScoreValuesInitial[o]);
+                double overallScore = Convert.ToDouble(overallScoreValuesInitial[key]);
                 // Totals below 0.01 count as no match. Removing from the collection while
                 // enumerating its keys can throw, depending on how LookupCollection enumerates.
-                if (num3 < 0.01)
+                if (overallScore < 0.01)
                 {
-                    list2.Add(o.ToString());
-                    overallScoreValuesInitial.Remove(o);
+                    deleteNodesList.Add(key.ToString());
+                    overallScoreValuesInitial.Remove(key);
                 }
             }
-            int num4 = manager.ProcessFile(@"\Detailed\" + xmlPath, "MatchedPattern", "PatternId", null, list2);
-            Hashtable hashtable = new Hashtable();
-            foreach (object obj4 in overallScoreValuesInitial.Keys)
+            xmlDeleteNode.ProcessFile(@"\Detailed\" + xmlPath, "MatchedPattern", "PatternId", null, deleteNodesList);
+            Hashtable roundedOverallScores = new Hashtable();
+            foreach (object key in overallScoreValuesInitial.Keys)
             {
-                o = obj4;
-                num5 = (double)overallScoreValuesInitial[o];
-                double num6 = Math.Round(num5, 4);
-                hashtable.Add(o, num6);
+                double score = (double)overallScoreValuesInitial[key];
+                double roundedScore = Math.Round(score, 4);
+                roundedOverallScores.Add(key, roundedScore);
             }
-            StatsNormalization normalization = new StatsNormalization();
-            double avg = normalization.GetAvg(hashtable);
-            double stdDev = normalization.GetStandardDeviation(hashtable);
+            StatsNormalization statsNormalize = new StatsNormalization();
+            double avg = statsNormalize.GetAvg(roundedOverallScores);
+            double stdDev = statsNormalize.GetStandardDeviation(roundedOverallScores);
             Hashtable scaledScores = new Hashtable();
-            foreach (object obj5 in hashtable.Keys)
+            foreach (object key in roundedOverallScores.Keys)
             {
-                o = obj5;
                 // Scores are normalised by the mean and standard deviation, rounded to two places
                 // and scaled by 100. For example, 0.734 becomes 0.73, then 73. Values above 100
                 // are capped, and negative results are not raised.
-                num5 = normalization.StatisticalNormalization((double)hashtable[o], avg, stdDev);
-                double num7 = Math.Round(num5, 2);
-                num7 *= 100.0;
-                if (num7 > 100.0)
+                double val = statsNormalize.StatisticalNormalization((double)roundedOverallScores[key], avg, stdDev);
+                double scoreInPercent = Math.Round(val, 2);
+                scoreInPercent *= 100.0;
+                if (scoreInPercent > 100.0)
                 {
-                    num7 = 100.0;
+                    scoreInPercent = 100.0;
                 }
-                scaledScores.Add(o, num7);
+                scaledScores.Add(key, scoreInPercent);
             }
-            WriteMatchedPatterns patterns = new WriteMatchedPatterns(xmlPath, partXmlPath);
-            patterns.UpdateOverallMatchScore(scaledScores);
-            patterns.WriteDifferentVersionMatchedPatternsToXml("Basic");
+            WriteMatchedPatterns writeXmlMatchedPatterns = new WriteMatchedPatterns(xmlPath, partXmlPath);
+            writeXmlMatchedPatterns.UpdateOverallMatchScore(scaledScores);
+            writeXmlMatchedPatterns.WriteDifferentVersionMatchedPatternsToXml("Basic");
             // The file is processed again by PatternId and then by PatternName, after the scores
             // are written and before sorting.
-            int num9 = manager.ProcessFile(@"\Detailed\" + xmlPath, "PatternId", null, null, null);
-            int num10 = manager.ProcessFile(@"\Detailed\" + xmlPath, "PatternName", null, null, null);
-            patterns.TransformXmlToSortedXml("Basic");
+            xmlDeleteNode.ProcessFile(@"\Detailed\" + xmlPath, "PatternId", null, null, null);
+            xmlDeleteNode.ProcessFile(@"\Detailed\" + xmlPath, "PatternName", null, null, null);
+            writeXmlMatchedPatterns.TransformXmlToSortedXml("Basic");
         }
 
         public void MatchActionCompToPatterns(ArrayList selectedFReqsDescr, ArrayList selectedNFReqsDescr)
@@ -729,32 +716,32 @@ namespace QueryMatching
             {
                 for (int i = 0; i < actionTLCompList.Count; i++)
                 {
-                    ActionTermListComp comp = (ActionTermListComp)actionTLCompList[i];
-                    if (comp.Actors != null)
+                    ActionTermListComp actionTermListComp = (ActionTermListComp)actionTLCompList[i];
+                    if (actionTermListComp.Actors != null)
                     {
                         for (int k = 0; k < useCaseTLComp.Actors.Count; k++)
                         {
-                            ActorTermList list = (ActorTermList)useCaseTLComp.Actors[k];
-                            SingleTerm term = (SingleTerm)list.ActorName[0];
+                            ActorTermList actor = (ActorTermList)useCaseTLComp.Actors[k];
+                            SingleTerm actorName = (SingleTerm)actor.ActorName[0];
                         }
                     }
-                    if (comp.NatLang != null)
+                    if (actionTermListComp.NatLang != null)
                     {
                     }
-                    if (comp.Other != null)
+                    if (actionTermListComp.Other != null)
                     {
                     }
-                    if (comp.FunctReqs != null)
+                    if (actionTermListComp.FunctReqs != null)
                     {
-                        int num3 = 0;
-                        while (num3 < comp.FunctReqs.Count)
+                        int freqCount = 0;
+                        while (freqCount < actionTermListComp.FunctReqs.Count)
                         {
-                            num3++;
+                            freqCount++;
                         }
                     }
-                    if (comp.NonFunctReqs != null)
+                    if (actionTermListComp.NonFunctReqs != null)
                     {
-                        for (int m = 0; m < comp.NonFunctReqs.Count; m += 2)
+                        for (int m = 0; m < actionTermListComp.NonFunctReqs.Count; m += 2)
                         {
                         }
                     }
@@ -764,61 +751,61 @@ namespace QueryMatching
 
         private string CollectAllQueryTermsForAttribute_OLD(ArrayList componentList)
         {
-            string str = "";
-            ArrayList list = (ArrayList)componentList[0];
-            if (list != null)
+            string allQueryTerms = "";
+            ArrayList useCaseNames = (ArrayList)componentList[0];
+            if (useCaseNames != null)
             {
-                string str2 = "";
-                for (int i = 0; i < list.Count; i++)
+                string useCaseNamesStr = "";
+                for (int i = 0; i < useCaseNames.Count; i++)
                 {
-                    SingleTerm term = (SingleTerm)list[i];
-                    str2 = str2 + term.TermValue.ToString();
-                    str2 = str2 + "¬";
+                    SingleTerm term = (SingleTerm)useCaseNames[i];
+                    useCaseNamesStr = useCaseNamesStr + term.TermValue.ToString();
+                    useCaseNamesStr = useCaseNamesStr + "¬";
                     if (term.RefTermValue != null)
                     {
-                        str2 = str2 + term.ExpWeight.ToString();
+                        useCaseNamesStr = useCaseNamesStr + term.ExpWeight.ToString();
                     }
                     else
                     {
-                        str2 = str2 + "1.0";
+                        useCaseNamesStr = useCaseNamesStr + "1.0";
                     }
-                    if ((i + 1) < list.Count)
+                    if ((i + 1) < useCaseNames.Count)
                     {
-                        str2 = str2 + ",";
+                        useCaseNamesStr = useCaseNamesStr + ",";
                     }
                 }
-                str = str + str2;
+                allQueryTerms = allQueryTerms + useCaseNamesStr;
             }
-            ArrayList list2 = (ArrayList)componentList[1];
-            if (list2 != null)
+            ArrayList actorNames = (ArrayList)componentList[1];
+            if (actorNames != null)
             {
-                string str4 = "";
-                for (int j = 0; j < list2.Count; j++)
+                string actorsStr = "";
+                for (int j = 0; j < actorNames.Count; j++)
                 {
-                    CompoundTerm term2 = (CompoundTerm)list2[j];
-                    str4 = str4 + term2.TermValue.ToString();
-                    str4 = str4 + ", ";
+                    CompoundTerm currCompoundTerm = (CompoundTerm)actorNames[j];
+                    actorsStr = actorsStr + currCompoundTerm.TermValue.ToString();
+                    actorsStr = actorsStr + ", ";
                 }
-                str = str + str4;
+                allQueryTerms = allQueryTerms + actorsStr;
             }
-            ArrayList list3 = (ArrayList)componentList[2];
-            if (list3 != null)
+            ArrayList miscellanousTerms = (ArrayList)componentList[2];
+            if (miscellanousTerms != null)
             {
-                string str6 = "";
-                for (int k = 0; k < list3.Count; k++)
+                string miscRowsStr = "";
+                for (int k = 0; k < miscellanousTerms.Count; k++)
                 {
-                    AdditionalTerm term3 = (AdditionalTerm)list3[k];
-                    str6 = str6 + term3.TermValue.ToString();
-                    str6 = str6 + "¬";
-                    str6 = str6 + term3.ExpWeight.ToString();
-                    if ((k + 1) < list3.Count)
+                    AdditionalTerm currTermValue = (AdditionalTerm)miscellanousTerms[k];
+                    miscRowsStr = miscRowsStr + currTermValue.TermValue.ToString();
+                    miscRowsStr = miscRowsStr + "¬";
+                    miscRowsStr = miscRowsStr + currTermValue.ExpWeight.ToString();
+                    if ((k + 1) < miscellanousTerms.Count)
                     {
-                        str6 = str6 + ",";
+                        miscRowsStr = miscRowsStr + ",";
                     }
                 }
-                str = str + str6;
+                allQueryTerms = allQueryTerms + miscRowsStr;
             }
-            return str;
+            return allQueryTerms;
         }
 
         /// <summary>
@@ -829,129 +816,127 @@ namespace QueryMatching
         /// </summary>
         private Hashtable CollectAllQueryTermsForAttribute(ArrayList componentList)
         {
-            string term;
-            Hashtable hashtable = new Hashtable();
-            ArrayList list = (ArrayList)componentList[0];
-            char[] separator;
-            if (list != null)
+            Hashtable queryTermList = new Hashtable();
+            ArrayList useCaseNames = (ArrayList)componentList[0];
+            char[] spaces;
+            if (useCaseNames != null)
             {
-                Hashtable hashtable2 = new Hashtable();
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < useCaseNames.Count; i++)
                 {
-                    SingleTerm term2 = (SingleTerm)list[i];
-                    if (!hashtable.ContainsKey(term2.TermValue.ToString()))
+                    SingleTerm term = (SingleTerm)useCaseNames[i];
+                    if (!queryTermList.ContainsKey(term.TermValue.ToString()))
                     {
-                        separator = new char[] { ' ' };
-                        if (term2.TermValue.LastIndexOfAny(separator) > -1)
+                        spaces = new char[] { ' ' };
+                        if (term.TermValue.LastIndexOfAny(spaces) > -1)
                         {
-                            string[] strArray = term2.TermValue.Split(separator);
-                            for (int m = 0; m < strArray.Length; m++)
+                            string[] splitElements = term.TermValue.Split(spaces);
+                            for (int m = 0; m < splitElements.Length; m++)
                             {
-                                if (!hashtable.ContainsKey(strArray[m].ToString()))
+                                if (!queryTermList.ContainsKey(splitElements[m].ToString()))
                                 {
-                                    QueryTerm term5 = new QueryTerm();
-                                    term5.TermValue = strArray[m].ToString();
-                                    term5.Pos = term2.Pos;
-                                    term5.Wnsn = term2.Wnsn;
-                                    if (term2.ExpType != null)
+                                    QueryTerm termVal = new QueryTerm();
+                                    termVal.TermValue = splitElements[m].ToString();
+                                    termVal.Pos = term.Pos;
+                                    termVal.Wnsn = term.Wnsn;
+                                    if (term.ExpType != null)
                                     {
-                                        term5.ExpType = term2.ExpType;
-                                        term5.ExpWeight = term2.ExpWeight;
-                                        term5.RefTerm = term2.RefTerm;
-                                        term5.RefTermValue = term2.RefTermValue;
-                                        hashtable.Add(strArray[m].ToString(), term5);
+                                        termVal.ExpType = term.ExpType;
+                                        termVal.ExpWeight = term.ExpWeight;
+                                        termVal.RefTerm = term.RefTerm;
+                                        termVal.RefTermValue = term.RefTermValue;
+                                        queryTermList.Add(splitElements[m].ToString(), termVal);
                                     }
                                     else
                                     {
-                                        term5.Occurrence = term2.Occurrence;
-                                        term5.ExpType = null;
-                                        term5.RefTermValue = null;
-                                        hashtable.Add(strArray[m].ToString(), term5);
+                                        termVal.Occurrence = term.Occurrence;
+                                        termVal.ExpType = null;
+                                        termVal.RefTermValue = null;
+                                        queryTermList.Add(splitElements[m].ToString(), termVal);
                                     }
                                 }
                             }
                         }
-                        QueryTerm term6 = new QueryTerm();
-                        term6.TermValue = term2.TermValue;
-                        term6.Pos = term2.Pos;
-                        term6.Wnsn = term2.Wnsn;
-                        if (term2.ExpType != null)
+                        QueryTerm termVal2 = new QueryTerm();
+                        termVal2.TermValue = term.TermValue;
+                        termVal2.Pos = term.Pos;
+                        termVal2.Wnsn = term.Wnsn;
+                        if (term.ExpType != null)
                         {
-                            term6.ExpType = term2.ExpType;
-                            term6.ExpWeight = term2.ExpWeight;
-                            term6.RefTerm = term2.RefTerm;
-                            term6.RefTermValue = term2.RefTermValue;
-                            hashtable.Add(term2.TermValue.ToString(), term6);
+                            termVal2.ExpType = term.ExpType;
+                            termVal2.ExpWeight = term.ExpWeight;
+                            termVal2.RefTerm = term.RefTerm;
+                            termVal2.RefTermValue = term.RefTermValue;
+                            queryTermList.Add(term.TermValue.ToString(), termVal2);
                         }
                         else
                         {
-                            term6.Occurrence = term2.Occurrence;
-                            term6.ExpType = null;
-                            term6.RefTermValue = null;
-                            hashtable.Add(term2.TermValue.ToString(), term6);
+                            termVal2.Occurrence = term.Occurrence;
+                            termVal2.ExpType = null;
+                            termVal2.RefTermValue = null;
+                            queryTermList.Add(term.TermValue.ToString(), termVal2);
                         }
                     }
                 }
             }
-            ArrayList list2 = (ArrayList)componentList[1];
-            if (list2 != null)
+            ArrayList actorNames = (ArrayList)componentList[1];
+            if (actorNames != null)
             {
-                for (int j = 0; j < list2.Count; j++)
+                for (int j = 0; j < actorNames.Count; j++)
                 {
-                    CompoundTerm term7 = (CompoundTerm)list2[j];
-                    if (!hashtable.ContainsKey(term7.TermValue.ToString()))
+                    CompoundTerm compoundTerm = (CompoundTerm)actorNames[j];
+                    if (!queryTermList.ContainsKey(compoundTerm.TermValue.ToString()))
                     {
-                        QueryTerm term8 = new QueryTerm();
-                        term8.TermValue = term7.TermValue;
-                        term8.Pos = term7.Pos;
-                        term8.Occurrence = term7.Occurrence;
-                        term8.ExpWeight = term7.CompWeight;
-                        term8.RefTermValue = term7.RefTermValue;
-                        hashtable.Add(term7.TermValue.ToString(), term8);
+                        QueryTerm termVal = new QueryTerm();
+                        termVal.TermValue = compoundTerm.TermValue;
+                        termVal.Pos = compoundTerm.Pos;
+                        termVal.Occurrence = compoundTerm.Occurrence;
+                        termVal.ExpWeight = compoundTerm.CompWeight;
+                        termVal.RefTermValue = compoundTerm.RefTermValue;
+                        queryTermList.Add(compoundTerm.TermValue.ToString(), termVal);
                     }
                 }
             }
-            ArrayList list3 = (ArrayList)componentList[2];
-            if (list3 != null)
+            ArrayList miscellanousTerms = (ArrayList)componentList[2];
+            if (miscellanousTerms != null)
             {
-                for (int k = 0; k < list3.Count; k++)
+                for (int k = 0; k < miscellanousTerms.Count; k++)
                 {
-                    AdditionalTerm term3 = (AdditionalTerm)list3[k];
-                    if (!hashtable.ContainsKey(term3.TermValue.ToString()))
+                    AdditionalTerm term = (AdditionalTerm)miscellanousTerms[k];
+                    if (!queryTermList.ContainsKey(term.TermValue.ToString()))
                     {
-                        separator = new char[] { ' ' };
-                        if (term3.TermValue.LastIndexOfAny(separator) > -1)
+                        spaces = new char[] { ' ' };
+                        if (term.TermValue.LastIndexOfAny(spaces) > -1)
                         {
-                            string[] strArray2 = term3.TermValue.Split(separator);
-                            for (int n = 0; n < strArray2.Length; n++)
+                            string[] splitElements = term.TermValue.Split(spaces);
+                            for (int n = 0; n < splitElements.Length; n++)
                             {
-                                if (!hashtable.ContainsKey(strArray2[n].ToString()))
+                                if (!queryTermList.ContainsKey(splitElements[n].ToString()))
                                 {
-                                    QueryTerm term10 = new QueryTerm();
-                                    term10.TermValue = strArray2[n].ToString();
-                                    term10.Pos = term3.Pos;
-                                    term10.Wnsn = term3.Wnsn;
-                                    term10.ExpType = term3.ExpType;
-                                    term10.ExpWeight = term3.ExpWeight;
-                                    term10.RefTerm = term3.RefTerm;
-                                    term10.RefTermValue = term3.RefTermValue;
-                                    hashtable.Add(strArray2[n].ToString(), term10);
+                                    QueryTerm termVal = new QueryTerm();
+                                    termVal.TermValue = splitElements[n].ToString();
+                                    termVal.Pos = term.Pos;
+                                    termVal.Wnsn = term.Wnsn;
+                                    termVal.ExpType = term.ExpType;
+                                    termVal.ExpWeight = term.ExpWeight;
+                                    termVal.RefTerm = term.RefTerm;
+                                    termVal.RefTermValue = term.RefTermValue;
+                                    queryTermList.Add(splitElements[n].ToString(), termVal);
                                 }
                             }
                         }
-                        QueryTerm term11 = new QueryTerm();
-                        term11.TermValue = term3.TermValue;
-                        term11.Pos = term3.Pos;
-                        term11.Wnsn = term3.Wnsn;
-                        term11.ExpType = term3.ExpType;
-                        term11.ExpWeight = term3.ExpWeight;
-                        term11.RefTerm = term3.RefTerm;
-                        term11.RefTermValue = term3.RefTermValue;
-                        hashtable.Add(term3.TermValue.ToString(), term11);
+                        QueryTerm termVal2 = new QueryTerm();
+                        termVal2.TermValue = term.TermValue;
+                        termVal2.Pos = term.Pos;
+                        termVal2.Wnsn = term.Wnsn;
+                        termVal2.ExpType = term.ExpType;
+                        termVal2.ExpWeight = term.ExpWeight;
+                        termVal2.RefTerm = term.RefTerm;
+                        termVal2.RefTermValue = term.RefTermValue;
+                        queryTermList.Add(term.TermValue.ToString(), termVal2);
                     }
                 }
             }
-            return hashtable;
+            return queryTermList;
         }
 
         /// <summary>
@@ -961,22 +946,22 @@ namespace QueryMatching
         /// </summary>
         private SortedList SelectPatternAttributeFromXml(string attribute)
         {
-            string str = "";
+            string patId = "";
             SortedList list = new SortedList();
-            XmlDocument document = new XmlDocument();
+            XmlDocument xmlDoc = new XmlDocument();
             // External entities and DTDs are not resolved while the file is loaded.
-            document.XmlResolver = null;
-            string str2 = ClassComponents.SettingsTool.GetSetting("XmlFilePath") + @"MatchedPatterns\Detailed\" + xmlPath;
-            document.Load(str2);
-            foreach (XmlNode node in document.SelectNodes("/MatchedPatterns/MatchedPattern/PatternId"))
+            xmlDoc.XmlResolver = null;
+            string path = ClassComponents.SettingsTool.GetSetting("XmlFilePath") + @"MatchedPatterns\Detailed\" + xmlPath;
+            xmlDoc.Load(path);
+            foreach (XmlNode patNode in xmlDoc.SelectNodes("/MatchedPatterns/MatchedPattern/PatternId"))
             {
-                if (node != null)
+                if (patNode != null)
                 {
-                    str = node.InnerText.ToString();
-                    XmlNode node2 = document.SelectSingleNode("/MatchedPatterns/MatchedPattern[normalize-space(PatternId)= " + str + "]//" + attribute);
-                    if ((node2 != null) && !node2.InnerText.ToString().Equals(string.Empty))
+                    patId = patNode.InnerText.ToString();
+                    XmlNode attributeNode = xmlDoc.SelectSingleNode("/MatchedPatterns/MatchedPattern[normalize-space(PatternId)= " + patId + "]//" + attribute);
+                    if ((attributeNode != null) && !attributeNode.InnerText.ToString().Equals(string.Empty))
                     {
-                        list.Add(str, node2.InnerText.ToString());
+                        list.Add(patId, attributeNode.InnerText.ToString());
                     }
                 }
             }
