@@ -1,7 +1,7 @@
 #!/bin/bash
-# Makes the NLP data that 004 reads. Under DEST_CLASSLIBS: NLP/LEXICON (the closed-class words shipped in
+# Makes the NLP data that NLP reads. Under DEST_CLASSLIBS: NLP/LEXICON (the closed-class words shipped in
 # data/NLP/LEXICON.closed, then every one-word lemma of WordNet's index files and irregular forms of its
-# exception lists, tags most frequent first) and NLP/lex.dat made from it by 004's own MakeLex.
+# exception lists, tags most frequent first) and NLP/lex.dat made from it by NLP's own MakeLex.
 # Under DEST_XML: StopWordList.txt (sorted, as StopListProc's BinarySearch needs).
 # Usage: scripts/nlpdata.sh DEST_CLASSLIBS DEST_XML   (WordNet folder: $WORDNET_PATH, else Debian's)
 set -euo pipefail
@@ -22,7 +22,7 @@ cp "$ROOT/data/StopWordList.txt" "$XML"
     awk '$1 != w { if (w != "") print l; w = $1; l = $1 } index(l " ", " " $2 " ") == 0 { l = l " " $2 } END { print l }'
 } > "$LIB/NLP/LEXICON"
 T=$(mktemp -d); trap 'rm -rf "$T"' EXIT
-dotnet build "$ROOT/004_NLP/NLP.csproj" -o "$T" -nologo -v q > "$T/build.log" || { cat "$T/build.log"; exit 1; }
+dotnet build "$ROOT/NLP/NLP.csproj" -o "$T" -nologo -v q > "$T/build.log" || { cat "$T/build.log"; exit 1; }
 echo 'class R { static void Main() { new NLP.MakeLex(); } }' > "$T/r.cs"
 mcs -r:"$T/NLP.dll" -r:System.Web -out:"$T/r.exe" "$T/r.cs"
 printf '<configuration><appSettings><add key="ClassLibrariesPath" value="%s"/></appSettings></configuration>\n' "$LIB" > "$T/r.exe.config"

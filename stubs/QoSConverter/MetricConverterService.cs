@@ -1,5 +1,5 @@
 // A small working stand-in for the QoS metric converter server (SOAP document/literal, namespace urn:uk.ac.fenvotec.comp.qosont,
-// operation convert(spec, metric, targetUnit) -> convertReturn, convertedTime), as 012 XMLProc.WebServices.QoSMetric.MetricConverterService
+// operation convert(spec, metric, targetUnit) -> convertReturn, convertedTime), as XMLProc.WebServices.QoSMetric.MetricConverterService
 // calls it: the value of the spec's metric in targetUnit, taken from the metric itself or derived from the metrics it follows from
 // (availability from mean time between failures and to repair, a rate from a mean time and back); 0 when the spec doesn't give it.
 using System;

@@ -1,5 +1,5 @@
 // A small working stand-in for the QoS unit converter server (SOAP rpc/encoded, namespace urn:uk.ac.fenvotec.comp.qosont,
-// operation convert(sourceUnit, magnitude, targetUnit) -> convertReturn), as 012 XMLProc.WebServices.QoSUnit.UnitConverterService calls it.
+// operation convert(sourceUnit, magnitude, targetUnit) -> convertReturn), as XMLProc.WebServices.QoSUnit.UnitConverterService calls it.
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;

@@ -1,4 +1,4 @@
-// A small working stand-in for the ESD-USQL search bridge (the server behind 009's
+// A small working stand-in for the ESD-USQL search bridge (the server behind TelveVex.Request's
 // Request.ESDUSQLBridge.ESDUSQLBridgeService proxy): executeQuery reads the terms of the query
 // XML (its Term elements), scores every stored service description by the share of those terms
 // it holds, and answers the services that hold any, in the MatchedServices form.

@@ -1,5 +1,5 @@
 // A small working stand-in for the XML service registry's Query web service (the one that
-// 007's LocalQueryService_.QueryService calls): connect opens a session, xquery evaluates the
+// QueryMatching's LocalQueryService_.QueryService calls): connect opens a session, xquery evaluates the
 // query's path expression over every stored description and keeps those it selects, retrieve
 // hands them out, disconnect ends the session.
 using System;

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TelveVex.Tests
 {
-	// Rules of the 003 data classes that the screens rest on, against the program's database.
+	// Rules of the DBAccess data classes that the screens rest on, against the program's database.
 	public class DataRuleTests
 	{
 		[Fact]

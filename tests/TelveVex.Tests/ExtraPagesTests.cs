@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TelveVex.Tests
 {
-	// Pages of 009 that no menu links (/Request/...): registry picker, analogy response, semantic search, QoS metric conversion.
+	// Pages of TelveVex.Request that no menu links (/Request/...): registry picker, analogy response, semantic search, QoS metric conversion.
 	public class ExtraPagesTests
 	{
 		static void Write(string path, string xml)

@@ -7,7 +7,7 @@ using LocalQueryService_;
 namespace Crawler
 {
     /// <summary>
-    /// A session with the XML service registry (007's LocalQueryService_.QueryService at the
+    /// A session with the XML service registry (QueryMatching's LocalQueryService_.QueryService at the
     /// QueryServiceUrl setting): connect, run an XQuery, read its results, disconnect.
     /// </summary>
     public class XQueryHandler

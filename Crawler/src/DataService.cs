@@ -1,7 +1,7 @@
 namespace Crawler.DataService_
 {
     /// <summary>
-    /// The Crawler's data service is 011's DataService_.CDataService over the connection "TelveVex".
+    /// The Crawler's data service is WSD's DataService_.CDataService over the connection "TelveVex".
     /// </summary>
     public class CDataService : global::DataService_.CDataService
     {
