@@ -242,7 +242,7 @@ namespace DBSelectQueryPreparation_{
             {
                 Console.WriteLine(err.ToString());
             }
-            int sridn = 0;
+            int maxID = 0;
             UseCase uc = null;
             uc = new UseCase();
             
@@ -256,10 +256,10 @@ namespace DBSelectQueryPreparation_{
                 DataRow[] dr = dtPers.Select();
                 // The UseCase object serves only as a holder for the converted value.
                 uc.UseCaseID = Convert.ToInt32(dr[0][0]);
-                sridn = uc.UseCaseID;
+                maxID = uc.UseCaseID;
             }
 
-            return sridn;
+            return maxID;
             
         }
 
