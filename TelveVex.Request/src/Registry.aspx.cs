@@ -153,14 +153,9 @@ using skmDataGrid;
                 // Any non-null dataset leaves the grid unchanged, so only the empty-state branch
                 // ever binds here.
                 if (ds == null)
-                { // If the dataset is known to be empty, then insert a fake row into it before binding it.
+                { // If there is no dataset, an empty one is bound under the message.
                     ds = new DataSet();
                     ds.Tables.Add();
-                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
-                    { // This for statement adds one empty row to our data set.
-                        DataRow dr = ds.Tables[0].NewRow();
-                        ds.Tables[0].Rows.Add(dr);
-                    }
 
                     this.PrettyDataGrid2.Columns[0].Visible = false;
                     this.PrettyDataGrid2.Columns[2].Visible = false;
@@ -193,14 +188,9 @@ using skmDataGrid;
                 DataSet ds = obj.GetRegPropertiesDS(Convert.ToInt32(Session["Regid"]));
 
                 if (ds == null)
-                { // If the dataset is known to be empty, then insert a fake row into it before binding it.
+                { // If there is no dataset, an empty one is bound under the message.
                     ds = new DataSet();
                     ds.Tables.Add();
-                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
-                    { // This for statement adds one empty row to our data set.
-                        DataRow dr = ds.Tables[0].NewRow();
-                        ds.Tables[0].Rows.Add(dr);
-                    }
 
                     this.PrettyDataGrid2.Columns[0].Visible = false;
                     this.PrettyDataGrid2.Columns[2].Visible = false;

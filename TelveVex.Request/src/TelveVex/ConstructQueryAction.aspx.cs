@@ -702,11 +702,6 @@ namespace TelveVex
                 {
                     ds = new DataSet();
                     ds.Tables.Add();
-                    for (int i = 0; i < 1 && ds.Tables[0].Columns.Count > 0; i++)
-                    {
-                        DataRow dr = ds.Tables[0].NewRow();
-                        ds.Tables[0].Rows.Add(dr);
-                    }
                     PrettyDataGrid2.Columns[0].Visible = false;
                     PrettyDataGrid2.Columns[2].Visible = false;
                     PrettyDataGrid2.Columns[4].Visible = false;
@@ -1277,7 +1272,7 @@ namespace TelveVex
             if (Page.IsValid)
             {
                 DBSelect dbSelect = new DBSelect();
-                int insertedQueryID = -1;
+                int insertedQueryID = 0;
                 try
                 {
                     NoContent.Text = "";
@@ -1310,11 +1305,10 @@ namespace TelveVex
                 {
                     //delete operations
                     //if error delete the query in the table
-                    if (insertedQueryID != -1)
+                    if (insertedQueryID > 0)
                     {
-                        int curQueryID = insertedQueryID;
                         DBDelete dbDelete = new DBDelete();
-                        dbDelete.DeleteQuery(curQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
+                        dbDelete.DeleteQuery(insertedQueryID, Convert.ToInt32(Session["CurrentServiceRequestID"]));
                     }
 
                     string error = string.Empty;

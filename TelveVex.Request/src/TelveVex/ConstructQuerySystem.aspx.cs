@@ -1417,11 +1417,6 @@ namespace TelveVex
                 {
                     myTables = new DataSet();
                     myTables.Tables.Add();
-                    for (int i = 0; i < 1 && myTables.Tables[0].Columns.Count > 0; i++)
-                    {
-                        DataRow dr = myTables.Tables[0].NewRow();
-                        myTables.Tables[0].Rows.Add(dr);
-                    }
 
                     //Make only the text visible.
                     PrettyDataGrid2.Columns[0].Visible = false;

@@ -1382,11 +1382,6 @@ namespace TelveVex
                 {
                     dsRegistryProperties = new DataSet();
                     dsRegistryProperties.Tables.Add();
-                    for (int i = 0; i < 1 && dsRegistryProperties.Tables[0].Columns.Count > 0; i++)
-                    {
-                        DataRow dr = dsRegistryProperties.Tables[0].NewRow();
-                        dsRegistryProperties.Tables[0].Rows.Add(dr);
-                    }
 
                     PrettyDataGrid2.Columns[0].Visible = false;
                     PrettyDataGrid2.Columns[2].Visible = false;
