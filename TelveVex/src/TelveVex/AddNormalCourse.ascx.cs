@@ -129,10 +129,9 @@ namespace TelveVex
 
             for (int i = 0; i < glossaryTerms.Count; i++)
             {
-                // Backslash is escaped first so the escapes added after it are not doubled. Quotes
-                // and line breaks are escaped so a term cannot close the JS string, and "</" is
-                // split so a term cannot end the script block.
-                string term = glossaryTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("</", "<\\/");
+                // Quotes, backslashes, line breaks and "<" are escaped, so a term can neither close the JS string
+                // nor end the script block.
+                string term = EditNormalCourse.EncodeJsString(glossaryTerms[i].ToString());
                 // Each term is emitted with a trailing space, for example 'Order ' for "Order".
                 scriptContent = scriptContent + "'" + term + " ',";
             }

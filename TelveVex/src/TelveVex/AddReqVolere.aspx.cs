@@ -214,7 +214,7 @@ namespace TelveVex
 		}
 
 
-		private static string EncodeJsString(string value)
+		internal static string EncodeJsString(string value)
 		{
 			return value.Replace("\\", "\\\\")
 				.Replace("'", "\\'")

@@ -154,7 +154,7 @@ namespace TelveVex
 			//creating javascript array with all terms for autocomplete					
 			for(int i = 0; i < glossaryTerms.Count; i++)
 			{
-				constantStr	+= "'" + glossaryTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("<", "\\x3C") + " ',";
+				constantStr	+= "'" + EditNormalCourse.EncodeJsString(glossaryTerms[i].ToString()) + " ',";
 			}
 			constantStr += "'');";
 			constantStr += System.Environment.NewLine;

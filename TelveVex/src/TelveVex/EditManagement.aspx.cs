@@ -135,7 +135,7 @@ namespace TelveVex
 
         for (int i = 0; i < termList.Count; i++)
         {
-            string term = termList[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("<", "\\x3C");
+            string term = EditNormalCourse.EncodeJsString(termList[i].ToString());
             javascript += @"'" + term + " ',";
         }
 

@@ -135,7 +135,7 @@ namespace TelveVex
 
 		}
 
-		private static string EncodeJsString(string value)
+		internal static string EncodeJsString(string value)
 		{
 			System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
 			foreach (char c in value)

@@ -131,7 +131,7 @@ namespace TelveVex
 			str_ += "var customarray=new Array(";
 			for (int i = 0; i < domainSystemGLTerms.Count; i++)
 			{
-				str_ += "'" + domainSystemGLTerms[i].ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("<", "\\x3C") +" '," ;
+				str_ += "'" + AddReqVolere.EncodeJsString(domainSystemGLTerms[i].ToString()) +" '," ;
 			}
 			str_ += "'The system shall ','');";
 			str_ +=Environment.NewLine;
@@ -168,10 +168,7 @@ namespace TelveVex
 
 		private void CheckUsersRole()
 		{
-			if(System.Web.HttpContext.Current.User.IsInRole("Read (Guest)") ||
-			   System.Web.HttpContext.Current.User.IsInRole("Read (TelveVex only)") ||
-			   System.Web.HttpContext.Current.User.IsInRole("Read & Write (Service Discovery only)") || 
-			   System.Web.HttpContext.Current.User.IsInRole("Full Control (Service Discovery only)"))
+			if(IsReadOnlyUser())
 
 			{
 				this.Submit.Visible = false;
