@@ -86,7 +86,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                //write error to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred while loading the glossary.");
                
             }
@@ -222,7 +222,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                //write error to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
         }
@@ -486,7 +486,7 @@ namespace TelveVex
             catch (Exception ex)
             {
               
-              //write exception to response
+            System.Diagnostics.Trace.TraceError(ex.ToString());
             Response.Write("An error occurred.");
             }
         }
@@ -549,7 +549,7 @@ namespace TelveVex
             catch (Exception ex)
             {
 
-                //write exception to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
         }
@@ -616,7 +616,7 @@ namespace TelveVex
             catch (Exception ex)
             {
 
-                //write exception to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
         }
@@ -667,7 +667,7 @@ namespace TelveVex
             catch (Exception ex)
             {
 
-                //write exception to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
         }
@@ -729,7 +729,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                //write exception to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
         }
@@ -769,7 +769,7 @@ namespace TelveVex
             }
             catch (Exception ex)
             {
-                //write exception to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
 
@@ -799,7 +799,7 @@ namespace TelveVex
             catch (Exception ex)
             {
 
-                //write exception to response
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 Response.Write("An error occurred.");
             }
         }

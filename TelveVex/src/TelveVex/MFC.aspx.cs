@@ -399,6 +399,7 @@ namespace TelveVex
 			}
 			catch(Exception error)
 			{
+				System.Diagnostics.Trace.TraceError(error.ToString());
 				Response.Write("An error occurred.");
 
 			}
@@ -660,6 +661,7 @@ namespace TelveVex
 			}
 			catch(Exception error)
 			{
+				System.Diagnostics.Trace.TraceError(error.ToString());
 				Response.Write("An error occurred.");
 			}
 		}
