@@ -226,27 +226,28 @@ namespace TelveVex
 				// Each 0.2-wide band maps to one to five stars. For example, 0.45 gives 3stars. A
 				// value of 0 or less, or above 1.0, adds no line at all, which shifts this column
 				// against the term columns. Values are parsed with the invariant culture.
-				if (Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.0 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.2)
+				double value = Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture);
+				if (value > 0.0 && value <= 0.2)
 				{
 					matchValue.Text += "<img src='images/star.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.2 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.4)
+				else if(value > 0.2 && value <= 0.4)
 				{
 					matchValue.Text += "<img src='images/2stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.4 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.6)
+				else if(value > 0.4 && value <= 0.6)
 				{
 					matchValue.Text += "<img src='images/3stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.6 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 0.8)
+				else if(value > 0.6 && value <= 0.8)
 				{
 					matchValue.Text += "<img src='images/4stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
 				}
-				else if(Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture)> 0.8 && Convert.ToDouble(matchvalues[i], CultureInfo.InvariantCulture) <= 1.0)
+				else if(value > 0.8 && value <= 1.0)
 				{
 					matchValue.Text += "<img src='images/5stars.JPG' border=0 /> ";
 					matchValue.Text += "<br>";
