@@ -362,22 +362,7 @@ namespace TelveVex
 
         private bool CheckSystemNameExists(string sysName, int domID)
         {
-            DBSelect dbSelect = new DBSelect();
-            OdbcDataReader dr = dbSelect.GetAllSystemNamesDR(domID);
-            
-            bool exists = false;
-
-            while (dr.Read())
-            {
-                string csDomName = dr["SysName"].ToString().ToLower();
-                string newDomName = sysName.ToLower();
-                if (newDomName == csDomName)
-                    exists = true;
-            }
-
-            dr.Close();
-
-            return exists;
+            return GetSystemIDInDomain(sysName, domID) != 0;
         }
 
         private int GetSystemIDInDomain(string sysName, int domID)
