@@ -112,8 +112,9 @@ namespace TelveVex.Tests
 			Site.Sql("insert into crawler_mapping (RuleID, ClassID, HowItAffects) select RuleID, ?, 1 from crawler_rules where Name like ?", classId, "%" + id);
 			try
 			{
-				// a restart of the Crawler site starts a crawl at its first request, which opens the home page
+				// a restart of the Crawler site starts a crawl at its first request, which opens the home page once the host has unloaded the old one
 				File.SetLastWriteTimeUtc(ConfigurationManager.AppSettings["AppPath"] + "../Crawler/Web.config", DateTime.UtcNow);
+				Thread.Sleep(3000);
 				string weight = "select WeightNormalized from crawler_weighting w, crawler_services s where w.ServiceID = s.ServiceID and ClassID = ? and s.Name = ?";
 				Site home = new Site();
 				for (int i = 0; i < 60 && Scalar(weight, classId, "Weather" + id) == ""; i++) { Go(home, ""); Thread.Sleep(1000); }
