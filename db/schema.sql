@@ -52,7 +52,7 @@ CREATE TABLE unstructquerycomponent (UnstructQID INT AUTO_INCREMENT PRIMARY KEY,
 CREATE TABLE functionalcomponent (FCID INT AUTO_INCREMENT PRIMARY KEY, QueryTerms TEXT, QueryID INT);
 CREATE TABLE qosconstraint (QoSID INT AUTO_INCREMENT PRIMARY KEY, QueryTerms TEXT, QueryID INT);
 CREATE TABLE matchrating (MatchRatingID INT AUTO_INCREMENT PRIMARY KEY, Rating DOUBLE, Explanation TEXT, FCID INT, QoSID INT, UnstructQID INT,
-  PPID INT, SCID INT, ServiceSpecID INT, ServiceName VARCHAR(255), Description TEXT, DetailedDescription TEXT, ExceptionSpec TEXT);
+  PPID INT, SCID INT, ServiceSpecID INT);
 CREATE TABLE servicereqlink (ServiceID BIGINT, ServiceName VARCHAR(255), RequirementID INT, RTypeID VARCHAR(255), Characteristic VARCHAR(255),
   Metric VARCHAR(255), charValue VARCHAR(255), QoSValue VARCHAR(255), ServiceRequestID INT, Satisfaction VARCHAR(255));
 CREATE TABLE registry (RegistryID INT PRIMARY KEY, RegistryType VARCHAR(255), RegistryName VARCHAR(255), Description TEXT);

@@ -72,10 +72,6 @@ namespace DBInsert_ {
 
         //Turns a string into an SQL string (needs to start and end with ').
 
-        private static string SQLString(string s) {
-            return ("'" + s.Replace("'", "''") + "'");
-        }
-
         private static string SQLStringVar(string s) {
             StringProc NLProc = new StringProc();
             string newS = NLProc.ReplaceApostropheFromString(s);
@@ -766,9 +762,12 @@ namespace DBInsert_ {
 
             string sql;
             sql = "insert into userindomain (UserID, DomID, DomName) values ";
+            List<object> values = new List<object>();
 
             foreach (DomainComp domain in domains) {
-                sql += "(" + SQLString(userID) + ", " + domain.DomainID + ", " + SQLString(domain.DomainName) + "), ";
+                sql += "(?, " + domain.DomainID + ", ?), ";
+                values.Add(userID);
+                values.Add(domain.DomainName);
             }
 
             // remove the last two chars
@@ -777,7 +776,7 @@ namespace DBInsert_ {
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, values.ToArray(), true);
                 error = "";
 
             }
@@ -799,11 +798,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userindomain (UserID, DomID, DomName) values ";
 
-            sql += "(" + SQLString(userID) + ", " + domID + ", " + SQLString(domName) + ");";
+            sql += "(?, " + domID + ", ?);";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { userID, domName }, true);
                 error = "";
 
             }
@@ -825,11 +824,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userindomain (UserID, DomID, DomName) values ";
 
-            sql += "(" + SQLString(userID) + ", " + domain.DomainID + ", " + SQLString(domain.DomainName) + ");";
+            sql += "(?, " + domain.DomainID + ", ?);";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { userID, domain.DomainName }, true);
                 error = "";
 
             }
@@ -850,9 +849,12 @@ namespace DBInsert_ {
 
             string sql;
             sql = "insert into userinsystem (UserID, SysID, SysName, DomID) values ";
+            List<object> values = new List<object>();
 
             foreach (SystemComp system in systems) {
-                sql += "(" + SQLString(userID) + ", " + system.SystemID + ", " + SQLString(system.SystemName) + ", " + domID + "), ";
+                sql += "(?, " + system.SystemID + ", ?, " + domID + "), ";
+                values.Add(userID);
+                values.Add(system.SystemName);
             }
 
             // remove the last two chars
@@ -861,7 +863,7 @@ namespace DBInsert_ {
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, values.ToArray(), true);
                 error = "";
 
             }
@@ -883,11 +885,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userinsystem (UserID, SysID, SysName, DomID) values ";
 
-            sql += "(" + SQLString(userID) + ", " + sysID + ", " + SQLString(sysName) + ", " + domID + ");";
+            sql += "(?, " + sysID + ", ?, " + domID + ");";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { userID, sysName }, true);
                 error = "";
 
             }
@@ -909,11 +911,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userinsystem (UserID, SysID, SysName, DomID) values ";
 
-            sql += "(" + SQLString(userID) + ", " + system.SystemID + ", " + SQLString(system.SystemName) + ", " + domID + ");";
+            sql += "(?, " + system.SystemID + ", ?, " + domID + ");";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { userID, system.SystemName }, true);
                 error = "";
 
             }
@@ -935,9 +937,12 @@ namespace DBInsert_ {
 
             string sql;
             sql = "insert into userinusecase (UserID, UCID, UseCaseName, SysID) values ";
+            List<object> values = new List<object>();
 
             foreach (UseCaseComp usecase in usecases) {
-                sql += "(" + SQLString(userID) + ", " + usecase.UseCaseID + ", " + SQLString(usecase.UseCaseName) + ", " + sysID + "), ";
+                sql += "(?, " + usecase.UseCaseID + ", ?, " + sysID + "), ";
+                values.Add(userID);
+                values.Add(usecase.UseCaseName);
             }
 
             // remove the last two chars
@@ -946,7 +951,7 @@ namespace DBInsert_ {
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, values.ToArray(), true);
                 error = "";
 
             }
@@ -968,11 +973,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userinusecase (UserID, UCID, UseCaseName, SysID) values ";
 
-            sql += "(" + SQLString(userID) + ", " + ucID + ", " + SQLString(ucName) + ", " + sysID + ");";
+            sql += "(?, " + ucID + ", ?, " + sysID + ");";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { userID, ucName }, true);
                 error = "";
 
             }
@@ -984,7 +989,7 @@ namespace DBInsert_ {
 
             }
 
-            return sql;
+            return error;
 
         }
 
@@ -994,11 +999,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userinusecase (UserID, UCID, UseCaseName, SysID) values ";
 
-            sql += "(" + SQLString(userID) + ", " + usecase.UseCaseID + ", " + SQLString(usecase.UseCaseName) + ", " + sysID + ");";
+            sql += "(?, " + usecase.UseCaseID + ", ?, " + sysID + ");";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { userID, usecase.UseCaseName }, true);
                 error = "";
 
             }
@@ -1020,11 +1025,11 @@ namespace DBInsert_ {
             string sql;
             sql = "insert into userlinkedtoprojectmanager (ProjectManagerID, UserID) values ";
 
-            sql += "(" + SQLString(projectManagerID) + ", " + SQLString(userID) + ");";
+            sql += "(?, ?);";
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, new object[] { projectManagerID, userID }, true);
                 error = "";
 
             }
@@ -1045,9 +1050,12 @@ namespace DBInsert_ {
 
             string sql;
             sql = "insert ignore into userlinkedtoprojectmanager (ProjectManagerID, UserID) values ";
+            List<object> values = new List<object>();
 
             for (int i = 0; i < userIDs.Count; i++) {
-                sql += "(" + SQLString(projectManagerID) + ", " + SQLString(userIDs[i].ToString()) + "), ";
+                sql += "(?, ?), ";
+                values.Add(projectManagerID);
+                values.Add(userIDs[i].ToString());
             }
 
             // remove the last two chars
@@ -1056,7 +1064,7 @@ namespace DBInsert_ {
 
             try {
 
-                objData.InsertSqlData(sql, true);
+                objData.InsertSqlData(sql, values.ToArray(), true);
                 error = "";
 
             }
@@ -1507,7 +1515,7 @@ namespace DBInsert_ {
             string error = "";
 
             string sql;
-            sql = "insert into matchrating (ServiceName, Description, DetailedDescription, ExceptionSpec) values (" +
+            sql = "insert into servicespec (ServiceName, Description, DetailedDescription, ExceptionSpec) values (" +
                 SQLStringVar(serviceSpec.ServiceName) + ", " + SQLStringVar(serviceSpec.Description) + ", " +
                 SQLStringVar(serviceSpec.DetailedDescription) + ", " + SQLStringVar(serviceSpec.ExceptionSpec) + ")";
 
