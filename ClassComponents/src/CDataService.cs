@@ -72,15 +72,6 @@ namespace ClassComponents
         #endregion
 
         /// <summary>
-        /// Runs when the garbage collector finalizes the instance; Component's own finalizer runs
-        /// after this body.
-        /// </summary>
-        ~CDataService()
-        {
-            CloseDataSource();
-        }
-
-        /// <summary>
         /// One connection per instance: created on the first call, reopened when not Open, returned
         /// as is when already Open. All callers on this instance share it.
         /// </summary>

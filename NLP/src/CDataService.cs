@@ -55,11 +55,6 @@ namespace NLP
 			this.components = new System.ComponentModel.Container();
 		}
 
-		~CDataService()
-		{
-			CloseDataSource();
-		}
-		
 ///		<summary>
 ///		Öffnen einer Datenbankverbindung
 ///		</summary>

@@ -38,14 +38,6 @@ namespace QueryMatching
 		{
 			this.components = new System.ComponentModel.Container();
 		}
-		/// <summary>
-		/// The finalizer closes the connection when the object is collected without CloseDataSource
-		/// having been called.
-		/// </summary>
-		~CDataService()
-		{
-			this.CloseDataSource();
-		}
 		public OdbcConnection OpenDataSource()
 		{
 			// One connection is reused across calls; a closed one is reopened with the fixed

@@ -86,16 +86,6 @@ namespace DataService_
 		#endregion
 
 		/********************************************************************
-		Destructor
-
-		********************************************************************/
-		~CDataService()
-		{
-			// make sure the connection gets closed
-			CloseDataSource();
-		}       
-
-		/********************************************************************
 		OpenDataSource method
 
 		The OpenDataSource method opens an ODBC data source using the 

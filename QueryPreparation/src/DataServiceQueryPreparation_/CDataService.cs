@@ -76,10 +76,6 @@ namespace DataServiceQueryPreparation_
 		# endregion
 		
 		#region Public methods
-		~CDataService()
-		{
-			CloseDataSource();
-		}
 		/// <summary>
 		/// Opens the connection lazily and reuses it while it is open. If it exists but is closed,
 		/// it is reopened with the same data source. The returned connection is the shared one and
