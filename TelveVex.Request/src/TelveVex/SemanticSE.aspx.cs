@@ -40,12 +40,11 @@ namespace TelveVex
         }
 
         /// <summary>
-        /// These tables are static, so every request and user of the page shares them. Callers
-        /// clear them after each scoring pass, which means overlapping requests can see each
-        /// other's entries.
+        /// These tables belong to the page of one request. Callers clear them after each scoring
+        /// pass.
         /// </summary>
-        public static Hashtable words = new Hashtable();
-        public static Hashtable docs = new Hashtable();
+        public Hashtable words = new Hashtable();
+        public Hashtable docs = new Hashtable();
 
         public WordIndex LoadWord(string key)
         {
@@ -416,7 +415,7 @@ namespace TelveVex
 
         /// <summary>
         /// Scores each service on its own against the query. Only that one service and the query
-        /// are indexed, then the static tables are cleared before moving to the next service.
+        /// are indexed, then the tables are cleared before moving to the next service.
         /// Because of this, the word weights always come from at most two documents.
         /// </summary>
         private void CalculateScore(SortedList serviceDescriptionList)
