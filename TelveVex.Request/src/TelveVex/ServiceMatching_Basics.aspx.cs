@@ -293,13 +293,14 @@ namespace TelveVex
 
 		/// <summary>
 		/// Terms are HTML-encoded the same way as the field text they are searched in, so a term
-		/// such as a&amp;b still matches the encoded a&amp;amp;b in the label.
+		/// such as a&amp;b still matches the encoded a&amp;amp;b in the label. Empty terms are left
+		/// out, since String.Replace throws on an empty search string.
 		/// </summary>
 		private static ArrayList EncodeTerms(ArrayList terms)
 		{
 			ArrayList encoded = new ArrayList(terms.Count);
 			foreach (object term in terms)
-				encoded.Add(HttpUtility.HtmlEncode(Convert.ToString(term)));
+				if (Convert.ToString(term) != "") encoded.Add(HttpUtility.HtmlEncode(Convert.ToString(term)));
 			return encoded;
 		}
 
@@ -690,8 +691,7 @@ namespace TelveVex
 
 					for (int i = 0; i < strTerms.Count; i++)
 					{
-						// color is kept from the previous term when the current one is empty. The
-						// Contains test searches the already-highlighted use-case label, markup
+						// The Contains test searches the already-highlighted use-case label, markup
 						// included.
 						if(strTerms[i].ToString()!= "")
 							if (usecaseName.Text.Contains(strTerms[i].ToString()))
