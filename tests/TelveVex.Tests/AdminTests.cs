@@ -147,6 +147,13 @@ namespace TelveVex.Tests
 			Assert.DoesNotContain("ucB" + tag, u.Html);
 			Go(s, "Admin/DomainExplorer.aspx").Post("__EVENTTARGET", domBox).Post("btnUpdateUserDomains", "Save");
 			Assert.Equal("0", Scalar("select count(*) from userinusecase where UserID = (select PKID from users where Username = ?)", user));
+			// in a new visit, the domain's box ticked without selecting its row, then its system unticked: the domain alone is linked
+			Site a = Go(SelectRow(Go(new Site().SignIn("admin", "admin"), "admin/ManageUsers.aspx"), user), "Admin/DomainExplorer.aspx");
+			a.Post(domBox, "on", "__EVENTTARGET", domBox).Post(domBox, "on", "__EVENTTARGET", sysBox);
+			Assert.DoesNotContain("An error occurred", a.Html);
+			a.Post(domBox, "on", "btnUpdateUserDomains", "Save");
+			Assert.Equal("1", Scalar("select count(*) from userindomain where UserID = (select PKID from users where Username = ?)", user));
+			Assert.Equal("0", Scalar("select count(*) from userinsystem where UserID = (select PKID from users where Username = ?)", user));
 		}
 
 		[Fact]

@@ -647,7 +647,7 @@ namespace TelveVex.Admin
                 .Checked;
 
             // Check_Clicked_System casts this value to bool, so a domain row must have been
-            // selected before any system checkbox is used.
+            // selected or ticked before any system checkbox is used.
             Session["curCheckBoxDom"] = checkBoxDomState;
 
             if (Session["domID"] != null)
@@ -833,8 +833,10 @@ namespace TelveVex.Admin
 
                 int curDomainID = Convert.ToInt32(dgi.Cells[0].Text);
 
-                // Set before BindSystemGrid so the grid lists this domain's systems.
+                // Set before BindSystemGrid so the grid lists this domain's systems; the box's
+                // state is what Check_Clicked_System reads for this domain.
                 Session["domID"] = curDomainID;
+                Session["curCheckBoxDom"] = checkBoxState;
                 string curDomainName = dgi.Cells[1].Text;
 
                 if (Session["selectedInfo"] != null)
@@ -1045,7 +1047,7 @@ namespace TelveVex.Admin
 
                 string curSystemName = dgi.Cells[1].Text;
 
-                // Throws when no domain row was selected earlier in the session.
+                // Throws when no domain row was selected or ticked earlier in the session.
                 bool lastCheckBoxDomState = (bool)Session["curCheckBoxDom"];
 
 
