@@ -126,8 +126,8 @@ namespace Crawler
         {
             Run = true;
             crawlingThread = new Thread(new ThreadStart(CRAWL));
-            // RenewServices loops forever and does not check Run, so Stop does not end this
-            // thread.
+            // Each loop runs only while its thread is the current one, so a thread left over from
+            // an earlier Start ends after its sleep instead of running beside the new one.
             renewServicesThread = new Thread(new ThreadStart(RenewServices));
 
             crawlingThread.Start();
@@ -141,8 +141,8 @@ namespace Crawler
         {
             Run = false;
 
-            // Only the references are dropped; the threads keep running until they see Run or, for
-            // the renew thread, never.
+            // Only the references are dropped; each thread ends when it next finds it is no
+            // longer the current one.
             crawlingThread = null;
             renewServicesThread = null;
         }
@@ -154,7 +154,7 @@ namespace Crawler
         /// </summary>
         private void RenewServices()
         {
-            while (true)
+            while (Thread.CurrentThread == renewServicesThread)
             {
                 // This forces a service reload, and with it a full rescore, at most once per
                 // Interval minutes, since CRAWL checks only every 60 seconds.
@@ -351,7 +351,7 @@ namespace Crawler
         private void CRAWL()
         {
             DBInsert_.DBInsert dbInsert = new DBInsert_.DBInsert();
-            while (Run)
+            while (Run && Thread.CurrentThread == crawlingThread)
             {
                 // An error of a pass (the registry out of reach, the site unloading during a call)
                 // is logged: thrown on, it would end the host process; the next pass tries again.
