@@ -138,8 +138,8 @@ using skmDataGrid;
         }
 
         /// <summary>
-        /// Binds the properties grid for registry id 0 and, on a null result, shows a prompt to
-        /// pick a registry.
+        /// Binds the properties grid for registry id 0, which shows a prompt to pick a registry
+        /// over one blank row.
         /// </summary>
         private void BindGridRegProperties()
         {
@@ -150,12 +150,15 @@ using skmDataGrid;
 
                 DataSet ds = obj.GetRegPropertiesDS(0);
 
-                // Any non-null dataset leaves the grid unchanged, so only the empty-state branch
-                // ever binds here.
-                if (ds == null)
-                { // If there is no dataset, an empty one is bound under the message.
-                    ds = new DataSet();
-                    ds.Tables.Add();
+                // Registry 0 has no properties, so the returned set is empty and only the prompt
+                // shows.
+                if (ds != null)
+                { // The dataset is known to be empty, so a fake row is inserted into it before binding it.
+                    for (int i = 0; i < 1; i++)
+                    { // This for statement adds one empty row to our data set.
+                        DataRow dr = ds.Tables[0].NewRow();
+                        ds.Tables[0].Rows.Add(dr);
+                    }
 
                     this.PrettyDataGrid2.Columns[0].Visible = false;
                     this.PrettyDataGrid2.Columns[2].Visible = false;

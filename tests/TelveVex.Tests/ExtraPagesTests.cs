@@ -20,6 +20,7 @@ namespace TelveVex.Tests
 		{
 			string reg = "PrettyDataGrid1$ctl01$CheckBox1", prop = "PrettyDataGrid2$ctl01$cbSelectDelete";
 			Site s = new Site().SignIn("admin", "admin").Get("Request/Registry.aspx");
+			Assert.Contains("Please select an registry to view related requirements!", s.Html);
 			s.Post("__EVENTTARGET", reg, reg, "on").Post("__EVENTTARGET", "PrettyDataGrid1", "__EVENTARGUMENT", "0", reg, "on")
 				.Post("__EVENTTARGET", prop, reg, "on", prop, "on").Post(reg, "on", prop, "on", "Save2.x", "1", "Save2.y", "1");
 			Assert.Contains("RegistryID: 1, RegistryType: SeCSE federations (local)<br>PropertyID: 1, PropertyName: Location, PropertyValue: local<br>", s.Html);
