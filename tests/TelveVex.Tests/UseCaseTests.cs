@@ -75,8 +75,11 @@ namespace TelveVex.Tests
 			Assert.Contains(">" + sys + "<", NewSystem(dom2, sys).Html);
 			Assert.Equal("1", Scalar("select count(*) from glossary g join system y using (SysID) join domain d on d.DomID = y.DomID where d.DomName = ?", dom2));
 			s.Post("__EVENTTARGET", "DelSystem", "DropDownDomain", dom, "DropDownSystem", sys);
-			Assert.Equal("0", Scalar("select count(*) from system where SysName = ?", sys));
-			Assert.Equal("0", Scalar("select count(*) from userinsystem where SysName = ?", sys));
+			Assert.Equal("0", Scalar("select count(*) from system where SysID = ?", sysId));
+			Assert.Equal("0", Scalar("select count(*) from userinsystem where SysID = ?", sysId));
+			// the system of the same name in the other domain stays, with its links
+			Assert.Equal("1", Scalar("select count(*) from system where SysName = ?", sys));
+			Assert.NotEqual("0", Scalar("select count(*) from userinsystem where SysName = ?", sys));
 			s.Post("__EVENTTARGET", "DelDomain", "DropDownDomain", dom);
 			Assert.Equal("0", Scalar("select count(*) from domain where DomName = ?", dom));
 			Assert.Equal("0", Scalar("select count(*) from userindomain where DomName = ?", dom));

@@ -123,13 +123,13 @@ namespace DBDelete_
             return rs;
         }
 
-        public bool DeleteSystem(string sysName)
+        public bool DeleteSystem(Int32 sysID)
         {
             bool rs = false;
             DataSet dset = new DataSet();
             string str;
 
-            str = "delete system.* from system where sysName =" + SQLStringVar(sysName);
+            str = "delete system.* from system where SysID =" + sysID;
 
             try
             {

@@ -631,15 +631,18 @@ namespace TelveVex
             {
                 if (this.DropDownSystem.SelectedItem.Value != "[Select a System]")
                 {
+                    // The system is the one of this name in the chosen domain; another domain may
+                    // hold one of the same name.
+                    int domainID = new DBSelect().GetDomainID(this.DropDownDomain.SelectedValue);
+                    int sysID = GetSystemIDInDomain(this.DropDownSystem.SelectedValue, domainID);
+
                     //delete from current user info session
                     if (Session["curUserInfo"] != null)
                     {
                         SortedList curUserInfo = (SortedList)Session["curUserInfo"];
-                        DBSelect dbSelect = new DBSelect();
-                        int domainID = dbSelect.GetDomainID(this.DropDownDomain.SelectedValue);
                         DomainComp domain = (DomainComp)curUserInfo[domainID];
 
-                        Session["sysID"] = dbSelect.GetSystemID(this.DropDownSystem.SelectedValue);
+                        Session["sysID"] = sysID;
                         int index = domain.Systems.FindIndex(this.IsSameAsSystemInSession);
                         if (index > -1)
                             domain.Systems.RemoveAt(index);
@@ -649,10 +652,10 @@ namespace TelveVex
                     }
 
                     DBDelete dbDelete = new DBDelete();
-                    bool dbDeleted = dbDelete.DeleteSystem(this.DropDownSystem.SelectedValue);
+                    bool dbDeleted = dbDelete.DeleteSystem(sysID);
 
                     DBDelete dbDelete_forUserAdmin = new DBDelete("useradmin");
-                    bool dbDeleted_forUserAdmin = dbDelete_forUserAdmin.DeleteSystemLinkedToAnyUser(this.DropDownSystem.SelectedValue);
+                    bool dbDeleted_forUserAdmin = dbDelete_forUserAdmin.DeleteSystemLinkedToAnyUser(sysID);
 
                     Session.Remove("SystemName");
                     Response.Redirect("ViewSystems.aspx");
