@@ -191,10 +191,16 @@ namespace Crawler
                 }
 
                 // InsertRule returns text that is collected in s. The page redirects only when
-                // every insert returned an empty string; otherwise it stays put and nothing is
-                // shown here.
+                // every insert returned an empty string; otherwise it stays put, says so, and
+                // starts a new set, so that a retry does not save the set's rules twice.
                 if (s == string.Empty)
                     Response.Redirect("CrawlerAddRuleSuccess.aspx");
+                else
+                {
+                    System.Diagnostics.Trace.TraceError(s);
+                    ValidateSummaryStep4.Text = "The rule could not be saved.";
+                    rc = new RulesCollection();
+                }
                 
             }
             else
