@@ -166,16 +166,16 @@ public class ListUsersControl : System.Web.UI.UserControl
 			UsersGridView.SelectedIndex = -1;
 			Session.Remove("userName");
 			Session.Remove("UsersGridView.SelectedIndex");
+
+			// Only a delete that succeeded reloads the page; a failed one stays, so that the
+			// browser runs the error popup script below instead of following a redirect.
+			Response.Redirect(Server.HtmlEncode(Request.Path), false);
         }
         catch (Exception exc)
         {
 			Session["ErrorMsg"] = exc.Message;
             Response.Write("<script language = Javascript> var newWindow = null; if (newWindow){ if (!newWindow.closed){ newWindow.focus(); }} var win=window.open('../ErrorPage.aspx','big','width=670,height=385,resizable=yes','true');</script>");
         }
-
-        // The redirect is issued whether or not the delete succeeded. Passing false lets the
-        // request finish, so the error popup script above can still be written.
-        Response.Redirect(Server.HtmlEncode(Request.Path), false);
     }
     protected void BrowseButton_Click(object sender, ImageClickEventArgs e)
     {
