@@ -939,8 +939,7 @@ namespace QueryMatching
 
     /// <summary>
     /// Loops over the action components but matches nothing; the FunctReqs and NonFunctReqs loops
-    /// only change their own counters. It reads useCaseTLComp, which is null unless componentType
-    /// was "UseCaseComp".
+    /// only change their own counters.
     /// </summary>
     public void MatchActionCompToPatterns(ArrayList selectedFReqsDescr, ArrayList selectedNFReqsDescr)
     {
@@ -953,9 +952,9 @@ namespace QueryMatching
           //match list of actors with consumer list of patterns:
           if (actionTermListComp.Actors != null)
           {
-            for (int userCount=0; userCount<this.useCaseTLComp.Actors.Count; userCount++)
+            for (int userCount=0; userCount<actionTermListComp.Actors.Count; userCount++)
             {
-             ActorTermList actor = (ActorTermList)this.useCaseTLComp.Actors[userCount];
+             ActorTermList actor = (ActorTermList)actionTermListComp.Actors[userCount];
 
              SingleTerm actorName = (SingleTerm)actor.ActorName[0];
             }

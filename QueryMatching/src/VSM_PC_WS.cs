@@ -719,9 +719,9 @@ namespace QueryMatching
                     ActionTermListComp actionTermListComp = (ActionTermListComp)actionTLCompList[i];
                     if (actionTermListComp.Actors != null)
                     {
-                        for (int k = 0; k < useCaseTLComp.Actors.Count; k++)
+                        for (int k = 0; k < actionTermListComp.Actors.Count; k++)
                         {
-                            ActorTermList actor = (ActorTermList)useCaseTLComp.Actors[k];
+                            ActorTermList actor = (ActorTermList)actionTermListComp.Actors[k];
                             SingleTerm actorName = (SingleTerm)actor.ActorName[0];
                         }
                     }
