@@ -86,17 +86,17 @@ namespace NLP
 
 
 
-            // Only positions with a following word are looked up here. The pair is tried first; a
-            // two-word match consumes both words, otherwise the current word is looked up alone. A
-            // word that starts a two-word term is therefore never checked against the stop words.
+            // The pair is tried first; a two-word match consumes both words, otherwise the current
+            // word is looked up alone, as is the last word. A word that starts a two-word term is
+            // therefore never checked against the stop words.
             for(int i = 0; i<strings.Count;i++)
             {
                 bolStopWord = false;
                 // Check multiple successive words
-                if (strings.Count > i + 1) 
+                if (strings.Count > i) 
                 {
                     // Check if the word with the next one is a 2-word term
-                    string doubleCheck = CheckTwoSuccessiveWords(strings[i].ToString(), strings[i + 1].ToString(), pos);
+                    string doubleCheck = (strings.Count > i + 1) ? CheckTwoSuccessiveWords(strings[i].ToString(), strings[i + 1].ToString(), pos) : "false";
 
                     // If there is no 2-word term in WordNet, return "false"
                     if(doubleCheck == "false")
@@ -775,7 +775,6 @@ namespace NLP
                                         stringValue = stringValue1;
                                         termToAdd.TermValue = stringValue1;
                                         termToAdd.Pos = "NN";
-                                        i+=2;
                                     }
                                     if (!stringValue2.Equals("false"))
                                     {
@@ -783,7 +782,6 @@ namespace NLP
                                         stringValue = stringValue2;
                                         termToAdd.TermValue = stringValue2;
                                         termToAdd.Pos = "VB";
-                                        i+=2;
                                     }
                                     if (!stringValue3.Equals("false"))
                                     {
@@ -791,8 +789,8 @@ namespace NLP
                                         stringValue = stringValue3;
                                         termToAdd.TermValue = stringValue3;
                                         termToAdd.Pos = "JJ";
-                                        i+=2;
                                     }
+                                    i+=2;
                                     
                                 }
                                 // If no POS validated for three words, add the first two of the three to verify
@@ -822,7 +820,6 @@ namespace NLP
                                                     stringValue = twoWordValue1;
                                                     termToAdd.TermValue = twoWordValue1;
                                                     termToAdd.Pos = "NN";
-                                                    i++;
                                                 }
                                                 if (!twoWordValue2.Equals("false"))
                                                 {
@@ -830,7 +827,6 @@ namespace NLP
                                                     stringValue = twoWordValue2;
                                                     termToAdd.TermValue = twoWordValue2;
                                                     termToAdd.Pos = "VB";
-                                                    i++;
                                                 }
                                                 if (!twoWordValue3.Equals("false"))
                                                 {
@@ -838,8 +834,8 @@ namespace NLP
                                                     stringValue = twoWordValue3;
                                                     termToAdd.TermValue = twoWordValue3;
                                                     termToAdd.Pos = "JJ";
-                                                    i++;
                                                 }
+                                                i++;
                                             }
                                             // If no POS validated for two words, add one of the two to verify
                                             else
@@ -932,7 +928,6 @@ namespace NLP
                                             stringValue = stringValue1;
                                             termToAdd.TermValue = stringValue1;
                                             termToAdd.Pos = "NN";
-                                            i++;
                                         }
                                         if (!stringValue2.Equals("false"))
                                         {
@@ -940,7 +935,6 @@ namespace NLP
                                             stringValue = stringValue2;
                                             termToAdd.TermValue = stringValue2;
                                             termToAdd.Pos = "VB";
-                                            i++;
                                         }
                                         if (!stringValue3.Equals("false"))
                                         {
@@ -948,8 +942,8 @@ namespace NLP
                                             stringValue = stringValue3;
                                             termToAdd.TermValue = stringValue3;
                                             termToAdd.Pos = "JJ";
-                                            i++;
                                         }
+                                        i++;
                                     }
                                     // If no POS validated for two words, add one of the two to verify
                                     else
@@ -1154,7 +1148,6 @@ namespace NLP
                                         stringValue = stringValue1;
                                         termToAdd.TermValue = stringValue1;
                                         termToAdd.Pos = "NN";
-                                        i += 2;
                                     }
                                     if (!stringValue2.Equals("false"))
                                     {
@@ -1162,7 +1155,6 @@ namespace NLP
                                         stringValue = stringValue2;
                                         termToAdd.TermValue = stringValue2;
                                         termToAdd.Pos = "VB";
-                                        i += 2;
                                     }
                                     if (!stringValue3.Equals("false"))
                                     {
@@ -1170,8 +1162,8 @@ namespace NLP
                                         stringValue = stringValue3;
                                         termToAdd.TermValue = stringValue3;
                                         termToAdd.Pos = "JJ";
-                                        i += 2;
                                     }
+                                    i += 2;
 
                                 }
                                 // If no POS validated for three words, add the first two of the three to verify
@@ -1201,7 +1193,6 @@ namespace NLP
                                                     stringValue = twoWordValue1;
                                                     termToAdd.TermValue = twoWordValue1;
                                                     termToAdd.Pos = "NN";
-                                                    i++;
                                                 }
                                                 if (!twoWordValue2.Equals("false"))
                                                 {
@@ -1209,7 +1200,6 @@ namespace NLP
                                                     stringValue = twoWordValue2;
                                                     termToAdd.TermValue = twoWordValue2;
                                                     termToAdd.Pos = "VB";
-                                                    i++;
                                                 }
                                                 if (!twoWordValue3.Equals("false"))
                                                 {
@@ -1217,8 +1207,8 @@ namespace NLP
                                                     stringValue = twoWordValue3;
                                                     termToAdd.TermValue = twoWordValue3;
                                                     termToAdd.Pos = "JJ";
-                                                    i++;
                                                 }
+                                                i++;
                                             }
                                             // If no POS validated for two words, add one of the two to verify
                                             else
@@ -1310,7 +1300,6 @@ namespace NLP
                                             stringValue = stringValue1;
                                             termToAdd.TermValue = stringValue1;
                                             termToAdd.Pos = "NN";
-                                            i++;
                                         }
                                         if (!stringValue2.Equals("false"))
                                         {
@@ -1318,7 +1307,6 @@ namespace NLP
                                             stringValue = stringValue2;
                                             termToAdd.TermValue = stringValue2;
                                             termToAdd.Pos = "VB";
-                                            i++;
                                         }
                                         if (!stringValue3.Equals("false"))
                                         {
@@ -1326,8 +1314,8 @@ namespace NLP
                                             stringValue = stringValue3;
                                             termToAdd.TermValue = stringValue3;
                                             termToAdd.Pos = "JJ";
-                                            i++;
                                         }
+                                        i++;
                                     }
                                     // If no POS validated for two words, add one of the two to verify
                                     else
@@ -1601,7 +1589,6 @@ namespace NLP
                                 stringValue = stringValue1;
                                 termToAdd.TermValue = stringValue;
                                 termToAdd.Pos = "NN";
-                                i += 2;
                             }
                             if (!stringValue2.Equals("false"))
                             {
@@ -1609,8 +1596,8 @@ namespace NLP
                                 stringValue = stringValue2;
                                 termToAdd.TermValue = stringValue;
                                 termToAdd.Pos = "VB";
-                                i += 2;
                             }
+                            i += 2;
                         }
                         // If no POS validated for three words, add the first two of the three to verify
                         else
@@ -1637,7 +1624,6 @@ namespace NLP
                                             stringValue = twoWordValue1;
                                             termToAdd.TermValue = stringValue;
                                             termToAdd.Pos = "NN";
-                                            i++;
                                         }
                                         if (!twoWordValue2.Equals("false"))
                                         {
@@ -1645,8 +1631,8 @@ namespace NLP
                                             stringValue = twoWordValue2;
                                             termToAdd.TermValue = stringValue;
                                             termToAdd.Pos = "VB";
-                                            i++;
                                         }
+                                        i++;
                                     }
                                     // If no POS validated for two words, add one of the two to verify
                                     else

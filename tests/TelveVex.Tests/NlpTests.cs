@@ -31,6 +31,8 @@ namespace TelveVex.Tests
 			Assert.Equal(new[] { "traveller", "ticket" }, Values(wn.CheckAndGetStemsForAll(pe.nounList, "noun")));
 			Assert.Equal(new[] { "buy" }, Values(wn.CheckAndGetStemsForAll(pe.verbList, "verb")));
 			Assert.Equal(new[] { "cheap" }, Values(wn.CheckAndGetStemsForAll(pe.adjList, "adj")));
+			// "black market" is a noun and a verb: the word after it is still looked up
+			Assert.Contains("cheap", Values(new StringProc().CheckMultipleSuccessiveWordsFromString("they black market cheap tickets")));
 		}
 
 		[Fact]
