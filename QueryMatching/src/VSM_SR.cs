@@ -804,12 +804,7 @@ namespace QueryMatching
                     HttpContext context = HttpContext.Current;
                     if (registryServices != null && registryServices.Count > 0)
                     {
-                        for (int j = 0; j < registryServices.Count; j++)
-                        {
-                            // The registry attribute is not used here, so the same all-attributes
-                            // score is added once per registry entry.
-                            CalculateScore(serviceDescriptions, breadCrumbTrail, "SystemComp", "FunctReq");
-                        }
+                        CalculateScore(serviceDescriptions, breadCrumbTrail, "SystemComp", "FunctReq");
                     }
                 }
             }
@@ -825,10 +820,7 @@ namespace QueryMatching
                     HttpContext context = HttpContext.Current;
                     if (registryServices != null && registryServices.Count > 0)
                     {
-                        for (int j = 0; j < registryServices.Count; j++)
-                        {
-                            CalculateScore(serviceDescriptions, breadCrumbTrail, "SystemComp", "NonFunctReq");
-                        }
+                        CalculateScore(serviceDescriptions, breadCrumbTrail, "SystemComp", "NonFunctReq");
                     }
                 }
             }
@@ -1023,10 +1015,7 @@ namespace QueryMatching
                 HttpContext context = HttpContext.Current;
                 if (registryServices != null && registryServices.Count > 0)
                 {
-                    for (int i = 0; i < registryServices.Count; i++)
-                    {
-                        CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "Precis");
-                    }
+                    CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "Precis");
                 }
             }
             if (useCaseTLComp.ProblemStmt != null)
@@ -1037,10 +1026,7 @@ namespace QueryMatching
                 HttpContext context = HttpContext.Current;
                 if (registryServices != null && registryServices.Count > 0)
                 {
-                    for (int i = 0; i < registryServices.Count; i++)
-                    {
-                        CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "ProblemStmt");
-                    }
+                    CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "ProblemStmt");
                 }
             }
             if (useCaseTLComp.Assumptions != null)
@@ -1051,10 +1037,7 @@ namespace QueryMatching
                 HttpContext context = HttpContext.Current;
                 if (registryServices != null && registryServices.Count > 0)
                 {
-                    for (int i = 0; i < registryServices.Count; i++)
-                    {
-                        CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "Assumptions");
-                    }
+                    CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "Assumptions");
                 }
             }
             if (useCaseTLComp.Preconditions != null)
@@ -1090,10 +1073,7 @@ namespace QueryMatching
                     HttpContext context = HttpContext.Current;
                     if (registryServices != null && registryServices.Count > 0)
                     {
-                        for (int j = 0; j < registryServices.Count; j++)
-                        {
-                            CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "FunctReq");
-                        }
+                        CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "FunctReq");
                     }
                 }
             }
@@ -1109,10 +1089,7 @@ namespace QueryMatching
                     HttpContext context = HttpContext.Current;
                     if (registryServices != null && registryServices.Count > 0)
                     {
-                        for (int j = 0; j < registryServices.Count; j++)
-                        {
-                            CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "NonFunctReq");
-                        }
+                        CalculateScore(serviceDescriptions, breadCrumbTrail, "UseCaseComp", "NonFunctReq");
                     }
                 }
             }

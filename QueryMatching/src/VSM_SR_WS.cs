@@ -792,12 +792,7 @@ namespace QueryMatching
 					HttpContext context = HttpContext.Current;
 					if ((reqProp != null) && (reqProp.Count>0))
                     {
-						for (int j = 0; j < reqProp.Count; j++)
-						{
-							// The loop runs once per property but compares against the same full
-							// descriptions each time, so the score is added once per property.
-							CalculateScore(serviceDescriptions, queryTerms, "SystemComp", "FunctReq");
-						}
+						CalculateScore(serviceDescriptions, queryTerms, "SystemComp", "FunctReq");
 					}
 				}
 			}
@@ -816,10 +811,7 @@ namespace QueryMatching
 					HttpContext context = HttpContext.Current;
 					if ((reqProp != null) && (reqProp.Count > 0))
 					{
-						for (int j = 0; j < reqProp.Count; j++)
-						{
-							CalculateScore(serviceDescriptions, queryTerms, "SystemComp", "NonFunctReq");
-						}
+						CalculateScore(serviceDescriptions, queryTerms, "SystemComp", "NonFunctReq");
 					}
 				}
 			}
@@ -1032,10 +1024,7 @@ namespace QueryMatching
 				HttpContext context = HttpContext.Current;
 				if ((reqProp != null) && (reqProp.Count>0))
 				{
-					for (int i = 0; i < reqProp.Count; i++)
-					{
-						CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "Precis");
-					}
+					CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "Precis");
 				}
 			}
 			
@@ -1049,10 +1038,7 @@ namespace QueryMatching
 				HttpContext context = HttpContext.Current;
 				if ((reqProp != null) && (reqProp.Count>0))
 				{
-					for (int i = 0; i < reqProp.Count; i++)
-					{
-						CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "ProblemStmt");
-					}
+					CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "ProblemStmt");
 				}
 				
 			}
@@ -1066,10 +1052,7 @@ namespace QueryMatching
 				HttpContext context = HttpContext.Current;
 				if ((reqProp != null) && (reqProp.Count>0))
 				{
-					for (int i = 0; i < reqProp.Count; i++)
-					{
-						CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "Assumptions");
-					}
+					CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "Assumptions");
 				}
 			}
 			if (useCaseTLComp.Preconditions != null)
@@ -1111,10 +1094,7 @@ namespace QueryMatching
 					HttpContext context = HttpContext.Current;
 					if ((reqProp != null) && (reqProp.Count>0))
 					{
-						for (int j = 0; j < reqProp.Count; j++)
-						{
-							CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "FunctReq");
-						}
+						CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "FunctReq");
 					}
 				}
 			}
@@ -1132,10 +1112,7 @@ namespace QueryMatching
 					HttpContext context = HttpContext.Current;
 					if ((reqProp != null) && (reqProp.Count>0))
 					{
-						for (int j = 0; j < reqProp.Count; j++)
-						{
-							CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "NonFunctReq");
-						}
+						CalculateScore(serviceDescriptions, queryTerms, "UseCaseComp", "NonFunctReq");
 					}
 				}
 			}
