@@ -127,7 +127,8 @@ namespace TelveVex.Tests
 		[Fact]
 		public void TheServicesAreExportedToTheOfflineServiceBrowser()
 		{
-			Site site = new QueryTests().ScreenUseCaseQueryPage().Post("PosSelection", "Noun", "MaxResults", "20", "Precis", "The traveller books a hotel room", "TBoxActors", "Customer.", "Save2", "Save");
+			string precis = "The traveller books a hotel room" + string.Concat(Enumerable.Repeat(" the", 55)) + " an";   // 255 characters: one piece of the sheet
+			Site site = new QueryTests().ScreenUseCaseQueryPage().Post("PosSelection", "Noun", "MaxResults", "20", "Precis", precis, "TBoxActors", "Customer.", "Save2", "Save");
 			site.Get("DiscoveredServices.aspx").Post("Export.x", "1", "Export.y", "1");
 			string[] lines = site.Html.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 			Assert.Equal("[ServiceRequest]", lines[0]);
@@ -135,6 +136,7 @@ namespace TelveVex.Tests
 			Assert.Contains("\"101\",\"Book a room\"", lines);
 			Assert.Contains(lines, l => l.StartsWith("\"103\",\"WeatherForecast\","));
 			Assert.Matches("\"1\",\"dom\\w+\",\"UC \\w+\",\"Ann\",\"Interviews\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",", site.Html);
+			Assert.Contains("\"" + precis + "\"", site.Html);
 			Assert.DoesNotContain("<html", site.Html);
 		}
 

@@ -284,12 +284,12 @@ namespace TelveVex
 
 				/*Initialise the filenames that are to be used*/
 				string sourceFilename = (SettingsTool.GetSetting("AppPath") + "TelveVex\\files\\OfflineServiceBrowser\\ServiceBrowser.xls").ToString();
-				string outputFilename = (SettingsTool.GetSetting("AppPath") + "TelveVex\\files\\OfflineServiceBrowser\\OfflineSB.xls").ToString();
+				string outputFilename = (SettingsTool.GetSetting("AppPath") + "TelveVex\\files\\OfflineServiceBrowser\\OfflineSB_" + Session.SessionID + ".xls").ToString();
 
 				System.IO.FileInfo sourceFile = new System.IO.FileInfo(sourceFilename);
 
-				// Each export overwrites OfflineSB.xls with the ServiceBrowser.xls template, so
-				// inserted rows never pile up across exports.
+				// Each export overwrites this session's copy with the ServiceBrowser.xls template, so
+				// inserted rows never pile up across exports, nor mix with another user's.
 				sourceFile.CopyTo(outputFilename, true);
 
 				/*Initialise the file directories to be used later*/
@@ -813,7 +813,7 @@ namespace TelveVex
 			}
 			else
 			{
-				if(text.Length < 255)
+				if(text.Length <= 255)
 				{
 					arraylist.Add(text);
 					return arraylist;
