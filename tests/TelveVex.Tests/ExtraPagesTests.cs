@@ -55,6 +55,24 @@ namespace TelveVex.Tests
 			Assert.Contains("query_1<br>... score: 1.41421356237309 belongs to 1<br>... score: 0.707106781186547 belongs to 30<br>", s.Html);
 		}
 
+		// A service without a description is left out; a registry without services gives no scores.
+		[Fact]
+		public void SemanticSearchPassesOverEmptyDescriptionsAndAnEmptyRegistry()
+		{
+			string path = ConfigurationManager.AppSettings["XmlFilePath"] + "SampleServices.xml", services = File.ReadAllText(path);
+			try
+			{
+				File.WriteAllText(path, services.Replace("</Services>", "<Service id=\"33\"><ServiceName>blank</ServiceName><WSDL>w</WSDL><Description></Description><Domain>d</Domain></Service></Services>"));
+				Site s = new Site().SignIn("admin", "admin").Get("Request/SemanticSE.aspx").Post("TextBox1", "driver books a parking space in a car park for an event", "Button1", "Search");
+				Assert.Contains("<br>2: 2.82842712474619<br>", s.Html);
+				File.WriteAllText(path, "<?xml version=\"1.0\"?><Services />");
+				s.Get("SemanticSE.aspx").Post("TextBox1", "driver books a parking space", "Button1", "Search");
+				Assert.Contains("id=\"TextBox1\"", s.Html);
+				Assert.DoesNotContain("score", s.Html);
+			}
+			finally { File.WriteAllText(path, services); }
+		}
+
 		[Fact]
 		public void QoSSpecOfMatchedServiceIsConvertedToAvailability()
 		{

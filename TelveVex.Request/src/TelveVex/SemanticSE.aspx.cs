@@ -381,9 +381,10 @@ namespace TelveVex
             StringBuilder docStringBuilder = new StringBuilder();
             reader.WhitespaceHandling = WhitespaceHandling.None;
             reader.ReadStartElement();
-            // The loop ends when the reader reaches the closing Services tag. This depends on
-            // whitespace being switched off above, so that every Read lands on an element.
-            while (!reader.LocalName.Equals("Services"))
+            // The loop ends when the reader reaches the closing Services tag, or the end of an
+            // empty Services element. This depends on whitespace being switched off above, so
+            // that every Read lands on an element.
+            while (!reader.EOF && !reader.LocalName.Equals("Services"))
             {
                 string key = reader.GetAttribute("id");
                
@@ -422,8 +423,10 @@ namespace TelveVex
         {
             for (int i = 0; i < serviceDescriptionList.Count; i++)
             {
-                if (!serviceDescriptionList.GetByIndex(i).ToString().Equals(String.Empty))
-                    AddDocument(serviceDescriptionList.GetKey(i).ToString(), serviceDescriptionList.GetByIndex(i).ToString());
+                // A service without a description has no document to score.
+                if (serviceDescriptionList.GetByIndex(i).ToString().Equals(String.Empty))
+                    continue;
+                AddDocument(serviceDescriptionList.GetKey(i).ToString(), serviceDescriptionList.GetByIndex(i).ToString());
                 // An empty query text leaves no "query" document, and the LoadDoc("query") loop
                 // below then fails on null.
                 if (!TextBox1.Text.Equals(String.Empty))
