@@ -314,6 +314,9 @@ using skmDataGrid;
             // Column 0 holds the registry id and column 1 its type text.
             int Registryid = Convert.ToInt32(dgi.Cells[0].Text);
             string RegistryType = dgi.Cells[1].Text;
+            // The box's state is what Check_Clicked_Property reads for the current registry.
+            if (Registryid.Equals(Session["curRegID"]))
+                Session["curCheckBoxReg"] = IsChecked;
 
             if (Session["selectedRegistriesTemp"] != null)
                 selectedRegistriesTemp = (SortedList)Session["selectedRegistriesTemp"];
@@ -375,8 +378,6 @@ using skmDataGrid;
             if (isRegSelected)
             {
                 int regID = Convert.ToInt32(Session["curRegID"]);
-                // Null if the current registry was never ticked into the selection, and the
-                // property step then fails.
                 ClassComponents.RegistryComp reg1 = (ClassComponents.RegistryComp)selectedRegistriesTemp[regID];
 
                 // A new object is built each time, so Contains and Remove find a match only if

@@ -24,6 +24,10 @@ namespace TelveVex.Tests
 			s.Post("__EVENTTARGET", reg, reg, "on").Post("__EVENTTARGET", "PrettyDataGrid1", "__EVENTARGUMENT", "0", reg, "on")
 				.Post("__EVENTTARGET", prop, reg, "on", prop, "on").Post(reg, "on", prop, "on", "Save2.x", "1", "Save2.y", "1");
 			Assert.Contains("RegistryID: 1, RegistryType: SeCSE federations (local)<br>PropertyID: 1, PropertyName: Location, PropertyValue: local<br>", s.Html);
+			// in a new visit, the chosen registry unticked, then a property ticked: the registry has to be ticked first
+			s = new Site().SignIn("admin", "admin").Get("Request/Registry.aspx").Post("__EVENTTARGET", reg, reg, "on")
+				.Post("__EVENTTARGET", "PrettyDataGrid1", "__EVENTARGUMENT", "0", reg, "on").Post("__EVENTTARGET", reg).Post("__EVENTTARGET", prop, prop, "on");
+			Assert.Contains("Please select a registry first!", s.Html);
 		}
 
 		[Fact]
