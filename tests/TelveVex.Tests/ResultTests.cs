@@ -156,6 +156,10 @@ namespace TelveVex.Tests
 			string revised = File.ReadAllText(Xml + "RevisedServiceRequest/ServiceRequest_" + sr + ".xml");
 			Assert.Matches("<UseCaseName>UC \\w+\\. Book a hotel room</UseCaseName>", revised);
 			Assert.Contains("by cardReserves a hotel room </Precis>", revised);
+			Assert.Matches("<Actors>Customer\\.\\r?\\nRegular customer\\.</Actors>", revised);   // the service's consumer Customer is one of them
+			// replacing the request, with no service ticked: the use case keeps its actors
+			site.Get("ViewPatternMatching.aspx").Post("RadioButtonList1", "Generating New Service Request", "Save2.x", "1", "Save2.y", "1");
+			Assert.Matches("<Actors>Customer\\.\\r?\\nRegular customer\\.</Actors>", File.ReadAllText(Xml + "RevisedServiceRequest/ServiceRequest_" + sr + ".xml"));
 		}
 
 		// Services of a decomposed use-case request: one query per sub-request, listed together and saved per query.

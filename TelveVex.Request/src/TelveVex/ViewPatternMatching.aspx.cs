@@ -446,23 +446,20 @@ namespace TelveVex
             else
                 revisedUseCaseComp.UseCaseName = "empty";
 
-            // ServiceConsumers returns an ArrayList, which never equals string.Empty. So this test
-            // passes whenever the stored Actors is non-empty, and the else-if branch below is
-            // never reached.
-            if (!ServiceConsumers(currentQueryID).Equals(string.Empty) && !useCase.Actors.Equals(string.Empty))
+            if (consumers.Count != 0 && !useCase.Actors.Equals(string.Empty))
             {
                 for (int i = 0; i < consumers.Count; i++)
                 {
-                    // A consumer is skipped only when it equals the whole stored Actors string,
-                    // which ends with no "." unless stored that way. With Actors "Clerk" and
-                    // consumers "Clerk." and "Bank.", the result is "ClerkClerk.Bank.".
-                    if (consumers[i].ToString() != useCase.Actors)
+                    // A consumer is skipped when it is one of the stored actors, one "Name." a
+                    // line. With Actors "Clerk." and consumers "Clerk." and "Bank.", the result is
+                    // "Clerk.Bank.".
+                    if (Array.IndexOf(useCase.Actors.Split('\r', '\n'), consumers[i].ToString()) < 0)
                         revisedUseCaseComp.Actors += consumers[i].ToString();
                 }
                 revisedUseCaseComp.Actors = useCase.Actors + revisedUseCaseComp.Actors;
             }
             
-            else if (ServiceConsumers(currentQueryID).Equals(string.Empty) && !useCase.Actors.Equals(string.Empty))
+            else if (consumers.Count == 0 && !useCase.Actors.Equals(string.Empty))
             {
                 for (int i = 0; i < consumers.Count; i++)
                 {
@@ -546,7 +543,7 @@ namespace TelveVex
             else
                 revisedUseCaseComp.UseCaseName = "empty";
 
-            if (!ServiceConsumers(currentQueryID).Equals(string.Empty) && !useCase.Actors.Equals(string.Empty))
+            if (consumers.Count != 0 && !useCase.Actors.Equals(string.Empty))
             {
                 for (int i = 0; i < consumers.Count; i++)
                 {
@@ -558,7 +555,7 @@ namespace TelveVex
                 revisedUseCaseComp.Actors = revisedUseCaseComp.Actors;
             }
 
-            else if (ServiceConsumers(currentQueryID).Equals(string.Empty) && !useCase.Actors.Equals(string.Empty))
+            else if (consumers.Count == 0 && !useCase.Actors.Equals(string.Empty))
             {
                 for (int i = 0; i < consumers.Count; i++)
                 {
