@@ -121,10 +121,7 @@ namespace XMLProc
 
             xmlWriter.WriteAttributeString("serviceRequestID", serviceRequestID.ToString());
             xmlWriter.WriteStartElement("UseCase");
-            // The useCaseID comes from useCaseComp, which is always a fresh default instance, not
-            // from reviseduseCaseComp. So this attribute holds UseCaseComp's default id, not the
-            // revised use case's id.
-            xmlWriter.WriteAttributeString("useCaseID", useCaseComp.UseCaseID.ToString());
+            xmlWriter.WriteAttributeString("useCaseID", reviseduseCaseComp.UseCaseID.ToString());
 
             if (reviseduseCaseComp.UseCaseName != "empty") xmlWriter.WriteElementString("UseCaseName", reviseduseCaseComp.UseCaseName);
             if (reviseduseCaseComp.Actors != "empty") xmlWriter.WriteElementString("Actors", reviseduseCaseComp.Actors);
