@@ -275,9 +275,8 @@ namespace TelveVex
                     updatedText.RemoveAt(i);
             }
 
-            // The unfiltered text is returned, so the list built above has no effect on the
-            // result.
-            return text;
+            // The pieces are joined again without their hyphens.
+            return String.Concat(updatedText.ToArray());
         }	
  
 
