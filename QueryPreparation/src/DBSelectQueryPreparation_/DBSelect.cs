@@ -793,6 +793,9 @@ namespace DBSelectQueryPreparation_{
             act = new Actor();
             
             DataTable dtPers = ds.Tables["actor"];
+            // A failed query, or a use case without actors, gives null.
+            if (dtPers == null || dtPers.Rows.Count == 0)
+                return null;
             DataRow[] dr = dtPers.Select();
 
           
