@@ -57,6 +57,9 @@ namespace TelveVex.Tests
 			Assert.Contains("<br>2: 2.82842712474619<br>", s.Html);   // car park booking (data/SampleServices.xml): car, park, driver, space
 			// each other service is scored beside service 30 (events planned in a city), which shares "event" with the query
 			Assert.Contains("query_1<br>... score: 1.41421356237309 belongs to 1<br>... score: 0.707106781186547 belongs to 30<br>", s.Html);
+			// service 1 shares "driver" with the query as service 30 shares "event": both are listed
+			s.Get("SemanticSE.aspx").Post("TextBox1", "driver event", "Button1", "Search");
+			Assert.Contains("query_1<br>... score: 0.707106781186547 belongs to 30<br>... score: 0.707106781186547 belongs to 1<br>", s.Html);
 		}
 
 		// A service without a description is left out; a registry without services gives no scores.

@@ -189,8 +189,7 @@ namespace TelveVex
         }
 
         /// <summary>
-        /// Sorts neighbours by score, with the score as the key. Two neighbours with exactly the
-        /// same score overwrite each other, so only the last one written survives. The results are
+        /// Sorts neighbours by score, and neighbours with the same score by key. The results are
         /// stored lowest first and printed highest first.
         /// </summary>
         public void MostSimilarToInitial(string dockey)
@@ -208,16 +207,16 @@ namespace TelveVex
                 foreach (DictionaryEntry r in doc.relatives)
                 {
                     Double val = (Double)r.Value;
-                    s[val] = r.Key;
+                    s[Tuple.Create(val, (String)r.Key)] = r.Key;
                 }
                 for (int c = 0; c < s.Count; c++)
                 {
-                    scoreValuesInitial.Add(s.GetByIndex(c), s.GetKey(c));
+                    scoreValuesInitial.Add(s.GetByIndex(c), ((Tuple<Double, String>)s.GetKey(c)).Item1);
                 }
                 for (int c = s.Count - 1; c >= 0; c--)
                 {
                     String key = (String)s.GetByIndex(c);
-                    score = s.GetKey(c);
+                    score = ((Tuple<Double, String>)s.GetKey(c)).Item1;
 
                     Response.Write("... score: ");
                     Response.Write(score);
@@ -244,16 +243,16 @@ namespace TelveVex
                 foreach (DictionaryEntry r in doc.relatives)
                 {
                     Double val = (Double)r.Value;
-                    s[val] = r.Key;
+                    s[Tuple.Create(val, (String)r.Key)] = r.Key;
                 }
                 for (int c = 0; c < s.Count; c++)
                 {
-                    scoreValues.Add(s.GetByIndex(c), s.GetKey(c));
+                    scoreValues.Add(s.GetByIndex(c), ((Tuple<Double, String>)s.GetKey(c)).Item1);
                 }
                 for (int c = s.Count - 1; c >= 0; c--)
                 {
                     String key = (String)s.GetByIndex(c);
-                    score = s.GetKey(c);
+                    score = ((Tuple<Double, String>)s.GetKey(c)).Item1;
 
                     Response.Write("... score: ");
                     Response.Write(score);
