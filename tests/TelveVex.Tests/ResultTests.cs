@@ -105,7 +105,8 @@ namespace TelveVex.Tests
 			int req, q = Query(site, out req);
 			Assert.Contains("Not available!", site.Get("TermsMatching.aspx").Html);   // no service chosen yet
 			string detailed = Xml + "MatchedServices/Detailed/MatchedServices_" + q + ".xml";   // the service matched the requirement
-			File.WriteAllText(detailed, File.ReadAllText(detailed).Replace("</SingleTerm></ShortServiceDescription>", "</SingleTerm><NonFunctReq NonFunctReqId=\"" + req + "\" /></ShortServiceDescription>"));
+			File.WriteAllText(detailed, File.ReadAllText(detailed).Replace("</SingleTerm></ShortServiceDescription>", "</SingleTerm><NonFunctReq NonFunctReqId=\"" + req + "\" /></ShortServiceDescription>")
+				.Replace("Sell books</ServiceGoal>", "Sell books<CompoundTerm><QueryTerm QueryTerm=\"Order\"><MatchTerm MatchValue=\"0.5\">Sell books</MatchTerm></QueryTerm></CompoundTerm></ServiceGoal>"));
 			site.Get("../PreRequest/StartForm.aspx?triggerForPreEddie=UseCase&ucid=" + uc).Get("../Request/RequestStartForm.aspx").Post("Services.x", "1", "Services.y", "1");
 			site.Post("__EVENTTARGET", "ServiceDataGrid$ctl01$ctl00");
 			Assert.EndsWith("/Request/ViewServiceMatching.aspx", site.Url.AbsolutePath);
@@ -115,6 +116,8 @@ namespace TelveVex.Tests
 			string mark = "<font color = green ><b>book</b></font>";
 			Assert.Contains("A customer orders a " + mark, site.Html);   // the use case's precis
 			Assert.Contains("Customer orders a " + mark, site.Html);     // the service's description
+			Assert.Contains("<font color = green ><b>Order</b></font> " + q, site.Html);   // a goal's compound term, with no single terms
+			Assert.Contains("<font color = red ><b>Sell books</b></font>", site.Html);
 			site.Post("bprecis.x", "1", "bprecis.y", "1").Get("TermsMatching.aspx");
 			Assert.Matches("oriTerm\">book<br>.*specTerm\">book<br>", site.Html.Replace("\n", ""));
 			Assert.Contains("Orders complete fast", site.Get("ViewRequirementsMatching.aspx").Html);

@@ -355,23 +355,21 @@ namespace TelveVex
 			    string tempStr = temp; 
 			    
 				// Each Replace works on the result of the previous ones, so later terms are also
-				// searched in the tags already inserted. Because the compound loop is nested,
-				// compound terms are applied once per single term, and not at all when there are
-				// no single terms.
+				// searched in the tags already inserted.
 				for (int i = 0; i < strTerms.Count; i++)
 				{
                     // String.Replace throws ArgumentException on an empty search string, so empty
                     // terms are skipped.
                     if (strTerms[i].ToString() != "")
                         tempStr = tempStr.Replace(strTerms[i].ToString(), "<font color = green ><b>" + strTerms[i].ToString() + "</b></font>");
+				}
                     
-                    //'Here to find compound terms.......	
-                    for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+                //'Here to find compound terms.......	
+                for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				usecaseName.Text = tempStr;
 			}
 			else
@@ -405,14 +403,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString()!= "")
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				actor.Text = tempStr;
 			}
 			else
@@ -444,14 +442,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString() != "")
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				precis.Text = tempStr;
 			}
 			else
@@ -483,14 +481,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString()!= "")
 							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				probS.Text = tempStr;
 			}
 			else
@@ -521,14 +519,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString() != "")
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}		
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 
 				AssumUC.Text = tempStr;
 			}
@@ -566,14 +564,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString()!= "")
 							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				ucPreC.Text = tempStr;
 			}
 			else
@@ -605,14 +603,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString()!= "")
 							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				succEnd.Text = tempStr;
 			}
 			else
@@ -644,14 +642,14 @@ namespace TelveVex
 				{
 					if(strTerms[i].ToString()!= "")
 							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = green ><b>"+strTerms[i].ToString()+"</b></font>");
+				}
 
-					//'Here to find compound terms.......	
-					for (int j = 0; j < comTerms.Count; j++)
-					{
-						if(comTerms[j].ToString()!= "")
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
-					}
-				}			
+				//'Here to find compound terms.......	
+				for (int j = 0; j < comTerms.Count; j++)
+				{
+					if(comTerms[j].ToString()!= "")
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = green ><b>"+comTerms[j]+"</b></font>");
+				}
 				other.Text = tempStr;
 			}
 			else
@@ -700,18 +698,18 @@ namespace TelveVex
 								color = "red"; 
 
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
+					}
 
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
-						{
-							if(comTerms[j].ToString()!= "")
-								if (usecaseName.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red"; 
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
+							if (usecaseName.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red"; 
 
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-						}
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 					}
 					serviceGoal.Text = tempStr;
 				}
@@ -754,18 +752,18 @@ namespace TelveVex
 						color = "red";  
 				
 				strCon = strCon.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
+			}
 
-				//'Here to find compound terms.......	
-				for (int j = 0; j < comTerms.Count; j++)
-				{
-					if(comTerms[j].ToString()!= "")
-						if (actor.Text.Contains(comTerms[j].ToString()))
-							color = "green"; 
-						else
-							color = "red";  
-					
-					strCon = strCon.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-				}
+			//'Here to find compound terms.......	
+			for (int j = 0; j < comTerms.Count; j++)
+			{
+				if(comTerms[j].ToString()!= "")
+					if (actor.Text.Contains(comTerms[j].ToString()))
+						color = "green"; 
+					else
+						color = "red";  
+				
+				strCon = strCon.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 			}
 
 			serviceConsumer.Text = strCon; 
@@ -805,18 +803,18 @@ namespace TelveVex
 
 							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
 						}
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
+					}
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
 						{
-							if(comTerms[j].ToString()!= "")
-							{
-								if (precis.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red";  
-							
-								tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-							}
+							if (precis.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red";  
+						
+							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 						}
 					}
 					shortDes.Text = tempStr;
@@ -856,17 +854,17 @@ namespace TelveVex
 						
 							tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
 						}
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
-						{
-							if(comTerms[j].ToString()!= "")
-								if (probS.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red";  
-							
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-						}
+					}
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
+							if (probS.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red";  
+						
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 					}
 				}
 				// rational is assigned even when the element has no first child, so the label is
@@ -919,18 +917,18 @@ namespace TelveVex
 								color = "red";  
 						
 						strBAss = strBAss.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
+					}
 
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
-						{
-							if(comTerms[j].ToString()!= "")
-								if (AssumUC.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red";  
-							
-							strBAss = strBAss.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-						}
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
+							if (AssumUC.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red";  
+						
+						strBAss = strBAss.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 					}
 					AssumService.Text = strBAss;
 				}
@@ -959,18 +957,18 @@ namespace TelveVex
 								color = "red";  
 						
 						strTAss = strTAss.Replace(strTerms1[i].ToString(),"<font color = "+color +" ><b>"+strTerms1[i].ToString()+"</b></font>");
+					}
 
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms1.Count; j++)
-						{
-							if(comTerms1[j].ToString()!= "")
-								if (AssumUC.Text.Contains(comTerms1[j].ToString()))
-									color = "green"; 
-								else
-									color = "red";  
-							
-							strTAss = strTAss.Replace(comTerms1[j].ToString(),"<font color = "+color +" ><b>"+comTerms1[j]+"</b></font>");
-						}
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms1.Count; j++)
+					{
+						if(comTerms1[j].ToString()!= "")
+							if (AssumUC.Text.Contains(comTerms1[j].ToString()))
+								color = "green"; 
+							else
+								color = "red";  
+						
+						strTAss = strTAss.Replace(comTerms1[j].ToString(),"<font color = "+color +" ><b>"+comTerms1[j]+"</b></font>");
 					}
 					TAssumService.Text = strTAss;
 				}
@@ -1008,18 +1006,18 @@ namespace TelveVex
 								color = "red"; 
 
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
+					}
 
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
-						{
-							if(comTerms[j].ToString()!= "")
-								if (ucPreC.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red"; 
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
+							if (ucPreC.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red"; 
 
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-						}
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 					}
 					sPreC.Text = tempStr;
 				}
@@ -1057,18 +1055,18 @@ namespace TelveVex
 								color = "red"; 
 
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
+					}
 
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
-						{
-							if(comTerms[j].ToString()!= "")
-								if (succEnd.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red"; 
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
+							if (succEnd.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red"; 
 
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-						}
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 					}
 					postCon.Text = tempStr;
 				}
@@ -1106,18 +1104,18 @@ namespace TelveVex
 								color = "red";  
 
 						tempStr = tempStr.Replace(strTerms[i].ToString(),"<font color = "+color +" ><b>"+strTerms[i].ToString()+"</b></font>");
+					}
 
-						//'Here to find compound terms.......	
-						for (int j = 0; j < comTerms.Count; j++)
-						{
-							if(comTerms[j].ToString()!= "")
-								if (other.Text.Contains(comTerms[j].ToString()))
-									color = "green"; 
-								else
-									color = "red";  
+					//'Here to find compound terms.......	
+					for (int j = 0; j < comTerms.Count; j++)
+					{
+						if(comTerms[j].ToString()!= "")
+							if (other.Text.Contains(comTerms[j].ToString()))
+								color = "green"; 
+							else
+								color = "red";  
 
-							tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
-						}
+						tempStr = tempStr.Replace(comTerms[j].ToString(),"<font color = "+color +" ><b>"+comTerms[j]+"</b></font>");
 					}
 					miscel.Text = tempStr;
 				}
