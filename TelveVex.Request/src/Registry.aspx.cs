@@ -153,12 +153,8 @@ using skmDataGrid;
                 // Registry 0 has no properties, so the returned set is empty and only the prompt
                 // shows.
                 if (ds != null)
-                { // The dataset is known to be empty, so a fake row is inserted into it before binding it.
-                    for (int i = 0; i < 1; i++)
-                    { // This for statement adds one empty row to our data set.
-                        DataRow dr = ds.Tables[0].NewRow();
-                        ds.Tables[0].Rows.Add(dr);
-                    }
+                { // The dataset is known to be empty, so one blank row is added to it before binding it.
+                    ds.Tables[0].Rows.Add(ds.Tables[0].NewRow());
 
                     this.PrettyDataGrid2.Columns[0].Visible = false;
                     this.PrettyDataGrid2.Columns[2].Visible = false;
